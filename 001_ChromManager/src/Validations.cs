@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+
+namespace ChromManager
+{
+    public class Validations
+    {
+        public Validations()
+        {
+        }
+    }
+}
