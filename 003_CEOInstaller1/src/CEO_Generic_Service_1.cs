@@ -12,6 +12,11 @@ namespace CEO_Installer_1
         // store the number of CEOs actually running
         public int runningCEO_Count;
 
+        static void Main()
+        {
+            ServiceBase.Run(new CEO_Generic_Service_1());
+        }
+
         public CEO_Generic_Service_1()
         {
             runningCEO_Count = 0;

@@ -1,0 +1,101 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.ServiceProcess;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace ChromManager.Tests
+{
+    public class CustomActionTests
+    {
+        static void RunMain(params string[] args)
+        {
+            typeof(ChromCEO_CustomAction1.Form1).GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic)
+                .Invoke(null, new object[] { args });
+        }
+
+        static string NewFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "cm_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        static void Write(string root, string relative)
+        {
+            string path = Path.Combine(root, relative);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, relative);
+        }
+
+        [Fact]
+        public void CopiesKeyFilesAndFoldersToTheTarget()
+        {
+            string source = NewFolder(), target = NewFolder();
+            string[] files = { "Examples/e.txt", "Examples/sub/f.txt", "Manuals/m.txt", "ValidationSourceData/v.txt", "Chrom58_ForCDMakings/c.txt" };
+            Write(source, "ChromManager_ReleaseKey_File/key.bin");
+            foreach (string file in files)
+                Write(source, file);
+            Directory.CreateDirectory(Path.Combine(target, "SystemSettings"));
+            File.WriteAllText(Path.Combine(target, "SystemSettings/key.bin"), "old");
+            File.SetAttributes(Path.Combine(target, "SystemSettings/key.bin"), FileAttributes.ReadOnly);
+
+            RunMain(source + "/," + target + "/");
+
+            string last = Path.Combine(target, "Chrom58_ForCDMakings/c.txt");
+            for (int i = 0; i < 300 && !File.Exists(last); i++)
+                Thread.Sleep(100);
+            Thread.Sleep(500);
+            Assert.Equal("ChromManager_ReleaseKey_File/key.bin", File.ReadAllText(Path.Combine(target, "SystemSettings/key.bin")));
+            foreach (string file in files)
+                Assert.Equal(file, File.ReadAllText(Path.Combine(target, file)));
+        }
+
+        [Fact]
+        public void WithoutArgumentShowsItsMessageAndStartsNoCopy()
+        {
+            string shown = null;
+            System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 300 };
+            closer.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms)
+                {
+                    shown = form.GetType().Name;
+                    form.Close();
+                    closer.Stop();
+                    return;
+                }
+            };
+            closer.Start();
+            RunMain();
+            Assert.Contains("MessageBox", shown);
+            Assert.Empty(Application.OpenForms);
+        }
+    }
+
+    public class ServiceTests
+    {
+        class Service : CEO_Installer_1.CEO_Generic_Service_1
+        {
+            public void Command(int command) { OnCustomCommand(command); }
+            public bool QuerySuspend() { return OnPowerEvent(PowerBroadcastStatus.QuerySuspend); }
+        }
+
+        [Fact]
+        public void RefusesSuspendWhileAProgramCopyIsCounted()
+        {
+            Service service = new Service();
+            service.Command(129);
+            Assert.Equal(0, service.runningCEO_Count);
+            Assert.True(service.QuerySuspend());
+            service.Command(130);
+            Assert.Equal(1, service.runningCEO_Count);
+            Assert.False(service.QuerySuspend());
+            service.Command(131);
+            Assert.Equal(0, service.runningCEO_Count);
+            Assert.True(service.QuerySuspend());
+        }
+    }
+}
