@@ -3,7 +3,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using DevExpress.XtraGrid.Columns;
-using DevExpress.XtraGrid.Views.Layout;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Views.Grid;
@@ -232,7 +231,7 @@ namespace ChromManager
 			{
 				this.repositoryItemComboBox_SamplingRate.Items.Add(5);
 			} 
-			else if( used_Device.expectedDeviceType==Device.enum_DeviceType.unknown )
+			else if( used_Device.expectedDeviceType==Device.enum_DeviceType.None )
 			{
 				this.repositoryItemComboBox_SamplingRate.Items.Add(10);
 				this.repositoryItemComboBox_SamplingRate.Items.Add(80);
@@ -266,7 +265,7 @@ namespace ChromManager
 				this.repositoryItemComboBox_Gain.Items.Add(1);
 				this.repositoryItemComboBox_Gain.Items.Add(8);
 			} 
-			else if( used_Device.expectedDeviceType==Device.enum_DeviceType.unknown ) 
+			else if( used_Device.expectedDeviceType==Device.enum_DeviceType.None ) 
 			{
 				this.repositoryItemComboBox_Gain.Items.Add(1);
 			}

@@ -8,7 +8,6 @@ using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Drawing.Imaging;
 using System.Security.Cryptography;
-using DevExpress.XtraPrinting;
 namespace ChromManager
 {
 	#region 數據清單類

@@ -2,7 +2,6 @@ using System;
 using System.Drawing.Drawing2D;
 using System.Drawing.Printing;
 using System.Drawing.Imaging;
-using ChromManager.CSharp_Objects;
 
 
 namespace ChromManager

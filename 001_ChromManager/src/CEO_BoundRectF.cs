@@ -3,7 +3,6 @@ using System.Drawing.Drawing2D;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Drawing.Imaging;
-using ChromManager.CSharp_Objects;
 
 
 namespace ChromManager

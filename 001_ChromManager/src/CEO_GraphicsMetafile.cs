@@ -4,157 +4,72 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Printing;
 using System.Drawing.Imaging;
-using ChromManager.CSharp_Objects;
 
 namespace ChromManager
 {
 	/// <summary>
-	/// Records drawing into an enhanced metafile through metaGraphics, which is tied to the device
-	/// context of a reference Graphics.
+	/// Records drawing for the clipboard through metaGraphics, at the resolution of a reference
+	/// Graphics.
 	/// </summary>
 	public class CEO_GraphicsMetafile : MBRObj
 	{
-
-		public nint hdc;
-		[DllImport("user32.dll")] static extern bool OpenClipboard(nint hWndNewOwner);
-		[DllImport("user32.dll")] static extern bool EmptyClipboard();
-		[DllImport("user32.dll")] static extern nint SetClipboardData(uint uFormat, nint hMem);
-		[DllImport("user32.dll")] static extern bool CloseClipboard();
-		[DllImport("gdi32.dll")] static extern nint CopyEnhMetaFile(nint hemfSrc, nint hNULL);
-		[DllImport("gdi32.dll")] static extern bool DeleteEnhMetaFile(nint hemf);
-		[DllImport("user32.dll")] static extern nint GetClipboardData(uint uFormat) ;
+		// The rectangle that Edit > Copy draws the chromatogram in (DetectorCurve_UserControl.barButtonItem_Copy_ItemClick)
+		public static Size clipboardImageSize = new Size(3366, 1949);
 
 		public CEO_GraphicsMetafile(Graphics referenceGraphics, string newMetafileName) : base(null)
 		{
 			this.referenceGraphics = referenceGraphics;
-			// The reference Graphics keeps its HDC until the finalizer releases it. Until then,
-			// drawing on referenceGraphics itself will fail.
-			hdc = referenceGraphics.GetHdc();
-			// A null name does not match here and is passed on to Metafile as it is.
-			if( newMetafileName == "" )newMetafileName = "EMF_ForClipBoard.emf";
-			metaFile = new Metafile(newMetafileName, hdc);
-			metaGraphics = Graphics.FromImage(metaFile);
-		}
-		/// <summary>
-		/// The finalizer runs on the finalizer thread at a time that cannot be known. Exceptions
-		/// are ignored so that a Graphics already disposed does not stop the process.
-		/// </summary>
-		~CEO_GraphicsMetafile() 
-		{
-			try
-			{
-				referenceGraphics.ReleaseHdc(hdc);
-				metaFile.Dispose();
-			}
-			catch 
-			{
-			}
+			// GDI+ under Mono records nothing into a Metafile, so the drawing goes into an image
+			// of the reference's resolution that Windows Forms' clipboard takes.
+			image = new Bitmap(clipboardImageSize.Width, clipboardImageSize.Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+			image.SetResolution(referenceGraphics.DpiX, referenceGraphics.DpiY);
+			metaGraphics = Graphics.FromImage(image);
+			metaGraphics.Clear(Color.White);
 		}
 
 		public Graphics referenceGraphics = null;
-		public Metafile metaFile = null;
+		public Bitmap image = null;
 
 		public Graphics metaGraphics = null;
 
 		/// <summary>
-		/// Disposes metaGraphics first so that the recording is finished before the handle is
-		/// taken. After this call nothing more can be drawn.
+		/// Disposes metaGraphics first so that the drawing is finished before the image goes onto
+		/// the clipboard. After this call nothing more can be drawn.
 		/// </summary>
 		public bool PutEnhMetafileOnClipboard()
 		{
 			metaGraphics.Dispose();
 			metaGraphics = null;
-			bool bResult = false;
-      
-			// GetHenhmetafile makes the Metafile object unusable. From then on the native handle
-			// is the only copy left.
-			HandleRef Href = new HandleRef(metaFile, metaFile.GetHenhmetafile());
-			if (!Href.Handle.Equals(new nint(0)))
-			{
-	/* Use under Enhanced Metafile Format (EMF)*/
-				nint hEMF = CopyEnhMetaFile(Href.Handle, new nint(0));
-				if (!hEMF.Equals(new nint(0)))
-				{
-					if (OpenClipboard(new nint(0)))
-					{
-						if (EmptyClipboard())
-						{
-							// If the set fails, nothing frees the copy.
-							nint hRes = SetClipboardData(14, hEMF); //14 = CF_ENHMETAFILE
-							bResult = hRes.Equals(hEMF);
-							CloseClipboard();
-						}
-					}
-				}
-				else
-				{
-					bResult = false;
-				}
-				// Runs whether or not the clipboard step worked, because the original handle
-				// belongs to this method from here on.
-				DeleteEnhMetaFile(Href.Handle);
-			}
-			return bResult;
+			return PutEnhMetafileOnClipboard(image);
 		}
 
 		/// <summary>
-		/// The same steps as above for a metafile from outside. The caller's metafile object cannot
-		/// be used afterwards.
+		/// Puts an image on the clipboard, kept there after the program ends.
 		/// </summary>
-		public static bool PutEnhMetafileOnClipboard(Metafile metaFile)
+		public static bool PutEnhMetafileOnClipboard(Image image)
 		{
-    
-			bool bResult = false;
-			HandleRef Href = new HandleRef(metaFile, metaFile.GetHenhmetafile());
-			if (!Href.Handle.Equals(new nint(0)))
+			try
 			{
-				/* Use under Enhanced Metafile Format (EMF)*/
-				nint hEMF =CopyEnhMetaFile(Href.Handle, new nint(0));
-				if (!hEMF.Equals(new nint(0)))
-				{
-					if (OpenClipboard(new nint(0)))
-					{
-						if (EmptyClipboard())
-						{
-							nint hRes = SetClipboardData(14, hEMF); //14 = CF_ENHMETAFILE
-							bResult = hRes.Equals(hEMF);
-							CloseClipboard();
-						}
-					}
-				}
-				else
-				{
-					bResult = false;
-				}
-				DeleteEnhMetaFile(Href.Handle);
+				System.Windows.Forms.Clipboard.SetDataObject(new System.Windows.Forms.DataObject(System.Windows.Forms.DataFormats.Bitmap, image), true);
+				return true;
 			}
-			return bResult;
+			catch (Exception)
+			{
+				return false;
+			}
 		}
-   
-		/// <summary>
-		/// The result is a private copy. Passing true makes the Metafile delete that copy when it
-		/// is disposed, and the clipboard keeps its own data.
-		/// </summary>
-		public static Metafile GettEnhMetafileOnClipboard()
-		{
-			
-			if (OpenClipboard(new nint(0)))
-			{
-				nint hEMF = GetClipboardData(14);//14 = CF_ENHMETAFILE
-				// When the clipboard holds no EMF, the zero handle makes the copy fail as well,
-				// and the method returns null.
-				nint hEMFcopy = CopyEnhMetaFile(hEMF, new nint(0));
-				if (hEMFcopy.Equals(new nint(0)))
-				{
-					CloseClipboard();
-					return null;
-				}
-				Metafile metaFile = new Metafile(hEMFcopy, true);
-				CloseClipboard();
-				return metaFile;
 
+		/// <summary>
+		/// The image on the clipboard, or null when it holds none.
+		/// </summary>
+		public static Image GettEnhMetafileOnClipboard()
+		{
+			System.Windows.Forms.IDataObject dataObject = System.Windows.Forms.Clipboard.GetDataObject();
+			if (dataObject == null)
+			{
+				return null;
 			}
-			return null;
+			return dataObject.GetData(System.Windows.Forms.DataFormats.Bitmap) as Image;
 		}
 	}
 }

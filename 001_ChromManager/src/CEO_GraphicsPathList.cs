@@ -1,5 +1,4 @@
 using System;
-using ChromManager.CSharp_Objects;
 using System.ComponentModel;
 
 namespace ChromManager

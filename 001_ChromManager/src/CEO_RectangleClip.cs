@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Linq;
 using System.Drawing.Drawing2D;
 using DevExpress.XtraEditors.Controls;
-using ChromManager.CSharp_Objects;
 
 namespace ChromManager
 {

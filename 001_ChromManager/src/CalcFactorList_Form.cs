@@ -4,23 +4,15 @@ using System.Windows.Forms;
 using DevExpress.Data;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
-using DevExpress.XtraGrid.Views.Layout;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraEditors;
 
-using DevExpress.XtraGrid.Views.Card;
 
-using DevExpress.XtraEditors.ViewInfo;
 using DevExpress.Utils;
-using DevExpress.Utils.Drawing;
-using DevExpress.XtraEditors.Drawing;
 using DevExpress.XtraEditors.Controls;
-using DevExpress.XtraGrid.Drawing;
 using DevExpress.XtraGrid.Views.Base;
-using DevExpress.XtraGrid.Views.Base.ViewInfo;
 
-using DM = Microsoft.DirectX.Direct3D;
 
 namespace ChromManager
 {
@@ -426,7 +418,7 @@ namespace ChromManager
 		
 				// Only conventional and GPC usages rebuild calibration curve data. Any other usage
 				// skips this step.
-				if( this.sequence.standards.usage == Standards.enum_Usage.conventional )
+				if( this.sequence.standards.usage == Standards.enum_Usage.LCGC )
 					this.sequence.standards.Update_caliCurveData();
 				else if( this.sequence.standards.usage == Standards.enum_Usage.GPC )
 					this.sequence.standards.Update_caliCurveData_GPC();
@@ -470,7 +462,7 @@ namespace ChromManager
 					else
 						this.sequence.calcFactorList_Unknown.PropagateCalcFactor( calcFactorList[ indexInList ], propagateCalcFactor, indexInList );
 		
-					if( this.sequence.standards.usage == Standards.enum_Usage.conventional )
+					if( this.sequence.standards.usage == Standards.enum_Usage.LCGC )
 						this.sequence.standards.Update_caliCurveData();
 					else if( this.sequence.standards.usage == Standards.enum_Usage.GPC )
 						this.sequence.standards.Update_caliCurveData_GPC();
@@ -597,7 +589,7 @@ namespace ChromManager
 
 			this.sequence.standards.UpdateAllStandardCurve();
 
-			if( this.sequence.standards.usage == Standards.enum_Usage.conventional )
+			if( this.sequence.standards.usage == Standards.enum_Usage.LCGC )
 				this.sequence.standards.Update_caliCurveData();
 			else if( this.sequence.standards.usage == Standards.enum_Usage.GPC )
 				this.sequence.standards.Update_caliCurveData_GPC();
@@ -645,7 +637,7 @@ namespace ChromManager
 
 			this.sequence.standards.UpdateAllStandardCurve();
 
-			if( this.sequence.standards.usage == Standards.enum_Usage.conventional )
+			if( this.sequence.standards.usage == Standards.enum_Usage.LCGC )
 				this.sequence.standards.Update_caliCurveData();
 			else if( this.sequence.standards.usage == Standards.enum_Usage.GPC )
 				this.sequence.standards.Update_caliCurveData_GPC();

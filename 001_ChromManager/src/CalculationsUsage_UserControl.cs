@@ -291,7 +291,7 @@ namespace ChromManager
 						for (int i1 = 0; i1 < sample.sampleRunList.Count; i1++)
 						{
 							SampleRun sampleRun = sample.sampleRunList[i1];
-							sampleRun.CheckToDeSerializeFromIdle(Name);
+							sampleRun.CheckToDeSerializeFromIdle(sequence.Name);
 							// Only the detectors of the first time program are affected.
 							GUI_TimeProgram gUI_TimeProgram = sampleRun.runnableSectionList.Get_GUI_TimeProgram(0);
 							for (int j = 0; j < gUI_TimeProgram.detectorDataList.Count; j++)
@@ -325,7 +325,7 @@ namespace ChromManager
 					for (int i1 = 0; i1 < sample.sampleRunList.Count; i1++)
 					{
 						SampleRun sampleRun = sample.sampleRunList[i1];
-						sampleRun.CheckToDeSerializeFromIdle(Name);
+						sampleRun.CheckToDeSerializeFromIdle(sequence.Name);
 						GUI_TimeProgram gUI_TimeProgram = sampleRun.runnableSectionList.Get_GUI_TimeProgram(0);
 						for (int j = 0; j < gUI_TimeProgram.detectorDataList.Count; j++)
 						{
@@ -441,7 +441,7 @@ namespace ChromManager
 			}
 			// Only existing Sample steps show their usage. Anything else clears the references and
 			// shows Unknown.
-			if (step != null && step.function == Step.enum_Function.Sample && step.Exist == true)
+			if (step != null && step.function == Step.enum_SupportedFunctions.Sample && step.Exist == true)
 			{
 				sample = (Sample) step;
 

@@ -1,5 +1,3 @@
-using Microsoft.DirectX;
-using Microsoft.DirectX.Direct3D;
 using System;
 using System.Drawing;
 using System.Collections;
@@ -249,8 +247,7 @@ namespace ChromManager
 
             System.Collections.ArrayList enum_Usages = new System.Collections.ArrayList();
             // DetectorData lists offer sample-level items as well as the general ones, while
-            // Comprehensive lists get only the general ones. Any other list usage leaves the combo
-            // empty, so no Usage value can pass validation.
+            // Sequence lists get only the general ones.
             if (printModuleList.usage == PrintModuleList.enum_Usage.DetectorData)
             {
                 enum_Usages.Add(CombinedDisplayedObjectItem.enum_Usage.UserName);
@@ -267,7 +264,7 @@ namespace ChromManager
                 enum_Usages.Add(CombinedDisplayedObjectItem.enum_Usage.SampleRun_runDateTime);
                 enum_Usages.Add(CombinedDisplayedObjectItem.enum_Usage.SampleRunIndex);
             }
-            else if (printModuleList.usage == PrintModuleList.enum_Usage.Comprehensive)
+            else if (printModuleList.usage == PrintModuleList.enum_Usage.Sequence)
             {
                 enum_Usages.Add(CombinedDisplayedObjectItem.enum_Usage.UserName);
                 enum_Usages.Add(CombinedDisplayedObjectItem.enum_Usage.Text);

@@ -274,7 +274,7 @@ namespace ChromManager
 			// then the data channel. With three factors under NORMAL usage the factor columns get
 			// 7, 8 and 9 and the channel gets 10; under any other usage the channel gets 7.
 			int allocatedIndex = 6;
-			if(this.sequence.standards.usage == Standards.enum_Usage.NORMAL)
+			if(this.sequence.standards.usage == Standards.enum_Usage.LCGC)
 			{
 				for(int i = 0; i < this.sequence.calcFactorList_Standard.Count; i ++)
 				{
@@ -308,7 +308,7 @@ namespace ChromManager
 			this.gridView_StdComponetList.Columns["ConcUnit"].Width = 80;
 
 
-			if(this.sequence.standards.usage == Standards.enum_Usage.NORMAL)
+			if(this.sequence.standards.usage == Standards.enum_Usage.LCGC)
 			{
 				for(int i = 0; i < this.sequence.calcFactorList_Standard.Count; i ++)
 				{
@@ -354,7 +354,7 @@ namespace ChromManager
 					{
 						string s = stdComponet.Conc_StdSamples.ToString() + "(" + mainForm.phraseList["Not used"] + ")";
 
-						Font fontToDraw = GraphicRelateds.GetFont(e.Graphics, e.Bounds, s, StringAlignment.Far, mainForm.UsedFont);						
+						Font fontToDraw = GraphicRelateds.GetFont(e.Graphics, e.Bounds, s, GraphicRelateds.enum_RegardedStringLength_For_RezingFont.Full, mainForm.UsedFont);						
 						e.Graphics.DrawString(s, fontToDraw, new SolidBrush(Color.Gray), e.Bounds);
 						e.Handled = true;
 						return;
@@ -362,7 +362,7 @@ namespace ChromManager
 				}
 				else
 				{
-					Font fontToDraw = GraphicRelateds.GetFont(e.Graphics, e.Bounds, mainForm.phraseList["Not used"], StringAlignment.Far, mainForm.UsedFont);						
+					Font fontToDraw = GraphicRelateds.GetFont(e.Graphics, e.Bounds, mainForm.phraseList["Not used"], GraphicRelateds.enum_RegardedStringLength_For_RezingFont.Full, mainForm.UsedFont);						
 					e.Graphics.DrawString(mainForm.phraseList["Not used"], fontToDraw, new SolidBrush(Color.Gray), e.Bounds);
 					e.Handled = true;
 					return;
@@ -388,14 +388,14 @@ namespace ChromManager
 					}
 					s += Math.Round(cf.factor, 3);
 
-					Font fontToDraw = GraphicRelateds.GetFont(e.Graphics, e.Bounds, s, StringAlignment.Far, mainForm.UsedFont);
+					Font fontToDraw = GraphicRelateds.GetFont(e.Graphics, e.Bounds, s, GraphicRelateds.enum_RegardedStringLength_For_RezingFont.Full, mainForm.UsedFont);
 					e.Graphics.DrawString(s, fontToDraw, new SolidBrush(Color.Black), e.Bounds);
 					e.Handled = true;
 					return;
 				}
 				else
 				{	
-					Font fontToDraw = GraphicRelateds.GetFont(e.Graphics, e.Bounds, mainForm.phraseList["Not used"], StringAlignment.Far, mainForm.UsedFont);						
+					Font fontToDraw = GraphicRelateds.GetFont(e.Graphics, e.Bounds, mainForm.phraseList["Not used"], GraphicRelateds.enum_RegardedStringLength_For_RezingFont.Full, mainForm.UsedFont);						
 					e.Graphics.DrawString(mainForm.phraseList["Not used"], fontToDraw, new SolidBrush(Color.Gray), e.Bounds);
 					e.Handled = true;
 					return;
@@ -550,7 +550,7 @@ namespace ChromManager
 			// Runs after every validation that gets this far, whether or not a value changed.
 			// Usages other than NORMAL and GPC skip the data update but still reload the curve
 			// view.
-			if(this.sequence.standards.usage == Standards.enum_Usage.NORMAL)
+			if(this.sequence.standards.usage == Standards.enum_Usage.LCGC)
 			{
 				this.sequence.standards.Update_caliCurveData();
 			}
@@ -679,7 +679,7 @@ namespace ChromManager
 						}
 						this.memberModified = true;
 
-						if(this.sequence.standards.usage == Standards.enum_Usage.NORMAL)
+						if(this.sequence.standards.usage == Standards.enum_Usage.LCGC)
 						{
 							this.sequence.standards.Update_caliCurveData();
 						}

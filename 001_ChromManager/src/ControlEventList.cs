@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using DevExpress.Data;		// for 'IXtraListNotify', used for dxGrid to follow
-using DevExpress.XtraVerticalGrid.Rows;
 using DevExpress.XtraVerticalGrid;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;

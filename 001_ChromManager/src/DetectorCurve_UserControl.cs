@@ -15,8 +15,6 @@ namespace ChromManager
 	using DevExpress.Utils;
 	using DevExpress.XtraBars;
 
-	using Microsoft.DirectX;
-	using Microsoft.DirectX.Direct3D;
 
 
 	public class DetectorCurve_UserControl : System.Windows.Forms.UserControl
@@ -1717,7 +1715,7 @@ namespace ChromManager
 
 				detectorData.importRawData_FilaPathName = openFileDialog1.FileName;
 
-				if (sample.calculations_usage == Calculations.enum_Usage.StandardComponents)
+				if (sample.calculations_usage == Calculations.enum_Usage.Standard)
 				{
 					sequence.enabled_UpdateStandardCurve = false;
 					sequence.enabled_UpdateControls_StdLevelList_Form = false;
@@ -1730,7 +1728,7 @@ namespace ChromManager
 
 					sequence.enabled_UpdateStandardCurve = true;
 
-					if (sequence.standards.usage == Standards.enum_Usage.Calibration)
+					if (sequence.standards.usage == Standards.enum_Usage.LCGC)
 					{
 						detectorData.peakList.UpdateAllStandardCurve_Referenced(peakList_Referenced);
 					}
@@ -1741,7 +1739,7 @@ namespace ChromManager
 
 					sequence.enabled_UpdateControls_StdLevelList_Form = true;
 					
-					if (sequence.standards.usage == Standards.enum_Usage.Calibration)
+					if (sequence.standards.usage == Standards.enum_Usage.LCGC)
 					{
 						sequence.standards.ClearTo_Update_caliCurveList();
 					}
@@ -1819,7 +1817,7 @@ namespace ChromManager
 					return;
 				}
 
-				if (sample.calculations_usage == Calculations.enum_Usage.StandardComponents)
+				if (sample.calculations_usage == Calculations.enum_Usage.Standard)
 				{
 					sequence.enabled_UpdateStandardCurve = false;
 					sequence.enabled_UpdateControls_StdLevelList_Form = false;
@@ -1828,7 +1826,7 @@ namespace ChromManager
 					
 					sequence.enabled_UpdateStandardCurve = true;
 
-					if (sequence.standards.usage == Standards.enum_Usage.Calibration)
+					if (sequence.standards.usage == Standards.enum_Usage.LCGC)
 					{
 						detectorData.peakList.UpdateAllStandardCurve_Referenced(null);
 					}
@@ -1839,7 +1837,7 @@ namespace ChromManager
 
 					sequence.enabled_UpdateControls_StdLevelList_Form = true;
 
-					if (sequence.standards.usage == Standards.enum_Usage.Calibration)
+					if (sequence.standards.usage == Standards.enum_Usage.LCGC)
 					{
 						sequence.standards.ClearTo_Update_caliCurveList();
 					}
@@ -1950,7 +1948,7 @@ namespace ChromManager
 					return;
 				}
 
-				if (sample.calculations_usage == Calculations.enum_Usage.StandardComponents)
+				if (sample.calculations_usage == Calculations.enum_Usage.Standard)
 				{
 					sequence.enabled_UpdateStandardCurve = false;
 					sequence.enabled_UpdateControls_StdLevelList_Form = false;
@@ -1963,7 +1961,7 @@ namespace ChromManager
 
 					sequence.enabled_UpdateStandardCurve = true;
 
-					if (sequence.standards.usage == Standards.enum_Usage.Calibration)
+					if (sequence.standards.usage == Standards.enum_Usage.LCGC)
 					{
 						detectorData.peakList.UpdateAllStandardCurve_Referenced(peakList_Referenced);
 					}
@@ -1974,7 +1972,7 @@ namespace ChromManager
 
 					sequence.enabled_UpdateControls_StdLevelList_Form = true;
 
-					if (sequence.standards.usage == Standards.enum_Usage.Calibration)
+					if (sequence.standards.usage == Standards.enum_Usage.LCGC)
 					{
 						sequence.standards.ClearTo_Update_caliCurveList();
 					}
@@ -2268,9 +2266,9 @@ namespace ChromManager
 
 			bool showsAreaColumns, showsGPCColumns;
 
-			showsAreaColumns = (sequence.standards.usage == Standards.enum_Usage.Calibration) ||
+			showsAreaColumns = (sequence.standards.usage == Standards.enum_Usage.LCGC) ||
 				(sequence.standards.usage == Standards.enum_Usage.GPC &&
-				sample.calculations_usage == Calculations.enum_Usage.StandardComponents);
+				sample.calculations_usage == Calculations.enum_Usage.Standard);
 
 			showsGPCColumns = !showsAreaColumns &&
 				sequence.standards.usage == Standards.enum_Usage.GPC &&

@@ -5,7 +5,6 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Runtime.Serialization;
 using System.Reflection;
-using ChromManager.Calculations;
 using System.Threading;
 
 namespace ChromManager
@@ -154,8 +153,8 @@ namespace ChromManager
      				openedForm.haveToReArrangeLayOut.Set ();
 					continue;
 				}
-					// if it is for PictureBox_SamplePlate_Tag
-					else if(this.on_DaqUpdateList[i].contexObj0.GetType().Name=="PictureBox_SamplePlate_Tag")
+					// if it is for HoveredStep_SampleRun_PictureBox
+					else if(this.on_DaqUpdateList[i].contexObj0.GetType().Name=="HoveredStep_SampleRun_PictureBox")
 				{
 					HoveredStep_SampleRun_PictureBox pictureBox_Device=(HoveredStep_SampleRun_PictureBox)this.on_DaqUpdateList[i].contexObj0;
 					if (pictureBox_Device!=null && !pictureBox_Device.Disposing)
@@ -1051,7 +1050,7 @@ namespace ChromManager
 			// includes the conditioning time offset and scaling.
 			sample.RunTime=TimeSpan.FromMinutes (time);
 
-			if (sequence.standards.usage==Standards.enum_Usage.Standard)
+			if (sequence.standards.usage==Standards.enum_Usage.LCGC)
 			{
 				this.toUse_DO_PeakIdentificationProcess.WaitOne ();
 				this.Initial_DO_PeakIdentification ();
@@ -1384,7 +1383,7 @@ namespace ChromManager
 			object excelWorksheets = new Object();
 			object excelWorksheet = new Object();
 			System.Type excelObjType;
-			if (fileFormat==GenericIOs.enum_FileFormats.Txt)
+			if (fileFormat==GenericIOs.enum_FileFormats.ASCII)
 			{
 				try
 				{
@@ -1432,7 +1431,7 @@ namespace ChromManager
 			excelCellString=excelCellString+mainForm.phraseList["Sequence"] +mainForm.phraseList["Name"] 
 				+": "+sequence.Name ;
 			lastStandardCellRowIndex++;
-			if (fileFormat==GenericIOs.enum_FileFormats.Txt)
+			if (fileFormat==GenericIOs.enum_FileFormats.ASCII)
 			{
 				writer.WriteLine("{0}",excelCellString);
 			}
@@ -1447,7 +1446,7 @@ namespace ChromManager
 			{excelCellString=excelCellString+", " +mainForm.phraseList["Section"] +"(" + guiTimeProgram.IndexInList_1_Based+")";}
 			excelCellString=excelCellString +", " +mainForm.phraseList["Channel"]+": " + this.IndexInList_1_Based.ToString();
 			lastStandardCellRowIndex++;
-			if (fileFormat==GenericIOs.enum_FileFormats.Txt)
+			if (fileFormat==GenericIOs.enum_FileFormats.ASCII)
 			{
 				writer.WriteLine("{0}",excelCellString);
 			}
@@ -1458,7 +1457,7 @@ namespace ChromManager
 
 			excelCellString="";
 			lastStandardCellRowIndex++;
-			if (fileFormat==GenericIOs.enum_FileFormats.Txt)
+			if (fileFormat==GenericIOs.enum_FileFormats.ASCII)
 			{
 				writer.WriteLine("{0}",excelCellString);
 			}
@@ -1467,7 +1466,7 @@ namespace ChromManager
 				GenericIOs.WriteExcelCell (excelWorksheet,0,lastStandardCellRowIndex,excelCellString);
 			}
 
-			if (fileFormat==GenericIOs.enum_FileFormats.Txt)
+			if (fileFormat==GenericIOs.enum_FileFormats.ASCII)
 			{
 				for (int i=0;i<this.detectorPointList_Conditioned.Count;i++)
 				{
@@ -1487,7 +1486,7 @@ namespace ChromManager
 				}
 			}
 
-			if (fileFormat==GenericIOs.enum_FileFormats.Txt)
+			if (fileFormat==GenericIOs.enum_FileFormats.ASCII)
 			{
 				writer.Close();
 				stream.Close();
@@ -1523,7 +1522,7 @@ namespace ChromManager
 			object excelWorksheets = new Object();
 			object excelWorksheet = new Object();
 			System.Type excelObjType;
-			if (fileFormat==GenericIOs.enum_FileFormats.Txt)
+			if (fileFormat==GenericIOs.enum_FileFormats.ASCII)
 			{
 				stream = new FileStream(filePathName, FileMode.Create, FileAccess.Write, FileShare.Read);
 				writer = new StreamWriter(stream);
@@ -1558,7 +1557,7 @@ namespace ChromManager
 			reportString=reportString+mainForm.phraseList["Sequence"] +mainForm.phraseList["Name"] 
 				+": "+sequence.Name;
 			reportCellRowIndex++;
-			if (fileFormat==GenericIOs.enum_FileFormats.Txt)
+			if (fileFormat==GenericIOs.enum_FileFormats.ASCII)
 			{
 				writer.WriteLine("{0}",reportString);
 			}
@@ -1611,7 +1610,7 @@ namespace ChromManager
 			dtString4str=dtString4str+":"+partString4str;
 			reportString=reportString +", " +dtString4str;
 			reportCellRowIndex++;
-			if (fileFormat==GenericIOs.enum_FileFormats.Txt)
+			if (fileFormat==GenericIOs.enum_FileFormats.ASCII)
 			{
 				writer.WriteLine("{0}",reportString);
 			}
@@ -1633,7 +1632,7 @@ namespace ChromManager
 				reportString="";
 			}
 			reportCellRowIndex++;
-			if (fileFormat==GenericIOs.enum_FileFormats.Txt)
+			if (fileFormat==GenericIOs.enum_FileFormats.ASCII)
 			{
 				writer.WriteLine("{0}",reportString);
 			}
@@ -1670,7 +1669,7 @@ namespace ChromManager
 					else
 					{caption=displayedPeakProperty.Caption;}
 
-					if (fileFormat==GenericIOs.enum_FileFormats.Txt  || fileFormat==GenericIOs.enum_FileFormats.Check_ToExportSearchedPeaksFile_While_SampleDataCollected)
+					if (fileFormat==GenericIOs.enum_FileFormats.ASCII  || fileFormat==GenericIOs.enum_FileFormats.Check_ToExportSearchedPeaksFile_While_SampleDataCollected)
 					{
 						caption=STRING.CheckToAdjust_drawedString_UnicodeCategory (caption,displayedPeakProperty);
 					}
@@ -1686,7 +1685,7 @@ namespace ChromManager
 					isNotFirstSelectedProperty=true;
 				}
 			}
-			if (fileFormat==GenericIOs.enum_FileFormats.Txt)
+			if (fileFormat==GenericIOs.enum_FileFormats.ASCII)
 			{
 				writer.WriteLine("{0}",reportString);
 			}
@@ -1718,7 +1717,7 @@ namespace ChromManager
 						{
 							selectedPropertyCount++;
 							string propertyString=peak.GetDisplayedPeakPropertyString (displayedPeakProperty);
-							if (fileFormat==GenericIOs.enum_FileFormats.Txt  || fileFormat==GenericIOs.enum_FileFormats.Check_ToExportSearchedPeaksFile_While_SampleDataCollected)
+							if (fileFormat==GenericIOs.enum_FileFormats.ASCII  || fileFormat==GenericIOs.enum_FileFormats.Check_ToExportSearchedPeaksFile_While_SampleDataCollected)
 							{
 								propertyString=STRING.CheckToAdjust_drawedString_UnicodeCategory (propertyString,displayedPeakProperty);
 							}
@@ -1734,7 +1733,7 @@ namespace ChromManager
 							isNotFirstSelectedProperty=true;
 						}
 					}
-					if (fileFormat==GenericIOs.enum_FileFormats.Txt)
+					if (fileFormat==GenericIOs.enum_FileFormats.ASCII)
 					{
 						writer.WriteLine("{0}",reportString);
 					}
@@ -1745,7 +1744,7 @@ namespace ChromManager
 				}
 			}
 
-			if (fileFormat==GenericIOs.enum_FileFormats.Txt)
+			if (fileFormat==GenericIOs.enum_FileFormats.ASCII)
 			{
 				writer.Close();
 				stream.Close();
@@ -2115,7 +2114,7 @@ namespace ChromManager
 				{			    
 					this.detectorPointList_Conditioned[i].Response=
 						this.detectorPointList_Conditioned[i].Response 
-						- this. GetAutoZeroValue (this.detectorPointList_Conditioned[i].Time);
+						- this. GetAutoZeroValue (this.detectorPointList_Raw[i].Time);
 				}
 				// The tail is refreshed again because auto-zero changed the value it copies.
 				for (int i=endIndex-this.detectorCondition.SmoothingPoint+1;
@@ -2144,7 +2143,7 @@ namespace ChromManager
 				i++)
 			{			    
 				this.detectorPointList_Conditioned[i].Time=
-					this.detectorPointList_Conditioned[i].Time * this.detectorCondition.TimeScalling;
+					this.detectorPointList_Raw[i].Time * this.detectorCondition.TimeScalling;
 				this.detectorPointList_Conditioned[i].Response=
 					this.detectorPointList_Conditioned[i].Response * this.detectorCondition.ResponseScalling;
 
@@ -2155,14 +2154,17 @@ namespace ChromManager
 				this.detectorPointList_Conditioned[i].Response=
 					this.detectorPointList_Conditioned[i].Response + this.detectorCondition.ResponseOffSet;
 			}
-			// The tail response is copied again after scaling. Tail times are not shifted or
-			// scaled here.
+			// The tail response is copied again after scaling, and the tail times are shifted
+			// and scaled too. Times are taken from the raw points, so the next call, which
+			// recomputes the tail, does not scale them twice.
 			for (int i=endIndex-this.detectorCondition.SmoothingPoint+1;
 				i<this.detectorPointList_Conditioned.Count;
 				i++)
 			{
 				this.detectorPointList_Conditioned[i].Response=
 					this.detectorPointList_Conditioned[endIndex-this.detectorCondition.SmoothingPoint].Response;  
+				this.detectorPointList_Conditioned[i].Time=this.detectorPointList_Raw[i].Time
+					* this.detectorCondition.TimeScalling + this.detectorCondition.TimeOffSet/60;
 			}
 
 			// below is to deriving order_of_Derivations
@@ -2300,7 +2302,7 @@ namespace ChromManager
 			}
 
 			SampleRun sampleRun=(SampleRun)this.Get_ParentObject ("SampleRun");
-			if (sampleRun.displayMode ==SampleRun.enum_DisplayMode.Sample)
+			if (sampleRun.displayMode ==Used_Device.enum_DisplayMode.Generic)
 			{
 				displayedCurveList_Used.displayedTimeAxis.displayedBegin=displayedCurveList_Used.displayedTimeAxis.minimum;
     
@@ -2489,7 +2491,7 @@ namespace ChromManager
 			}
 
 			SampleRun sampleRun=(SampleRun)this.Get_ParentObject ("SampleRun");
-			if (sampleRun.displayMode ==SampleRun.enum_DisplayMode.Sample)
+			if (sampleRun.displayMode ==Used_Device.enum_DisplayMode.Generic)
 			{
 				displayedCurveList_Used.displayedTimeAxis.displayedBegin=displayedCurveList_Used.displayedTimeAxis.minimum;
     
@@ -2819,9 +2821,7 @@ namespace ChromManager
 					{						
 						this.pRCS.NoiseAmplititude=noiseAmplititude*this.pRCS.FactorAutoRead_NoiseAmplititude;
 						this.pRCS.NoiseFrequency=noiseFrequency*this.pRCS.FactorAutoRead_NoiseFrequency;
-						// The new BaseLineDrift is the measured drift multiplied by the existing
-						// pRCS.BaseLineDrift, not by a separate factor.
-						this.pRCS.BaseLineDrift=(float)(this.baseLineDrift*this.pRCS.BaseLineDrift);
+						this.pRCS.BaseLineDrift=(float)(this.baseLineDrift*this.pRCS.FactorAutoRead_BaseLineDrift);
 					}
 				}
 			}
@@ -2916,11 +2916,6 @@ namespace ChromManager
 		}
 		public int DO_PeakIdentification()
 		{
-			// The filtered count is taken once, before this pass. The peakList_CountLimit checks
-			// below compare against the count as it was at entry, not the count after peaks are
-			// added in this pass.
-			int peakList_Filtered_Count=this.peakList.GetPeakCount_Filtered ();
-
 			SampleRun sampleRun=(SampleRun)this.Get_ParentObject ("SampleRun");
 			Sample sample=(Sample)this.Get_ParentObject ("Sample");
 			Sequence sequence=(Sequence)this.Get_ParentObject ("Sequence");
@@ -3102,7 +3097,7 @@ namespace ChromManager
 						this.pendingPeak_PI.parent=this.peakList;
 						// Peaks past the count limit, and peaks of zero width (begin equals end),
 						// are dropped. The resume index still advances past them.
-						if (peakList_Filtered_Count< peakList_CountLimit
+						if (this.peakList.GetPeakCount_Filtered ()< peakList_CountLimit
 							&& this.pendingPeak_PI.indexInMatrix_End !=this.pendingPeak_PI.indexInMatrix_Begin)
 						{
 							// notIDCPI selects between Add and Add_Internal. The same event also
@@ -3128,7 +3123,7 @@ namespace ChromManager
 						if (this.newPeak_FixedTimeRange_Status==enum_newPeak_FixedTimeRange_Status.HaveToBeFinalized_IsProgressing_FixedTimeRange_pendingPeak_PI)
 						{
 							this.curPeak_PI.parent=this.peakList;
-							if (peakList_Filtered_Count< peakList_CountLimit
+							if (this.peakList.GetPeakCount_Filtered ()< peakList_CountLimit
 								&& this.curPeak_PI.indexInMatrix_End !=this.curPeak_PI.indexInMatrix_Begin)
 							{
 								if (this.notIDCPI.WaitOne (0,true))
@@ -3274,7 +3269,7 @@ namespace ChromManager
 								this.curPeak_PI.baseLineBeginResponse=this.detectorPointList_Conditioned[this.curPeak_PI.indexInMatrix_Begin].Response;
 
 								this.curPeak_PI.parent=this.peakList;
-								if (peakList_Filtered_Count< peakList_CountLimit
+								if (this.peakList.GetPeakCount_Filtered ()< peakList_CountLimit
 									&& this.curPeak_PI.indexInMatrix_End !=this.curPeak_PI.indexInMatrix_Begin)
 								{
 									if (this.notIDCPI.WaitOne (0,true))
@@ -3368,7 +3363,7 @@ namespace ChromManager
 									this.curPeak_PI.baseLineBeginResponse=this.pendingPeak_PI.baseLineEndResponse;
 								}
 								this.pendingPeak_PI.parent=this.peakList;
-								if (peakList_Filtered_Count< peakList_CountLimit
+								if (this.peakList.GetPeakCount_Filtered ()< peakList_CountLimit
 									&& this.pendingPeak_PI.indexInMatrix_End !=this.pendingPeak_PI.indexInMatrix_Begin)
 								{
 									if (this.notIDCPI.WaitOne (0,true))
@@ -3429,8 +3424,6 @@ namespace ChromManager
 		/// </summary>
 		public int Finallize_DO_PeakIdentification()
 		{
-			int peakList_Filtered_Count=this.peakList.GetPeakCount_Filtered ();
-
 			Sequence sequence=(Sequence)this.Get_ParentObject ("Sequence");
 			Sample sample=(Sample)this.Get_ParentObject ("Sample");
 			SampleRun sampleRun=(SampleRun)this.Get_ParentObject ("SampleRun");
@@ -3462,7 +3455,7 @@ namespace ChromManager
 					if (this.index_DetectorPoint_PI <this.detectorPointList_Conditioned.Count 
 						&& ((DetectorPoint)this.detectorPointList_Conditioned [this.index_DetectorPoint_PI]).time >= this.pRCS.maxPeakTime)
 					{this.pendingPeak_PI.indexInMatrix_End=this.index_DetectorPoint_PI-1;}
-					if (peakList_Filtered_Count< peakList_CountLimit
+					if (this.peakList.GetPeakCount_Filtered ()< peakList_CountLimit
 						&& this.pendingPeak_PI.indexInMatrix_End !=this.pendingPeak_PI.indexInMatrix_Begin)
 					{
 						if (this.notIDCPI.WaitOne (0,true))
@@ -3492,7 +3485,7 @@ namespace ChromManager
 					if (this.index_DetectorPoint_PI <this.detectorPointList_Conditioned.Count 
 						&& ((DetectorPoint)this.detectorPointList_Conditioned [this.index_DetectorPoint_PI]).time >= this.pRCS.maxPeakTime)
 					{this.curPeak_PI.indexInMatrix_End=this.index_DetectorPoint_PI-1;}
-					if (peakList_Filtered_Count< peakList_CountLimit
+					if (this.peakList.GetPeakCount_Filtered ()< peakList_CountLimit
 						&& this.curPeak_PI.indexInMatrix_End !=this.curPeak_PI.indexInMatrix_Begin)
 					{
 						if (this.notIDCPI.WaitOne (0,true))
@@ -3589,7 +3582,7 @@ namespace ChromManager
 					this.RemoveAllPeaks ();
 				}
 			}
-			else if (sequence.standards.usage==Standards.enum_Usage.Standard)
+			else if (sequence.standards.usage==Standards.enum_Usage.LCGC)
 			{
 				this.RemoveAllPeaks ();
 			}
@@ -4175,6 +4168,34 @@ namespace ChromManager
 					peak.CheckToSet_randomID_StdComponet (ref flag);
 				}
 			}
+		}
+		//
+		// Peak table of this run on a printed page: one row per filtered peak (within the list's index range
+		//   unless all peaks are displayed), one column per selected peak property
+		//
+		public void DrawPeakList_Filtered(DisplayedPeakPropertyList displayedPeakPropertyList, PictureBox pictureBox_ToDisplay, DisplayedObject displayedObject, Rectangle locationRectangle, Graphics gf, DetectorData.enum_PeakListViewFilters peakListViewFilters)
+		{
+			System.Collections.ArrayList columns = new System.Collections.ArrayList(), widths = new System.Collections.ArrayList(), headerLines = new System.Collections.ArrayList(), rows = new System.Collections.ArrayList();
+			displayedPeakPropertyList.GetSelectedColumns(columns, widths, headerLines);
+
+			PeakList peakList_Filtered = RetrievePeakList_peakList_Filtered(peakListViewFilters);
+			for (int j = 0; j < peakList_Filtered.Count; j++)
+			{
+				Peak peak = peakList_Filtered[j];
+				int index = peak.IndexInList_Filtered_FromAll_1_Based;
+				if (!displayedPeakPropertyList.displayAllPeaks && displayedPeakPropertyList.end_IndexInList_Filtered_FromAll_1_Based > 0
+					&& (index < displayedPeakPropertyList.begin_IndexInList_Filtered_FromAll_1_Based || index > displayedPeakPropertyList.end_IndexInList_Filtered_FromAll_1_Based))
+				{
+					continue;
+				}
+				string[] row = new string[columns.Count];
+				for (int i = 0; i < columns.Count; i++)
+				{
+					row[i] = peak.GetDisplayedPeakPropertyString((DisplayedPeakProperty)columns[i]);
+				}
+				rows.Add(row);
+			}
+			displayedPeakPropertyList.DrawTable(gf, locationRectangle, columns, widths, headerLines, rows);
 		}
 	}
 }

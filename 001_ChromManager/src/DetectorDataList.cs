@@ -5,7 +5,6 @@ using System.IO;
 using System.Runtime.Serialization;
 using System.Threading;
 using System.Windows.Forms;
-using ChromDLL;
 
 namespace ChromManager {
     /// <summary>
@@ -106,7 +105,7 @@ namespace ChromManager {
             tobeExclusivelyUsed.WaitOne();
             // Stops updates of the standard level form while peaks change; it is turned back on
             // after the loop.
-            if(sample.calculations_usage == Sample.enum_Calculations_Usage.StandardCurve) sequence.enabled_UpdateControls_StdLevelList_Form = false;
+            if(sample.calculations_usage == Calculations.enum_Usage.Standard) sequence.enabled_UpdateControls_StdLevelList_Form = false;
             int i;
             DetectorData detectorData;
             for(i = 0; i < this.Count; i++) {
@@ -118,7 +117,7 @@ namespace ChromManager {
                 detectorData.notIDCPI.Reset();
 
                 detectorData.displayedCurveList.SetAll_haveToFillGraphPathOfPeaks();
-                if(sample.calculations_usage == Sample.enum_Calculations_Usage.StandardCurve) {
+                if(sample.calculations_usage == Calculations.enum_Usage.Standard) {
                     // Curve updates are off while peaks are removed, then the curves referenced
                     // before removal are rebuilt once.
                     sequence.enabled_UpdateStandardCurve = false;
@@ -129,7 +128,7 @@ namespace ChromManager {
                     detectorData.RemoveAllPeaks();
 
                     sequence.enabled_UpdateStandardCurve = true;
-                    if(sequence.standards.usage == Standards.enum_Usage.IS)
+                    if(sequence.standards.usage == Standards.enum_Usage.LCGC)
                         detectorData.peakList.UpdateAllStandardCurve_Referenced(referencedStdComponetList);
                     else if(sequence.standards.usage == Standards.enum_Usage.GPC)
                         sequence.standards.UpdateStandardCurve_GPC();
@@ -175,9 +174,9 @@ namespace ChromManager {
 
             // Runs once after all members, so the calibration curves are rebuilt one time and not
             // per detector.
-            if(sample.calculations_usage == Sample.enum_Calculations_Usage.StandardCurve) {
+            if(sample.calculations_usage == Calculations.enum_Usage.Standard) {
                 sequence.enabled_UpdateControls_StdLevelList_Form = true;
-                if(sequence.standards.usage == Standards.enum_Usage.IS) sequence.standards.ClearTo_Update_caliCurveList();
+                if(sequence.standards.usage == Standards.enum_Usage.LCGC) sequence.standards.ClearTo_Update_caliCurveList();
                 else if(sequence.standards.usage == Standards.enum_Usage.GPC) sequence.standards.ClearTo_Update_caliCurveList_GPC();
 
                 if(sequence.sequence_Form.sequence_UserControl != null && sequence.sequence_Form.sequence_UserControl.caliCurves_UserControl != null) {

@@ -423,7 +423,7 @@ namespace ChromManager
             }
             else if (purpose == enum_Update_peakList_Filtered_Purposes.Add_PeakList_Filtered) {
                 if (peakList_Filtered.Contains(peak)) return;
-                if (peak.function == Peak.enum_Function.Not_To_Be_Searched) return;
+                if (peak.function == Peak.enum_SupportedFunctions.Original) return;
                 
                 gridControl_DetectorPeak.DataSource = null;
                 gridControl_DetectorPeak.RefreshDataSource();
@@ -435,7 +435,7 @@ namespace ChromManager
             }
             else if (purpose == enum_Update_peakList_Filtered_Purposes.Insert_PeakList_Filtered) {
                 if (peakList_Filtered.Contains(peak)) return;
-                if (peak.function == Peak.enum_Function.Not_To_Be_Searched) return;
+                if (peak.function == Peak.enum_SupportedFunctions.Original) return;
             
                 peakList_Filtered.Insert(index, peak);
                 gridControl_DetectorPeak.RefreshDataSource();
@@ -570,7 +570,7 @@ namespace ChromManager
                 }
                     
 
-                if (standards.usage == Standards.enum_Usage.Generic) {
+                if (standards.usage == Standards.enum_Usage.LCGC) {
                     if (sample.calculations_usage == Calculations.enum_Usage.Standard ||
                         sample.calculations_usage == Calculations.enum_Usage.Unknown) {
 
@@ -711,8 +711,9 @@ namespace ChromManager
                         PeakList peakList_temp_Assume_simply_as_groupType = 
                             sample.calculations.gPC_AveragedPeakListList[detectorData.IndexInList];
                         Peak peak_temp_For_Assume_StdComponet_MolecularLRemovedMarkers = 
-                                peakList_temp_Assume_simply_as_groupType.GetPeak_randomID(peak.randomID_StdComponet);
-                        peak_temp_For_Assume_StdComponet_MolecularLRemovedMarkers.Name = peak.name;
+                                peakList_temp_Assume_simply_as_groupType.GetPeak_randomID_StdComponet(peak.randomID_StdComponet);
+                        if (peak_temp_For_Assume_StdComponet_MolecularLRemovedMarkers != null)
+                            peak_temp_For_Assume_StdComponet_MolecularLRemovedMarkers.Name = peak.name;
                     }
                     if (detectorCurve_UserControl != null && detectorCurve_UserControl.Disposing == false) {
                         detectorCurve_UserControl.UpdatePeak(peak);
@@ -1044,7 +1045,7 @@ namespace ChromManager
             // The offered properties depend on the standards usage and, for GPC, on whether the
             // sample is a standard or an unknown. A GPC sample of any other kind gets the default
             // list unselected.
-            if (sequence.standards.usage == Standards.enum_Usage.Generic) {
+            if (sequence.standards.usage == Standards.enum_Usage.LCGC) {
                 displayedPeakPropertyList.UpdateDefaultList(PeakList.enum_Usage.Generic_All);
                 displayedPeakPropertyList.Select(PeakList.enum_Usage.Generic);
             }
@@ -1087,7 +1088,7 @@ namespace ChromManager
             DisplayedPeakPropertyList displayedPeakPropertyList = new DisplayedPeakPropertyList(null);
             displayedPeakPropertyList.sequenceForReference = sequence;
             displayedPeakPropertyList.mainForm = mainForm;
-            if (sequence.standards.usage == Standards.enum_Usage.Generic) {
+            if (sequence.standards.usage == Standards.enum_Usage.LCGC) {
                 displayedPeakPropertyList.UpdateDefaultList(PeakList.enum_Usage.Generic_All);
                 displayedPeakPropertyList.Select(PeakList.enum_Usage.Generic);
             }

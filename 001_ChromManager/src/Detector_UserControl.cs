@@ -8,8 +8,6 @@ using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 
 using DevExpress.XtraVerticalGrid;
-using DevExpress.XtraVerticalGrid.Rows;
-using DevExpress.XtraVerticalGrid.Events;
 
 using DevExpress.XtraBars.Docking;
 

@@ -29,7 +29,10 @@ namespace ChromManager
 		public int availableChannels_DI=2;
 		public int availableChannels_DO=3;
 
-		public enum enum_DeviceType{MP9401=0,MP640=1,MP411=2,AC6610P=3,PDaq55=4, MP401=5,Valrovel_Prep=10};
+		public enum enum_DeviceType{None=-1,MP9401=0,MP640=1,MP411=2,AC6610P=3,PDaq55=4, MP401=5,Valrovel_Prep=10,CEHVFamilyControl=11};
+		// An active (low) input is stored as 1 and marked changed, as the other models store it.
+		public enum enum_DIState{High=0,Low=1};
+		public enum enum_DI_Changed{UnChanged=0,Changed=1};
 		public enum_DeviceType deviceType=enum_DeviceType.MP9401;
 		public object subType=0;
 		/// <summary>

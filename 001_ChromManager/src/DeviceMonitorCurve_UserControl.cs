@@ -196,6 +196,12 @@ namespace ChromManager
 			daqUpdate_Delegate = new DaqUpdate_Delegate(On_DaqUpdate);
 
 			barButtonItem_InitialDisplayedRanges.Caption			= mainForm.phraseList["Initial displayed ranges"];
+
+			// The polling thread reads the device's channels and asks for redraws until the
+			// control is disposed.
+			deviceMonitor_Scheduler = new Thread(new ThreadStart(DeviceMonitor_Scheduler));
+			deviceMonitor_Scheduler.IsBackground = true;
+			deviceMonitor_Scheduler.Start();
 		}
 
 		private void DeviceMonitorCurve_UserControl_SizeChanged(object sender, System.EventArgs e)

@@ -9,16 +9,12 @@ using System.Runtime.Serialization;
 using System.Xml.Serialization;
 
 
-using NLF_DALib;
 
 using DevExpress.XtraEditors;
 using DevExpress.XtraBars;
 
 using DevExpress.XtraVerticalGrid;
-using DevExpress.XtraVerticalGrid.Events;
-using DevExpress.XtraVerticalGrid.Rows;
 using DevExpress.XtraEditors.Repository;
-using DevExpress.XtraEditors.ViewInfo;
 
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
@@ -26,15 +22,11 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 
-using DevExpress.Data.Helpers;
 using DevExpress.Data;
 
 using DevExpress.Utils;
 
-using Microsoft.DirectX.Direct3D;
-using Microsoft.DirectX;
 
-using DevExpress.XtraGrid.Views.Base.ViewInfo;
 
 using ChromManager;
 
@@ -397,6 +389,23 @@ namespace ChromManager
     private DisplayedTimeAxisList ownerList;
 
     /// <summary>
+    /// A new axis shows 0..10 min in black; its title is the phrase "time(min)".
+    /// </summary>
+    public DisplayedTimeAxis ( object parent ) : base ( parent )
+      {
+      this.axisColor = Color.Black;
+      this.minimum = 0;
+      this.maximum = 10;
+      this.displayedBegin = 0;
+      this.displayedEnd = 10;
+      this.axisText = "time(min)";
+      this.sourceObjectTypeName = "";
+      MainForm mainForm = (MainForm)this.Get_ParentObject("MainForm");
+      if ( mainForm != null )
+        this.axisText = mainForm.phraseList["time(min)"];
+      }
+
+    /// <summary>
     /// Each control is set to null after disposal, so this method can be called more than once.
     /// </summary>
     public void DisposeZommingAndScrollingControls()
@@ -437,7 +446,7 @@ namespace ChromManager
       )
       {
       DisplayedCurveList displayedCurveList = (DisplayedCurveList)this.Get_ParentObject("DisplayedCurveList");
-      DevicemonitorRun run = displayedCurveList.Get_SampleRun();
+      SampleRun run = displayedCurveList.Get_SampleRun();
 
       Pen pen = new Pen ( new SolidBrush ( Color.Black ), 1 );
 
@@ -728,12 +737,24 @@ namespace ChromManager
       gf.Clip = origin_clip;
       gf.Transform = origin_transform;
 
-      // The recent-range lists are created on the first successful draw, so
-      // BackToPreviuosDisplayedDataRanges needs a draw to have happened first.
+      // The recent-range lists are created on the first successful draw, and every draw keeps
+      // the current range, so BackToPreviuosDisplayedDataRanges can step back to the one before.
       if ( this.displayedBegin_RecentList == null )
         {
         this.displayedBegin_RecentList = new IndexedFloatValueList(null);
         this.displayedEnd_RecentList = new IndexedFloatValueList(null);
+        }
+      // Begin and end are kept as pairs (at most 5), a pair equal to the last one is not kept again.
+      int n_recent = this.displayedBegin_RecentList.Count;
+      if ( n_recent == 0 || this.displayedBegin_RecentList[n_recent-1].FloatValue != this.displayedBegin || this.displayedEnd_RecentList[n_recent-1].FloatValue != this.displayedEnd )
+        {
+        this.displayedBegin_RecentList.Add ( new IndexedFloatValue ( this.displayedBegin_RecentList, this.displayedBegin ) );
+        this.displayedEnd_RecentList.Add ( new IndexedFloatValue ( this.displayedEnd_RecentList, this.displayedEnd ) );
+        if ( n_recent + 1 > 5 )
+          {
+          this.displayedBegin_RecentList.RemoveAt(0);
+          this.displayedEnd_RecentList.RemoveAt(0);
+          }
         }
 
       return true;

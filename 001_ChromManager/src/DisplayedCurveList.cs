@@ -5,7 +5,6 @@ using System.IO;
 using System.Runtime.Serialization;
 using System.ComponentModel;
 using System.Windows.Forms;
-using DevExpress.XtraVerticalGrid.Rows;
 
 namespace ChromManager
 {
@@ -19,6 +18,20 @@ namespace ChromManager
         public DisplayedTimeAxis displayedTimeAxis;
 
         public System.Drawing.Font font;
+
+        /// <summary>
+        /// A new list has its time axis, a white background, the time axis and remarks shown and
+        /// a 9 pt label font.
+        /// </summary>
+        public DisplayedCurveList(object parent) : base(parent)
+        {
+            displayedTimeAxis = new DisplayedTimeAxis(this);
+            translateMatrix = new System.Drawing.Drawing2D.Matrix();
+            font = new System.Drawing.Font("Arial", 9, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 136);
+            backColor = System.Drawing.Color.White;
+            timeAxisDisplayed = true;
+            remarksDisplayed = true;
+        }//of public DisplayedCurveList(object parent)
 
         public float EqRunime_Cyclic
         {

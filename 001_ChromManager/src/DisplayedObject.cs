@@ -136,6 +136,38 @@ namespace ChromManager
       set{ ownerList = value;}
     }
 
+    /// <summary>
+    /// A new object refers to no other object (ids -1) and owns empty lists for every usage, so
+    /// DeSerialize and CopyFrom can fill whichever its usage needs.
+    /// </summary>
+    public DisplayedObject(object parent) : base(parent)
+    {
+      usage = enum_Usage.MultiLineRemark;
+      imageFileName = "";
+      remarks = new ArrayList();
+      selectedSamples = new ArrayList();
+      font = new Font("Arial", 10);
+      color = Color.Black;
+      backColor = Color.White;
+      displayedCurveList = new DisplayedCurveList(this);
+      displayedCurveList_CaliCurve = new CaliCurve.DisplayedCurveList(this);
+      displayedPeakPropertyList = new DisplayedPeakPropertyList(this);
+      pageIndexItemList = new PageIndexItemList(this);
+      combinedDisplayedObjectItemList = new CombinedDisplayedObjectItemList(this);
+      randomID_StdComponet_Sequence = -1;
+      randomID_DisplayedObject = -1;
+      randomID_Sample = -1;
+      randomID_DisplayedObject_Sample_CaliCurve = -1;
+      rectangleF_LocationRatio = new RectangleF(0.1f, 0.1f, 0.3f, 0.1f);
+    }
+
+    public DisplayedObject(DisplayedObjectList displayedObjectList, enum_Usage usage) : this((object)displayedObjectList)
+    {
+      this.usage = usage;
+      if (usage == enum_Usage.CombinedDisplayedObject)
+        CreateDefault_combinedDisplayedObjectItemList();
+    }
+
     public virtual void OnRecordChanged() 
     {
       if (OwnerList != null)
@@ -944,7 +976,7 @@ namespace ChromManager
         }
         else if(usage == enum_Usage.DisplayedCurveList_CaliData_PrintedPage)
         {
-          if (parentSequence.standards.usage == Standards.enum_Usage.ExternalStandard)
+          if (parentSequence.standards.usage == Standards.enum_Usage.LCGC)
           {
             CaliCurve.DetectorData changingDetectorData = null;
             if (randomID_DisplayedObject != -1)
@@ -1017,12 +1049,12 @@ namespace ChromManager
             {
               if (displayedPeakPropertyList.Count == 0)
               {
-                if (parentSequence.standards.usage == Standards.enum_Usage.ExternalStandard)
+                if (parentSequence.standards.usage == Standards.enum_Usage.LCGC)
                   displayedPeakPropertyList.UpdateDefaultList(ChromManager.PeakList.enum_Usage.Generic);
                 else if (parentSequence.standards.usage == Standards.enum_Usage.GPC)
                 {
                   Sample theSample = (Sample)Get_ParentObject("Sample");
-                  if (theSample.calculations_usage == Calculations.enum_Usage.Standard_GelPermeationChromatograph)
+                  if (theSample.calculations_usage == Calculations.enum_Usage.Standard)
                     displayedPeakPropertyList.UpdateDefaultList(ChromManager.PeakList.enum_Usage.Generic_GPC_Standard);
                   else if (theSample.calculations_usage == Calculations.enum_Usage.Unknown)
                     displayedPeakPropertyList.UpdateDefaultList(ChromManager.PeakList.enum_Usage.Generic_GPC_Unknown);

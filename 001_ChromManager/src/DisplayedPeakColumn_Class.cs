@@ -188,7 +188,7 @@ namespace ChromManager
 					arrayList.Add("Name");
 					arrayList.Add("GPC_Mp");
 				}
-				if (sequence.standards.gPCCaliType == Standards.enum_GPCCaliType.GPCCaliType_PolyStyrene)
+				if (sequence.standards.gPCCaliType == Standards.enum_GPCCaliType.GPCCaliType_PeakPosition)
 				{
 					arrayList.Add("GPC_Mp");
 					arrayList.Add("GPC_Mw");

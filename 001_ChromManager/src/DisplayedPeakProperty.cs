@@ -47,6 +47,25 @@ namespace ChromManager
 				ownerList.OnRecordChanged(new ListChangedEventArgs(ListChangedType.ItemChanged, ownerList.IndexOf(this)));
 		}
 
+		public DisplayedPeakProperty(object parent) : base(parent)
+		{
+			propertyName = "";
+			caption = "";
+			font = new Font("Arial", 9);
+			color = Color.Black;
+			backColor = Color.White;
+		}
+		/// <summary>
+		/// A column for the named peak property, with that property's default width, digits and
+		/// the property name as caption.
+		/// </summary>
+		public DisplayedPeakProperty(object parent, string propertyName) : this(parent)
+		{
+			this.propertyName = propertyName;
+			caption = propertyName;
+			SetDefaultMemberValues();
+		}
+
 		//private routines
 		public void SetDefaultMemberValues()
 		{

@@ -7,14 +7,6 @@ namespace ChromManager
 	using System.Windows.Forms;
 	using System.Reflection.Emit;
 	using System.Drawing.Drawing2D;
-    using DevExpress.XtraGrid.Design;
-    using DevExpress.XtraBars.Customization;
-    using DevExpress.Utils.Win.Hook;
-    using ChromDatabase;
-    using ChromPeaks;
-    using ChromDisplayUtil;
-    using Microsoft.DirectX.Direct3D;
-    using Microsoft.DirectX;
 
     /// <summary>
     /// Dialog that edits one DisplayedPeakProperty in place: width, fraction digits, caption, font

@@ -58,6 +58,15 @@ namespace ChromManager
 		public  enum_MouseStatus		mouseStatus;
 
 		public  DisplayedPeakProperty   displayedPeakProperty_Moving;
+
+        /// <summary>
+        /// The main form is taken from the parent chain, so captions can be looked up.
+        /// </summary>
+        public DisplayedPeakPropertyList(object parent) : base(parent)
+        {
+            mainForm = (MainForm)Get_ParentObject("MainForm");
+            mouseStatus = enum_MouseStatus.Pointer;
+        }
 		/// <summary>
 		/// This is the outline last drawn for the header being dragged. It is valid only while the
 		/// flag below is true, and On_MouseUp uses it to decide the new order or width.
@@ -80,9 +89,9 @@ namespace ChromManager
             // standards give columns that depend on the sample's calculation mode.
             if (displayedObject.usage == DisplayedObject.enum_Usage.DetectorPeak_PrintedPage)
             {
-                if (sequence.standards.usage == Standards.enum_Usage.SingleComponent)
+                if (sequence.standards.usage == Standards.enum_Usage.LCGC)
                 {
-                    if (displayedObject.usage_DetectorPeak_PrintedPage == DisplayedObject.enum_Usage_DetectorPeak_PrintedPage.OneSample)
+                    if (displayedObject.usage_DetectorPeak_PrintedPage == DisplayedObject.enum_Usage_DetectorPeak_PrintedPage.Generic)
                     {
                         usage = PeakList.enum_Usage.Generic;
                     }
@@ -279,7 +288,7 @@ namespace ChromManager
                 strs.Add("Time");
                 // The GPC molecular-weight columns depend on the calibration type. Universal
                 // calibration adds the Mv and intrinsic viscosity related columns.
-                if (sequence.standards.gPCCaliType == Standards.enum_GPCCaliType.GPCCaliType_Pscs)
+                if (sequence.standards.gPCCaliType == Standards.enum_GPCCaliType.GPCCaliType_PeakPosition)
                 {
                     strs.Add("GPC_Mp");
                     strs.Add("GPC_Mw");
@@ -371,7 +380,7 @@ namespace ChromManager
                     sequence = this.sequenceForReference;
                 }
                 // With no sequence available, the single-component defaults are used.
-                if (sequence == null || sequence.standards.usage == Standards.enum_Usage.SingleComponent)
+                if (sequence == null || sequence.standards.usage == Standards.enum_Usage.LCGC)
                 {
                     if ((displayedPeakProperty = this["IndexInList_Filtered_FromAll_1_Based"]) != null)
                     {
@@ -432,7 +441,7 @@ namespace ChromManager
 
                     // For the Pscs calibration type this branch also selects the Mz and Mv
                     // columns. The Universal type adds nothing beyond Mn here.
-                    if (sequence.standards.gPCCaliType == Standards.enum_GPCCaliType.GPCCaliType_Pscs)
+                    if (sequence.standards.gPCCaliType == Standards.enum_GPCCaliType.GPCCaliType_PeakPosition)
                     {
                         if ((displayedPeakProperty = this["GPC_Mz"]) != null)
                         {
@@ -550,7 +559,7 @@ namespace ChromManager
                     displayedPeakProperty.selected = true;
                 }
 
-                if (sequence.standards.gPCCaliType == Standards.enum_GPCCaliType.GPCCaliType_Pscs)
+                if (sequence.standards.gPCCaliType == Standards.enum_GPCCaliType.GPCCaliType_PeakPosition)
                 {
                     if ((displayedPeakProperty = this["GPC_Mp"]) != null)
                     {
@@ -865,7 +874,7 @@ namespace ChromManager
                 // Unlike the other branches, this one has no fallback to the reference sequence,
                 // so it needs the list to be attached under a sequence.
                 Sequence sequence = (Sequence)Get_ParentObject("Sequence");
-                if (sequence.standards.usage == Standards.enum_Usage.SingleComponent)
+                if (sequence.standards.usage == Standards.enum_Usage.LCGC)
                 {
                     DisplayedPeakProperty displayedPeakProperty;
 
@@ -929,7 +938,7 @@ namespace ChromManager
                     sequence = this.sequenceForReference;
                 }
 
-                if (sequence == null || sequence.standards.usage == Standards.enum_Usage.SingleComponent)
+                if (sequence == null || sequence.standards.usage == Standards.enum_Usage.LCGC)
                 {
                     DisplayedPeakProperty displayedPeakProperty;
 
@@ -1045,7 +1054,7 @@ namespace ChromManager
 
                     // The last GPC column depends on the calibration type: Mz for Pscs, Mv for
                     // Universal.
-                    if (sequence.standards.gPCCaliType == Standards.enum_GPCCaliType.GPCCaliType_Pscs)
+                    if (sequence.standards.gPCCaliType == Standards.enum_GPCCaliType.GPCCaliType_PeakPosition)
                     {
                         displayedPeakProperty = new DisplayedPeakProperty(this, "GPC_Mz");
                         displayedPeakProperty.locationRatio_Width = 0.1f;
@@ -1157,7 +1166,7 @@ namespace ChromManager
 
                 // Pscs gets four columns of 0.175 (total 0.05 + 0.1 + 0.15 + 0.7 = 1.0). Universal
                 // gets four columns of 0.05625 (total 0.525).
-                if (sequence.standards.gPCCaliType == Standards.enum_GPCCaliType.GPCCaliType_Pscs)
+                if (sequence.standards.gPCCaliType == Standards.enum_GPCCaliType.GPCCaliType_PeakPosition)
                 {
                     displayedPeakProperty = new DisplayedPeakProperty(this, "GPC_Mp");
                     displayedPeakProperty.locationRatio_Width = 0.175f;

@@ -324,7 +324,7 @@ namespace ChromManager
 			// names only the channel.
 			if(displayedObject.usage==DisplayedObject.enum_Usage.DetectorPeak_PrintedPage)
 			{
-               if(displayedObject.usage_DetectorPeak_PrintedPage==DisplayedObject.enum_Usage_DetectorPeak_PrintedPage.CurrentData)
+               if(displayedObject.usage_DetectorPeak_PrintedPage==DisplayedObject.enum_Usage_DetectorPeak_PrintedPage.Generic)
 			   {
 				   DetectorData	detectorData=null;
 
@@ -368,7 +368,7 @@ namespace ChromManager
 			else if(displayedObject.usage==DisplayedObject.enum_Usage.DetectorPeak_SelectedSamples_PrintedPage)
 			{
 				StdComponet stdComponet=null;
-				if(sequence.standards.usage==Standards.enum_Usage.CaliCurve)
+				if(sequence.standards.usage==Standards.enum_Usage.LCGC)
 				{
 			        stdComponet=sequence.standards.Get_StdComponet_randomID_StdComponet(displayedObject.randomID_StdComponet_Sequence);
 					// DisplayedChannel_CaliCurve is shown plus one, so the title gives a 1-based
@@ -698,7 +698,7 @@ namespace ChromManager
 				genericListForMultiSelectionForm.usage=GenericListForMultiSelectionForm.enum_Usage.SelectedSamples;
 				Step_ProSimpList existingSamples=null;
 
-				if(sequence.standards.usage==Standards.enum_Usage.CaliCurve)
+				if(sequence.standards.usage==Standards.enum_Usage.LCGC)
 				{
 					existingSamples=sequence.stepList.GetExistingSamples_Step_ProSimp();
 					genericListForMultiSelectionForm.dataSource=existingSamples;

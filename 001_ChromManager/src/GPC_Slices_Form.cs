@@ -5,11 +5,9 @@ using System.Windows.Forms;
 
 using DevExpress.XtraBars;
 using DevExpress.Utils;
-using DevExpress.Utils.Win;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Columns;
-using DevExpress.XtraGrid.Views.Card.ViewInfo;
 using DevExpress.XtraVerticalGrid;
 
 namespace ChromManager

@@ -560,7 +560,7 @@ namespace ChromManager
                 detectorData.On_DaqUpdate(detectorData, -1, -1);
 
                 if (sampleRun.sampleRun_Form_Load.WaitOne(0, true) && detectorData.detectorPeak_UserControl != null && !detectorData.detectorPeak_UserControl.Disposing)
-                    detectorData.detectorPeak_UserControl.BeginInvoke(detectorData.detectorPeak_UserControl.update_peakList_Filtered_Delegate, new Object[] { DetectorPeak_UserControl.enum_Update_peakList_Filtered_Purposes.Clear_PeakList_Filtered, false, -1 });
+                    detectorData.detectorPeak_UserControl.BeginInvoke(detectorData.detectorPeak_UserControl.update_peakList_Filtered_Delegate, new Object[] { DetectorPeak_UserControl.enum_Update_peakList_Filtered_Purposes.Clear_PeakList_Filtered, null, -1 });
 
                 detectorData.toUse_DO_PeakIdentificationProcess.WaitOne();
 
@@ -961,7 +961,7 @@ namespace ChromManager
                     {
                         if ((DateTime.Now - runDateTime).TotalSeconds > 5 && detectorDataList[0].detectorPointList_Raw.Count > 5)
                         {
-                            if (!sampleRun.inReplayDemo.WaitOne(0, true) && sampleRun.displayMode == SampleRun.enum_DisplayMode.RealTime)
+                            if (!sampleRun.inReplayDemo.WaitOne(0, true) && sampleRun.displayMode == Used_Device.enum_DisplayMode.Generic)
                             {
                                 First_AutoZero_AllDetectorData();
                                 scanningTime_Begin = detectorDataList[0].detectorPointList_Raw[detectorDataList[0].detectorPointList_Raw.Count - 1].Time - 5f / 60;

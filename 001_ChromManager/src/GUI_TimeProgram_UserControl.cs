@@ -9,13 +9,7 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
-using DevExpress.XtraGrid.Views.Layout;
 using DevExpress.XtraVerticalGrid;
-using Microsoft.DirectX.Direct3D;
-using PCI_Common;
-using ChromPumpControl;
-using ChromDetectControl;
-using ChromCEHVControl;
 using Microsoft.Win32;
 
 namespace ChromManager {

@@ -130,6 +130,19 @@ namespace ChromManager
 		/// the rectangle. Near minFontHeight+2 it returns without measuring, so the result can
 		/// overflow.
 		/// </summary>
+		public enum enum_RegardedStringLength_For_RezingFont {Full, Half}
+
+		/// <summary>
+		/// With Half, only half of the string's length has to fit the rectangle's width, so the
+		/// font may be larger than the full string would allow.
+		/// </summary>
+		public static Font GetFont(Graphics gf, Rectangle rectangle, string drawedString, enum_RegardedStringLength_For_RezingFont regardedStringLength, Font referencedFont)
+		{
+			if(regardedStringLength == enum_RegardedStringLength_For_RezingFont.Half)
+				rectangle = new Rectangle(rectangle.Left, rectangle.Top, rectangle.Width * 2, rectangle.Height);
+			return GetFont(gf, rectangle, drawedString, 0, referencedFont);
+		}
+
 		public static Font GetFont(Graphics gf, Rectangle rectangle, string drawedString, int minFontHeight, Font referencedFont)
 		{
 			// Multiplying by 10/10 leaves the size unchanged; the allowed area is the whole
@@ -483,6 +496,198 @@ namespace ChromManager
 
 				displayedTimeAxis.simpleButton_ZoomOut.Size = displayedTimeAxis.simpleButton_ZoomIn.Size; 
 			}
+		}
+
+		/// <summary>
+		/// Layout of a detector curve list in a sample run's picture box, a printed page object or a
+		/// thumbnail: axis strips of the shown axes left and right, the plot area between them and
+		/// the time-axis strip below (when shown), starting topStartsFrom pixels down the
+		/// rectangle; topStartsFrom returns the bottom of the laid-out area. With a tag, each shown
+		/// axis gets its scroll bar, position tip and zoom buttons on the tag's picture box. Returns
+		/// false when the rectangle or the time range leaves nothing to lay out.
+		/// </summary>
+		public static bool ReArrangeLayOut_DisplayedCurveList(ref int topStartsFrom, DisplayedCurveList displayedCurveList,
+			PictureBox_DetectorCurve_Tag pictureBox_DetectorCurve_Tag, PictureBox pictureBox_ToDisplay, Graphics gf,
+			DisplayedObject displayedObject, Rectangle providedRectangle, DetectorData detectorData)
+		{
+			DisplayedCurveList usedDisplayedCurveList = displayedCurveList != null ? displayedCurveList : detectorData.displayedCurveList;
+			DisplayedTimeAxis displayedTimeAxis = usedDisplayedCurveList.displayedTimeAxis;
+			providedRectangle = new Rectangle(providedRectangle.Left, providedRectangle.Top + topStartsFrom, providedRectangle.Width, providedRectangle.Height - topStartsFrom);
+			if(providedRectangle.Width < 20 || providedRectangle.Height < 20 || !(displayedTimeAxis.displayedEnd > displayedTimeAxis.displayedBegin))
+				return false;
+			MainForm mainForm = (MainForm)detectorData.Get_ParentObject("MainForm");
+			PictureBox host = pictureBox_DetectorCurve_Tag != null ? pictureBox_DetectorCurve_Tag.pictureBox_DetectorCurve : null;
+
+			// Strip widths as for the device monitor: a tenth of the width, at most 40, shrunk
+			// until all strips take at most a fifth of the width, but not below 18.
+			int actuallyDisplayedAxisesCount = usedDisplayedCurveList.DisplayedAxisesCount;
+			int width = providedRectangle.Width / 10;
+			if(width > 40)
+				width = 40;
+			while(actuallyDisplayedAxisesCount * width > providedRectangle.Width / 5 && width > 18)
+				width = width * 9 / 10;
+			if(width < 18)
+				width = 18;
+			int scrBarHeight = usedDisplayedCurveList.TimeAxisDisplayed ? width : 0;
+
+			int start_leftHorPosition = 0;
+			int start_rightHorPosition = 0;
+			Rectangle locatedRectangle;
+			for(int index = 0; index < usedDisplayedCurveList.Count; index ++)
+			{
+				DisplayedCurve displayedCurve = usedDisplayedCurveList[index];
+				displayedCurve.pictureBox_DetectorCurve_Tag = pictureBox_DetectorCurve_Tag;
+				if(! displayedCurve.CurveDisplayed || ! displayedCurve.AxisDisplayed)
+				{
+					displayedCurve.DisposeZommingAndScrollingControls();
+					continue;
+				}
+				if(displayedCurve.AxisLocatedLeft)
+				{
+					locatedRectangle = new Rectangle(providedRectangle.Left + start_leftHorPosition, providedRectangle.Top, width, providedRectangle.Height - scrBarHeight);
+					start_leftHorPosition += width;
+				}
+				else
+				{
+					locatedRectangle = new Rectangle(providedRectangle.Right - start_rightHorPosition - width, providedRectangle.Top, width, providedRectangle.Height - scrBarHeight);
+					start_rightHorPosition += width;
+				}
+				displayedCurve.locatedRectangle = locatedRectangle;
+				displayedCurve.translateMatrix = new Matrix();
+				displayedCurve.translateMatrix.Translate(locatedRectangle.Left, locatedRectangle.Top);
+				displayedCurve.UpdateMappingData();
+				if(host == null)
+					continue;
+
+				// The curve's controls take the half of the strip away from its ruler.
+				int controlsLeft = displayedCurve.AxisLocatedLeft ? locatedRectangle.Left + 1 : locatedRectangle.Left + locatedRectangle.Width / 2 + 1;
+				if(displayedCurve.vScrollBar == null)
+				{
+					displayedCurve.vScrollBar = new VScrollBar();
+					host.Controls.Add(displayedCurve.vScrollBar);
+					displayedCurve.vScrollBar.Scroll += new ScrollEventHandler(displayedCurve.vScrollBar_Scroll);
+				}
+				displayedCurve.vScrollBar.Location = new Point(controlsLeft, locatedRectangle.Bottom - locatedRectangle.Height / 5);
+				displayedCurve.vScrollBar.Size = new Size(locatedRectangle.Width / 2 - 2, locatedRectangle.Height / 5);
+				if(! displayedCurve.SetData_vScrollBar())
+					displayedCurve.SetData_vScrollBar();
+				if(displayedCurve.pictureBox_Slider == null)
+				{
+					displayedCurve.pictureBox_Slider = new PictureBox();
+					host.Controls.Add(displayedCurve.pictureBox_Slider);
+					displayedCurve.pictureBox_Slider.BackColor = Color.LightYellow;
+					displayedCurve.pictureBox_Slider.Visible = false;
+				}
+				displayedCurve.pictureBox_Slider_Font = GetFont(gf, new Rectangle(0, 0, 1000, locatedRectangle.Width / 2 - 1), "TestStr", 2, null);
+				if(displayedCurve.simpleButton_ZoomIn == null)
+				{
+					displayedCurve.simpleButton_ZoomIn = new DevExpress.XtraEditors.SimpleButton();
+					displayedCurve.simpleButton_ZoomIn.Image = ZoomImage(mainForm, "CEO_ZoomIn.bmp");
+					host.Controls.Add(displayedCurve.simpleButton_ZoomIn);
+					displayedCurve.simpleButton_ZoomIn.Click += new EventHandler(displayedCurve.simpleButton_ZoomIn_Click);
+				}
+				int buttonSide = Math.Min(locatedRectangle.Width / 2 - 2, locatedRectangle.Height / 10);
+				displayedCurve.simpleButton_ZoomIn.Location = new Point(controlsLeft, locatedRectangle.Top);
+				displayedCurve.simpleButton_ZoomIn.Size = new Size(buttonSide, buttonSide);
+				if(displayedCurve.simpleButton_ZoomOut == null)
+				{
+					displayedCurve.simpleButton_ZoomOut = new DevExpress.XtraEditors.SimpleButton();
+					displayedCurve.simpleButton_ZoomOut.Image = ZoomImage(mainForm, "CEO_ZoomOut.bmp");
+					host.Controls.Add(displayedCurve.simpleButton_ZoomOut);
+					displayedCurve.simpleButton_ZoomOut.Click += new EventHandler(displayedCurve.simpleButton_ZoomOut_Click);
+				}
+				displayedCurve.simpleButton_ZoomOut.Location = new Point(controlsLeft, locatedRectangle.Top + buttonSide);
+				displayedCurve.simpleButton_ZoomOut.Size = new Size(buttonSide, buttonSide);
+			}
+
+			locatedRectangle = new Rectangle(providedRectangle.Left + start_leftHorPosition, providedRectangle.Top,
+				providedRectangle.Width - start_leftHorPosition - start_rightHorPosition, providedRectangle.Height - scrBarHeight);
+			usedDisplayedCurveList.locatedRectangle = locatedRectangle;
+			usedDisplayedCurveList.translateMatrix = new Matrix();
+			usedDisplayedCurveList.translateMatrix.Translate(locatedRectangle.Left, locatedRectangle.Top);
+
+			locatedRectangle = new Rectangle(locatedRectangle.Left, providedRectangle.Bottom - scrBarHeight, locatedRectangle.Width, scrBarHeight);
+			displayedTimeAxis.locatedRectangle = locatedRectangle;
+			displayedTimeAxis.translateMatrix = new Matrix();
+			displayedTimeAxis.translateMatrix.Translate(locatedRectangle.Left, locatedRectangle.Top);
+			displayedTimeAxis.pictureBox_DetectorCurve_Tag = pictureBox_DetectorCurve_Tag;
+			displayedTimeAxis.UpdateMappingData();
+			topStartsFrom = providedRectangle.Bottom;
+
+			if(host == null || ! usedDisplayedCurveList.TimeAxisDisplayed)
+			{
+				if(host != null)
+					displayedTimeAxis.DisposeZommingAndScrollingControls();
+				return true;
+			}
+			// The time axis gets its scroll bar in the right tenth of the lower half of its strip
+			// and its zoom buttons at the left of that half.
+			if(displayedTimeAxis.hScrollBar == null)
+			{
+				displayedTimeAxis.hScrollBar = new HScrollBar();
+				host.Controls.Add(displayedTimeAxis.hScrollBar);
+				displayedTimeAxis.hScrollBar.Scroll += new ScrollEventHandler(displayedTimeAxis.hScrollBar_Scroll);
+			}
+			displayedTimeAxis.hScrollBar.Location = new Point(locatedRectangle.Right - locatedRectangle.Width / 10, locatedRectangle.Top + locatedRectangle.Height / 2 + 1);
+			displayedTimeAxis.hScrollBar.Size = new Size(locatedRectangle.Width / 10, locatedRectangle.Height / 2 - 2);
+			if(! displayedTimeAxis.SetData_hScrollBar())
+				if(! displayedTimeAxis.SetData_hScrollBar())
+					displayedTimeAxis.SetData_hScrollBar();
+			displayedTimeAxis.UpdateMappingData();
+			if(displayedTimeAxis.pictureBox_Slider == null)
+			{
+				displayedTimeAxis.pictureBox_Slider = new PictureBox();
+				host.Controls.Add(displayedTimeAxis.pictureBox_Slider);
+				displayedTimeAxis.pictureBox_Slider.BackColor = Color.LightYellow;
+				displayedTimeAxis.pictureBox_Slider.Visible = false;
+			}
+			displayedTimeAxis.pictureBox_Slider_Font = GetFont(gf, new Rectangle(0, 0, 1000, locatedRectangle.Height / 2 - 1), "TestStr", 2, null);
+			int side = locatedRectangle.Height / 2 - 2;
+			if(displayedTimeAxis.simpleButton_ZoomIn == null)
+			{
+				displayedTimeAxis.simpleButton_ZoomIn = new DevExpress.XtraEditors.SimpleButton();
+				displayedTimeAxis.simpleButton_ZoomIn.Image = ZoomImage(mainForm, "CEO_ZoomIn.bmp");
+				host.Controls.Add(displayedTimeAxis.simpleButton_ZoomIn);
+				displayedTimeAxis.simpleButton_ZoomIn.Click += new EventHandler(displayedTimeAxis.simpleButton_ZoomIn_Click);
+			}
+			displayedTimeAxis.simpleButton_ZoomIn.Location = new Point(locatedRectangle.Left, locatedRectangle.Top + locatedRectangle.Height / 2 + 1);
+			displayedTimeAxis.simpleButton_ZoomIn.Size = new Size(side, side);
+			if(displayedTimeAxis.simpleButton_ZoomOut == null)
+			{
+				displayedTimeAxis.simpleButton_ZoomOut = new DevExpress.XtraEditors.SimpleButton();
+				displayedTimeAxis.simpleButton_ZoomOut.Image = ZoomImage(mainForm, "CEO_ZoomOut.bmp");
+				host.Controls.Add(displayedTimeAxis.simpleButton_ZoomOut);
+				displayedTimeAxis.simpleButton_ZoomOut.Click += new EventHandler(displayedTimeAxis.simpleButton_ZoomOut_Click);
+			}
+			displayedTimeAxis.simpleButton_ZoomOut.Location = new Point(locatedRectangle.Left + side, locatedRectangle.Top + locatedRectangle.Height / 2 + 1);
+			displayedTimeAxis.simpleButton_ZoomOut.Size = new Size(side, side);
+			return true;
+		}
+
+		static Image ZoomImage(MainForm mainForm, string imageFileName)
+		{
+			if(mainForm == null)
+				return null;
+			return MainForm.Image_FromFile(mainForm.systemDirectory + @"\Images\" + imageFileName);
+		}
+
+		/// <summary>
+		/// Scales every shown curve axis and the time axis by the factor (0.5 halves the ranges,
+		/// 2 triples them), under the detector list's mutex.
+		/// </summary>
+		public static void ExpandDisplayedDataRanges(PictureBox_DetectorCurve_Tag pictureBox_DetectorCurve_Tag, float factor)
+		{
+			DetectorData detectorData = pictureBox_DetectorCurve_Tag.detectorData;
+			DetectorDataList detectorDataList = (DetectorDataList)detectorData.parent;
+			detectorDataList.tobeExclusivelyUsed.WaitOne();
+			for(int index = 0; index < detectorData.displayedCurveList.Count; index ++)
+			{
+				DisplayedCurve displayedCurve = detectorData.displayedCurveList[index];
+				if(displayedCurve.CurveDisplayed && displayedCurve.AxisDisplayed)
+					displayedCurve.ExpandDisplayedDataRange(factor);
+			}
+			detectorData.displayedCurveList.displayedTimeAxis.ExpandDisplayedDataRange(factor);
+			detectorDataList.tobeExclusivelyUsed.ReleaseMutex();
 		}
 
 

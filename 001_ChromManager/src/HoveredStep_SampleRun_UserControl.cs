@@ -1,37 +1,11 @@
 namespace ChromManager {
-	using Crownwood.Magic.Common;
-	using Crownwood.Magic.Controls;
-	using Crownwood.Magic.Docking;
 	
-	using DAQ.TrinityUSB;
-	using DAQ.Analog;
-	using DAQ.TrinityUSB.QCamera;
-	using DAQ.HAL;
-	using DAQ.Environment;
-	using DAQ.HAL;
-	using DAQ.Pump;
-	using DAQ.Pump.Pharmacia;
-	using DAQ.Pump.Shimadzu;
-	using DAQ.Pump.BrineLioUSB4000;
-	using DAQ.Detector;
-	using DAQ.Detector.AVIV;
-	using DAQ.Detector.FLD;
-	using DAQ.TransferElement;
-	using TraceAnalyzer;
-	using UvsChartFormat.Base;
-	using UvsScan;
 	using System;
-	using Parameters;
 	using System.Drawing;
 	using System.ComponentModel;
 	using System.Windows.Forms;
-	using Utility;
 	using System.Runtime.Serialization.Formatters.Binary;
-	using ZedGraph;
 	using System.Xml.Serialization;
-	using DAQ.Pump.JalmeFenNet;
-	using ECT;
-	using ECT.ParticleTransport;
 	using DevExpress.XtraBars;
 	/// <summary>
 	/// Docked host for the hovered-run chart. It owns the bar manager used by the chart's

@@ -86,7 +86,7 @@ namespace ChromManager
         public void UpdateControls(bool askedToRefreshAll)
         {
             Step step = sequence_UserControl.pictureBox_SamplePlate_Tag.HoveredStep;
-            if (step != null && step.function == Step.Function.RUN && step.Exist)
+            if (step != null && step.function == Step.enum_SupportedFunctions.Sample && step.Exist)
             {
                 this.sample = (Sample)step;
             }

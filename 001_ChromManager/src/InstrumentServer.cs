@@ -84,7 +84,8 @@ namespace ChromManager
 
             this.DeviceListPath = deviceListPath;
 
-            Used_DeviceList used_DeviceList = SearchAvailableDevice();
+            // The configuration saved by System > Configure Local Instrument Devices, else the boards found.
+            Used_DeviceList used_DeviceList = File.Exists(deviceListPath + "\\LocalInstrumentDevices.bin") ? Remotings.Load_LocalInstrumentDevices(deviceListPath) : SearchAvailableDevice();
 
 			for(int i = 0; i < used_DeviceList.Count; i ++)
 			{

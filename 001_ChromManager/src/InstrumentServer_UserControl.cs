@@ -7,8 +7,6 @@ using System.Drawing.Drawing2D;
 using System.Threading;
 
 using DevExpress.XtraBars;
-using Microsoft.DirectX;
-using Microsoft.DirectX.Direct3D;
 
 namespace ChromManager
 {

@@ -445,13 +445,13 @@ namespace ChromManager
 					// WaitedTriggerCallBack treats any Changed entry as the trigger.
 					if(di[i] == 0)
 					{
-						rawDataBufferList[i].diAr[ rawDataBufferList[i].NextIndexToUpdated_Di ] = Device.enum_DIState.Low;		
-						rawDataBufferList[i].diAr_Changed[ rawDataBufferList[i].NextIndexToUpdated_Di ] = Device.enum_DI_Changed.Changed;	
+						rawDataBufferList[i].diAr[ rawDataBufferList[i].NextIndexToUpdated_Di ] = (int)Device.enum_DIState.Low;		
+						rawDataBufferList[i].diAr_Changed[ rawDataBufferList[i].NextIndexToUpdated_Di ] = (int)Device.enum_DI_Changed.Changed;	
 					}
 					else
 					{
-						rawDataBufferList[i].diAr[ rawDataBufferList[i].NextIndexToUpdated_Di ] = Device.enum_DIState.High;
-						rawDataBufferList[i].diAr_Changed[ rawDataBufferList[i].NextIndexToUpdated_Di ] = Device.enum_DI_Changed.UnChanged;	
+						rawDataBufferList[i].diAr[ rawDataBufferList[i].NextIndexToUpdated_Di ] = (int)Device.enum_DIState.High;
+						rawDataBufferList[i].diAr_Changed[ rawDataBufferList[i].NextIndexToUpdated_Di ] = (int)Device.enum_DI_Changed.UnChanged;	
 					}
 					rawDataBufferList[i].IndexLatestUpdated_Di = rawDataBufferList[i].NextIndexToUpdated_Di;
 					rawDataBufferList[i].dateTimeLatestUpdated_Di = System.DateTime.Now;

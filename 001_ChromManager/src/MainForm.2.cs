@@ -7,27 +7,18 @@ using System.Runtime.InteropServices;
 using System.Reflection;
 using System.Drawing.Drawing2D;
 using System.ServiceProcess;
-using System.Configuration.Install;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Http;
 
-using DevExpress.XtraTab;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.Data;
 using DevExpress.Utils;
-using DevExpress.XtraGrid.Views;
 
 using DevExpress.XtraBars.Docking;
-using DevExpress.Utils.Win;
 
-using ChangeTitleBar;
-using ChromatogramViewingModule;
-using ChromatogramBinarizationModule;
-using ChromatogramCurveFittingModule;
-using ChromMap;
 
 using System.Collections.Generic;
 

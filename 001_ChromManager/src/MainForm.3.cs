@@ -9,16 +9,11 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Security.Principal;
 using System.ServiceProcess;
 using System.Windows.Forms;
-using DevExpress.LookAndFeel;
-using DevExpress.Skins;
-using DevExpress.UserSkins;
 using DevExpress.Utils;
 using DevExpress.XtraBars.Docking;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Columns;
-using System.Configuration.Install;
-using ReportFontTest;
 using Microsoft.Win32;
 using System.Threading;
 
@@ -84,6 +79,9 @@ namespace ChromManager
         [STAThread]
         private static void Main()
         {
+            // The UI thread calls the local instrument server over .NET Remoting (HTTP); under Mono the request waits on a
+            // continuation that a WinForms synchronization context would queue to this blocked thread, so none is installed.
+            WindowsFormsSynchronizationContext.AutoInstall = false;
             Application.Run(new MainForm());
         }
 
@@ -434,6 +432,7 @@ namespace ChromManager
             else
             {
                 MessageBox.Show(this, phraseList["One or more objects can not be correctly loaded"], phraseList["File loading error(s)"]);
+                if (localInstrumentServer != null) localInstrumentServer.Remove_OpenedSequence(specifiedPath);
                 return null;
             }
 
@@ -639,23 +638,8 @@ namespace ChromManager
             }
             //** to show/modify some parameters of current Devices, Monitor Device On/Off state
             AddModiLog(InstrumentServer.enum_ModiLog_Type.ConfigureLocalInstrumentDevices.ToString(), "");
-            InstrumentServer remoteInstrumentServer = null;
-            Exception ex = new Exception();
-
-            Remotings.CheckToConnectToInstrumentServer("Local Instrument", ref remoteInstrumentServer, ref ex);
-            if (remoteInstrumentServer == null)
-            {
-                return;
-            }
-
-            DeviceList deviceList_ = remoteInstrumentServer.GetDeviceList();
-            Used_DeviceList used_DeviceList = Used_DeviceList.Get_Used_DeviceList_from_DeviceList(deviceList_);
-            used_DeviceList.parent = this;
-
-            Configure_LocalInstrumentDevices actualForm1 = new Configure_LocalInstrumentDevices(used_DeviceList, this);
-            actualForm1.ShowDialog(null);
-
-            Remotings.CheckToDisConnectToInstrumentServer(ref remoteInstrumentServer);
+            // The saved configuration is the one the local instrument server loads at its next start.
+            Remotings.Configure_LocalInstrumentDevices(this);
         }
 
         private void barButtonItem_English_ItemClick(object sender, ItemClickEventArgs e)

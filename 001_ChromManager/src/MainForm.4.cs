@@ -22,11 +22,7 @@ namespace ChromManager
 	using DevExpress.XtraBars;
 	using DevExpress.XtraEditors;
 
-	using Microsoft.DirectX;
-	using Microsoft.DirectX.Direct3D;
-	using Device = Microsoft.DirectX.Direct3D.Device;
 
-	using DevExpress.XtraVerticalGrid.Events;
 
 	public partial class MainForm : System.Windows.Forms.Form
 	{
@@ -129,7 +125,7 @@ namespace ChromManager
 			}
 			set
 			{
-				if(usedFont.Name == value.Name) 
+				if(usedFont.Equals(value)) 
 					return;
 
 				usedFont = value;
@@ -513,7 +509,7 @@ namespace ChromManager
 			}
 		}
 
-		private void barButtonItem_QC_List_Over_Sequences_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+		public void barButtonItem_QC_List_Over_Sequences_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
 		{
 			FolderBrowserDialog folderBrowser = new FolderBrowserDialog();
 			folderBrowser.Description = phraseList["Please select a Sequence folder to be opened"];

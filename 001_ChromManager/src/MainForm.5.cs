@@ -4,10 +4,8 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Columns;
-using DevExpress.XtraGrid.Views.Layout;
 using DevExpress.XtraGrid;
 using DevExpress.XtraEditors.Repository;
-using DevExpress.XtraTab;
 using DevExpress.XtraBars;
 using System.IO.Ports;
 using System.Text;
@@ -18,7 +16,6 @@ using System.Resources;
 using Microsoft.Win32;
 using System.Security.Cryptography;
 using System.Collections.Generic;
-using PthreadImp;
 
 
 namespace ChromManager

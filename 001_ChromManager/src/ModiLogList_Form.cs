@@ -72,10 +72,13 @@ namespace ChromManager
         }
 
         /// <summary>
-        /// Depends on Load having created the user control, since the field is null before then.
+        /// A size change before Load (the window being placed on the screen) has no user control
+        /// to fit yet; Load fits it once it is created.
         /// </summary>
         private void ModiLogList_Form_SizeChanged(object sender, System.EventArgs e)
         {
+            if (modiLogList_UserControl == null)
+                return;
             modiLogList_UserControl.Location = new Point(0, 0);
             modiLogList_UserControl.Size = new Size(this.ClientRectangle.Width, this.ClientSize.Height);
         }

@@ -10,7 +10,6 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraBars;
-using DevExpress.XtraGrid.Views.Card;
 using DevExpress.XtraGrid.Views.BandedGrid;
 
 using System.Xml.Serialization;
@@ -212,13 +211,13 @@ namespace ChromManager
             }
 
             SolidBrush blackBrush = new SolidBrush(Color.Black);
-            e.Graphics.DrawString(toPrint, GraphicRelateds.GetFont(e.Graphics, titleRectangle, toPrint, 6), blackBrush, titleRectangle);
+            e.Graphics.DrawString(toPrint, GraphicRelateds.GetFont(e.Graphics, titleRectangle, toPrint, 6, null), blackBrush, titleRectangle);
 
             Rectangle pageAndTimeRectangle = new Rectangle(e.MarginBounds.Left, titleRectangle.Bottom + 3, e.MarginBounds.Width * 3 / 4, e.MarginBounds.Height / 60);
 
             toPrint = "Page " + (this.printDocument1_currentPrintedPage + 1).ToString() + " / " + this.printDocument1_totalPages.ToString();
             toPrint = toPrint + ", " + DateTime.Now.ToString() + ", by: " + curretUserID;
-            e.Graphics.DrawString(toPrint, GraphicRelateds.GetFont(e.Graphics, pageAndTimeRectangle, toPrint, 6), blackBrush, pageAndTimeRectangle);
+            e.Graphics.DrawString(toPrint, GraphicRelateds.GetFont(e.Graphics, pageAndTimeRectangle, toPrint, 6, null), blackBrush, pageAndTimeRectangle);
 
             Rectangle modiLogRectangle = new Rectangle(e.MarginBounds.Left, pageAndTimeRectangle.Bottom + 3, e.MarginBounds.Width, e.MarginBounds.Bottom - (pageAndTimeRectangle.Bottom + 3));
             Pen blackPen = new Pen(new SolidBrush(Color.Black), 1);
@@ -238,27 +237,27 @@ namespace ChromManager
             Rectangle indexInList_1_BasedRectangle = new Rectangle(e.MarginBounds.Left, modiLogRectangle.Top, modiLogRectangle.Width * 1 / 25, modiLogRectangle_EachHeight);
             e.Graphics.DrawLine(blackPen, indexInList_1_BasedRectangle.Right, modiLogRectangle.Top, indexInList_1_BasedRectangle.Right, modiLogRectangle.Bottom);
             toPrint = this.mainForm.phraseList["#"];
-            e.Graphics.DrawString(toPrint, GraphicRelateds.GetFont(e.Graphics, indexInList_1_BasedRectangle, toPrint, 6), blackBrush, indexInList_1_BasedRectangle);
+            e.Graphics.DrawString(toPrint, GraphicRelateds.GetFont(e.Graphics, indexInList_1_BasedRectangle, toPrint, 6, null), blackBrush, indexInList_1_BasedRectangle);
 
             Rectangle userIDRectangle = new Rectangle(indexInList_1_BasedRectangle.Right + 1, modiLogRectangle.Top, modiLogRectangle.Width * 3 / 25, modiLogRectangle_EachHeight);
             e.Graphics.DrawLine(blackPen, userIDRectangle.Right, modiLogRectangle.Top, userIDRectangle.Right, modiLogRectangle.Bottom);
             toPrint = this.mainForm.phraseList["UserID"];
-            e.Graphics.DrawString(toPrint, GraphicRelateds.GetFont(e.Graphics, userIDRectangle, toPrint, 6), blackBrush, userIDRectangle);
+            e.Graphics.DrawString(toPrint, GraphicRelateds.GetFont(e.Graphics, userIDRectangle, toPrint, 6, null), blackBrush, userIDRectangle);
 
             Rectangle modifiedTimeRectangle = new Rectangle(userIDRectangle.Right + 1, modiLogRectangle.Top, modiLogRectangle.Width * 6 / 25, modiLogRectangle_EachHeight);
             e.Graphics.DrawLine(blackPen, modifiedTimeRectangle.Right, modiLogRectangle.Top, modifiedTimeRectangle.Right, modiLogRectangle.Bottom);
             toPrint = this.mainForm.phraseList["DateTime"];
-            e.Graphics.DrawString(toPrint, GraphicRelateds.GetFont(e.Graphics, modifiedTimeRectangle, toPrint, 6), blackBrush, modifiedTimeRectangle);
+            e.Graphics.DrawString(toPrint, GraphicRelateds.GetFont(e.Graphics, modifiedTimeRectangle, toPrint, 6, null), blackBrush, modifiedTimeRectangle);
 
             Rectangle typeRectangle = new Rectangle(modifiedTimeRectangle.Right + 1, modiLogRectangle.Top, modiLogRectangle.Width * 6 / 25, modiLogRectangle_EachHeight);
             e.Graphics.DrawLine(blackPen, typeRectangle.Right, modiLogRectangle.Top, typeRectangle.Right, modiLogRectangle.Bottom);
             toPrint = this.mainForm.phraseList["Type"];
-            e.Graphics.DrawString(toPrint, GraphicRelateds.GetFont(e.Graphics, typeRectangle, toPrint, 6), blackBrush, typeRectangle);
+            e.Graphics.DrawString(toPrint, GraphicRelateds.GetFont(e.Graphics, typeRectangle, toPrint, 6, null), blackBrush, typeRectangle);
 
             Rectangle descriptionsRectangle = new Rectangle(typeRectangle.Right + 1, modiLogRectangle.Top, modiLogRectangle.Width * 9 / 25, modiLogRectangle_EachHeight);
             e.Graphics.DrawLine(blackPen, descriptionsRectangle.Right, modiLogRectangle.Top, descriptionsRectangle.Right, modiLogRectangle.Bottom);
             toPrint = this.mainForm.phraseList["Descriptions"];
-            e.Graphics.DrawString(toPrint, GraphicRelateds.GetFont(e.Graphics, descriptionsRectangle, toPrint, 6), blackBrush, descriptionsRectangle);
+            e.Graphics.DrawString(toPrint, GraphicRelateds.GetFont(e.Graphics, descriptionsRectangle, toPrint, 6, null), blackBrush, descriptionsRectangle);
 
             int toPrintTopY = indexInList_1_BasedRectangle.Bottom + 1;
             // This page covers items from currentPage×perPage up to, but not including, the next
@@ -269,24 +268,24 @@ namespace ChromManager
                 e.Graphics.DrawLine(blackPen, modiLogRectangle.Left, toPrintTopY, modiLogRectangle.Right, toPrintTopY);
 
                 Rectangle toPrintRectangle = new Rectangle(indexInList_1_BasedRectangle.Left, toPrintTopY, indexInList_1_BasedRectangle.Width, modiLogRectangle_EachHeight);
-                toPrint = (this.modiLogList[i] as ModiLogList_Row).IndexInList_1_Based.ToString();
-                e.Graphics.DrawString(toPrint, GraphicRelateds.GetFont(e.Graphics, toPrintRectangle, toPrint, 6), blackBrush, toPrintRectangle);
+                toPrint = (this.modiLogList[i] as ModiLog).IndexInList_1_Based.ToString();
+                e.Graphics.DrawString(toPrint, GraphicRelateds.GetFont(e.Graphics, toPrintRectangle, toPrint, 6, null), blackBrush, toPrintRectangle);
 
                 toPrintRectangle = new Rectangle(userIDRectangle.Left, toPrintTopY, userIDRectangle.Width, modiLogRectangle_EachHeight);
-                toPrint = (this.modiLogList[i] as ModiLogList_Row).UserID;
-                e.Graphics.DrawString(toPrint, GraphicRelateds.GetFont(e.Graphics, toPrintRectangle, toPrint, 6), blackBrush, toPrintRectangle);
+                toPrint = (this.modiLogList[i] as ModiLog).UserID;
+                e.Graphics.DrawString(toPrint, GraphicRelateds.GetFont(e.Graphics, toPrintRectangle, toPrint, 6, null), blackBrush, toPrintRectangle);
 
                 toPrintRectangle = new Rectangle(modifiedTimeRectangle.Left, toPrintTopY, modifiedTimeRectangle.Width, modiLogRectangle_EachHeight);
-                toPrint = (this.modiLogList[i] as ModiLogList_Row).ModifiedTime;
-                e.Graphics.DrawString(toPrint, GraphicRelateds.GetFont(e.Graphics, toPrintRectangle, toPrint, 6), blackBrush, toPrintRectangle);
+                toPrint = (this.modiLogList[i] as ModiLog).ModifiedTime;
+                e.Graphics.DrawString(toPrint, GraphicRelateds.GetFont(e.Graphics, toPrintRectangle, toPrint, 6, null), blackBrush, toPrintRectangle);
 
                 toPrintRectangle = new Rectangle(typeRectangle.Left, toPrintTopY, typeRectangle.Width, modiLogRectangle_EachHeight);
-                toPrint = (this.modiLogList[i] as ModiLogList_Row).type;
-                e.Graphics.DrawString(toPrint, GraphicRelateds.GetFont(e.Graphics, toPrintRectangle, toPrint, 6), blackBrush, toPrintRectangle);
+                toPrint = (this.modiLogList[i] as ModiLog).type;
+                e.Graphics.DrawString(toPrint, GraphicRelateds.GetFont(e.Graphics, toPrintRectangle, toPrint, 6, null), blackBrush, toPrintRectangle);
 
                 toPrintRectangle = new Rectangle(descriptionsRectangle.Left, toPrintTopY, descriptionsRectangle.Width, modiLogRectangle_EachHeight);
-                toPrint = (this.modiLogList[i] as ModiLogList_Row).descriptions;
-                e.Graphics.DrawString(toPrint, GraphicRelateds.GetFont(e.Graphics, toPrintRectangle, toPrint, 6), blackBrush, toPrintRectangle);
+                toPrint = (this.modiLogList[i] as ModiLog).descriptions;
+                e.Graphics.DrawString(toPrint, GraphicRelateds.GetFont(e.Graphics, toPrintRectangle, toPrint, 6, null), blackBrush, toPrintRectangle);
 
                 toPrintTopY += modiLogRectangle_EachHeight;
 

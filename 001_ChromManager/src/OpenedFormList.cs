@@ -15,11 +15,7 @@ namespace ChromManager
 	using DevExpress.XtraBars;
 	using DevExpress.XtraEditors;
 
-	using Microsoft.DirectX;
-	using Microsoft.DirectX.Direct3D;
-	using Device = Microsoft.DirectX.Direct3D.Device;
 
-	using DevExpress.XtraVerticalGrid.Events;
 
 	//-----------------------------------------------------------------------//
 	public class OpenedFormList: CC_CollectionBase, DevExpress.Data.IXtraListNotify

@@ -180,8 +180,7 @@ namespace ChromManager
 
             ArrayList list = new ArrayList();
             // The usage choices depend on the module list. DetectorData gets the eight common
-            // usages plus four sample-related ones. ReportData gets only the eight. Any other
-            // usage leaves the combo empty, so every Usage edit then fails validation.
+            // usages plus four sample-related ones. Sequence gets only the eight.
             if (this.printModuleList.usage == PrintModuleList.enum_Usage.DetectorData)
             {
                 // 不同模块用途不同的页眉(Top page header)/页脚(Bottom page header)项类型（edit 额外添加）
@@ -199,7 +198,7 @@ namespace ChromManager
                 list.Add(PageIndexItem.enum_Usage.SampleRun_runDateTime);
                 list.Add(PageIndexItem.enum_Usage.SampleRunIndex);
             }
-            else if (this.printModuleList.usage == PrintModuleList.enum_Usage.ReportData)
+            else if (this.printModuleList.usage == PrintModuleList.enum_Usage.Sequence)
             {
                 list.Add(PageIndexItem.enum_Usage.UserName);
                 list.Add(PageIndexItem.enum_Usage.Text);

@@ -1760,7 +1760,7 @@ namespace ChromManager
 
                 // Only calibration samples look up the component's Mp. Unknowns fall through to
                 // the stored value.
-                if ( parentSample.calculations_usage == Calculations.enum_Usage.Sample )
+                if ( parentSample.calculations_usage == Calculations.enum_Usage.Standard )
                     stdComponet_GPCUnknown = parentSequence.standards.Get_StdComponet_randomID_StdComponet(randomID_StdComponet);
 
 				parentSample.calculations.CheckToReleaseLargeArrayForIdle();
@@ -2246,9 +2246,9 @@ namespace ChromManager
             // Generic standards, and GPC standards on a calibration sample, match against
             // stdComponetList. GPC unknowns match against stdComponetList_Unkown through the
             // separate GPCUnkown id.
-            if ((int)parentSequence.standards.usage == (int)Standards.enum_Usage.Generic
+            if ((int)parentSequence.standards.usage == (int)Standards.enum_Usage.LCGC
                 || (parentSequence.standards.usage == Standards.enum_Usage.GPC
-                    && parentSample.calculations_usage == Calculations.enum_Usage.Sample))
+                    && parentSample.calculations_usage == Calculations.enum_Usage.Standard))
 			{
 				if (CheckToSet_randomID_StdComponet(ref ready) != -1)
 				{
@@ -2379,10 +2379,10 @@ namespace ChromManager
             // symmetric peak gives 1.0.
             asysmentry = tweentyHeightWidth / (point_5.X - detectorPoint_20_Left.Time) / (float)2.0;
 
-			// The sequence setting picks the plate formula. Dispersion uses 16 * (t / W5%)^2. EUP
+			// The sequence setting picks the plate formula. USP uses 16 * (t / W5%)^2. EUP
 			// uses 5.54 and JP uses 5.55, each times (t / W50%)^2. For example, t 5.0 and W50% 0.1
 			// under EUP give 5.54 * 2500 = 13850. Any other setting leaves plateNumbers unchanged.
-			if ( (int)parentSequence.theoreticalPlateNumberStandard == (int)Sequence.enum_TheoreticalPlateNumberStandard.Dispersion )
+			if ( (int)parentSequence.theoreticalPlateNumberStandard == (int)Sequence.enum_TheoreticalPlateNumberStandard.USP )
 			{	
                 float m__T_50_PIC = point_5.X / tweentyHeightWidth;
                 plateNumbers = (float)16.0 * m__T_50_PIC * m__T_50_PIC;
@@ -2434,10 +2434,10 @@ namespace ChromManager
             }
 
 
-            if (parentSequence.standards.usage == Standards.enum_Usage.Generic
+            if (parentSequence.standards.usage == Standards.enum_Usage.LCGC
                 || 
                 (parentSequence.standards.usage == Standards.enum_Usage.GPC 
-                && parentSample.calculations_usage == Calculations.enum_Usage.Sample))
+                && parentSample.calculations_usage == Calculations.enum_Usage.Standard))
 			{
 				// In the Generic and GPC-sample modes, a rejected peak loses its component id and
 				// name, so it is no longer reported as that component.
@@ -2702,14 +2702,14 @@ namespace ChromManager
 
             // LogMp-versus-V calibrations store log10 M, so 4.0 becomes M = 10^4 = 10000. Other
             // calibration types keep the linear value as M.
-            if ( parentSequence.standards.gPCCaliType == Standards.enum_GPCCaliType.GPCCaliType_LogMp_Versus_V )
+            if ( parentSequence.standards.gPCCaliType == Standards.enum_GPCCaliType.GPCCaliType_PeakPosition )
                 GPC_Mp = (float)Math.Pow(10.0, GPC_Mp);
             else if (parentSequence.standards.gPCCaliType == Standards.enum_GPCCaliType.GPCCaliType_Universal)
             {
                 GPC_Mp = (float)Math.Pow(10.0, GPC_Mp);
                 GPC_IV = GPC_Mp;
                 GPC_Mp /= peak_Averaged.GPC_KCnst;
-                if ( GPC_aCnst + 1 != 0 )
+                if ( peak_Averaged.GPC_aCnst + 1 != 0 )
                     GPC_Mp = (float)Math.Pow(GPC_Mp, 1 / (peak_Averaged.GPC_aCnst + 1));
                 else
                     GPC_Mp = (float)Math.Pow(GPC_Mp, 0);
@@ -2722,7 +2722,7 @@ namespace ChromManager
             {
 				GPCSlice gPC_Slice = this.gPC_Slices[i];
                 gPC_Slice.ms = MBRObj.ConvertObjToFloat(fGPCRegressionMethod.matrix_Cali_ByArea.gaussSolutionsAr[0]) + MBRObj.ConvertObjToFloat(fGPCRegressionMethod.matrix_Cali_ByArea.gaussSolutionsAr[1]) * gPC_Slice.rV;
-                if ( parentSequence.standards.gPCCaliType == Standards.enum_GPCCaliType.GPCCaliType_LogMp_Versus_V )
+                if ( parentSequence.standards.gPCCaliType == Standards.enum_GPCCaliType.GPCCaliType_PeakPosition )
                     gPC_Slice.ms = (float)Math.Pow(10.0, gPC_Slice.ms);
                 else if (parentSequence.standards.gPCCaliType == Standards.enum_GPCCaliType.GPCCaliType_Universal)
                 {

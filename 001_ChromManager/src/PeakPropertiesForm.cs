@@ -4,10 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.Mask;
 using DevExpress.XtraVerticalGrid;
-using DevExpress.XtraVerticalGrid.Rows;
-using DevExpress.XtraVerticalGrid.ViewInfo;
 using DevExpress.XtraEditors.Repository;
 
 using ChromManager;

@@ -26,7 +26,7 @@ namespace ChromManager
 		}
 		public PhraseList(object parent, string englishName) : base(parent)
 		{
-			this.mainForm = mainForm;
+			this.mainForm = (MainForm)Get_ParentObject("MainForm");
 			this.englishName = englishName;
 		}
 
@@ -879,7 +879,7 @@ namespace ChromManager
 		/// </summary>
 		public string GetPhrase_enum_BaseLineType(StdComponet.enum_BaseLineType baseLineType)
 		{
-			if(baseLineType == StdComponet.enum_BaseLineType.BaseLine)
+			if(baseLineType == StdComponet.enum_BaseLineType.Baseline)
 				return this["Baseline"];
 			else if(baseLineType == StdComponet.enum_BaseLineType.Valley)
 				return this["Valley"];

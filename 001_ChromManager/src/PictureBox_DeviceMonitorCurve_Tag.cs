@@ -70,6 +70,14 @@ namespace ChromManager
                 rectangle = new Rectangle(rectangle.Left, rectangle.Bottom + 5, rectangle.Width, 30);
                 g.DrawString(drawingText, drawingFont, new SolidBrush(Color.Blue), rectangle);
             }
+
+            // The channels' curves with their axes follow, laid out again when flagged.
+            if (haveToReArrangeLayOut.WaitOne(0, false))
+            {
+                GraphicRelateds.ReArrangeLayOut_DisplayedCurveList(this, g, this.pictureBox_DeviceMonitorCurve.ClientRectangle, this.detectorData);
+                haveToReArrangeLayOut.Reset();
+            }
+            GraphicRelateds.PaintObjects_DisplayedCurveList(this, g, e.ClipRectangle, this.detectorData);
         }
 
         public void On_DaqUpdate(float beginTime_detectorPoint, float endTime_detectorPoint)
@@ -279,7 +287,7 @@ namespace ChromManager
                 {
                     i = 0;
                 }
-                Displayed_Curve displayed_Curve = detectorData.displayedCurveList[i];
+                DisplayedCurve displayed_Curve = detectorData.displayedCurveList[i];
                 float dataRange = displayed_Curve.displayedEnd - displayed_Curve.displayedBegin;
 
 
@@ -359,7 +367,7 @@ namespace ChromManager
             {
                 i = 0;
             }
-            Displayed_Curve displayed_Curve = detectorData.displayedCurveList[i];
+            DisplayedCurve displayed_Curve = detectorData.displayedCurveList[i];
             float dataRange = displayed_Curve.displayedEnd - displayed_Curve.displayedBegin;
 
 

@@ -953,7 +953,7 @@ namespace ChromManager
                         genericListBoxForm_StdComponent = new GenericListBoxForm();
                         genericListBoxForm_StdComponent.mainForm = mainForm;
 
-                        if (sequence.standards.usage == Standards.enum_Usage.EPA)
+                        if (sequence.standards.usage == Standards.enum_Usage.LCGC)
                         {
                             genericListBoxForm_StdComponent.Text = mainForm.phraseList["Please select a Standard Component"];
 
@@ -1006,7 +1006,7 @@ namespace ChromManager
                     genericListForMultiSelectionForm.mainForm = mainForm;
                     genericListForMultiSelectionForm.usage = GenericListForMultiSelectionForm.enum_Usage.SelectedSamples;
                     Step_ProSimpList step_ProSimpList = null;
-                    if (sequence.standards.usage == Standards.enum_Usage.EPA)
+                    if (sequence.standards.usage == Standards.enum_Usage.LCGC)
                     {
                         step_ProSimpList = sequence.stepList.GetExistingSamples_Step_ProSimp();
                         genericListForMultiSelectionForm.dataSource = step_ProSimpList;
@@ -1045,7 +1045,7 @@ namespace ChromManager
 
                         if (genericListBoxForm_StdComponent != null)
                         {
-                            if (sequence.standards.usage == Standards.enum_Usage.EPA)
+                            if (sequence.standards.usage == Standards.enum_Usage.LCGC)
                             {
                                 displayedObject.randomID_StdComponet_Sequence = sequence.standards.stdComponetList[genericListBoxForm_StdComponent.listBox_Items.Items[genericListBoxForm_StdComponent.listBox_Items.SelectedIndex].ToString()].randomID;
                             }
@@ -1350,7 +1350,7 @@ namespace ChromManager
 
                 if (displayedObject.usage == DisplayedObject.enum_Usage.DisplayedCurveList_CaliCurve_PrintedPage || displayedObject.usage == DisplayedObject.enum_Usage.DisplayedCurveList_CaliData_PrintedPage)
                 {
-                    if (sequence.standards.usage == Standards.enum_Usage.EPA)
+                    if (sequence.standards.usage == Standards.enum_Usage.LCGC)
                     {
                         // Dialog for selecting Step function
                         GenericListBoxForm genericListBoxForm_stdComponent = new GenericListBoxForm();

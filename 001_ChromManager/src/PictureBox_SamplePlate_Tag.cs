@@ -630,7 +630,7 @@ namespace ChromManager
             }
 
             // Only sample steps add a second line with the time they ran.
-            if (step.function == Step.enum_Function.Sample)
+            if (step.function == Step.enum_SupportedFunctions.Sample)
             {
                 Sample sample = (Sample)step;
                 displayString = displayString + "\n" + sample.TimeRun.ToString();

@@ -214,6 +214,7 @@ namespace ChromManager
 				//
 				PrintDocument printDocument = new PrintDocument();
 				printDocument.PrinterSettings = printDialog.PrinterSettings;
+				Set_DefaultPageSettings(printDocument);
 				//
 				printDocument.PrinterSettings.MinimumPage = 1;
 				printDocument.PrinterSettings.MaximumPage = totalPageToPrint_Copy*copiesToPrint;
@@ -234,6 +235,7 @@ namespace ChromManager
 				//
 				PrintDocument printDocument = new PrintDocument();
 				printDocument.PrinterSettings = printDialog.PrinterSettings;
+				Set_DefaultPageSettings(printDocument);
 				//
 				printDocument.PrinterSettings.MinimumPage = 1;
 				printDocument.PrinterSettings.MaximumPage = 1;
@@ -306,6 +308,15 @@ namespace ChromManager
 				singlePrintedPage.UpdateDislay(pictureBox_PrintModule);
 				singlePrintedPage = null;
 			}
+		}
+		//
+		// Margins, landscape and colour of the print module list's page settings
+		//
+		private void Set_DefaultPageSettings(PrintDocument printDocument)
+		{
+			PrintModuleList printModuleList = (PrintModuleList)Get_ParentObject("PrintModuleList");
+			GenericPageSettings.Copy_pageSettings(printModuleList.genericPageSettings.pageSettings, printDocument.DefaultPageSettings);
+			printDocument.DefaultPageSettings.Color = printModuleList.PrintedInColor;
 		}
 		public ChromManager.PrintedPage singlePrintedPage = null;
 		public  ChromManager.PictureBox_PrintModule  pictureBox_PrintModule = null;

@@ -8,7 +8,6 @@ using System.Drawing.Drawing2D;
 using System.Runtime.Remoting;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
-using Microsoft.DirectX.Direct3D;
 using DevExpress.Data;
 
 namespace ChromManager

@@ -7,8 +7,6 @@ using System.Runtime.Serialization.Formatters.Binary;
 
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
-using DevExpress.XtraGrid.Views;
-using DevExpress.XtraGrid.Repository;
 
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraGrid.Views.Grid;
@@ -368,7 +366,7 @@ namespace ChromManager
 			}
 			else
 			{
-				sequence.AddModiLog( Sequence.enum_ModiLog_Type.Sequence_ModulizedPrint.ToString() ) ;
+				sequence.AddModiLog( Sequence.enum_ModiLog_Type.Sequence_ModulizedPrint.ToString(), "" ) ;
 			}
 		}
 

@@ -414,6 +414,7 @@ namespace ChromManager
             pictureBox_PrintModule.mainForm = (MainForm)printModuleList.Get_ParentObject("MainForm");
 
             pictureBox_PrintModule.printModule_Form = this;
+            pictureBox_PrintModule.barManager = barManager1;
             // The handle is created before the box is added to the form and its events are wired.
             pictureBox_PrintModule.CreateControl();
             this.Controls.Add(pictureBox_PrintModule);
@@ -546,10 +547,10 @@ namespace ChromManager
             barButtonItem_ApplyToSystemDefaultPage.UseOwnFont = true;
             barButtonItem_ApplyToSystemDefaultPage.OwnFont = mainForm.UsedFont;
 
-            // For a print module list used for all print modules of a set, the three apply-to-all
+            // For the sequence print module list, the three apply-to-all
             // commands are disabled. Nothing here enables them again, so they stay disabled for
             // the life of the form.
-            if (printModuleList.usage == PrintModuleList.enum_usage.all_PrintModules_of_a_Set)
+            if (printModuleList.usage == PrintModuleList.enum_Usage.Sequence)
             {
                 barButtonItem_ApplyToAllPages.Enabled = false;
                 barButtonItem_ApplyToAllPrintModules.Enabled = false;
@@ -689,14 +690,9 @@ namespace ChromManager
             }
             else
             {
+                // A sequence's module has no sample, run or detector above it: only the module is logged.
                 sequence.AddModiLog(Sequence.enum_ModiLog_Type.Sequence_ModulizedPrint.ToString(),
-                                    sample.Name +
-                                    "-" +
-                                    sampleRun.IndexInList_1_Based.ToString() +
-                                    "-" +
-                                    detectorData.IndexInList_1_Based +
-                                    "-" +
-                                    printModule.IndexInList_1_Based);
+                                    printModule.IndexInList_1_Based.ToString());
             }
         }
 

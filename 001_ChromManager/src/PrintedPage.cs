@@ -197,6 +197,102 @@ namespace ChromManager
 		}
 
 		//
+		// Draws the page and its displayed objects
+		//   Screen: location is the whole page, margins are scaled from the page settings (1/100 inch)
+		//   Printer: location is the printer's margin bounds (1/100 inch), the page lies around it
+		//
+		public void Display(PictureBox pictureBox, Graphics gf, Rectangle location, Rectangle clipRectangle, Rectangle primaryScreen_Bounds, Printings.enum_DisplaySurface displaySurface)
+		{
+			PrintModuleList printModuleList = (PrintModuleList)Get_ParentObject("PrintModuleList");
+			PageSettings pageSettings = printModuleList.genericPageSettings.pageSettings;
+			Margins margins = pageSettings.Margins;
+			if (displaySurface == Printings.enum_DisplaySurface.Printer)
+			{
+				marginsRectangle = location;
+				locationRectangle = Rectangle.FromLTRB(location.Left - margins.Left, location.Top - margins.Top, location.Right + margins.Right, location.Bottom + margins.Bottom);
+			}
+			else
+			{
+				locationRectangle = location;
+				Size paperSize = GetPaperSize(pageSettings);
+				float scaleX = (float)location.Width / paperSize.Width;
+				float scaleY = (float)location.Height / paperSize.Height;
+				marginsRectangle = Rectangle.FromLTRB(location.Left + (int)Math.Round(margins.Left * scaleX), location.Top + (int)Math.Round(margins.Top * scaleY),
+					location.Right - (int)Math.Round(margins.Right * scaleX), location.Bottom - (int)Math.Round(margins.Bottom * scaleY));
+				//
+				gf.FillRectangle(Brushes.White, location);
+				gf.DrawRectangle(Pens.Gray, location.Left, location.Top, location.Width - 1, location.Height - 1);
+			}
+			//
+			if (needMarginsRectangle)
+			{
+				Pen pen = new Pen(Color.Black, 1);
+				pen.DashStyle = DashStyle.Dot;
+				gf.DrawRectangle(pen, marginsRectangle);
+			}
+			if (needSurroundingRectangle)
+			{
+				gf.DrawRectangle(new Pen(Color.Black, 1), Rectangle.Inflate(marginsRectangle, (locationRectangle.Width - marginsRectangle.Width) / 4, (locationRectangle.Height - marginsRectangle.Height) / 4));
+			}
+			//
+			for (int i = 0; i < displayedObjectList.Count; i++)
+			{
+				displayedObjectList[i].Display(pictureBox, gf, clipRectangle, primaryScreen_Bounds, displaySurface);
+			}
+		}
+		//
+		// The first page of a new print module: a copy of the system's default page when there is one,
+		//   otherwise the header (sequence and sample names) and the footer (page index and total pages)
+		//
+		public void CreateDefault_displayedObjectList()
+		{
+			MainForm mainForm = (MainForm)Get_ParentObject("MainForm");
+			bool ofDetectorData = Get_ParentObject("DetectorData") != null;
+			PrintedPage printedPage_Default = ofDetectorData ? mainForm.Default_PrintedPage_Sample : mainForm.Default_PrintedPage_Sequence;
+			if (printedPage_Default != null && printedPage_Default.displayedObjectList.Count > 1)
+			{
+				CopyFrom(printedPage_Default);
+				return;
+			}
+			DisplayedObject header = new DisplayedObject(displayedObjectList, DisplayedObject.enum_Usage.PageIndex);
+			header.Activated = false;
+			header.pageIndexItemList.Add(new PageIndexItem(header.pageIndexItemList, PageIndexItem.enum_Usage.SequenceName));
+			if (ofDetectorData)
+			{
+				PageIndexItem text = new PageIndexItem(header.pageIndexItemList, PageIndexItem.enum_Usage.Text);
+				text.text = " : ";
+				header.pageIndexItemList.Add(text);
+				header.pageIndexItemList.Add(new PageIndexItem(header.pageIndexItemList, PageIndexItem.enum_Usage.SampleName));
+			}
+			header.rectangleF_LocationRatio = new RectangleF(0.1f, 0.0f, 0.9f, 0.05f);
+			displayedObjectList.Add(header);
+
+			DisplayedObject footer = new DisplayedObject(displayedObjectList, DisplayedObject.enum_Usage.PageIndex);
+			footer.Activated = false;
+			PageIndexItem page = new PageIndexItem(footer.pageIndexItemList, PageIndexItem.enum_Usage.Text);
+			page.text = mainForm.phraseList["Page"] + " ";
+			footer.pageIndexItemList.Add(page);
+			footer.pageIndexItemList.Add(new PageIndexItem(footer.pageIndexItemList, PageIndexItem.enum_Usage.PageIndex));
+			PageIndexItem slash = new PageIndexItem(footer.pageIndexItemList, PageIndexItem.enum_Usage.Text);
+			slash.text = " / ";
+			footer.pageIndexItemList.Add(slash);
+			footer.pageIndexItemList.Add(new PageIndexItem(footer.pageIndexItemList, PageIndexItem.enum_Usage.TotalPage));
+			footer.rectangleF_LocationRatio = new RectangleF(0.4f, 0.95f, 0.6f, 1.0f);
+			displayedObjectList.Add(footer);
+		}
+		//
+		// Paper size in 1/100 inch as the page is laid: width and height swap for landscape
+		//
+		public static Size GetPaperSize(PageSettings pageSettings)
+		{
+			PaperSize paperSize = pageSettings.PaperSize;
+			if (pageSettings.Landscape)
+			{
+				return new Size(paperSize.Height, paperSize.Width);
+			}
+			return new Size(paperSize.Width, paperSize.Height);
+		}
+		//
 		public GraphicsPath graphicsPath;
 		public bool selected;
 		public System.Drawing.Rectangle marginsRectangle;

@@ -15,7 +15,9 @@ namespace ChromManager
 	{
 		public PrintedPageList(object parent)  : base(parent)
 		{
-			Add(new PrintedPage(this));
+			PrintedPage printedPage = new PrintedPage(this);
+			printedPage.CreateDefault_displayedObjectList();
+			Add(printedPage);
 		}
 		public void CheckTo_CopyFrom_displayedCurveList_and_InitialDisplayedRanges_DisplayedObject()
 		{

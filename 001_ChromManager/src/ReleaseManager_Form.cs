@@ -6,7 +6,6 @@ using System.Data;
 using System.Runtime.InteropServices;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
-using ChromManagerDevices;
 
 
 namespace ChromManager

@@ -7,7 +7,7 @@ using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
-using System.Runtime.Remoting.Channels.Http;
+using System.Runtime.Remoting.Channels.Tcp;
 using System.Runtime.Remoting.Messaging;
 
 namespace ChromManager
@@ -20,11 +20,14 @@ namespace ChromManager
         {		
         }
 
+        // The instrument server's port: the setting "InstrumentServerPort" of ChromManager.exe.config.
+        public static int port  =  int.Parse(System.Configuration.ConfigurationManager.AppSettings["InstrumentServerPort"] ?? "8989");
+
         public static bool CheckToCreateLocalInstrumentServer()
         {
 			try
 			{
-				int port           =  8989;
+				int port           =  Remotings.port;
 
 				IDictionary props  =  new Hashtable();
 				props["name"]      =  "";  
@@ -33,7 +36,8 @@ namespace ChromManager
 
 				BinaryServerFormatterSinkProvider sinkProvider  =  new BinaryServerFormatterSinkProvider();
 
-				HttpServerChannel channel  =  new HttpServerChannel(props, sinkProvider);
+				// TCP, not HTTP: Mono's HTTP remoting client stops answering after two calls.
+				TcpServerChannel channel  =  new TcpServerChannel(props, sinkProvider);
 				ChannelServices.RegisterChannel(channel);
 				RemotingConfiguration.ApplicationName  =  "ChromManager";
 				RemotingConfiguration.RegisterWellKnownServiceType(typeof(InstrumentServer), "ChromManager_InstrumentServer_URI", WellKnownObjectMode.Singleton);
@@ -62,8 +66,9 @@ namespace ChromManager
 				if(thread.IsAlive == false)
 				{
 					instrumentServer  =  checkToConnectToInstrumentServer_Thread.instrumentServer;
+					exception  =  checkToConnectToInstrumentServer_Thread.exception;
 
-					return true;
+					return instrumentServer != null;
 				}
 
 				System.Threading.Thread.Sleep(100);
@@ -109,9 +114,23 @@ namespace ChromManager
 
 		public static void Configure_LocalInstrumentDevices(MainForm mainForm)
 		{
-			string systemDirectory  =  mainForm.systemDirectory;
+            Used_DeviceList used_DeviceList  =  Load_LocalInstrumentDevices(mainForm.systemDirectory);
+            used_DeviceList.parent  =  mainForm;
+            string usedDevices_FileName  =  mainForm.systemDirectory + "\\" + "LocalInstrumentDevices.bin";
 
-            Used_DeviceList used_DeviceList  =  new Used_DeviceList(mainForm);
+            Configure_LocalInstrumentDevices configure_LocalInstrumentDevices  =  new Configure_LocalInstrumentDevices(used_DeviceList, mainForm);
+			configure_LocalInstrumentDevices.ShowDialog();
+
+            Stream fileStream_3  =  new FileStream(usedDevices_FileName, FileMode.Create, FileAccess.Write, FileShare.Read);
+            IFormatter binaryFormatter_3  =  new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+            used_DeviceList.Serialize(fileStream_3, binaryFormatter_3);
+            fileStream_3.Close();
+		}
+
+		// The saved configuration that the instrument server loads; one MP9401 ch2_24bit when none is saved yet.
+		public static Used_DeviceList Load_LocalInstrumentDevices(string systemDirectory)
+		{
+            Used_DeviceList used_DeviceList  =  new Used_DeviceList(null);
             string usedDevices_FileName  =  systemDirectory + "\\" + "LocalInstrumentDevices.bin";
 
             if(File.Exists(usedDevices_FileName) == false)
@@ -131,13 +150,12 @@ namespace ChromManager
             used_DeviceList.DeSerialize(fileStream_2, binaryFormatter_2);
             fileStream_2.Close();
 
-            Configure_LocalInstrumentDevices configure_LocalInstrumentDevices  =  new Configure_LocalInstrumentDevices(used_DeviceList, mainForm);
-			configure_LocalInstrumentDevices.ShowDialog();
-
-            Stream fileStream_3  =  new FileStream(usedDevices_FileName, FileMode.Create, FileAccess.Write, FileShare.Read);
-            IFormatter binaryFormatter_3  =  new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-            used_DeviceList.Serialize(fileStream_3, binaryFormatter_3);
-            fileStream_3.Close();
+            for (int i = 0; i < used_DeviceList.Count; i++)
+            {
+                used_DeviceList[i].Name  =  used_DeviceList[i].expectedDeviceType.ToString();
+                used_DeviceList[i].name_SubType  =  used_DeviceList[i].Name;
+            }
+            return used_DeviceList;
 		}
         #endregion
 	}
@@ -157,7 +175,7 @@ namespace ChromManager
 
 		public void CheckToConnectToInstrumentServer()
 		{
-			int port           =  8989;
+			int port           =  Remotings.port;
 
 			IDictionary props  =  new Hashtable();
 			props["name"]      =  "";
@@ -166,18 +184,18 @@ namespace ChromManager
 
 			BinaryClientFormatterSinkProvider sinkProvider  =  new BinaryClientFormatterSinkProvider();
 
-			HttpClientChannel channel  =  new HttpClientChannel(props, sinkProvider);
+			TcpClientChannel channel  =  new TcpClientChannel(props, sinkProvider);
 			ChannelServices.RegisterChannel(channel);
 
 			string url  =  "";
 
 			if(instrumentServer_IPAdd == "Local Instrument")
 			{
-				url  =  "http://localhost:8989/ChromManager_InstrumentServer_URI";
+				url  =  "tcp://localhost:" + port + "/ChromManager_InstrumentServer_URI";
 			}
 			else if(instrumentServer_IPAdd.IndexOf("www") >= 0)
 			{
-				url  =  "http://" + instrumentServer_IPAdd + ":8989/ChromManager_InstrumentServer_URI";
+				url  =  "tcp://" + instrumentServer_IPAdd + ":" + port + "/ChromManager_InstrumentServer_URI";
 			}
 			else
 			{
@@ -197,7 +215,7 @@ namespace ChromManager
 
 				if(isIPAddress == true)
 				{
-					url  =  "http://" + instrumentServer_IPAdd + ":8989/ChromManager_InstrumentServer_URI";
+					url  =  "tcp://" + instrumentServer_IPAdd + ":" + port + "/ChromManager_InstrumentServer_URI";
 				}
 				else
 				{
@@ -207,7 +225,7 @@ namespace ChromManager
 						System.Net.IPAddress[] addressList  =  hostEntry.AddressList;
 
 						if(addressList.Length > 0)
-							url  =  "http://" + addressList[0].ToString() + ":8989/ChromManager_InstrumentServer_URI";
+							url  =  "tcp://" + addressList[0].ToString() + ":" + port + "/ChromManager_InstrumentServer_URI";
 					}
 					catch(Exception)
 					{

@@ -205,7 +205,7 @@ namespace ChromManager
 			string sMemberName = "MemberModified_InIndependentFiles";
 			BindingFlags bindingFlags = BindingFlags.SetProperty ;
 			Object[] parameters = new Object[]{MemberModified};
-			Object obj  = Do_InvokeParentMember( sMemberName,bindingFlags,null,parameters);
+			Do_InvokeParentMember( sMemberName,bindingFlags,null,parameters);
  
 			return ( true );
 		}
@@ -376,7 +376,7 @@ namespace ChromManager
 			string sMemberName = "MemberModified_InIndependentFiles";
 			BindingFlags bindingFlags = BindingFlags.SetProperty ;
 			Object[] parameters = new Object[]{MemberModified};
-			Object obj  = Do_InvokeParentMember( sMemberName,bindingFlags,null,parameters);
+			Do_InvokeParentMember( sMemberName,bindingFlags,null,parameters);
  
 			return( i );
 		}
@@ -408,7 +408,7 @@ namespace ChromManager
 			string sMemberName = "MemberModified_InIndependentFiles";
 			BindingFlags bindingFlags = BindingFlags.SetProperty ;
 			Object[] parameters = new Object[]{MemberModified};
-			Object obj  = Do_InvokeParentMember( sMemberName,bindingFlags,null,parameters);
+			Do_InvokeParentMember( sMemberName,bindingFlags,null,parameters);
 		}
 
 		//method Clear
@@ -420,7 +420,7 @@ namespace ChromManager
 			string sMemberName = "MemberModified_InIndependentFiles";
 			BindingFlags bindingFlags = BindingFlags.SetProperty ;
 			Object[] parameters = new Object[]{MemberModified};
-			Object obj  = Do_InvokeParentMember( sMemberName,bindingFlags,null,parameters);
+			Do_InvokeParentMember( sMemberName,bindingFlags,null,parameters);
 		}
 
 		//method Insert
@@ -432,7 +432,7 @@ namespace ChromManager
 			string sMemberName = "MemberModified_InIndependentFiles";
 			BindingFlags bindingFlags = BindingFlags.SetProperty ;
 			Object[] parameters = new Object[]{MemberModified};
-			Object obj  = Do_InvokeParentMember( sMemberName,bindingFlags,null,parameters);
+			Do_InvokeParentMember( sMemberName,bindingFlags,null,parameters);
 		}
 		
 		//method IndexOf

@@ -33,7 +33,7 @@ namespace ChromManager
 			for (int i = 0; i<c; i++) 
 			{	
 				// Each sample is added before its own data is read, so this[i] refers to the new
-				// object and OnInsertComplete has already set its OwnerList.
+				// object.
 				Add(new Sample(this));
 				this[i].DeSerialize(stream, formatter);
 			}
@@ -45,10 +45,8 @@ namespace ChromManager
 		#region Standard Collection Class Methods
 		protected override void OnInsertComplete(int index, object value) 
 		{	base.OnInsertComplete (index, value);
-			Sample sample=value as Sample;
-			if (sample!=null)
-				sample.OwnerList=this;
-			// ListChanged lets bound grids show inserts and removals at once.
+			// A sample's OwnerList is the StepList that holds it on the plate, so it is not set
+			// here. ListChanged lets bound grids show inserts and removals at once.
 			OnRecordChanged(new ListChangedEventArgs(ListChangedType.ItemAdded, index));}
 		protected override void OnRemoveComplete(int index, object value) 
 		{	base.OnRemoveComplete (index, value);

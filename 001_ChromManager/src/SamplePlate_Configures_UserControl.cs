@@ -8,7 +8,6 @@ using System.Runtime.Remoting;
 using DevExpress.XtraEditors;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Docking;
-using ISPNamespace;
 
 namespace ChromManager {
     public class SamplePlate_Configures_UserControl : System.Windows.Forms.UserControl {

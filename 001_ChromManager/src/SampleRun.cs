@@ -89,7 +89,7 @@ namespace ChromManager
 			if(seq.MemberModified ||folderToSaveTo_Prev!="" ||memberModified_Original)
 			{
 				base.Serialize(stream,formatter);
-				formatter.Serialize(stream,this.activated);//1.0.2.64
+				formatter.Serialize(stream,this.Activated);//1.0.2.64 the value the getter shows (repetitions_Activated of the Sample)
 				
 				formatter.Serialize(stream,this.runDateTime);
 				formatter.Serialize(stream,this.timeRun);
@@ -112,6 +112,8 @@ namespace ChromManager
 			base.DeSerialize(stream,formatter);
 
 			this.activated=(bool)formatter.Deserialize(stream);//1.0.2.64
+			Sample spl_Activated=(Sample)Get_ParentObject("Sample");
+			if(spl_Activated!=null) spl_Activated.repetitions_Activated[this.IndexInList]=this.activated;
 			this.runDateTime=(DateTime)formatter.Deserialize(stream);
 			this.timeRun=(float)formatter.Deserialize(stream);;
 
@@ -182,7 +184,7 @@ namespace ChromManager
 #endif
 			Sequence seq=(Sequence)Get_ParentObject("Sequence");
 			Sample s=(Sample)Get_ParentObject("Sample");
-			if(s.calculations_usage==enum_calculations_usage.Nothing)
+			if(s.calculations==null)
 			{
 				return;
 			}
@@ -254,7 +256,7 @@ namespace ChromManager
 #endif			
 			Sequence seq=(Sequence)Get_ParentObject("Sequence");
 			Sample s=(Sample)Get_ParentObject("Sample");
-			if(s.calculations_usage==enum_calculations_usage.Nothing)
+			if(s.calculations==null)
 			{
 				return;
 			}
@@ -666,10 +668,10 @@ namespace ChromManager
 				spl.Update_bitmap_Contained();
 			}
 
-			if(this.sequence.standards.usage==enum_standards_usage.Standard_For_Calibration
+			if(this.sequence.standards.usage==Standards.enum_Usage.LCGC
 				&& this.sequence.gUI_TimeProgramStopOptions.toStartFromStandardOrSample 
 				 && !this.sequence.processingUserStartRequest.WaitOne(0,true)
-					&& spl.calculations_usage==enum_calculations_usage.Nothing)
+					&& spl.calculations_usage==Calculations.enum_Usage.Standard)
 			{
 				this.sequence.CheckToUpdateRTsOfStdComponets(this);					
 			}

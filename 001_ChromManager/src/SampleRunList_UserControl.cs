@@ -3,7 +3,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Threading;
-using CC_Functions;
 
 namespace ChromManager
 {
@@ -109,9 +108,9 @@ namespace ChromManager
 		#region UpdateControls
 		public void UpdateControls(Step step)
 		{
-			// Only an existing step whose function is sample_ is shown; any other step empties the
+			// Only an existing step whose function is Sample is shown; any other step empties the
 			// grid.
-			if ((step!=null)&&(step.function==FunctionType.sample_
+			if ((step!=null)&&(step.function==Step.enum_SupportedFunctions.Sample
 				)&&(step.Exist))
 			{
 				sample=(Sample)step;

@@ -9,9 +9,7 @@ using System.Xml.Serialization;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraEditors;
-using DevExpress.XtraTab;
 using DevExpress.XtraBars;
-using DevExpress.XtraTreeList.Nodes; 
 
 namespace ChromManager
 {

@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using System.Threading;
 
 using DevExpress.XtraVerticalGrid;
-using DevExpress.XtraVerticalGrid.Rows;
-using DevExpress.XtraVerticalGrid.Columns;
 using DevExpress.Data;
 using DevExpress.Utils;
 
@@ -183,6 +181,7 @@ namespace ChromManager
 
 			mainForm.openedFormList.Add(new OpenedForm(mainForm.openedFormList, this.sampleRun));
 			memberModified_Delegate = new SampleRun_Form.MemberModified_Delegate(MemberModified);
+			memberModified_InIndependentFiles_Delegate = new SampleRun_Form.MemberModified_InIndependentFiles_Delegate(MemberModified_InIndependentFiles);
 			// The initial star reflects changes either in the run itself or in its independent
 			// files.
 			Threadings.BeginInvoke(this, memberModified_Delegate, new object[]{sampleRun.MemberModified || sampleRun.MemberModified_InIndependentFiles});
@@ -241,6 +240,9 @@ namespace ChromManager
 			// fills the form. Each time-program reload subscribes another SizeChanged handler, and
 			// the earlier ones remain attached.
 			this.Controls.Clear();
+			// Only the shown section's editor hooks the load notice (a time program's editor adds
+			// itself; a task section has none), so the removed editor's hook is dropped here.
+			this.sampleRun_Form_Load_Delegate = null;
 			this.displayed_RunnableSection = displayed_RunnableSection;
 			// Dispatch is by type name, so a subclass with a different name gets no editor and
 			// leaves the form empty.

@@ -482,7 +482,7 @@ namespace ChromManager
             int visibleIndex = 4;
             // Factor columns are shown only when the standards are used as unknowns. Otherwise
             // they stay hidden.
-            if (sequence.standards.usage == Standards.enum_usage.AsUnknown)
+            if (sequence.standards.usage == Standards.enum_Usage.LCGC)
             {
                 for (int i = 0; i < sequence.calcFactorList_Unknown.Count; i++)
                 {
@@ -513,7 +513,7 @@ namespace ChromManager
             gridView_SampleUnknown_CalculationFactors_Manager.Columns["Assay_ByArea_Averaged"].Width = 80;
             gridView_SampleUnknown_CalculationFactors_Manager.Columns["Assay_ByHeight_Averaged"].Width = 80;
 
-            if (sequence.standards.usage == Standards.enum_usage.AsUnknown)
+            if (sequence.standards.usage == Standards.enum_Usage.LCGC)
             {
                 for (int i = 0; i < sequence.calcFactorList_Unknown.Count; i++)
                 {

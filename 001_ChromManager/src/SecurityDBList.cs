@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Runtime.Serialization;
 using DevExpress.XtraEditors;
 using System.ServiceProcess;
-using System.Configuration.Install;
 using System.Runtime.Remoting;
 
 namespace ChromManager

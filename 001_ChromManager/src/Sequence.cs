@@ -392,7 +392,7 @@ namespace ChromManager
         {
 			InstrumentServer tempInstrumentServer_IPAdd_refreshedList = null;
 			Exception exceptionContent = new Exception();
-			Remotings.CheckToConnectToInstrumentServer(this.InstrumentServer_IPAdd, out tempInstrumentServer_IPAdd_refreshedList, out exceptionContent);
+			Remotings.CheckToConnectToInstrumentServer(this.InstrumentServer_IPAdd, ref tempInstrumentServer_IPAdd_refreshedList, ref exceptionContent);
 			if (tempInstrumentServer_IPAdd_refreshedList != null)
 			{
 				for (int i = 0; i < this.usedDetectorList.Count; i ++)
@@ -460,7 +460,7 @@ namespace ChromManager
         {
             InstrumentServer tempInstrumentServer_IPAdd_refreshedList = null;
             Exception exceptionContent = new Exception();
-            Remotings.CheckToConnectToInstrumentServer(this.InstrumentServer_IPAdd, out tempInstrumentServer_IPAdd_refreshedList, out exceptionContent);
+            Remotings.CheckToConnectToInstrumentServer(this.InstrumentServer_IPAdd, ref tempInstrumentServer_IPAdd_refreshedList, ref exceptionContent);
             if (tempInstrumentServer_IPAdd_refreshedList != null)
             {
                 for (int i = 0; i < this.usedPumpList.Count; i++)
@@ -581,7 +581,7 @@ namespace ChromManager
 
             this.standards.UpdateAllStandardCurve();
 
-            if (this.standards.usage == Standards.enum_Usage.Generic)
+            if (this.standards.usage == Standards.enum_Usage.LCGC)
             {
                 this.standards.Update_caliCurveData();
             }
@@ -643,7 +643,7 @@ namespace ChromManager
             {
                 if (this.stepList[i].Exist)
                 {
-                    if (this.stepList[i].function == Step.enum_SupportedFunctions.NA)
+                    if (this.stepList[i].function == Step.enum_SupportedFunctions.Sample)
                     {
                         Sample sample_curStepList = (Sample)this.stepList[i];
                         if (sample_curStepList.calculations_usage != Calculations.enum_Usage.Standard)
@@ -674,7 +674,7 @@ namespace ChromManager
                                     }
 
 
-                                    if ((propagateCalcFactor == Standards.enum_PropagateCalcFactor.Default) ||
+                                    if ((propagateCalcFactor == Standards.enum_PropagateCalcFactor.Add) ||
                                      (propagateCalcFactor == Standards.enum_PropagateCalcFactor.Insert) ||
                                      (propagateCalcFactor == Standards.enum_PropagateCalcFactor.Name))
                                     {
@@ -754,13 +754,13 @@ namespace ChromManager
             {
                 if (this.stepList[i].Exist)
                 {
-                    if (this.stepList[i].function == Step.enum_SupportedFunctions.NA)
+                    if (this.stepList[i].function == Step.enum_SupportedFunctions.Sample)
                     {
                         Sample sample_curStepList = (Sample)this.stepList[i];
                         if (sample_curStepList.calculations_usage != Calculations.enum_Usage.Standard)
                         {
                             if ((propagateCalcFactor == Standards.enum_PropagateCalcFactor.Name) ||
-                                (propagateCalcFactor == Standards.enum_PropagateCalcFactor.Default) || 
+                                (propagateCalcFactor == Standards.enum_PropagateCalcFactor.Add) || 
                                 (propagateCalcFactor == Standards.enum_PropagateCalcFactor.Insert) || 
                                 (propagateCalcFactor == Standards.enum_PropagateCalcFactor.Remove) || 
                                 (propagateCalcFactor == Standards.enum_PropagateCalcFactor.ToMultiplyOrDevide) ||
@@ -792,7 +792,7 @@ namespace ChromManager
                                     }
 
 
-                                    if ((propagateCalcFactor == Standards.enum_PropagateCalcFactor.Default) ||
+                                    if ((propagateCalcFactor == Standards.enum_PropagateCalcFactor.Add) ||
                                      (propagateCalcFactor == Standards.enum_PropagateCalcFactor.Insert) ||
                                      (propagateCalcFactor == Standards.enum_PropagateCalcFactor.Name))
                                     {
@@ -928,7 +928,7 @@ namespace ChromManager
                 {
                     if (this.stepList[i].Exist)
                     {
-                        if (this.stepList[i].function == Step.enum_SupportedFunctions.NA)
+                        if (this.stepList[i].function == Step.enum_SupportedFunctions.Sample)
                         {
                             Sample sample = (Sample)this.stepList[i];
                             sample.CheckToCreateDefaultMembers();
@@ -1116,7 +1116,7 @@ namespace ChromManager
             {
                 if (this.stepList[i].Exist)
                 {
-                    if (this.stepList[i].function == Step.enum_SupportedFunctions.NA)
+                    if (this.stepList[i].function == Step.enum_SupportedFunctions.Sample)
                     {
                         Sample sample = (Sample)this.stepList[i];
                         if ((usage == Calculations.enum_Usage.Standard) && (sample.calculations_usage == Calculations.enum_Usage.Unknown))
@@ -1182,7 +1182,7 @@ namespace ChromManager
             {
                 if (this.stepList[i].Exist)
                 {
-                    if (this.stepList[i].function == Step.enum_SupportedFunctions.NA)
+                    if (this.stepList[i].function == Step.enum_SupportedFunctions.Sample)
                     {
                         Sample sample = (Sample)this.stepList[i];
                         if (sample.calculations_usage == Calculations.enum_Usage.Unknown)
@@ -1260,7 +1260,7 @@ namespace ChromManager
                                                         diluted = true;
                                                     }
                                                     detectorData.detectorCondition.SmoothingPoint = 5;
-                                                    if (this.standards.usage == Standards.enum_Usage.Generic)
+                                                    if (this.standards.usage == Standards.enum_Usage.LCGC)
                                                     {
                                                         detectorData.pRCS.NoiseAmplititude = 0.005F;
                                                         detectorData.pRCS.MinPeakWidth = 0.001F;
@@ -1864,7 +1864,7 @@ namespace ChromManager
 			{
 				if (this.stepList[i].Exist)
 				{
-					if (this.stepList[i].function == Step.enum_SupportedFunctions.NA)
+					if (this.stepList[i].function == Step.enum_SupportedFunctions.Sample)
 					{
 						Sample sample = (Sample)this.stepList[i];
 						if (!((usage == Calculations.enum_Usage.Standard) && (sample.calculations_usage == Calculations.enum_Usage.Unknown)) &&
@@ -2047,7 +2047,7 @@ namespace ChromManager
             {
                 if (this.stepList[i].Exist)
                 {
-                    if (this.stepList[i].function == Step.enum_SupportedFunctions.NA)
+                    if (this.stepList[i].function == Step.enum_SupportedFunctions.Sample)
                     {
                         Sample sample = (Sample)this.stepList[i];
                         if (sample.calculations_usage != Calculations.enum_Usage.Standard)
@@ -2078,7 +2078,7 @@ namespace ChromManager
                                                     peak.Name = newPeakName;
 
                                                     PeakList peakList = sample.calculations.gPC_AveragedPeakListList[detectorData.IndexInList];
-                                                    Peak peak_gPCFitting = peakList.GetPeak_randomID(peak.randomID_StdComponet);
+                                                    Peak peak_gPCFitting = peakList.GetPeak_randomID_StdComponet(peak.randomID_StdComponet);
                                                     peak_gPCFitting.Name = peak.name;
 
                                                     break;
@@ -2503,7 +2503,7 @@ namespace ChromManager
             {
                 if (this.stepList[i].Exist)
                 {
-                    if (this.stepList[i].function == Step.enum_SupportedFunctions.NA)
+                    if (this.stepList[i].function == Step.enum_SupportedFunctions.Sample)
                     {
                         Sample sample = (Sample)this.stepList[i];
                         
@@ -2717,7 +2717,7 @@ namespace ChromManager
 		public bool CheckToConnectToInstrumentServer_ForAllDevices()
 		{
 			Exception exceptionContent = new Exception();
-			Remotings.CheckToConnectToInstrumentServer(this.InstrumentServer_IPAdd, out this.instrumentServer, out exceptionContent);
+			Remotings.CheckToConnectToInstrumentServer(this.InstrumentServer_IPAdd, ref this.instrumentServer, ref exceptionContent);
 			if (this.instrumentServer == null)
 			{
 				return false;
@@ -2941,7 +2941,7 @@ namespace ChromManager
 						for (int j = 0; j < sample.sampleRunList.Count; j ++)
 						{
 							SampleRun sampleRun = sample.sampleRunList[j];
-                            sampleRun.activated = toClear;
+                            sampleRun.Activated = toClear;
 						}
                         sample.calculations.CheckToReleaseLargeArrayForIdle();
 					}
@@ -2992,7 +2992,7 @@ namespace ChromManager
 				return false;
 			}
 
-            if (this.standards.usage == Standards.enum_Usage.Generic)
+            if (this.standards.usage == Standards.enum_Usage.LCGC)
             {
                 this.standards.CheckIfConcentrationOrdered_All_StdComponet();
             }
@@ -3129,7 +3129,7 @@ namespace ChromManager
 								this.runningStep = this.stepList[stepIndex];
 								this.runningStep.sequence = this;
 
-								if (this.runningStep.function == Step.enum_SupportedFunctions.NA)
+								if (this.runningStep.function == Step.enum_SupportedFunctions.Sample)
 								{
 									Sample sample = (Sample)this.runningStep;
 									this.runningStep.startToRun = new Thread(new ThreadStart(sample.StartToRun));
@@ -3511,7 +3511,7 @@ namespace ChromManager
             {
                 if (this.stepList[i].Exist)
                 {
-                    if (this.stepList[i].function == Step.enum_SupportedFunctions.NA)
+                    if (this.stepList[i].function == Step.enum_SupportedFunctions.Sample)
                     {
                         Sample sample = (Sample)this.stepList[i];
                         sample.CheckToCreateDefaultMembers();
@@ -3877,7 +3877,7 @@ namespace ChromManager
 			object workbook = new object();
 			object worksheets = new object();
 			object worksheet = new object();
-			if (fileFormat == GenericIOs.enum_FileFormats.TXT)
+			if (fileFormat == GenericIOs.enum_FileFormats.ASCII)
             {
                 stream = new FileStream(filePathName,
 				FileMode.Create,
@@ -3927,7 +3927,7 @@ namespace ChromManager
 				+ mainForm.phraseList["Name"]
 				+ ": " + this.Name;
             currLines ++;
-            if (fileFormat == GenericIOs.enum_FileFormats.TXT)
+            if (fileFormat == GenericIOs.enum_FileFormats.ASCII)
             {
                 streamWriter.WriteLine("{0}", line);
             }
@@ -3944,7 +3944,7 @@ namespace ChromManager
                 line = "";
             }
             currLines ++;
-            if (fileFormat == GenericIOs.enum_FileFormats.TXT)
+            if (fileFormat == GenericIOs.enum_FileFormats.ASCII)
             {
                 streamWriter.WriteLine("{0}", line);
             }
@@ -3981,7 +3981,7 @@ namespace ChromManager
                         currItems ++;
                         string preChange = "";
 
-                        if ((fileFormat == GenericIOs.enum_FileFormats.TXT) ||
+                        if ((fileFormat == GenericIOs.enum_FileFormats.ASCII) ||
                             (fileFormat == GenericIOs.enum_FileFormats.Check_ToExportSummaryReportFile_WhileEach_SampleDataCollected))
                         {
                             preChange = STRING.CheckToAdjust_drawedString_UnicodeCategory(preChange, displayedPeakProperty_cur);
@@ -4032,7 +4032,7 @@ namespace ChromManager
                                 stdComponetIncluded = true;
                             }
 
-                            if ((fileFormat == GenericIOs.enum_FileFormats.TXT) ||
+                            if ((fileFormat == GenericIOs.enum_FileFormats.ASCII) ||
                                 (fileFormat == GenericIOs.enum_FileFormats.Check_ToExportSummaryReportFile_WhileEach_SampleDataCollected))
                             {
                                 preChange = STRING.CheckToAdjust_drawedString_UnicodeCategory(preChange, displayedPeakProperty_cur);
@@ -4057,7 +4057,7 @@ namespace ChromManager
                 }
             }
 
-            if (fileFormat == GenericIOs.enum_FileFormats.TXT)
+            if (fileFormat == GenericIOs.enum_FileFormats.ASCII)
             {
                 streamWriter.WriteLine("{0}", line);
             }
@@ -4112,7 +4112,7 @@ namespace ChromManager
                             preChange = displayedPeakProperty_cur.Caption;
                         }
 
-                        if ((fileFormat == GenericIOs.enum_FileFormats.TXT) ||
+                        if ((fileFormat == GenericIOs.enum_FileFormats.ASCII) ||
                             (fileFormat == GenericIOs.enum_FileFormats.Check_ToExportSummaryReportFile_WhileEach_SampleDataCollected))
                         {
                             preChange = STRING.CheckToAdjust_drawedString_UnicodeCategory(preChange, displayedPeakProperty_cur);
@@ -4164,7 +4164,7 @@ namespace ChromManager
                                 preChange = displayedPeakProperty_cur.Caption;
                             }
 
-                            if ((fileFormat == GenericIOs.enum_FileFormats.TXT) ||
+                            if ((fileFormat == GenericIOs.enum_FileFormats.ASCII) ||
                                 (fileFormat == GenericIOs.enum_FileFormats.Check_ToExportSummaryReportFile_WhileEach_SampleDataCollected))
                             {
                                 preChange = STRING.CheckToAdjust_drawedString_UnicodeCategory(preChange, displayedPeakProperty_cur);
@@ -4189,7 +4189,7 @@ namespace ChromManager
             }
 
 
-            if (fileFormat == GenericIOs.enum_FileFormats.TXT)
+            if (fileFormat == GenericIOs.enum_FileFormats.ASCII)
             {
                 streamWriter.WriteLine("{0}", line);
             }
@@ -4239,7 +4239,7 @@ namespace ChromManager
 							{
 								preChange = step.IndexInList_1_Based.ToString();
 							}
-                            if ((fileFormat == GenericIOs.enum_FileFormats.TXT) ||
+                            if ((fileFormat == GenericIOs.enum_FileFormats.ASCII) ||
                                 (fileFormat == GenericIOs.enum_FileFormats.Check_ToExportSummaryReportFile_WhileEach_SampleDataCollected))
                             {
                                 preChange = STRING.CheckToAdjust_drawedString_UnicodeCategory(preChange, displayedPeakProperty_cur);
@@ -4294,7 +4294,7 @@ namespace ChromManager
                                         null, step, null));
                                 }
 
-                                if ((fileFormat == GenericIOs.enum_FileFormats.TXT) ||
+                                if ((fileFormat == GenericIOs.enum_FileFormats.ASCII) ||
                                     (fileFormat == GenericIOs.enum_FileFormats.Check_ToExportSummaryReportFile_WhileEach_SampleDataCollected))
                                 {
                                     strPeakProperty = STRING.CheckToAdjust_drawedString_UnicodeCategory(strPeakProperty, displayedPeakProperty_cur);
@@ -4317,7 +4317,7 @@ namespace ChromManager
                         if (stdComponetItems >= Step.maximplemented_SummaryReport_Properties - 1)    break;
                     }
                 }
-                if (fileFormat == GenericIOs.enum_FileFormats.TXT)
+                if (fileFormat == GenericIOs.enum_FileFormats.ASCII)
                 {
                     streamWriter.WriteLine("{0}", line);
                 }
@@ -4329,7 +4329,7 @@ namespace ChromManager
             #endregion
 
 			#region "Save"
-			if (fileFormat == GenericIOs.enum_FileFormats.TXT)
+			if (fileFormat == GenericIOs.enum_FileFormats.ASCII)
 			{
                 streamWriter.Close();
                 stream.Close();
@@ -4391,7 +4391,7 @@ namespace ChromManager
             Stream stream = null;
             StreamWriter streamWriter = null;
 
-			if (fileFormat == GenericIOs.enum_FileFormats.TXT)
+			if (fileFormat == GenericIOs.enum_FileFormats.ASCII)
             {
                 stream = new FileStream(filePathName,
 				FileMode.Create,
@@ -4418,7 +4418,7 @@ namespace ChromManager
                     + mainForm.phraseList["Name"]
                     + ": " + this.Name;
                 currLines ++;
-                if (fileFormat == GenericIOs.enum_FileFormats.TXT)
+                if (fileFormat == GenericIOs.enum_FileFormats.ASCII)
                 {
                     streamWriter.WriteLine("{0}", line);
                 }
@@ -4432,7 +4432,7 @@ namespace ChromManager
                     line = "";
                 }
                 currLines ++;
-                if (fileFormat == GenericIOs.enum_FileFormats.TXT)
+                if (fileFormat == GenericIOs.enum_FileFormats.ASCII)
                 {
                     streamWriter.WriteLine("{0}", line);
                 }
@@ -4547,7 +4547,7 @@ namespace ChromManager
                     }
                 }
 
-                if (fileFormat == GenericIOs.enum_FileFormats.TXT)
+                if (fileFormat == GenericIOs.enum_FileFormats.ASCII)
                 {
                     streamWriter.WriteLine("{0}", line);
                 }
@@ -4629,7 +4629,7 @@ namespace ChromManager
 								    preChange = step.RunDateTime.ToString();
 							    }
 
-                                if ((fileFormat == GenericIOs.enum_FileFormats.TXT) ||
+                                if ((fileFormat == GenericIOs.enum_FileFormats.ASCII) ||
                                     (fileFormat == GenericIOs.enum_FileFormats.Check_ToExportSummaryReportFile_WhileEach_SampleDataCollected))
                                 {
                                     preChange = STRING.CheckToAdjust_drawedString_UnicodeCategory(preChange, displayedPeakProperty_cur);
@@ -4684,7 +4684,7 @@ namespace ChromManager
                                     }
 
 
-                                    if ((fileFormat == GenericIOs.enum_FileFormats.TXT) ||
+                                    if ((fileFormat == GenericIOs.enum_FileFormats.ASCII) ||
                                         (fileFormat == GenericIOs.enum_FileFormats.Check_ToExportSummaryReportFile_WhileEach_SampleDataCollected))
                                     {
                                         strPeakProperty = STRING.CheckToAdjust_drawedString_UnicodeCategory(strPeakProperty, displayedPeakProperty_cur);
@@ -4704,7 +4704,7 @@ namespace ChromManager
                             if (stdComponetItems >= Step.maximplemented_SummaryReport_Properties - 1)    break;
                         }
                     }
-                    if (fileFormat == GenericIOs.enum_FileFormats.TXT)
+                    if (fileFormat == GenericIOs.enum_FileFormats.ASCII)
                     {
                         streamWriter.WriteLine("{0}", line);
                     }
@@ -4713,7 +4713,7 @@ namespace ChromManager
                 #endregion
             
                 #region "Save"
-			    if (fileFormat == GenericIOs.enum_FileFormats.TXT)
+			    if (fileFormat == GenericIOs.enum_FileFormats.ASCII)
 			    {
                     streamWriter.Close();
                     stream.Close();
@@ -4758,7 +4758,7 @@ namespace ChromManager
                 {
                     try
                     {
-                        Remotings.CheckToConnectToInstrumentServer(mainForm.rdss.dataServerLocation_1, out tempInstrumentServer, out exceptionContent);
+                        Remotings.CheckToConnectToInstrumentServer(mainForm.rdss.dataServerLocation_1, ref tempInstrumentServer, ref exceptionContent);
                         if (tempInstrumentServer != null)
                         {
                             for (int k = 0; k < this.stepList.Count; k ++)
@@ -4798,7 +4798,7 @@ namespace ChromManager
                 {
                     try
                     {
-                        Remotings.CheckToConnectToInstrumentServer(mainForm.rdss.dataServerLocation_2, out tempInstrumentServer, out exceptionContent);
+                        Remotings.CheckToConnectToInstrumentServer(mainForm.rdss.dataServerLocation_2, ref tempInstrumentServer, ref exceptionContent);
                         if (tempInstrumentServer != null)
                         {
                             for (int k = 0; k < this.stepList.Count; k ++)
@@ -4849,7 +4849,7 @@ namespace ChromManager
                 {
                     try
                     {
-                        Remotings.CheckToConnectToInstrumentServer(mainForm.rdss.dataServerLocation_1, out tempInstrumentServer, out exceptionContent);
+                        Remotings.CheckToConnectToInstrumentServer(mainForm.rdss.dataServerLocation_1, ref tempInstrumentServer, ref exceptionContent);
                         if (tempInstrumentServer != null)
                         {
                             this.Export_SummaryReport("", GenericIOs.enum_FileFormats.Check_ToExportSummaryReportFile_WhileEach_SampleDataCollected, 
@@ -4869,7 +4869,7 @@ namespace ChromManager
                 {
                     try
                     {
-                        Remotings.CheckToConnectToInstrumentServer(mainForm.rdss.dataServerLocation_2, out tempInstrumentServer, out exceptionContent);
+                        Remotings.CheckToConnectToInstrumentServer(mainForm.rdss.dataServerLocation_2, ref tempInstrumentServer, ref exceptionContent);
                         if (tempInstrumentServer != null)
                         {
                             this.Export_SummaryReport("", GenericIOs.enum_FileFormats.Check_ToExportSummaryReportFile_WhileEach_SampleDataCollected, 
@@ -4900,7 +4900,7 @@ namespace ChromManager
                 {
                     try
                     {
-                        Remotings.CheckToConnectToInstrumentServer(mainForm.rdss.dataServerLocation_1, out tempInstrumentServer, out exceptionContent);
+                        Remotings.CheckToConnectToInstrumentServer(mainForm.rdss.dataServerLocation_1, ref tempInstrumentServer, ref exceptionContent);
                         if (tempInstrumentServer != null)
                         {
                             this.Export_SummaryReport("", GenericIOs.enum_FileFormats.Check_ToExportSummaryReportFile_WhileEach_SampleDataCollected, 
@@ -4920,7 +4920,7 @@ namespace ChromManager
                 {
                     try
                     {
-                        Remotings.CheckToConnectToInstrumentServer(mainForm.rdss.dataServerLocation_2, out tempInstrumentServer, out exceptionContent);
+                        Remotings.CheckToConnectToInstrumentServer(mainForm.rdss.dataServerLocation_2, ref tempInstrumentServer, ref exceptionContent);
                         if (tempInstrumentServer != null)
                         {
                             this.Export_SummaryReport("", GenericIOs.enum_FileFormats.Check_ToExportSummaryReportFile_WhileEach_SampleDataCollected, 
@@ -4952,7 +4952,7 @@ namespace ChromManager
 			object workbook = new object();
 			object worksheets = new object();
 			object worksheet = new object();
-            if (fileFormat == GenericIOs.enum_FileFormats.TXT)
+            if (fileFormat == GenericIOs.enum_FileFormats.ASCII)
             {
                 stream = new FileStream(filePathName,
                     FileMode.Create,
@@ -5025,7 +5025,7 @@ namespace ChromManager
                         preChange = displayedPeakProperty_cur.Caption;
                     }
 
-                    if (fileFormat == GenericIOs.enum_FileFormats.TXT)
+                    if (fileFormat == GenericIOs.enum_FileFormats.ASCII)
                     {
                         preChange = STRING.CheckToAdjust_drawedString_UnicodeCategory(preChange, displayedPeakProperty_cur);
                     }
@@ -5044,7 +5044,7 @@ namespace ChromManager
                     }
                 }
             }
-            if (fileFormat == GenericIOs.enum_FileFormats.TXT)
+            if (fileFormat == GenericIOs.enum_FileFormats.ASCII)
             {
                 streamWriter.WriteLine("{0}", line);
             }
@@ -5075,7 +5075,7 @@ namespace ChromManager
                                 str = System.Convert.ToString(obj);
                             }
 
-                            if (fileFormat == GenericIOs.enum_FileFormats.TXT)
+                            if (fileFormat == GenericIOs.enum_FileFormats.ASCII)
                             {
                                 str = STRING.CheckToAdjust_drawedString_UnicodeCategory(str, displayedPeakProperty_cur);
                             }
@@ -5094,7 +5094,7 @@ namespace ChromManager
                         }
                     }
 
-                    if (fileFormat == GenericIOs.enum_FileFormats.TXT)
+                    if (fileFormat == GenericIOs.enum_FileFormats.ASCII)
                     {
                         streamWriter.WriteLine("{0}", line);
                     }
@@ -5103,7 +5103,7 @@ namespace ChromManager
 
 
 
-            if (fileFormat == GenericIOs.enum_FileFormats.TXT)
+            if (fileFormat == GenericIOs.enum_FileFormats.ASCII)
             {
                 streamWriter.Close();
                 stream.Close();
@@ -5131,7 +5131,7 @@ namespace ChromManager
 			{
 				if (this.stepList[i].Exist)
 				{
-					if (this.stepList[i].function == Step.enum_SupportedFunctions.NA)
+					if (this.stepList[i].function == Step.enum_SupportedFunctions.Sample)
 					{
 						Sample sample = (Sample)this.stepList[i];
 						progressingForm.Text = this.mainForm.phraseList["Loading calculation data ..."] + " " + sample.Name;
@@ -5161,7 +5161,7 @@ namespace ChromManager
             {
                 if (this.stepList[i].Exist)
                 {
-                    if (this.stepList[i].function == Step.enum_SupportedFunctions.NA)
+                    if (this.stepList[i].function == Step.enum_SupportedFunctions.Sample)
                     {
                         Sample sample = (Sample)this.stepList[i];
                         sample.CheckToCreateDefaultMembers();
@@ -5191,7 +5191,7 @@ namespace ChromManager
             {
                 if (this.stepList[i].Exist)
                 {
-                    if (this.stepList[i].function == Step.enum_SupportedFunctions.NA)
+                    if (this.stepList[i].function == Step.enum_SupportedFunctions.Sample)
                     {
                         Sample sample = (Sample)this.stepList[i];
                         if ((!onlyForStd) || (sample.calculations_usage != Calculations.enum_Usage.Unknown))
@@ -5219,7 +5219,7 @@ namespace ChromManager
             {
                 if (this.stepList[i].Exist)
                 {
-                    if (this.stepList[i].function == Step.enum_SupportedFunctions.NA)
+                    if (this.stepList[i].function == Step.enum_SupportedFunctions.Sample)
                     {
                         Sample sample = (Sample)this.stepList[i];
                         sample.CheckToCreateDefaultMembers();
@@ -5244,7 +5244,7 @@ namespace ChromManager
             {
                 if (this.stepList[i].Exist)
                 {
-                    if (this.stepList[i].function == Step.enum_SupportedFunctions.NA)
+                    if (this.stepList[i].function == Step.enum_SupportedFunctions.Sample)
                     {
                         Sample sample = (Sample)this.stepList[i];
                         if (sample.calculations_usage == Calculations.enum_Usage.Standard)
@@ -5278,7 +5278,7 @@ namespace ChromManager
 			{
 				if (this.stepList[i].Exist)
 				{
-					if (this.stepList[i].function == Step.enum_SupportedFunctions.NA)
+					if (this.stepList[i].function == Step.enum_SupportedFunctions.Sample)
 					{
 						Sample sample = (Sample)this.stepList[i];
 						progressingForm.Text = mainForm.phraseList["Openning Sample"] + "..." + sample.Name;
@@ -5302,7 +5302,7 @@ namespace ChromManager
 			{
 				if (this.stepList[i].Exist)
 				{
-					if (this.stepList[i].function == Step.enum_SupportedFunctions.NA)
+					if (this.stepList[i].function == Step.enum_SupportedFunctions.Sample)
 					{
 						Sample sample = (Sample)this.stepList[i];
 						progressingForm.Text = mainForm.phraseList["Closing Sample"] + "..." + sample.Name;
@@ -5330,7 +5330,7 @@ namespace ChromManager
 			{
 				if (this.stepList[i].Exist)
 				{
-					if (this.stepList[i].function == Step.enum_SupportedFunctions.NA)
+					if (this.stepList[i].function == Step.enum_SupportedFunctions.Sample)
 					{
 						Sample sample = (Sample)this.stepList[i];
 						sample.CheckToCreateDefaultMembers();
@@ -5361,7 +5361,7 @@ namespace ChromManager
 			{
 				if (this.stepList[i].Exist)
 				{
-					if (this.stepList[i].function == Step.enum_SupportedFunctions.NA)
+					if (this.stepList[i].function == Step.enum_SupportedFunctions.Sample)
 					{
 						Sample sample = (Sample)this.stepList[i];
 						for (int k = 0; k < sample.sampleRunList.Count; k ++)
@@ -5388,7 +5388,7 @@ namespace ChromManager
 			this.CheckToSet_randomID_StdComponet_AllPeaks(null, Calculations.enum_Usage.Standard);
 			this.UpdateAll_MetaData(null, Calculations.enum_Usage.Standard);
 
-            if (this.standards.usage == Standards.enum_Usage.Generic)
+            if (this.standards.usage == Standards.enum_Usage.LCGC)
             {
                 this.standards.ClearTo_Update_caliCurveList();
             }
@@ -5439,5 +5439,142 @@ namespace ChromManager
             }
 		}
 
+
+        //
+        // Table of one component over the selected samples on a printed page: one row per sample
+        //
+        public void Draw_DetectorPeak_SelectedSamples_PrintedPage(DisplayedPeakPropertyList displayedPeakPropertyList, PictureBox pictureBox_ToDisplay,
+            DisplayedObject displayedObject, System.Drawing.Rectangle locationRectangle, System.Drawing.Graphics gf)
+        {
+            MainForm mainForm = (MainForm)this.Get_ParentObject("MainForm");
+            StdComponet stdComponet_Sequence = null;
+            if (this.standards.usage == Standards.enum_Usage.GPC)
+            {
+                stdComponet_Sequence = this.standards.Get_StdComponet_randomID_StdComponet_GPCUnkown(displayedObject.randomID_StdComponet_Sequence);
+            }
+            else
+            {
+                stdComponet_Sequence = this.standards.Get_StdComponet_randomID_StdComponet(displayedObject.randomID_StdComponet_Sequence);
+            }
+
+            ArrayList columns = new ArrayList(), widths = new ArrayList(), headerLines = new ArrayList(), rows = new ArrayList();
+            displayedPeakPropertyList.GetSelectedColumns(columns, widths, headerLines);
+            if (columns.Count == 0)
+            {
+                return;
+            }
+            string[] title = new string[columns.Count];
+            title[0] = (stdComponet_Sequence != null ? stdComponet_Sequence.Name : mainForm.phraseList["No object referenced"])
+                + ", " + mainForm.phraseList["Channel"] + ": " + (displayedObject.displayedChannel_CaliCurve + 1).ToString();
+            headerLines.Insert(0, title);
+
+            for (int k = 0; k < displayedObject.selectedSamples.Count && stdComponet_Sequence != null; k++)
+            {
+                Sample sample = this.Get_Sample((int)displayedObject.selectedSamples[k]);
+                if (sample == null)
+                {
+                    continue;
+                }
+                sample.CheckToCreate_calculations_And_CheckToDeSerializeFromIdle(this.Name);
+                string[] row = new string[columns.Count];
+                for (int i = 0; i < columns.Count; i++)
+                {
+                    row[i] = sample.GetDisplayedPeakPropertyString((DisplayedPeakProperty)columns[i], displayedObject.displayedChannel_CaliCurve, stdComponet_Sequence);
+                }
+                sample.calculations.CheckToReleaseLargeArrayForIdle();
+                rows.Add(row);
+            }
+            displayedPeakPropertyList.DrawTable(gf, locationRectangle, columns, widths, headerLines, rows);
+        }
+
+        //
+        // Summary report on a printed page: one row per sample; the sample's index and name once,
+        //   then the other selected properties for each selected component of the summary report
+        //
+        public void Draw_SummaryReport_PrintedPage(DisplayedPeakPropertyList displayedPeakPropertyList, PictureBox pictureBox_ToDisplay,
+            DisplayedObject displayedObject, System.Drawing.Rectangle locationRectangle, System.Drawing.Graphics gf)
+        {
+            MainForm mainForm = (MainForm)this.Get_ParentObject("MainForm");
+            displayedPeakPropertyList.Update_locationRatio_Width_SummaryReport();
+
+            ArrayList columns = new ArrayList(), widths = new ArrayList(), components = new ArrayList();
+            ArrayList componentNames = new ArrayList(), captions = new ArrayList();
+            for (int i = 0; i < displayedPeakPropertyList.Count; i++)
+            {
+                DisplayedPeakProperty displayedPeakProperty = displayedPeakPropertyList[i];
+                if (displayedPeakProperty.Selected && IsOneTime_SummaryReport(displayedPeakProperty))
+                {
+                    columns.Add(displayedPeakProperty);
+                    widths.Add(displayedPeakProperty.locationRatio_Width_SummaryReport);
+                    components.Add(null);
+                    componentNames.Add(null);
+                    captions.Add(displayedPeakProperty.Caption == "" && (displayedPeakProperty.propertyName == "Name" || displayedPeakProperty.propertyName == "SampleName")
+                        ? mainForm.phraseList["Sample name"] : DisplayedPeakPropertyList.GetCaption(displayedPeakProperty));
+                }
+            }
+            for (int c = 0; c < this.stdComponetList_SummaryReport.Count; c++)
+            {
+                StdComponet stdComponet = this.stdComponetList_SummaryReport[c];
+                if (!stdComponet.Selected)
+                {
+                    continue;
+                }
+                bool stdComponetIncluded = false;
+                for (int i = 0; i < displayedPeakPropertyList.Count; i++)
+                {
+                    DisplayedPeakProperty displayedPeakProperty = displayedPeakPropertyList[i];
+                    if (displayedPeakProperty.Selected && !IsOneTime_SummaryReport(displayedPeakProperty))
+                    {
+                        columns.Add(displayedPeakProperty);
+                        widths.Add(displayedPeakProperty.locationRatio_Width_SummaryReport);
+                        components.Add(stdComponet);
+                        componentNames.Add(stdComponetIncluded ? null : stdComponet.Name);
+                        captions.Add(DisplayedPeakPropertyList.GetCaption(displayedPeakProperty));
+                        stdComponetIncluded = true;
+                    }
+                }
+            }
+            if (columns.Count == 0)
+            {
+                return;
+            }
+            ArrayList headerLines = new ArrayList(), rows = new ArrayList();
+            headerLines.Add((string[])componentNames.ToArray(typeof(string)));
+            headerLines.Add((string[])captions.ToArray(typeof(string)));
+
+            for (int k = 0; k < this.stepList.Count; k++)
+            {
+                Step step = (Step)this.stepList[k];
+                if (!step.Exist || step.function != Step.enum_SupportedFunctions.Sample)
+                {
+                    continue;
+                }
+                Sample sample = (Sample)(object)step;
+                sample.CheckToCreate_calculations_And_CheckToDeSerializeFromIdle(this.Name);
+                string[] row = new string[columns.Count];
+                for (int i = 0; i < columns.Count; i++)
+                {
+                    DisplayedPeakProperty displayedPeakProperty = (DisplayedPeakProperty)columns[i];
+                    if (components[i] == null)
+                    {
+                        row[i] = (displayedPeakProperty.propertyName == "Name" || displayedPeakProperty.propertyName == "SampleName") ? step.Name : step.IndexInList_1_Based.ToString();
+                    }
+                    else
+                    {
+                        row[i] = sample.GetDisplayedPeakPropertyString(displayedPeakProperty, displayedObject.displayedChannel_CaliCurve, (StdComponet)components[i]);
+                    }
+                }
+                sample.calculations.CheckToReleaseLargeArrayForIdle();
+                rows.Add(row);
+            }
+            displayedPeakPropertyList.DrawTable(gf, locationRectangle, columns, widths, headerLines, rows);
+        }
+
+        // Index and name columns stand once in a summary report row, the others once per component
+        private static bool IsOneTime_SummaryReport(DisplayedPeakProperty displayedPeakProperty)
+        {
+            return displayedPeakProperty.propertyName == "Name" || displayedPeakProperty.propertyName == "SampleName"
+                || displayedPeakProperty.propertyName == "IndexInList_Filtered_FromAll_1_Based" || displayedPeakProperty.propertyName == "IndexInList_1_Based";
+        }
     }
 }

@@ -8,8 +8,6 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraBars;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
-using Microsoft.DirectX;
-using Microsoft.DirectX.Direct3D;
 
 namespace ChromManager
 {
@@ -83,14 +81,14 @@ namespace ChromManager
 		{
 			if (memberModified)
 			{
-				if (sequence.standards.usage == Standards.enum_Usage.Standard)
+				if (sequence.standards.usage == Standards.enum_Usage.LCGC)
 					this.Text = mainForm.phraseList["Sequence window"] + ": " + FolderToSaveTo + "*";
 				else if (sequence.standards.usage == Standards.enum_Usage.GPC)
 					this.Text = "GPC " + mainForm.phraseList["Sequence window"] + ": " + FolderToSaveTo + "*";
 			}
 			else
 			{
-				if (sequence.standards.usage == Standards.enum_Usage.Standard)
+				if (sequence.standards.usage == Standards.enum_Usage.LCGC)
 					this.Text = mainForm.phraseList["Sequence window"] + ": " + FolderToSaveTo;
 				else if (sequence.standards.usage == Standards.enum_Usage.GPC)
 					this.Text = "GPC " + mainForm.phraseList["Sequence window"] + ": " + FolderToSaveTo;
@@ -106,14 +104,14 @@ namespace ChromManager
 		{
 			if (memberModified_InIndependentFiles)
 			{
-				if (sequence.standards.usage == Standards.enum_Usage.Standard)
+				if (sequence.standards.usage == Standards.enum_Usage.LCGC)
 					this.Text = mainForm.phraseList["Sequence window"] + ": " + FolderToSaveTo + "*";
 				else if (sequence.standards.usage == Standards.enum_Usage.GPC)
 					this.Text = "GPC " + mainForm.phraseList["Sequence window"] + ": " + FolderToSaveTo + "*";
 			}
 			else
 			{
-				if (sequence.standards.usage == Standards.enum_Usage.Standard)
+				if (sequence.standards.usage == Standards.enum_Usage.LCGC)
 					this.Text = mainForm.phraseList["Sequence window"] + ": " + FolderToSaveTo;
 				else if (sequence.standards.usage == Standards.enum_Usage.GPC)
 					this.Text = "GPC " + mainForm.phraseList["Sequence window"] + ": " + FolderToSaveTo;
@@ -888,6 +886,7 @@ namespace ChromManager
 			this.sequence.LinkedForm = this;
 
 			memberModified_Delegate = new MemberModified_Delegate(MemberModified);
+			memberModified_InIndependentFiles_Delegate = new MemberModified_InIndependentFiles_Delegate(MemberModified_InIndependentFiles);
 			// Queued through Threadings.BeginInvoke with both flags combined, so either kind of
 			// pending change puts the asterisk in the title.
 			Threadings.BeginInvoke(this, memberModified_Delegate, new object[] { sequence.MemberModified || sequence.MemberModified_InIndependentFiles });
@@ -1328,7 +1327,7 @@ namespace ChromManager
 			if (sequence.CheckToUpdate_Serialize_MemberModified())
 			{
 				sequence.Do_CheckToUpdate_ExternalDuplicatedBackup();
-				sequence.AddModiLog(Sequence.enum_ModiLog_Type.Save_Sequence.ToString());
+				sequence.AddModiLog(Sequence.enum_ModiLog_Type.Save_Sequence.ToString(), "");
 			}
 		}
 
@@ -1372,7 +1371,42 @@ namespace ChromManager
 
 		private void Do_SaveAs()
 		{
-			
+			FolderBrowserDialog folderBrowserDlg = new FolderBrowserDialog();
+			folderBrowserDlg.Description = mainForm.phraseList["Please create a new folder and select it to save all files of current Sequence"];
+			folderBrowserDlg.ShowNewFolderButton = true;
+			if (folderBrowserDlg.ShowDialog(this) == DialogResult.OK)
+				Do_SaveAs(folderBrowserDlg.SelectedPath);
+			folderBrowserDlg.Dispose();
+		}
+
+		/// <summary>
+		/// Writes every file of the sequence into folderToSaveTo; the previous folder is passed so
+		/// that data released for idle are read from there. The window then shows the new folder.
+		/// </summary>
+		public void Do_SaveAs(string folderToSaveTo)
+		{
+			if (File.Exists(folderToSaveTo + "\\sequence_structure.bin"))
+			{
+				MessageBox.Show(this, mainForm.phraseList["One Sequence have been stored in the folder, please save to other folder"], mainForm.phraseList["Data already exist"]);
+				return;
+			}
+			if (Sequence.IsLocatedIn_ExternalDuplicatedBackupPath(mainForm, folderToSaveTo))
+				return;
+			string folderToSaveTo_Prev = sequence.Name;
+			mainForm.SaveToNewFolder = true;
+			mainForm.NewFolderToSaveTo = folderToSaveTo;
+			sequence.Serialize(folderToSaveTo, folderToSaveTo_Prev, true);
+			mainForm.SaveToNewFolder = false;
+			mainForm.NewFolderToSaveTo = "";
+			if (mainForm.localInstrumentServer != null)
+			{
+				mainForm.localInstrumentServer.Remove_OpenedSequence(folderToSaveTo_Prev);
+				mainForm.localInstrumentServer.Add_OpenedSequence(folderToSaveTo);
+			}
+			this.FolderToSaveTo = folderToSaveTo;
+			MemberModified(false);
+			sequence.AddModiLog(Sequence.enum_ModiLog_Type.Save_Sequence.ToString(), folderToSaveTo);
+			Threadings.BeginInvoke(mainForm, mainForm.refresh_OpenedFormList_UserControl_Delegate, new object[0]);
 		}
 
 		private void Do_ApplyToSystemDefaultSequence(string userDirectory)
@@ -1561,7 +1595,7 @@ namespace ChromManager
 		{
 			sequence.stepList.ToPrint_All_SamplePrintModule();
 			sequence.CheckToReleaseLargeArrayForIdle_DisplayedObject();
-			sequence.AddModiLog(Sequence.enum_ModiLog_Type.Sequence_ToPrint_All_SamplePrintModule.ToString());
+			sequence.AddModiLog(Sequence.enum_ModiLog_Type.Sequence_ToPrint_All_SamplePrintModule.ToString(), "");
         }
 
 		private void Sequence_Form_MouseEnter(object sender, System.EventArgs e)
@@ -1643,7 +1677,7 @@ namespace ChromManager
 			    {
 			        GenericListBoxForm genericListBoxForm_StdComponets = new GenericListBoxForm();
 			        genericListBoxForm_StdComponets.mainForm = mainForm;
-			        if (sequence.standards.usage == Standards.enum_Usage.Standard)
+			        if (sequence.standards.usage == Standards.enum_Usage.LCGC)
 			        {
 			            genericListBoxForm_StdComponets.Text = mainForm.phraseList["Please select a Standard Component"];
 			            for (int j = 0; j < sequence.standards.stdComponetList.Count; j++)
@@ -1672,7 +1706,7 @@ namespace ChromManager
 			                // stepList is filled only for Standard or GPC. For any other usage
 			                // dataSource stays null, and the export ends without a sample dialog.
 			                Step_ProSimpList stepList = null;
-			                if (sequence.standards.usage == Standards.enum_Usage.Standard)
+			                if (sequence.standards.usage == Standards.enum_Usage.LCGC)
 			                {
 			                    stepList = sequence.stepList.GetExistingSamples_Step_ProSimp();
 			                    genericListForMultiSelectionForm2.dataSource = stepList;
@@ -1707,7 +1741,7 @@ namespace ChromManager
 			                                if (stepList[j].Exist && stepList[j].Selected && stepList[j].Function == Step.enum_SupportedFunctions.Sample.ToString())
 			                                    selectedSampleRandomIDList.Add(stepList[j].randomID);
 			                            }
-			                            if (sequence.standards.usage == Standards.enum_Usage.Standard)
+			                            if (sequence.standards.usage == Standards.enum_Usage.LCGC)
 			                            {
 			                                StdComponet stdComponent = sequence.standards.stdComponetList[genericListBoxForm_StdComponets.listBox_Items.Items[genericListBoxForm_StdComponets.listBox_Items.SelectedIndex].ToString()];
 			                                sequence.Export_DetectorPeak_SelectedSamples(saveDialog.FileName, displayedPeakPropertyList, stdComponent, genericListBoxForm_Detectors.listBox_Items.SelectedIndex, selectedSampleRandomIDList);
@@ -1752,7 +1786,7 @@ namespace ChromManager
 			}
 			SequenceConfigurations_Form sequenceConfigurations_Form = new SequenceConfigurations_Form(sequence);
 			sequenceConfigurations_Form.ShowDialog();
-			sequence.AddModiLog(Sequence.enum_ModiLog_Type.Sequence_InstrumentConfigure.ToString());
+			sequence.AddModiLog(Sequence.enum_ModiLog_Type.Sequence_InstrumentConfigure.ToString(), "");
 		}
 
 		private void barButtonItem_DefaultSettings_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
@@ -1869,7 +1903,7 @@ namespace ChromManager
 			}
 			SequenceConfigurations_Form sequenceConfigurations_Form = new SequenceConfigurations_Form(sequence);
 			sequenceConfigurations_Form.ShowDialog();
-			sequence.AddModiLog(Sequence.enum_ModiLog_Type.Sequence_InstrumentConfigure.ToString());
+			sequence.AddModiLog(Sequence.enum_ModiLog_Type.Sequence_InstrumentConfigure.ToString(), "");
         }
 
 		/// <summary>

@@ -270,7 +270,7 @@ namespace ChromManager
                  if (gPCMpForCali == -1)
                  {
                      Standards standards = (Standards)Get_ParentObject("Standards");
-                     if (standards.gPCCaliType == Standards.enum_GPCCaliType.GPCCaliType_Conventional)
+                     if (standards.gPCCaliType == Standards.enum_GPCCaliType.GPCCaliType_PeakPosition)
                      {
                          // Conventional calibration uses log10 of the concentration directly, for
                          // example Conc 1000 gives 3.
@@ -932,7 +932,7 @@ namespace ChromManager
                         // different component, matched by name.
                         if (
                             calcFactor.applyType != CalcFactor.enum_ApplyType.ToAllLevelsOfOneStdComponet &&
-                            calcFactor.applyType != CalcFactor.enum_ApplyType.ToOneLevelOfOneStdComponet ||
+                            calcFactor.applyType != CalcFactor.enum_ApplyType.ToOneLevelsOfOneStdComponet ||
                             stdComponet_CurrentIterated.Name == stdComponet.Name)
                         {
                             for (int j = 0; j < stdComponet_CurrentIterated.stdLevelList.Count; j++)
@@ -941,7 +941,7 @@ namespace ChromManager
 
                                 if (
                                         calcFactor.applyType == CalcFactor.enum_ApplyType.ToOneLevelOfAllStdComponets ||
-                                        calcFactor.applyType == CalcFactor.enum_ApplyType.ToOneLevelOfOneStdComponet
+                                        calcFactor.applyType == CalcFactor.enum_ApplyType.ToOneLevelsOfOneStdComponet
                                         )
                                 {
                                     // For one-level apply types, a level counts as the same level
@@ -986,7 +986,7 @@ namespace ChromManager
                         sequence.standards.UpdateAllStandardCurve();
                     }
                     else if (calcFactor.applyType == CalcFactor.enum_ApplyType.ToAllLevelsOfOneStdComponet ||
-                            calcFactor.applyType == CalcFactor.enum_ApplyType.ToOneLevelOfOneStdComponet)
+                            calcFactor.applyType == CalcFactor.enum_ApplyType.ToOneLevelsOfOneStdComponet)
                     {
                         // A factor scoped to one component only needs that component's curve
                         // rebuilt.

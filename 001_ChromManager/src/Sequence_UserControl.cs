@@ -216,6 +216,42 @@ namespace ChromManager
 
 		
 		//-------------------
+		/// <summary>
+		/// The three areas as ratios of the design size 752x488 of InitializeComponent: the settings
+		/// tabs over the full width (232 high), below them the plate/list tabs on the left and the
+		/// hovered sample on the right (256 high each). The Functions tab's own ratios are copied.
+		/// </summary>
+		public void  GetLocationRatio_RectangleF_DesignTime()
+		{
+			Rectangle rectangle = new Rectangle(0, 0, 752, 488);
+			samplePlate_Settings_UserControl_LocationRatio  = GraphicRelateds.SetLocationRatio_RectangleF(rectangle, new Rectangle(0, 0, 752, 232));
+			samplePlate_StepList_UserControl_LocationRatio  = GraphicRelateds.SetLocationRatio_RectangleF(rectangle, new Rectangle(0, 232, 376, 256));
+			hoveredStep_Sample_UserControl_LocationRatio    = GraphicRelateds.SetLocationRatio_RectangleF(rectangle, new Rectangle(376, 232, 376, 256));
+
+			SamplePlate_Configures_UserControl  configures = this.samplePlate_Settings_UserControl.samplePlate_Configures_UserControl;
+			label_Function_LocationRatio = configures.label_Function_LocationRatio;
+			comboBoxEdit_Function_LocationRatio = configures.comboBoxEdit_Function_LocationRatio;
+			label_Name_LocationRatio = configures.label_Name_LocationRatio;
+			textEdit_Name_LocationRatio = configures.textEdit_Name_LocationRatio;
+			simpleButton_Clear_LocationRatio = configures.simpleButton_Clear_LocationRatio;
+			simpleButton_PlateConfigure_LocationRatio = configures.simpleButton_PlateConfigure_LocationRatio;
+			spinEdit_CurrentPlateNumber_LocationRatio = configures.spinEdit_CurrentPlateNumber_LocationRatio;
+			label_CurrentPlateNumber_LocationRatio = configures.label_CurrentPlateNumber_LocationRatio;
+			comboBoxEdit_TotalPlates_LocationRatio = configures.comboBoxEdit_TotalPlates_LocationRatio;
+			label_TotalPlates_LocationRatio = configures.label_TotalPlates_LocationRatio;
+			comboBoxEdit_RunTime_LocationRatio = configures.comboBoxEdit_RunTime_LocationRatio;
+			label_RunTime_LocationRatio = configures.label_RunTime_LocationRatio;
+			label_Unit_RunTime_LocationRatio = configures.label_Unit_RunTime_LocationRatio;
+			simpleButton_Apply_LocationRatio = configures.simpleButton_Apply_LocationRatio;
+			simpleButton_ApplyToAll_LocationRatio = configures.simpleButton_ApplyToAll_LocationRatio;
+			simpleButton_ClearAll_LocationRatio = configures.simpleButton_ClearAll_LocationRatio;
+			simpleButton_UnselectAll_LocationRatio = configures.simpleButton_UnselectAll_LocationRatio;
+			comboBoxEdit_Repetitions_LocationRatio = configures.comboBoxEdit_Repetitions_LocationRatio;
+			label_Repetitions_LocationRatio = configures.label_Repetitions_LocationRatio;
+			simpleButton_Fill_LocationRatio = configures.simpleButton_Fill_LocationRatio;
+		}
+
+		//-------------------
 		public void  UpdatePhrases()
 		{
 			// The Graphics object this returns is never used or disposed.
@@ -360,6 +396,8 @@ namespace ChromManager
 		//--------------------------- 
 		public void ActivePanel_dockPanel_StdLevelList_StdSamples_StdLevelList_Main_UserControl()
 		{
+			if( this.stdLevelList_Main_UserControl != null && this.stdLevelList_Main_UserControl.dockPanel_StdLevelList_StdSamples != null)
+				this.stdLevelList_Main_UserControl.dm.ActivePanel = this.stdLevelList_Main_UserControl.dockPanel_StdLevelList_StdSamples;
 		}
 
 

@@ -504,7 +504,7 @@ namespace ChromManager
                             if (samplePlate_Settings_UserControl != null)
                             {
                                 Threadings.BeginInvoke(samplePlate_Settings_UserControl,
-                                    samplePlate_Settings_UserControl.updateText_dockPanel_Standards_Delegate, "");
+                                    samplePlate_Settings_UserControl.updateText_dockPanel_Standards_Delegate, str);
                             }
 							return false;
 						}
@@ -843,7 +843,7 @@ namespace ChromManager
 			{
 				if (sequence.stepList[k].Exist)
 				{
-					if (sequence.stepList[k].function == Step.enum_StepFunction.Sample)
+					if (sequence.stepList[k].function == Step.enum_SupportedFunctions.Sample)
 					{
 						Sample sample = (Sample)sequence.stepList[k];
 						if (sample.startToRun == null)
@@ -1709,9 +1709,9 @@ namespace ChromManager
 									{
 										peak.AveragedReady = false;
 									}
-									if (peak.AveragedReady)
+									if (!peak.AveragedReady)
 									{
-										
+										AllReferred_peak_Averaged_AveragedReady_GPC = false;
 									}
 									sample.calculations.CheckToReleaseLargeArrayForIdle();
 									if (AllReferred_peak_Averaged_AveragedReady_GPC == false)

@@ -3113,7 +3113,7 @@ namespace ChromManager
             // Slope and intercept are listed only for the linear function. For that function,
             // solution 0 is the intercept and solution 1 is the slope, which means response =
             // slope * concentration + intercept.
-            if (regressionMethod.regressionFunction == RegressionMethod.enum_RegressionFunction.LinearRegression_Cx__Ax_B)
+            if (regressionMethod.regressionFunction == RegressionMethod.enum_RegressionFunction.Linear)
             {
                 if (byArea_ByHeight == CaliCurve.DetectorData.enum_Update_caliCurveData_ByArea_ByHeight.ByArea)
                 {
@@ -3133,7 +3133,7 @@ namespace ChromManager
                     float interception = MBRObj.ConvertObjToFloat(regressionMethod.matrix_Cali_ByHeight.gaussSolutionsAr[0]);
                     stringList_Info.Add(new STRING(stringList_Info, mainForm.phraseList["Interception"] + ": " + Convert.ToString(interception)));
                 }// if (byArea_ByHeight == CaliCurve.DetectorData.enum_Update_caliCurveData_ByArea_ByHeight.ByArea)
-            }// if (regressionMethod.regressionFunction == RegressionMethod.enum_RegressionFunction.LinearRegression_Cx__Ax_B)
+            }// if (regressionMethod.regressionFunction == RegressionMethod.enum_RegressionFunction.Linear)
 
             // Only points marked as standard points are counted and listed. Other detector points
             // on the curve are skipped, so the count can be lower than the list size.

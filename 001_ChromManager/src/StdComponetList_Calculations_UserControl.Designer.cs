@@ -11,8 +11,6 @@ using DevExpress.XtraGrid.Views.BandedGrid;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
-using Microsoft.DirectX;
-using Microsoft.DirectX.Direct3D;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -195,7 +193,7 @@ public class StdComponetList_Calculations_UserControl : UserControl
       calculations.CheckToReleaseLargeArrayForIdle();
     }  
 
-    if (step != null && step.function == Step.enum_function.eSample && step.Exist)
+    if (step != null && step.function == Step.enum_SupportedFunctions.Sample && step.Exist)
     {
       sample = (Sample)step;
       calculations = sample.calculations;
@@ -262,7 +260,7 @@ public class StdComponetList_Calculations_UserControl : UserControl
     {
       stdComponetList = calculations.stdComponetList;
       stdComponetList.displayedChannel = displayedChannel;
-      if (standards.usage == Standards.enum_Usage.QualitativeAnalysis || standards.usage == Standards.enum_Usage.GPC && sample.calculations_usage == Calculations.enum_Usage.Standards)
+      if (standards.usage == Standards.enum_Usage.LCGC || standards.usage == Standards.enum_Usage.GPC && sample.calculations_usage == Calculations.enum_Usage.Standard)
       {
         this.gridControl_StdComponetList_Calculations.DataSource = stdComponetList;      
       }
@@ -330,7 +328,7 @@ public class StdComponetList_Calculations_UserControl : UserControl
           // Hide useless columns
           gridBand_Generic_GPC.Columns["GPC_Slices"].VisibleIndex = -1;
         }
-        else if (sample.calculations_usage == Calculations.enum_Usage.Standards)
+        else if (sample.calculations_usage == Calculations.enum_Usage.Standard)
         {
           col = new DevExpress.XtraGrid.Views.BandedGrid.BandedGridColumn();
           col.FieldName = "GPC_Mp";
@@ -390,10 +388,10 @@ public class StdComponetList_Calculations_UserControl : UserControl
         }
 
       }
-      else if (standards.usage == Standards.enum_Usage.QualitativeAnalysis)
+      else if (standards.usage == Standards.enum_Usage.LCGC)
       {
         
-        if (sample.calculations_usage == Calculations.enum_Usage.Standards || sample.calculations_usage == Calculations.enum_Usage.Unknown)
+        if (sample.calculations_usage == Calculations.enum_Usage.Standard || sample.calculations_usage == Calculations.enum_Usage.Unknown)
         {
           col = new DevExpress.XtraGrid.Views.BandedGrid.BandedGridColumn();
           col.FieldName = "Assay_ByArea";
@@ -564,8 +562,8 @@ public class StdComponetList_Calculations_UserControl : UserControl
 
     string displayed_string = "";
 
-    if (standards.usage == Standards.enum_Usage.QualitativeAnalysis
-      || standards.usage == Standards.enum_Usage.GPC && sample.calculations_usage == Calculations.enum_Usage.Standards)
+    if (standards.usage == Standards.enum_Usage.LCGC
+      || standards.usage == Standards.enum_Usage.GPC && sample.calculations_usage == Calculations.enum_Usage.Standard)
     {
       StdComponet stdComponet = this.stdComponetList[e.RowHandle];
       displayed_string = stdComponet.GetDisplayedPeakPropertyString_Without_displayedPeakProperty(e.Column.FieldName);

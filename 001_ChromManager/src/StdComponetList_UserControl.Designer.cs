@@ -361,7 +361,7 @@ namespace ChromManager
             }
 
             // IsInternal
-            if (standards.usage == Standards.enum_Usage.Drug)
+            if (standards.usage == Standards.enum_Usage.LCGC)
             {
                 nIdx++;
                 gridView_StdComponetList.Columns["IsInternal"].VisibleIndex = nIdx;
@@ -370,7 +370,7 @@ namespace ChromManager
             }
 
             // AssayUnit
-            if (standards.usage == Standards.enum_Usage.Drug)
+            if (standards.usage == Standards.enum_Usage.LCGC)
             {
                 nIdx++;
                 gridView_StdComponetList.Columns["AssayUnit"].VisibleIndex = nIdx;
@@ -385,7 +385,7 @@ namespace ChromManager
             gridView_StdComponetList.Columns["LotCode"].Caption = mainForm.phraseList["Lot Code"];
 
             // RegressionFunction
-            if (standards.usage == Standards.enum_Usage.Drug)
+            if (standards.usage == Standards.enum_Usage.LCGC)
             {
                 nIdx++;
                 gridView_StdComponetList.Columns["RegressionFunction"].VisibleIndex = nIdx;
@@ -611,7 +611,7 @@ namespace ChromManager
                 StdComponet newStdComponet = new StdComponet(null);
                 newStdComponet.Time = (float)Convert.ToDouble(e.Value);
                 newStdComponet.timeBegin_BalseLine = stdComponet.timeBegin_BalseLine;
-                newStdComponet.timeEnd_BalseLine = stdComponet.timeBegin_BalseLine; ;
+                newStdComponet.timeEnd_BalseLine = stdComponet.timeEnd_BalseLine;
                 newStdComponet.FixedTimeRange = stdComponet.FixedTimeRange;
                 if (stdComponetList.IsTimeExist(newStdComponet, null) != null)
                 {
@@ -1154,7 +1154,7 @@ namespace ChromManager
 
                 if (stdComponet.IsInternal == false)
                 {
-                    if (standards.usage != Standards.enum_Usage.Drug)
+                    if (standards.usage != Standards.enum_Usage.LCGC)
                     {
                         sequence.standards.UpdateStandardCurve_GPC();
                     }

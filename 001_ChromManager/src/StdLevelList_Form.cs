@@ -9,7 +9,6 @@ using System.Timers;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraEditors;
 using DevExpress.XtraBars;
-using ChromDll;
 #endregion
 
 namespace ChromManager
@@ -386,7 +385,7 @@ namespace ChromManager
 			// Expects the data source to expose a column CalcFactor_<i> for every entry of
 			// calcFactorList_Standard.
 			int displayIndex = 5; 
-			if(sequence.standards.usage == Standards.enum_Usage.Quantitative)
+			if(sequence.standards.usage == Standards.enum_Usage.LCGC)
 			{
 				for(int i=0; i<sequence.calcFactorList_Standard.Count; i++)
 				{
@@ -418,7 +417,7 @@ namespace ChromManager
 			gridView_StdLevelList.Columns["IsInternal"].Width = 80;
 			gridView_StdLevelList.Columns["Conc"].Width = 80;
 			gridView_StdLevelList.Columns["IncludedForCalc"].Width = 80;
-			if(sequence.standards.usage == Standards.enum_Usage.Quantitative)
+			if(sequence.standards.usage == Standards.enum_Usage.LCGC)
 			{
 				for(int i=0; i<sequence.calcFactorList_Standard.Count; i++)
 				{
@@ -637,7 +636,7 @@ namespace ChromManager
 			sequence.standards.CheckToReoderConcsOfOneStandardCurve(stdComponet_Sequence.IndexInList);
 
 			bool concOrdered = true;
-			if(sequence.standards.usage == Standards.enum_Usage.Quantitative)
+			if(sequence.standards.usage == Standards.enum_Usage.LCGC)
 			{
 				concOrdered = sequence.standards.CheckIfConcentrationOrdered_All_StdComponet();
 			}
@@ -737,7 +736,7 @@ namespace ChromManager
 				GenericListBoxForm dialog = new GenericListBoxForm();
 				dialog.simpleButton_MoreItems.Visible = false;
 				dialog.mainForm = mainForm;
-				if(sequence.standards.usage == Standards.enum_Usage.Quantitative)
+				if(sequence.standards.usage == Standards.enum_Usage.LCGC)
 				{
 					// The list dialog receives this form only for quantitative standards.
 					dialog.stdLevelList_Form = this;
@@ -799,7 +798,7 @@ namespace ChromManager
 						memberModified = true;
 
 						bool concOrdered = true;
-						if(sequence.standards.usage == Standards.enum_Usage.Quantitative)
+						if(sequence.standards.usage == Standards.enum_Usage.LCGC)
 						{
 							concOrdered = sequence.standards.CheckIfConcentrationOrdered_All_StdComponet();
 						}
@@ -836,7 +835,7 @@ namespace ChromManager
 								haveTo_UpdateAllStandardCurve = true;
 							}
 
-							if(sequence.standards.usage == Standards.enum_Usage.Quantitative)
+							if(sequence.standards.usage == Standards.enum_Usage.LCGC)
 							{
 								sequence.standards.Update_caliCurveData();
 							}
@@ -915,7 +914,7 @@ namespace ChromManager
 				// Curves are rebuilt only if all concentrations are in order. Otherwise the stored
 				// curves stay as they were.
 				bool concOrdered = true;
-				if(sequence.standards.usage == Standards.enum_Usage.Quantitative)
+				if(sequence.standards.usage == Standards.enum_Usage.LCGC)
 				{
 					concOrdered = sequence.standards.CheckIfConcentrationOrdered_All_StdComponet();
 				}
@@ -932,7 +931,7 @@ namespace ChromManager
 					}
 					else
 					{
-						if(sequence.standards.usage == Standards.enum_Usage.Quantitative)
+						if(sequence.standards.usage == Standards.enum_Usage.LCGC)
 						{
 							sequence.standards.UpdateOneStandardCurve(stdComponet_Sequence);
 						}
@@ -943,7 +942,7 @@ namespace ChromManager
 					}
 				
 					sequence.enabled_UpdateControls_StdLevelList_Form = true;
-					if(sequence.standards.usage == Standards.enum_Usage.Quantitative)
+					if(sequence.standards.usage == Standards.enum_Usage.LCGC)
 					{
 						sequence.standards.ClearTo_Update_caliCurveList();
 					}
@@ -965,7 +964,7 @@ namespace ChromManager
 			if(this.memberModified)
 			{
 				// 有些StdLevel的Conc可能变了，如果他们已经被解析过了，则要重新解析这些Sample
-				if(sequence.standards.usage == Standards.enum_Usage.Quantitative)
+				if(sequence.standards.usage == Standards.enum_Usage.LCGC)
 				{
 					Sample sample = null;
 					for(int i=0; i<stdLevelList.Count; i++)
@@ -1060,7 +1059,7 @@ namespace ChromManager
 				sequence.standards.UpdateOneStandardCurve(stdComponet_Sequence);
 			}
 
-			if(sequence.standards.usage == Standards.enum_Usage.Quantitative)
+			if(sequence.standards.usage == Standards.enum_Usage.LCGC)
 			{
 				sequence.standards.Update_caliCurveData();
 			}
@@ -1109,7 +1108,7 @@ namespace ChromManager
 				sequence.standards.UpdateOneStandardCurve(stdComponet_Sequence);
 			}
 
-			if(sequence.standards.usage == Standards.enum_Usage.Quantitative)
+			if(sequence.standards.usage == Standards.enum_Usage.LCGC)
 			{
 				sequence.standards.Update_caliCurveData();
 			}
@@ -1152,7 +1151,7 @@ namespace ChromManager
 					sequence.standards.UpdateOneStandardCurve(stdComponet_Sequence);
 				}
 
-				if(sequence.standards.usage == Standards.enum_Usage.Quantitative)
+				if(sequence.standards.usage == Standards.enum_Usage.LCGC)
 				{
 					sequence.standards.Update_caliCurveData();
 				}

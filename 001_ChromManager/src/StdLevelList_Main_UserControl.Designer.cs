@@ -95,7 +95,16 @@ namespace ChromManager
 			dockPanel_StdLevelList_StdComponets.Options.AllowFloating = false;
 			dockPanel_StdLevelList_StdComponets.Options.ShowCloseButton = false;
 			
-			dockPanel_StdLevelList_Main_UserControl_Tab = dockPanel_StdLevelList_StdComponets;
+			dockPanel_StdLevelList_StdSamples = dm.AddPanel(DevExpress.XtraBars.Docking.DockingStyle.Top);
+			dockPanel_StdLevelList_StdSamples.Text =  mainForm.phraseList["Standard Samples"];
+			dockPanel_StdLevelList_StdSamples.TabText =  mainForm.phraseList["Standard Samples"];
+			dockPanel_StdLevelList_StdSamples.Size = new Size(this.ClientRectangle.Width,this.ClientRectangle.Height);
+			dockPanel_StdLevelList_StdSamples.Options.ShowAutoHideButton = false;
+			dockPanel_StdLevelList_StdSamples.Options.AllowFloating = false;
+			dockPanel_StdLevelList_StdSamples.Options.ShowCloseButton = false;
+			dockPanel_StdLevelList_StdSamples.DockAsTab(dockPanel_StdLevelList_StdComponets);
+
+			dockPanel_StdLevelList_Main_UserControl_Tab = dockPanel_StdLevelList_StdComponets.ParentPanel;
 			dockPanel_StdLevelList_Main_UserControl_Tab.Tabbed = true;
 			dockPanel_StdLevelList_Main_UserControl_Tab.Location = new System.Drawing.Point(0,0);
 			dockPanel_StdLevelList_Main_UserControl_Tab.Size = new System.Drawing.Size(this.ClientRectangle.Width,this.ClientRectangle.Height);
@@ -117,6 +126,22 @@ namespace ChromManager
 			this.stdLevelList_StdComponets_UserControl.sequence_UserControl = sequence_UserControl;
 			dockPanel_StdLevelList_StdComponets.SizeChanged += new System.EventHandler(this.stdLevelList_StdComponets_UserControl.On_SizeChanged_DockPanel);
 			dockPanel_StdLevelList_StdComponets.Controls.Add(this.stdLevelList_StdComponets_UserControl);			
+
+			StdLevelList_StdSamples_UserControl stdLevelList_StdSamples_UserControl = new StdLevelList_StdSamples_UserControl();
+			stdLevelList_StdSamples_UserControl.Location = new System.Drawing.Point(0, 0);
+			stdLevelList_StdSamples_UserControl.Size = new System.Drawing.Size(dockPanel_StdLevelList_StdSamples.ClientSize.Width, dockPanel_StdLevelList_StdSamples.ClientSize.Height);
+			stdLevelList_StdSamples_UserControl.Name = "StdLevelList_StdSamples_UserControl";
+			stdLevelList_StdSamples_UserControl.dockPanel = dockPanel_StdLevelList_StdSamples;
+			stdLevelList_StdSamples_UserControl.sequence = sequence;
+			stdLevelList_StdSamples_UserControl.stepList = stepList;
+			stdLevelList_StdSamples_UserControl.samplePlate = samplePlate;
+			stdLevelList_StdSamples_UserControl.mainForm = mainForm;
+			stdLevelList_StdSamples_UserControl.sequence_Form = sequence_Form;
+			stdLevelList_StdSamples_UserControl.sequence_UserControl = sequence_UserControl;
+			stdLevelList_StdSamples_UserControl.standards_UserControl = standards_UserControl;
+			stdLevelList_StdSamples_UserControl.stdLevelList_Main_UserControl = this;
+			dockPanel_StdLevelList_StdSamples.SizeChanged += new System.EventHandler(stdLevelList_StdSamples_UserControl.On_SizeChanged_DockPanel);
+			dockPanel_StdLevelList_StdSamples.Controls.Add(stdLevelList_StdSamples_UserControl);
 		}
 
 		private void StdLevelList_Main_UserControl_SizeChanged(object sender, System.EventArgs e)

@@ -12,7 +12,6 @@ using DevExpress.XtraEditors;
 
 using System.Drawing.Design;
 
-using DevExpress.XtraTab;
 using DevExpress.XtraBars;
 
 

@@ -2057,7 +2057,7 @@ namespace ChromManager
 				}while (fontSize >= 3);
 				gf . DrawString (showString, font, solidBrush, StepPeaksCount_SF);
 
-				if (sample . calculations_usage == Calculations.enum_Usage . Standardization)
+				if (sample . calculations_usage == Calculations.enum_Usage . Standard)
 				{
 					showString = "ST";
 				}

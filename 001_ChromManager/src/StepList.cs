@@ -362,7 +362,7 @@ namespace ChromManager
 				{
 					if(this[i].function == supportedFunctions)
 					{
-						if(calculations_enum_Usage != Calculations.enum_Usage.NotUsed && calculations_enum_Usage != Calculations.enum_Usage.Unknown || this[i].calculations_usage == calculations_enum_Usage)
+						if(calculations_enum_Usage == Calculations.enum_Usage.Both_Standard_Unknown || this[i].calculations_usage == calculations_enum_Usage)
 						{
 							currentIndex ++;
 							if(currentIndex == indexInSupportedFunctions)
@@ -392,7 +392,7 @@ namespace ChromManager
 
 			int index_step = samplePlate.Index_currentBeginStep;
 
-			if(samplePlate.plateShape == SamplePlate.enum_PlateShape.Rectangle)
+			if(samplePlate.plateShape == SamplePlate.enum_PlateShape.Rectangular)
 			{
 				// Each pass of the nested loops must visit exactly WellCountPerPlate steps. For a
 				// rectangle that is rows × columns, for example 8 × 12 = 96. The list must hold at
@@ -471,7 +471,7 @@ namespace ChromManager
 		{
 			int index_step = samplePlate.Index_currentBeginStep;
 
-			if(samplePlate.plateShape == SamplePlate.enum_PlateShape.Rectangle)
+			if(samplePlate.plateShape == SamplePlate.enum_PlateShape.Rectangular)
 			{
 				while(index_step < samplePlate.Index_currentBeginStep + samplePlate.WellCountPerPlate)
 				{
@@ -521,7 +521,7 @@ namespace ChromManager
 		{
 			int index_step = samplePlate.Index_currentBeginStep;
 
-			if(samplePlate.plateShape == SamplePlate.enum_PlateShape.Rectangle)
+			if(samplePlate.plateShape == SamplePlate.enum_PlateShape.Rectangular)
 			{
 				while(index_step < samplePlate.Index_currentBeginStep + samplePlate.WellCountPerPlate)
 				{
@@ -574,7 +574,7 @@ namespace ChromManager
 
 			int index_step = samplePlate.Index_currentBeginStep;
 
-			if(samplePlate.plateShape == SamplePlate.enum_PlateShape.Rectangle)
+			if(samplePlate.plateShape == SamplePlate.enum_PlateShape.Rectangular)
 			{
 				index_step = samplePlate.Index_currentBeginStep;
 				while(index_step < samplePlate.Index_currentBeginStep + samplePlate.WellCountPerPlate)
@@ -584,7 +584,7 @@ namespace ChromManager
 						for(int j=0; j < samplePlate.HorizontalWellCount; j++)
 						{
 							Step step = this[index_step];
-							if(step.Exist == true && step.Selected == true && step.function == Step.enum_SupportedFunctions.SampleRun)
+							if(step.Exist == true && step.Selected == true && step.function == Step.enum_SupportedFunctions.Sample)
 							{
 								selectedSteps.Add(step);
 							}
@@ -603,7 +603,7 @@ namespace ChromManager
 						for(int j=0; j<samplePlate.wellCountOfCirculeLayers[i].IntValue; j++)
 						{
 							Step step = this[index_step];
-							if(step.Exist == true && step.Selected == true && step.function == Step.enum_SupportedFunctions.SampleRun)
+							if(step.Exist == true && step.Selected == true && step.function == Step.enum_SupportedFunctions.Sample)
 							{
 								selectedSteps.Add(step);
 							}
@@ -623,7 +623,7 @@ namespace ChromManager
 
 			int index_step = samplePlate.Index_currentBeginStep;
 
-			if(samplePlate.plateShape == SamplePlate.enum_PlateShape.Rectangle)
+			if(samplePlate.plateShape == SamplePlate.enum_PlateShape.Rectangular)
 			{
 				index_step = samplePlate.Index_currentBeginStep;
 				while(index_step < samplePlate.Index_currentBeginStep + samplePlate.WellCountPerPlate)
@@ -732,7 +732,7 @@ namespace ChromManager
 
 			int selectedCount = 0;
 
-			if(samplePlate.plateShape == SamplePlate.enum_PlateShape.Rectangle)
+			if(samplePlate.plateShape == SamplePlate.enum_PlateShape.Rectangular)
 			{
 				while(index_step < samplePlate.Index_currentBeginStep + samplePlate.WellCountPerPlate)
 				{
@@ -836,7 +836,7 @@ namespace ChromManager
 
 			int selectedCount = 0;
 
-			if(samplePlate.plateShape == SamplePlate.enum_PlateShape.Rectangle)
+			if(samplePlate.plateShape == SamplePlate.enum_PlateShape.Rectangular)
 			{
 				while(index_step < samplePlate.Index_currentBeginStep + samplePlate.WellCountPerPlate)
 				{
@@ -954,7 +954,7 @@ namespace ChromManager
 
 			int selectedCount = 0;
 
-			if(samplePlate.plateShape == SamplePlate.enum_PlateShape.Rectangle)
+			if(samplePlate.plateShape == SamplePlate.enum_PlateShape.Rectangular)
 			{
 				while(index_step < samplePlate.Index_currentBeginStep + samplePlate.WellCountPerPlate)
 				{
@@ -988,7 +988,7 @@ namespace ChromManager
 							if(step.Selected == true)
 							{
 								step.Exist = true;
-								if(step.controlStatus == Step.enum_Calculation_Type.NotUsed)
+								if(step.controlStatus == Step.enum_ControlStatus.Ready)
 								{
 									step.CheckToAddOrRemoveSampleRun(repetitions);
 								}
@@ -1032,7 +1032,7 @@ namespace ChromManager
 							if(step.Selected == true)
 							{
 								step.Exist = true;
-								if(step.controlStatus == Step.enum_Calculation_Type.NotUsed)
+								if(step.controlStatus == Step.enum_ControlStatus.Ready)
 								{
 									step.CheckToAddOrRemoveSampleRun(repetitions);
 								}
@@ -1055,7 +1055,7 @@ namespace ChromManager
 
 			int selectedCount = 0;
 
-			if(samplePlate.plateShape == SamplePlate.enum_PlateShape.Rectangle)
+			if(samplePlate.plateShape == SamplePlate.enum_PlateShape.Rectangular)
 			{
 				while(index_step < samplePlate.Index_currentBeginStep + samplePlate.WellCountPerPlate)
 				{
@@ -1204,7 +1204,7 @@ namespace ChromManager
 			for(int i=0; i<this.Count; i++)
 			{
 				Step step = this[i];
-				if(step.Exist == true && step.function == Step.enum_SupportedFunctions.SampleRun)
+				if(step.Exist == true && step.function == Step.enum_SupportedFunctions.Sample)
 				{
 					existedSamples.Add(step);
 				}
@@ -1226,7 +1226,7 @@ namespace ChromManager
 			for(int i=0; i<this.Count; i++)
 			{
 				Step step = this[i];
-				if(step.Exist == true && step.function == Step.enum_SupportedFunctions.SampleRun)
+				if(step.Exist == true && step.function == Step.enum_SupportedFunctions.Sample)
 				{
 					existedSamples.Add(new Step_ProSimp(existedSamples, step));
 				}
@@ -1254,7 +1254,7 @@ namespace ChromManager
 			for(int i=0; i<this.Count; i++)
 			{
 				Step step = this[i];
-				if(step.Exist == true && step.function == Step.enum_SupportedFunctions.SampleRun)
+				if(step.Exist == true && step.function == Step.enum_SupportedFunctions.Sample)
 				{
 					Sample sample = (Sample)step;
 					if(sample.calculations_usage == Calculations.enum_Usage.Unknown)
@@ -1282,7 +1282,7 @@ namespace ChromManager
 			for(int i=0; i<this.Count; i++)
 			{
 				Step step = this[i];
-				if(step.Exist == true && step.function == Step.enum_SupportedFunctions.SampleRun)
+				if(step.Exist == true && step.function == Step.enum_SupportedFunctions.Sample)
 				{
 					Sample sample = (Sample)step;
 					if(sample.calculations_usage == Calculations.enum_Usage.Unknown)
@@ -1314,7 +1314,7 @@ namespace ChromManager
 
 			int selectedCount = 0;
 
-			if(samplePlate.plateShape == SamplePlate.enum_PlateShape.Rectangle)
+			if(samplePlate.plateShape == SamplePlate.enum_PlateShape.Rectangular)
 			{
 				while(index_step < samplePlate.Index_currentBeginStep + samplePlate.WellCountPerPlate)
 				{
@@ -1490,7 +1490,7 @@ namespace ChromManager
 
 			int selectedCount = 0;
 
-			if(samplePlate.plateShape == SamplePlate.enum_PlateShape.Rectangle)
+			if(samplePlate.plateShape == SamplePlate.enum_PlateShape.Rectangular)
 			{
 				while(index_step < samplePlate.Index_currentBeginStep + samplePlate.WellCountPerPlate)
 				{
@@ -1618,7 +1618,7 @@ namespace ChromManager
 
 			int selectedCount = 0;
 
-			if(samplePlate.plateShape == SamplePlate.enum_PlateShape.Rectangle)
+			if(samplePlate.plateShape == SamplePlate.enum_PlateShape.Rectangular)
 			{
 				while(index_step < samplePlate.Index_currentBeginStep + samplePlate.WellCountPerPlate)
 				{
@@ -1679,7 +1679,7 @@ namespace ChromManager
 			int count = 0;
 
 			index_step = samplePlate.Index_currentBeginStep;
-			if(samplePlate.plateShape == SamplePlate.enum_PlateShape.Rectangle)
+			if(samplePlate.plateShape == SamplePlate.enum_PlateShape.Rectangular)
 			{
 				index_step = samplePlate.Index_currentBeginStep;
 				while(index_step < samplePlate.Index_currentBeginStep + samplePlate.WellCountPerPlate)

@@ -1,3 +1,4 @@
+using DevExpress.Data;
 using DevExpress.Utils;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors.Repository;
@@ -5,7 +6,6 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.BandedGrid;
 using DevExpress.XtraGrid.Views.Grid;
-using DevExpress.XtraVerticalGrid.Rows;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -145,6 +145,7 @@ namespace ChromManager
             this.barButtonItem_CTCSampleList.Id = 0;
             this.barButtonItem_CTCSampleList.Name = "barButtonItem_CTCSampleList";
             this.barButtonItem_CTCSampleList.Visibility = DevExpress.XtraBars.BarItemVisibility.Always;
+            this.barButtonItem_CTCSampleList.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.barButtonItem_CTCSampleList_ItemClick);
             // 
             // StepList_UserControl
             // 
@@ -418,7 +419,7 @@ namespace ChromManager
 
                 // Only Sample_Run steps are coloured: light blue while waiting, light pink while
                 // collecting a chromatogram. Other steps draw on the normal background.
-                if (step.function == Step.enum_Function.Sample_Run)
+                if (step.function == Step.enum_SupportedFunctions.Sample)
                 {
                     Sample sample = (Sample)step;
 

@@ -531,6 +531,7 @@ namespace ChromManager
 				{
 					MessageBox.Show( mainForm.phraseList[ "No User Account exist, close to re-execute the application" ] );
 				}
+				return;
 			}
 
 			mainForm.AddModiLog( UserAccount.enum_ModiLog_Type.UserAccount_Remove.ToString(), userAccountList[ gridView_UserAccount.FocusedRowHandle ].userID );

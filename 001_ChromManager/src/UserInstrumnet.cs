@@ -12,7 +12,6 @@ using System.IO.Compression;
 using System.Runtime.Serialization; 
 using System.Runtime.Serialization.Formatters;
 using System.Runtime.Serialization.Formatters.Binary; 
-using DirectShow_SearchingHW;
 namespace ChromManager
 {
    [Serializable]

@@ -13,6 +13,43 @@ namespace CaliCurve
 
         public RectangleF clipRectangleF;
 
+        public CEO_RectangleClip(float x, float y, float width, float height) : base(null)
+        {
+            clipRectangleF = new RectangleF(x, y, width, height);
+        }
+
+        /// <summary>
+        /// Clips the segment pt1-pt2 in place to the clip rectangle (Liang-Barsky). Returns true,
+        /// and sets lineIgnored, when no part of it lies inside, so there is nothing to draw;
+        /// clippedEndPointF gets the clipped second end.
+        /// </summary>
+        public bool GetClippedLineToDraw(ref PointF pt1, ref PointF pt2, ref bool lineIgnored, ref PointF clippedEndPointF, enum_GetClippedLineToDraw_Usages usage)
+        {
+            float dx = pt2.X - pt1.X, dy = pt2.Y - pt1.Y;
+            float t0 = 0, t1 = 1;
+            float[] p = { -dx, dx, -dy, dy };
+            float[] q = { pt1.X - clipRectangleF.Left, clipRectangleF.Right - pt1.X, pt1.Y - clipRectangleF.Top, clipRectangleF.Bottom - pt1.Y };
+            lineIgnored = false;
+            for (int i = 0; i < 4 && !lineIgnored; i++)
+            {
+                if (p[i] == 0)
+                {
+                    if (q[i] < 0) lineIgnored = true;
+                    continue;
+                }
+                float t = q[i] / p[i];
+                if (p[i] < 0) { if (t > t1) lineIgnored = true; else if (t > t0) t0 = t; }
+                else { if (t < t0) lineIgnored = true; else if (t < t1) t1 = t; }
+            }
+            if (lineIgnored)
+                return true;
+            PointF start = new PointF(pt1.X + t0 * dx, pt1.Y + t0 * dy);
+            pt2 = new PointF(pt1.X + t1 * dx, pt1.Y + t1 * dy);
+            pt1 = start;
+            clippedEndPointF = pt2;
+            return false;
+        }
+
         public void DrawLine(Graphics gf, Pen pen, float x1, float y1, float x2, float y2)
         {
             PointF pt1 = new PointF(x1, y1);

@@ -371,6 +371,19 @@ namespace CaliCurve
 		private DisplayedTimeAxisList ownerList;
 		public DateTime prev_hScrollBar_Scroll;
 
+		/// <summary>
+		/// A new axis shows 0..10 in black and has its own drawing mutex.
+		/// </summary>
+		public DisplayedTimeAxis(object parent) : base(parent)
+		{
+			tobeExclusivelyUsed = new Mutex();
+			axisText = "";
+			sourceObjectTypeName = "";
+			axisColor = Color.Black;
+			maximum = 10;
+			displayedEnd = 10;
+		}
+
 		//---------------------------------
 		//---  OnRecordChanged
 		//---------------------------------
@@ -910,7 +923,7 @@ namespace CaliCurve
 
 			// The title is the axis text by default and a log label for GPC usage; for other usage
 			// the last tick label is still in drawedString.
-			if (sequence.standards.usage == Standards.enum_Usage.DEFAULT)
+			if (sequence.standards.usage == Standards.enum_Usage.LCGC)
 			{
 				drawedString = axisText;
 			}

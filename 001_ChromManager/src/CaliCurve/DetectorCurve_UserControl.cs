@@ -6,7 +6,6 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Base;
-using DevExpress.XtraGrid.Views.Card;
 using DevExpress.XtraEditors.Repository;
 using ChromManager;
 
@@ -288,7 +287,7 @@ namespace CaliCurve
 				this.detectorDataList = this.standards.caliCurveList_ByArea;
 
 				if(this.sequence.standards.usage 
-					== ChromManager.Standards.enum_Usage.Calibrations)
+					== ChromManager.Standards.enum_Usage.LCGC)
 				{
 					this.detectorData = this.standards.caliCurveList_ByArea[
 						(int) this.stdComponet.IndexInList];
@@ -427,7 +426,7 @@ namespace CaliCurve
 				this.gridControl_CaliData.DataSource = null;
 			}
 
-			if(this.standards.usage == ChromManager.Standards.enum_Usage.Calibrations)
+			if(this.standards.usage == ChromManager.Standards.enum_Usage.LCGC)
 			{
 				// In the else branch caliCurves_UserControl is null and is still dereferenced.
 				if(this.caliCurves_UserControl != null)

@@ -5,7 +5,6 @@ using System.IO;
 using System.Runtime.Serialization;
 using System.Drawing;
 using System.Windows.Forms;
-using DevExpress.XtraPrinting;
 using ChromManager;
 
 namespace CaliCurve
@@ -268,7 +267,7 @@ namespace CaliCurve
 			{
 				DisplayedCurve axis = a[n];
 				DetectorData detectorData_Curve = this;
-				if(axis.purpose == DisplayedCurve.enum_Purpose.DisplayedData)
+				if(axis.purpose == DisplayedCurve.enum_Purposes.Generic)
 					detectorData_Curve = detectorDataList[axis.IndexInList];
 				if(detectorData_Curve.detectorPointList.Count != 0 && axis.CurveDisplayed)
 				{
@@ -309,7 +308,7 @@ namespace CaliCurve
 			{
 				DisplayedCurve axis = a[n];
 				DetectorData detectorData_Curve = this;
-				if(axis.purpose == DisplayedCurve.enum_Purpose.DisplayedData)
+				if(axis.purpose == DisplayedCurve.enum_Purposes.Generic)
 					detectorData_Curve = detectorDataList[axis.IndexInList];
 				if(detectorData_Curve.detectorPointList.Count != 0 && axis.CurveDisplayed)
 				{
@@ -363,7 +362,7 @@ namespace CaliCurve
 			{
 				DisplayedCurve axis = a[n];
 				DetectorData detectorData_X = null;
-				if(axis.purpose == DisplayedCurve.enum_Purpose.DisplayedData)
+				if(axis.purpose == DisplayedCurve.enum_Purposes.Generic)
 					detectorData_X = detectorDataList[axis.IndexInList];
 				if(detectorData_X.detectorPointList.Count > 0 && axis.CurveDisplayed)
 				{
@@ -462,7 +461,7 @@ namespace CaliCurve
 			}
 			// A single-point quantitative standard gets a point at 0, so the curve runs through
 			// the origin.
-			if((concentrationsStandardUsed.Count == 1) && (standards.usage == ChromManager.Standards.enum_Usage.Quantitative))
+			if((concentrationsStandardUsed.Count == 1) && (standards.usage == ChromManager.Standards.enum_Usage.LCGC))
 			{
 				concentrationsStandardUsed.Insert(0, (float)0); //for a one point standard for quantitation, always can pass by origin.
 			}

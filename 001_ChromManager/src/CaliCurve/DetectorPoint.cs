@@ -4,7 +4,6 @@ namespace CaliCurve
 	using System.ComponentModel;
 	using System.Windows.Forms;
 	using System.Runtime.CompilerServices;
-	using DevExpress.XtraCharts;
 	using ChromManager;
 
 	/// <summary>

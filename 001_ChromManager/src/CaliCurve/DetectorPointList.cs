@@ -4,9 +4,7 @@ using System.IO;
 using System.Runtime.Serialization;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Base;
-using DevExpress.XtraGrid.Views.Layout;
 using DevExpress.XtraGrid.Columns;
-using DevExpress.XtraGrid.Views.Layout.ViewInfo;
 using DevExpress.Data;
 
 namespace CaliCurve

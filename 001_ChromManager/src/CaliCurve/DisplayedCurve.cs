@@ -3,7 +3,6 @@ using System.Runtime.Serialization;
 using System.ServiceProcess;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using System.Configuration.Install;
 using System.Windows.Forms;
 using System.IO;
 using DevExpress.XtraEditors;
@@ -64,6 +63,26 @@ namespace CaliCurve
 			}
 
 		public System.Threading.Mutex		tobeExclusivelyUsed;
+
+		/// <summary>
+		/// A new curve is shown with its axis on the left, has its own drawing mutex and a range of
+		/// 0..100.
+		/// </summary>
+		public DisplayedCurve(DisplayedCurveList displayedCurveList) : base(displayedCurveList)
+		{
+			tobeExclusivelyUsed = new System.Threading.Mutex();
+			curveDisplayed = true;
+			axisDisplayed = true;
+			axisLocatedLeft = true;
+			axisText = "";
+			axisColor = Color.Blue;
+			curveLineWidth = 1;
+			caliIconType_ForStdPoints = enum_CaliIconType.FilledCicle;
+			caliIconType_ForUnkownPoints = enum_CaliIconType.Triangular;
+			displayedEnd = 100;
+			maximum = 10000000;
+			minimum = -10000000;
+		}
 		public PictureBox_DetectorCurve_Tag	pictureBox_DetectorCurve_Tag;
 		public ChromManager.DisplayedObject	displayedObject;
 		public PictureBox				pictureBox_Slider;
@@ -418,7 +437,7 @@ namespace CaliCurve
 						// its response as an unknown (y), by area or by height as chosen.
 						peak=sample.calculations.stdComponetList[IndexInList].peakList[displayedObject.DisplayedChannel_CaliCurve];
 						PointF currentSpot; 
-						if(displayedObject.ByArea_ByHeight_CaliCurve==DisplayedObject.enum_ByArea_ByHeight.ByArea){currentSpot=new PointF(mainDisplayedCurveList.displayedTimeAxis.GetMappedDisplayedValue(peak.Assay_ByArea),this.GetMappedDisplayedValue(peak.metaData_AsUnkown_ByArea));}
+						if(displayedObject.ByArea_ByHeight_CaliCurve==DetectorData.enum_Update_caliCurveData_ByArea_ByHeight.ByArea){currentSpot=new PointF(mainDisplayedCurveList.displayedTimeAxis.GetMappedDisplayedValue(peak.Assay_ByArea),this.GetMappedDisplayedValue(peak.metaData_AsUnkown_ByArea));}
 						else																							 {currentSpot=new PointF(mainDisplayedCurveList.displayedTimeAxis.GetMappedDisplayedValue(peak.Assay_ByHeight),this.GetMappedDisplayedValue(peak.metaData_AsUnkown_ByHeight));}
 						if(CEO_RectangleClip.PointF_Inside_RectangleF(currentSpot,clippingObject.clipRectangleF))
 						{
@@ -434,7 +453,7 @@ namespace CaliCurve
 					{
 						peak=sample.calculations.stdComponetList[IndexInList].peakList[caliCurves_UserControl.displayedChannel];
 						PointF currentSpot; 
-						if(caliCurves_UserControl.byArea_ByHeight==CaliCurves_UserControl.enum_ByArea_ByHeight.ByArea)	{currentSpot=new PointF(mainDisplayedCurveList.displayedTimeAxis.GetMappedDisplayedValue(peak.Assay_ByArea),this.GetMappedDisplayedValue(peak.metaData_AsUnkown_ByArea));}
+						if(caliCurves_UserControl.byArea_ByHeight==DetectorData.enum_Update_caliCurveData_ByArea_ByHeight.ByArea)	{currentSpot=new PointF(mainDisplayedCurveList.displayedTimeAxis.GetMappedDisplayedValue(peak.Assay_ByArea),this.GetMappedDisplayedValue(peak.metaData_AsUnkown_ByArea));}
 						else																							{currentSpot=new PointF(mainDisplayedCurveList.displayedTimeAxis.GetMappedDisplayedValue(peak.Assay_ByHeight),this.GetMappedDisplayedValue(peak.metaData_AsUnkown_ByHeight));}
 						if(CEO_RectangleClip.PointF_Inside_RectangleF(currentSpot,clippingObject.clipRectangleF))
 						{					
@@ -634,7 +653,7 @@ namespace CaliCurve
 			this.sourceRandomID=displayedCurve.sourceRandomID;						
 			this.usage=displayedCurve.usage;						
 			this.purpose=displayedCurve.purpose;						
-			if(purposes_CopyFrom==DisplayedCurveList.enum_Purposes_CopyFrom.DetectorCurveExport)
+			if(purposes_CopyFrom==DisplayedCurveList.enum_Purposes_CopyFrom.Generic)
 			{
 				this.curveDisplayed=displayedCurve.curveDisplayed;		
 				this.axisDisplayed=displayedCurve.axisDisplayed;		

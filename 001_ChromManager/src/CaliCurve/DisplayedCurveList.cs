@@ -18,7 +18,7 @@ namespace CaliCurve
         public Matrix translateMatrix = new Matrix();
 
 
-        public DisplayedTimeAxis displayedTimeAxis = new DisplayedTimeAxis();
+        public DisplayedTimeAxis displayedTimeAxis;
         public bool displayedRangeSaved = false;
         public Color backColor;
         public bool timeAxisDisplayed = false;
@@ -27,6 +27,16 @@ namespace CaliCurve
         public Font font;
 
         private ListChangedEventHandler listChanged;
+
+        /// <summary>
+        /// A new list has its time axis, a white background and a 9 pt label font.
+        /// </summary>
+        public DisplayedCurveList(object parent) : base(parent)
+        {
+            displayedTimeAxis = new DisplayedTimeAxis(this);
+            backColor = Color.White;
+            font = new Font("Arial", 9, FontStyle.Regular, GraphicsUnit.Point, 136);
+        }
 
         public bool DisplayedRangeSaved
         {

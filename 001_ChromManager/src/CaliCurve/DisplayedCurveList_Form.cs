@@ -6,12 +6,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using ChromManager;
 
-using CalculationData = ChromManager.CalculationData;
-using CmdRelated = ChromManager.CommandRelated;
-using GraphicRelateds = ChromManager.GraphicRelateds;
 
-using Global_Variables = ChromManager.Global_Variables;
-using Programmer = ChromManager.Programmer;
 
 namespace CaliCurve
 {
@@ -67,7 +62,7 @@ namespace CaliCurve
         public DetectorCurve_UserControl detectorCurve_UserControl = null;
         public CaliCurve.DisplayedCurveList displayedCurveList = null;
         public ChromManager.DisplayedObject displayedObject = null;
-        public ChromManager.DetectorData detectorData = null;
+        public CaliCurve.DetectorData detectorData = null;
 		public ChromManager.Sequence sequence =null;
 		public DevExpress.XtraGrid.Views.Grid.GridView gridView_DisplayedCurveList = null;
 
@@ -689,7 +684,7 @@ namespace CaliCurve
 			{
 				return;
 			}
-			ChromManager.DisplayedCurve displayedCurve=(ChromManager.DisplayedCurve)gridView.GetRow(e.RowHandle);
+			DisplayedCurve displayedCurve=(DisplayedCurve)gridView.GetRow(e.RowHandle);
 
 			if(e.Column.FieldName=="AxisColor")
 			{
@@ -786,7 +781,7 @@ namespace CaliCurve
 			// committed only when the dialog returns OK.
 			if(gridHitInfo.Column.FieldName=="AxisColor")
 			{
-				ChromManager.DisplayedCurve displayedCurve=displayedCurveList[gridHitInfo.RowHandle];
+				DisplayedCurve displayedCurve=displayedCurveList[gridHitInfo.RowHandle];
 
 				ColorDialog colorDialog=new ColorDialog();
 				colorDialog.Color=displayedCurve.AxisColor;
@@ -814,7 +809,7 @@ namespace CaliCurve
 
 			if(gridView_DisplayedCurveList.FocusedColumn.FieldName=="AxisColor")
 			{
-				ChromManager.DisplayedCurve displayedCurve=displayedCurveList[gridView_DisplayedCurveList.FocusedRowHandle];
+				DisplayedCurve displayedCurve=displayedCurveList[gridView_DisplayedCurveList.FocusedRowHandle];
 
 				ColorDialog colorDialog=new ColorDialog();
 				colorDialog.Color=displayedCurve.AxisColor;
@@ -871,7 +866,7 @@ namespace CaliCurve
 			{
 				return;
 			}
-			ChromManager.DisplayedCurve displayedCurve=(ChromManager.DisplayedCurve)gridView.GetRow(gridView.FocusedRowHandle);
+			DisplayedCurve displayedCurve=(DisplayedCurve)gridView.GetRow(gridView.FocusedRowHandle);
 
 			if(gridView.FocusedColumn.FieldName=="CurveLineWidth")
 			{

@@ -169,6 +169,132 @@ namespace CaliCurve
 
 
         /// <summary>
+        /// Lays out a calibration curve list: axis strips of the shown axes left and right (each
+        /// as wide as GetWidthOfOneAxis gives for a 12 px font), the plot area between them and
+        /// the time (x) axis strip below. With a tag, each shown axis gets its scroll bar, position
+        /// tip and zoom buttons on the tag's picture box; with a display object, the curves and
+        /// the time axis refer to it for redrawing.
+        /// </summary>
+        static public void ReArrangeLayOut_DisplayedCurveList(DisplayedCurveList displayedCurveList,
+            PictureBox_DetectorCurve_Tag pictureBox_DetectorCurve_Tag, System.Windows.Forms.PictureBox pictureBox_ToDisplay, Graphics gf,
+            ChromManager.DisplayedObject displayedObject, Rectangle providedRectangle, DetectorData detectorData)
+        {
+            DisplayedCurveList usedDisplayedCurveList = displayedCurveList != null ? displayedCurveList : detectorData.displayedCurveList;
+            System.Windows.Forms.PictureBox host = pictureBox_DetectorCurve_Tag != null ? pictureBox_DetectorCurve_Tag.pictureBox_DetectorCurve : null;
+            int width = GetWidthOfOneAxis(gf, 12);
+            if (width > providedRectangle.Width / 5)
+                width = providedRectangle.Width / 5;
+            int timeAxisHeight = width;
+            int left = 0, right = 0;
+            for (int i = 0; i < usedDisplayedCurveList.Count; i++)
+            {
+                DisplayedCurve displayedCurve = usedDisplayedCurveList[i];
+                displayedCurve.pictureBox_DetectorCurve_Tag = pictureBox_DetectorCurve_Tag;
+                displayedCurve.displayedObject = displayedObject;
+                if (!displayedCurve.CurveDisplayed || !displayedCurve.AxisDisplayed)
+                {
+                    displayedCurve.DisposeZommingAndScrollingControls();
+                    continue;
+                }
+                Rectangle located;
+                if (displayedCurve.AxisLocatedLeft) { located = new Rectangle(providedRectangle.Left + left, providedRectangle.Top, width, providedRectangle.Height - timeAxisHeight); left += width; }
+                else { located = new Rectangle(providedRectangle.Right - right - width, providedRectangle.Top, width, providedRectangle.Height - timeAxisHeight); right += width; }
+                displayedCurve.locatedRectangle = located;
+                displayedCurve.translateMatrix = new Matrix();
+                displayedCurve.translateMatrix.Translate(located.Left, located.Top);
+                displayedCurve.UpdateMappingData();
+                if (host == null)
+                    continue;
+                int controlsLeft = displayedCurve.AxisLocatedLeft ? located.Left + 1 : located.Left + located.Width / 2 + 1;
+                int side = Math.Max(2, Math.Min(located.Width / 2 - 2, located.Height / 10));
+                if (displayedCurve.vScrollBar == null)
+                {
+                    displayedCurve.vScrollBar = new System.Windows.Forms.VScrollBar();
+                    host.Controls.Add(displayedCurve.vScrollBar);
+                    displayedCurve.vScrollBar.Scroll += new System.Windows.Forms.ScrollEventHandler(displayedCurve.vScrollBar_Scroll);
+                }
+                displayedCurve.vScrollBar.Location = new Point(controlsLeft, located.Bottom - located.Height / 5);
+                displayedCurve.vScrollBar.Size = new Size(side, located.Height / 5);
+                if (!displayedCurve.SetData_vScrollBar())
+                    displayedCurve.SetData_vScrollBar();
+                if (displayedCurve.pictureBox_Slider == null)
+                {
+                    displayedCurve.pictureBox_Slider = new System.Windows.Forms.PictureBox();
+                    displayedCurve.pictureBox_Slider.BackColor = Color.LightYellow;
+                    displayedCurve.pictureBox_Slider.Visible = false;
+                    host.Controls.Add(displayedCurve.pictureBox_Slider);
+                }
+                displayedCurve.pictureBox_Slider_Font = new Font("Arial", Math.Max(3, located.Width / 4), FontStyle.Regular, GraphicsUnit.Pixel, 136);
+                if (displayedCurve.simpleButton_ZoomIn == null)
+                {
+                    displayedCurve.simpleButton_ZoomIn = NewZoomButton(host, "CEO_ZoomIn.bmp", detectorData);
+                    displayedCurve.simpleButton_ZoomIn.Click += new EventHandler(displayedCurve.simpleButton_ZoomIn_Click);
+                }
+                displayedCurve.simpleButton_ZoomIn.Bounds = new Rectangle(controlsLeft, located.Top, side, side);
+                if (displayedCurve.simpleButton_ZoomOut == null)
+                {
+                    displayedCurve.simpleButton_ZoomOut = NewZoomButton(host, "CEO_ZoomOut.bmp", detectorData);
+                    displayedCurve.simpleButton_ZoomOut.Click += new EventHandler(displayedCurve.simpleButton_ZoomOut_Click);
+                }
+                displayedCurve.simpleButton_ZoomOut.Bounds = new Rectangle(controlsLeft, located.Top + side, side, side);
+            }
+            Rectangle plot = new Rectangle(providedRectangle.Left + left, providedRectangle.Top, providedRectangle.Width - left - right, providedRectangle.Height - timeAxisHeight);
+            usedDisplayedCurveList.locatedRectangle = plot;
+            usedDisplayedCurveList.translateMatrix = new Matrix();
+            usedDisplayedCurveList.translateMatrix.Translate(plot.Left, plot.Top);
+            DisplayedTimeAxis displayedTimeAxis = usedDisplayedCurveList.displayedTimeAxis;
+            Rectangle timeRectangle = new Rectangle(plot.Left, plot.Bottom, plot.Width, timeAxisHeight);
+            displayedTimeAxis.locatedRectangle = timeRectangle;
+            displayedTimeAxis.translateMatrix = new Matrix();
+            displayedTimeAxis.translateMatrix.Translate(timeRectangle.Left, timeRectangle.Top);
+            displayedTimeAxis.pictureBox_DetectorCurve_Tag = pictureBox_DetectorCurve_Tag;
+            displayedTimeAxis.displayedObject = displayedObject;
+            displayedTimeAxis.UpdateMappingData();
+            if (host == null)
+                return;
+            int sideT = Math.Max(2, timeRectangle.Height / 2 - 2);
+            if (displayedTimeAxis.hScrollBar == null)
+            {
+                displayedTimeAxis.hScrollBar = new System.Windows.Forms.HScrollBar();
+                host.Controls.Add(displayedTimeAxis.hScrollBar);
+                displayedTimeAxis.hScrollBar.Scroll += new System.Windows.Forms.ScrollEventHandler(displayedTimeAxis.hScrollBar_Scroll);
+            }
+            displayedTimeAxis.hScrollBar.Bounds = new Rectangle(timeRectangle.Right - timeRectangle.Width / 10, timeRectangle.Top + timeRectangle.Height / 2 + 1, timeRectangle.Width / 10, sideT);
+            if (!displayedTimeAxis.SetData_hScrollBar())
+                displayedTimeAxis.SetData_hScrollBar();
+            if (displayedTimeAxis.pictureBox_Slider == null)
+            {
+                displayedTimeAxis.pictureBox_Slider = new System.Windows.Forms.PictureBox();
+                displayedTimeAxis.pictureBox_Slider.BackColor = Color.LightYellow;
+                displayedTimeAxis.pictureBox_Slider.Visible = false;
+                host.Controls.Add(displayedTimeAxis.pictureBox_Slider);
+            }
+            displayedTimeAxis.pictureBox_Slider_Font = new Font("Arial", Math.Max(3, timeRectangle.Height / 4), FontStyle.Regular, GraphicsUnit.Pixel, 136);
+            if (displayedTimeAxis.simpleButton_ZoomIn == null)
+            {
+                displayedTimeAxis.simpleButton_ZoomIn = NewZoomButton(host, "CEO_ZoomIn.bmp", detectorData);
+                displayedTimeAxis.simpleButton_ZoomIn.Click += new EventHandler(displayedTimeAxis.simpleButton_ZoomIn_Click);
+            }
+            displayedTimeAxis.simpleButton_ZoomIn.Bounds = new Rectangle(timeRectangle.Left, timeRectangle.Top + timeRectangle.Height / 2 + 1, sideT, sideT);
+            if (displayedTimeAxis.simpleButton_ZoomOut == null)
+            {
+                displayedTimeAxis.simpleButton_ZoomOut = NewZoomButton(host, "CEO_ZoomOut.bmp", detectorData);
+                displayedTimeAxis.simpleButton_ZoomOut.Click += new EventHandler(displayedTimeAxis.simpleButton_ZoomOut_Click);
+            }
+            displayedTimeAxis.simpleButton_ZoomOut.Bounds = new Rectangle(timeRectangle.Left + sideT, timeRectangle.Top + timeRectangle.Height / 2 + 1, sideT, sideT);
+        }
+
+        static DevExpress.XtraEditors.SimpleButton NewZoomButton(System.Windows.Forms.PictureBox host, string imageFileName, DetectorData detectorData)
+        {
+            ChromManager.MainForm mainForm = (ChromManager.MainForm)detectorData.Get_ParentObject("MainForm");
+            DevExpress.XtraEditors.SimpleButton simpleButton = new DevExpress.XtraEditors.SimpleButton();
+            if (mainForm != null)
+                simpleButton.Image = ChromManager.MainForm.Image_FromFile(mainForm.systemDirectory + @"\Images\" + imageFileName);
+            host.Controls.Add(simpleButton);
+            return simpleButton;
+        }
+
+        /// <summary>
         /// 获得显示一个坐标轴所需要占用的水平线空间
         /// <para>第一个参数是 Graphics，用来担保测量所使用的 字体尺寸 参考的是同一 Graphics</para>
         /// 默认字体使用的是 Arial 字体

@@ -3,10 +3,8 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using System.Threading /*         多 線 程       */;
-using fenlato ;
 using CaliCurve;
 using ChromManager;
-using MSClientLib;
 
 namespace CaliCurve
 {
@@ -193,7 +191,7 @@ namespace CaliCurve
 					ChromManager.Sequence sequence = (ChromManager.Sequence) detectorData.Get_ParentObject("Sequence" ) ;
 					// In calibration use, the area is made shorter by the height of the top bar
 					// dock control, so the curve is not laid out under the bar.
-					if (sequence.standards.usage == Standards.enum_usage.Calibration)
+					if (sequence.standards.usage == Standards.enum_Usage.LCGC)
 					{
 						Size stringSize = detectorCurve_UserControl.caliCurves_UserControl.barDockControlTop.Size ;
 						int top_new = stringSize.Height ;

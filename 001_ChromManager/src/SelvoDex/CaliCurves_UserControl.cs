@@ -8,10 +8,9 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid;
 using DevExpress.XtraBars.Docking; 
-using CaliCurve; 
 
 
-namespace SelvoDex 
+namespace ChromManager 
 {
 	public class CaliCurves_UserControl : System.Windows.Forms.UserControl
 	{
@@ -244,7 +243,7 @@ namespace SelvoDex
 		public void UpdateControls(Step step) 
 		{
 			if (this.calculations!=null) this.calculations.CheckToReleaseLargeArrayForIdle();
-			if ( step != null && step.function == Step.enum_Function.Run_Sample  && step.Exist )
+			if ( step != null && step.function == Step.enum_SupportedFunctions.Sample  && step.Exist )
 			{
 				this.sample = (Sample)step;
 				this.sample.CheckToCreateDefaultMembers(); //for backward compitiable
@@ -270,7 +269,7 @@ namespace SelvoDex
 		/// </summary>
 		public void Update_repositoryItemComboBox_DisplayedChannel()
 		{
-			if ( this.sample == null || this.sample.calculations_usage == Sample.enum_Calculations_Usage.No_Calculations )
+			if ( this.sample == null || this.sample.calculations == null )
 			{
 				this.barStaticItem_DisplayedChannel.Visibility = DevExpress.XtraBars.BarItemVisibility.Never;
 				this.barEditItem_DisplayedChannel.Visibility = DevExpress.XtraBars.BarItemVisibility.Never;
@@ -341,7 +340,7 @@ namespace SelvoDex
 					progress.Text = mainForm.phraseList["Loading CaliCurves"]+"..."+sc.Name;
 					//adding dockpanel for the file detector_curve to be created
 					dp = this.dm.AddPanel ( DevExpress.XtraBars.Docking.DockingStyle.Top );
-					if ( this.sequence.standards.usage == Standards.enum_Usage.ExternalStd ) 
+					if ( this.sequence.standards.usage == Standards.enum_Usage.LCGC ) 
 						dp.Text = mainForm.phraseList["CaliCurve"]+": "+sc.Name;
 					else if ( this.sequence.standards.usage == Standards.enum_Usage.GPC )
 						dp.Text = mainForm.phraseList["CaliCurve"]+": GPC";
@@ -385,7 +384,7 @@ namespace SelvoDex
 			//need to Update_caliCurveList if not exsiting
 			if ( sequence.standards.caliCurveList_ByArea.Count == 0)
 			{
-				if ( this.sequence.standards.usage == Standards.enum_Usage.ExternalStd ) this.sequence.standards.ClearTo_Update_caliCurveList();
+				if ( this.sequence.standards.usage == Standards.enum_Usage.LCGC ) this.sequence.standards.ClearTo_Update_caliCurveList();
 				else if ( this.sequence.standards.usage == Standards.enum_Usage.GPC ) this.sequence.standards.ClearTo_Update_caliCurveList_GPC();
 			} 
 			for ( int i = 0 ; i < sequence.standards.stdComponetList.Count ; i++)
@@ -398,7 +397,7 @@ namespace SelvoDex
 				// exactly one entry per component in the same order as the first loop; that is why
 				// internal standards get a hidden placeholder panel there.
 				dp = (DockPanel) this.dockPanel_DetectorCurves[i];
-				DetectorCurve_UserControl d_Curve_uc = new DetectorCurve_UserControl();
+				CaliCurve.DetectorCurve_UserControl d_Curve_uc = new CaliCurve.DetectorCurve_UserControl();
 				this.detectorCurve_UserControls.Add ( d_Curve_uc );
 				d_Curve_uc.Location = new System.Drawing.Point(0,0);
 				d_Curve_uc.Size = new System.Drawing.Size(dp.ClientSize.Width, dp.ClientSize.Height);

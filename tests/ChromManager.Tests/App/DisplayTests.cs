@@ -1,0 +1,304 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using ChromManager;
+using Xunit;
+
+namespace ChromManager.Tests
+{
+    /// <summary>
+    /// The chromatogram display: layout, painting, zoom and scroll, peak edits, the device monitor
+    /// drawing and the calibration curve, through the program's own classes.
+    /// </summary>
+    public class DisplayTests
+    {
+        static readonly Rectangle Area = new Rectangle(0, 0, 600, 400);
+
+        /// <summary>
+        /// One channel of 6 min with a Gaussian peak at 3 min (height 100 mV) and one accepted
+        /// peak found on it, shown with its axis on the left from -10 to 110 mV.
+        /// </summary>
+        static DetectorData NewDetectorData()
+        {
+            DetectorDataList detectorDataList = new DetectorDataList(null);
+            DetectorData detectorData = new DetectorData(detectorDataList);
+            detectorDataList.Add(detectorData);
+            for (int i = 0; i <= 600; i++)
+            {
+                float time = i * 0.01f;
+                float response = (float)(100 * Math.Exp(-Math.Pow((time - 3) / 0.2, 2)));
+                detectorData.detectorPointList_Conditioned.Add(new DetectorPoint(detectorData.detectorPointList_Conditioned, time, response));
+            }
+            DisplayedCurve displayedCurve = new DisplayedCurve(detectorData.displayedCurveList);
+            displayedCurve.AxisColor = Color.Blue;
+            displayedCurve.displayedBegin = -10;
+            displayedCurve.displayedEnd = 110;
+            detectorData.displayedCurveList.Add(displayedCurve);
+            DisplayedTimeAxis timeAxis = detectorData.displayedCurveList.displayedTimeAxis;
+            timeAxis.displayedBegin = 0;
+            timeAxis.displayedEnd = 6;
+            timeAxis.maximum = 6;
+
+            detectorData.peakList = new PeakList(detectorData, PeakList.enum_Usage.Generic);
+            Peak peak = new Peak(detectorData.peakList);
+            peak.indexInMatrix_Begin = 250;
+            peak.indexInMatrix_End = 350;
+            peak.indexInMatrix_Max = 300;
+            peak.baseLineBeginResponse = detectorData.detectorPointList_Conditioned[250].Response;
+            peak.baseLineEndResponse = detectorData.detectorPointList_Conditioned[350].Response;
+            peak.function = Peak.enum_SupportedFunctions.Filtered;
+            peak.area = 35;
+            peak.height = 100;
+            detectorData.peakList.Add(peak);
+            return detectorData;
+        }
+
+        static Bitmap Paint(DetectorData detectorData)
+        {
+            Bitmap bitmap = new Bitmap(Area.Width, Area.Height);
+            using (Graphics gf = Graphics.FromImage(bitmap))
+            {
+                int topStartsFrom = 0;
+                Assert.True(GraphicRelateds.ReArrangeLayOut_DisplayedCurveList(ref topStartsFrom, null, null, null, gf, null, Area, detectorData));
+                detectorData.displayedCurveList.SetAll_haveToFillGraphPathOfPeaks();
+                Assert.True(GraphicRelateds.PaintObjects_DisplayedCurveList(null, null, gf, Area, detectorData, new Rectangle(0, 0, 1024, 768)));
+            }
+            return bitmap;
+        }
+
+        static Point ToScreen(DetectorData detectorData, float time, float response)
+        {
+            DisplayedCurveList list = detectorData.displayedCurveList;
+            return new Point(
+                (int)list.displayedTimeAxis.GetMappedDisplayedValue(time) + list.locatedRectangle.Left,
+                (int)list[0].GetMappedDisplayedValue(response) + list.locatedRectangle.Top);
+        }
+
+        [Fact]
+        public void Chromatogram_IsDrawnWithAxesAndFilledPeak()
+        {
+            DetectorData detectorData = NewDetectorData();
+            Bitmap bitmap = Paint(detectorData);
+            DisplayedCurveList list = detectorData.displayedCurveList;
+
+            // Axis strip on the left, plot area right of it, time axis below.
+            Assert.True(list[0].locatedRectangle.Width > 0);
+            Assert.Equal(list[0].locatedRectangle.Right, list.locatedRectangle.Left);
+            Assert.Equal(list.locatedRectangle.Bottom, list.displayedTimeAxis.locatedRectangle.Top);
+            // The apex is drawn in the curve's colour, and the inside of the peak is filled.
+            Point apex = ToScreen(detectorData, 3, 100);
+            bool apexDrawn = false;
+            for (int dy = -2; dy <= 2; dy++)
+                if (bitmap.GetPixel(apex.X, apex.Y + dy).B > 200 && bitmap.GetPixel(apex.X, apex.Y + dy).R < 100)
+                    apexDrawn = true;
+            Assert.True(apexDrawn);
+            Point inside = ToScreen(detectorData, 3, 40);
+            Color background = bitmap.GetPixel(ToScreen(detectorData, 1, 40).X, inside.Y);
+            Assert.NotEqual(background, bitmap.GetPixel(inside.X, inside.Y));
+            Assert.Equal(1, detectorData.peakList[0].graphicsPath_Boundary.PointCount > 0 ? 1 : 0);
+        }
+
+        [Fact]
+        public void DragSelect_ZoomsToTheRectangle()
+        {
+            DetectorData detectorData = NewDetectorData();
+            Paint(detectorData);
+            Point from = ToScreen(detectorData, 2, 80), to = ToScreen(detectorData, 4, 20);
+
+            GraphicRelateds.UpdateDisplayedDataRanges(detectorData, detectorData.displayedCurveList, Rectangle.FromLTRB(from.X, from.Y, to.X, to.Y));
+
+            Assert.InRange(detectorData.displayedCurveList.displayedTimeAxis.displayedBegin, 1.95f, 2.05f);
+            Assert.InRange(detectorData.displayedCurveList.displayedTimeAxis.displayedEnd, 3.95f, 4.05f);
+            Assert.InRange(detectorData.displayedCurveList[0].displayedBegin, 18f, 22f);
+            Assert.InRange(detectorData.displayedCurveList[0].displayedEnd, 78f, 82f);
+        }
+
+        [Fact]
+        public void Wheel_ZoomsIn_AndDoubleClick_StepsBack()
+        {
+            DetectorData detectorData = NewDetectorData();
+            PictureBox pictureBox = new PictureBox();
+            pictureBox.Size = Area.Size;
+            PictureBox_DetectorCurve_Tag tag = new PictureBox_DetectorCurve_Tag(pictureBox);
+            tag.detectorData = detectorData;
+            Paint(detectorData);
+
+            tag.On_MouseWheel(pictureBox, new MouseEventArgs(MouseButtons.None, 0, 300, 200, 120));
+            Assert.Equal(3f, detectorData.displayedCurveList.displayedTimeAxis.displayedEnd, 3);
+            Assert.Equal(50f, detectorData.displayedCurveList[0].displayedEnd, 3);
+
+            Paint(detectorData);
+            Assert.True(GraphicRelateds.BackToPreviuosDisplayedDataRanges(detectorData.displayedCurveList));
+            Assert.Equal(6f, detectorData.displayedCurveList.displayedTimeAxis.displayedEnd, 3);
+            Assert.Equal(110f, detectorData.displayedCurveList[0].displayedEnd, 3);
+        }
+
+        [Fact]
+        public void ZoomButtonAndScrollBar_MoveTheCurveRange()
+        {
+            DetectorData detectorData = NewDetectorData();
+            DisplayedCurve displayedCurve = detectorData.displayedCurveList[0];
+            Paint(detectorData);
+
+            displayedCurve.simpleButton_ZoomIn_Click(null, EventArgs.Empty);
+            Assert.Equal(50f, displayedCurve.displayedEnd, 3);
+
+            displayedCurve.vScrollBar = new VScrollBar();
+            Assert.True(displayedCurve.SetData_vScrollBar());
+            displayedCurve.vScrollBar_Scroll(displayedCurve.vScrollBar, new ScrollEventArgs(ScrollEventType.ThumbPosition, 10, -20));
+            Assert.Equal(20f, displayedCurve.displayedBegin, 3);
+            Assert.Equal(80f, displayedCurve.displayedEnd, 3);
+        }
+
+        [Fact]
+        public void ClickOnPeak_SelectsIt_AndExclude_TakesItOutOfTheAcceptedPeaks()
+        {
+            DetectorData detectorData = NewDetectorData();
+            Bitmap bitmap = Paint(detectorData);
+            Graphics gf = Graphics.FromImage(bitmap);
+
+            SelectedObjectList selected = GraphicRelateds.CheckToSelectPointedObjects(gf, Area, detectorData, ToScreen(detectorData, 3, 40), false);
+            Assert.Equal(1, selected.Count);
+            Assert.Equal(1, GraphicRelateds.GetSelectedPeakCount(detectorData));
+
+            GraphicRelateds.CheckToExcludeSelectedPeaks(gf, Area, detectorData);
+            Assert.Equal(Peak.enum_SupportedFunctions.Original, detectorData.peakList[0].function);
+            Assert.False(detectorData.peakList[0].Selected);
+
+            detectorData.peakList[0].Selected = true;
+            GraphicRelateds.CheckToAcceptSelectedPeaks(gf, Area, detectorData);
+            Assert.Equal(Peak.enum_SupportedFunctions.Filtered, detectorData.peakList[0].function);
+        }
+
+        [Fact]
+        public void ClickBesidePeaks_SelectsNothing()
+        {
+            DetectorData detectorData = NewDetectorData();
+            Bitmap bitmap = Paint(detectorData);
+            SelectedObjectList selected = GraphicRelateds.CheckToSelectPointedObjects(Graphics.FromImage(bitmap), Area, detectorData, ToScreen(detectorData, 1, 40), false);
+            Assert.Equal(0, selected.Count);
+            Assert.Equal(0, GraphicRelateds.GetSelectedPeakCount(detectorData));
+        }
+
+        [Fact]
+        public void AxisLabelsThatCannotBeToldApart_ResetTheRange()
+        {
+            DetectorData detectorData = NewDetectorData();
+            DisplayedCurve displayedCurve = detectorData.displayedCurveList[0];
+            displayedCurve.minimum = -10;
+            displayedCurve.maximum = 110;
+            Bitmap bitmap = new Bitmap(Area.Width, Area.Height);
+            Graphics gf = Graphics.FromImage(bitmap);
+            int top = 0;
+            GraphicRelateds.ReArrangeLayOut_DisplayedCurveList(ref top, null, null, null, gf, null, Area, detectorData);
+            displayedCurve.displayedBegin = 5f;
+            displayedCurve.displayedEnd = 5.0000005f;
+
+            Assert.False(displayedCurve.DisplayAxis(gf, detectorData));
+            Assert.Equal(-10f, displayedCurve.displayedBegin);
+            Assert.Equal(110f, displayedCurve.displayedEnd);
+        }
+
+        [Fact]
+        public void DeviceMonitor_DrawsTheLiveSignalOfEachChannel()
+        {
+            DetectorData detectorData = NewDetectorData();
+            detectorData.peakList = null;
+            PictureBox pictureBox = new PictureBox();
+            pictureBox.Size = Area.Size;
+            PictureBox_DeviceMonitorCurve_Tag tag = new PictureBox_DeviceMonitorCurve_Tag(pictureBox);
+            tag.detectorData = detectorData;
+            tag.detectorDataList = (DetectorDataList)detectorData.parent;
+            Bitmap bitmap = new Bitmap(Area.Width, Area.Height);
+            Graphics gf = Graphics.FromImage(bitmap);
+            gf.Clear(Color.White);
+
+            GraphicRelateds.ReArrangeLayOut_DisplayedCurveList((PictureBox_DeviceMonitorCurve_Tag)null, gf, Area, detectorData);
+            Assert.True(GraphicRelateds.PaintObjects_DisplayedCurveList(tag, gf, Area, detectorData));
+
+            Point apex = ToScreen(detectorData, 3, 100);
+            bool drawn = false;
+            for (int dy = -2; dy <= 2; dy++)
+                if (bitmap.GetPixel(apex.X, apex.Y + dy).ToArgb() != Color.White.ToArgb())
+                    drawn = true;
+            Assert.True(drawn);
+        }
+
+        [Fact]
+        public void RectangleClip_CutsASegmentToTheRectangle_AndIgnoresOneOutside()
+        {
+            CaliCurve.CEO_RectangleClip clip = new CaliCurve.CEO_RectangleClip(0, 0, 100, 100);
+            PointF a = new PointF(-50, 50), b = new PointF(50, 50), end = new PointF();
+            bool ignored = false;
+
+            Assert.False(clip.GetClippedLineToDraw(ref a, ref b, ref ignored, ref end, CaliCurve.CEO_RectangleClip.enum_GetClippedLineToDraw_Usages.Generics));
+            Assert.Equal(0f, a.X);
+            Assert.Equal(50f, b.X);
+
+            PointF c = new PointF(-50, -10), d = new PointF(200, -10);
+            Assert.True(clip.GetClippedLineToDraw(ref c, ref d, ref ignored, ref end, CaliCurve.CEO_RectangleClip.enum_GetClippedLineToDraw_Usages.Generics));
+            Assert.True(ignored);
+        }
+
+        [Fact]
+        public void CalibrationCurve_IsDrawnWithItsStandardPoints()
+        {
+            CaliCurve.DetectorDataList detectorDataList = new CaliCurve.DetectorDataList(null);
+            CaliCurve.DetectorData detectorData = new CaliCurve.DetectorData(detectorDataList);
+            detectorDataList.Add(detectorData);
+            float[][] points = { new float[] { 0, 0 }, new float[] { 1, 10 }, new float[] { 2, 20 }, new float[] { 3, 30 } };
+            foreach (float[] xy in points)
+            {
+                CaliCurve.DetectorPoint point = new CaliCurve.DetectorPoint(detectorData.detectorPointList, xy[0], xy[1]);
+                if (xy[0] == 1 || xy[0] == 2)
+                    point.caliIconUsage = CaliCurve.DisplayedCurve.enum_CaliIconUsage.ForStdPoints;
+                detectorData.detectorPointList.Add(point);
+            }
+            CaliCurve.DisplayedCurve curve = new CaliCurve.DisplayedCurve(detectorData.displayedCurveList);
+            curve.displayedEnd = 40;
+            curve.axisColor = Color.Blue;
+            detectorData.displayedCurveList.Add(curve);
+            detectorData.displayedCurveList.displayedTimeAxis.displayedEnd = 4;
+            PictureBox pictureBox = new PictureBox();
+            pictureBox.Size = Area.Size;
+            CaliCurve.PictureBox_DetectorCurve_Tag tag = new CaliCurve.PictureBox_DetectorCurve_Tag(pictureBox);
+            tag.detectorData = detectorData;
+            tag.detectorCurve_UserControl = new CaliCurve.DetectorCurve_UserControl();
+            tag.detectorCurve_UserControl.caliCurves_UserControl = new CaliCurves_UserControl();
+            Bitmap bitmap = new Bitmap(Area.Width, Area.Height);
+            Graphics gf = Graphics.FromImage(bitmap);
+
+            CaliCurve.GraphicRelateds.ReArrangeLayOut_DisplayedCurveList(null, tag, null, gf, null, Area, detectorData);
+            Assert.True(CaliCurve.GraphicRelateds.PaintObjects_DisplayedCurveList(null, tag, gf, Area, detectorData, new Rectangle(0, 0, 1024, 768)));
+
+            // The icon of the standard point at (2, 20) is drawn in the curve's colour.
+            CaliCurve.DisplayedCurveList list = detectorData.displayedCurveList;
+            int x = (int)list.displayedTimeAxis.GetMappedDisplayedValue(2) + list.locatedRectangle.Left;
+            int y = (int)curve.GetMappedDisplayedValue(20) + list.locatedRectangle.Top;
+            bool iconDrawn = false;
+            for (int dx = -3; dx <= 3; dx++)
+                for (int dy = -3; dy <= 3; dy++)
+                    if (bitmap.GetPixel(x + dx, y + dy).ToArgb() == Color.Blue.ToArgb())
+                        iconDrawn = true;
+            Assert.True(iconDrawn);
+        }
+
+        [Fact]
+        public void CalibrationCurveList_HasItsTimeAxis_AndCurvesHaveTheirMutex()
+        {
+            CaliCurve.DisplayedCurveList list = new CaliCurve.DisplayedCurveList(null);
+            CaliCurve.DisplayedCurve curve = new CaliCurve.DisplayedCurve(list);
+            list.Add(curve);
+            Bitmap bitmap = new Bitmap(Area.Width, Area.Height);
+            Graphics gf = Graphics.FromImage(bitmap);
+
+            CaliCurve.GraphicRelateds.ReArrangeLayOut_DisplayedCurveList(list, null, null, gf, null, Area, null);
+
+            Assert.NotNull(list.displayedTimeAxis);
+            Assert.True(curve.tobeExclusivelyUsed.WaitOne(0));
+            curve.tobeExclusivelyUsed.ReleaseMutex();
+            Assert.Equal(list.locatedRectangle.Bottom, list.displayedTimeAxis.locatedRectangle.Top);
+            Assert.Equal(curve.locatedRectangle.Right, list.locatedRectangle.Left);
+        }
+    }
+}
