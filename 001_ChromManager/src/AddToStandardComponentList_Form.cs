@@ -301,8 +301,23 @@ namespace ChromManager
 		}
 		#endregion
 		#region gridView_StdLevel_AddToStandardList
+		/// <summary>
+		/// A concentration must not be negative; 0 (or none) adds no level. A name picks the
+		/// existing component of that name; a row without one becomes a new component.
+		/// </summary>
 		private void gridView_StdLevel_AddToStandardList_ValidatingEditor(object sender, DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventArgs e)
 		{
+			GridView view = (GridView)sender;
+			if(view.FocusedColumn.FieldName == "Conc" && Convert.ToDouble(e.Value) < 0)
+			{
+				e.ErrorText = mainForm.phraseList["The Conc does not exist, use available one instead"];
+				e.Valid = false;
+			}
+			else if(view.FocusedColumn.FieldName == "Name" && Convert.ToString(e.Value) != "" && stdComponetList[Convert.ToString(e.Value)] == null)
+			{
+				e.ErrorText = mainForm.phraseList["The Name does not exist, use available one instead"];
+				e.Valid = false;
+			}
 		}
 		#endregion
 	}

@@ -357,7 +357,10 @@ namespace ChromManager
 		{
 			// Widens only the Others band, and only when both bands together are narrower than the
 			// grid; it never shrinks them. For example, with Common at 240 and a grid 896 wide,
-			// Others becomes 656.
+			// Others becomes 656. A resize while the form is shown can come before Load builds the
+			// bands.
+			if (gridBand_Common == null)
+				return;
 			if (gridBand_Common.Width + gridBand_Other.Width < gridControl_CTCSampleList.Width)
 			{ 
 				gridBand_Other.Width = gridControl_CTCSampleList.Width - gridBand_Common.Width;

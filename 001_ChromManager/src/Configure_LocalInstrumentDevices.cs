@@ -125,7 +125,6 @@ namespace ChromManager
             this.simpleButton_Remove_Device.Size = new System.Drawing.Size(140, 24);
             this.simpleButton_Remove_Device.TabIndex = 1;
             this.simpleButton_Remove_Device.Text = "Remove Device";
-            this.simpleButton_Remove_Device.Visible = false;
             this.simpleButton_Remove_Device.Click += new System.EventHandler(this.simpleButton_Remove_usedDetector_Click);
             // 
             // simpleButton_Add_Device
@@ -135,7 +134,6 @@ namespace ChromManager
             this.simpleButton_Add_Device.Size = new System.Drawing.Size(133, 24);
             this.simpleButton_Add_Device.TabIndex = 0;
             this.simpleButton_Add_Device.Text = "Add Device";
-            this.simpleButton_Add_Device.Visible = false;
             this.simpleButton_Add_Device.Click += new System.EventHandler(this.simpleButton_Add_usedDetector_Click);
             // 
             // simpleButton_Ok

@@ -2162,6 +2162,8 @@ namespace ChromManager
 
 		private void printDocument1_PrintPage(object sender, System.Drawing.Printing.PrintPageEventArgs e)
 		{
+			if (Printings.DrawThroughImage(sender, e, printDocument1_PrintPage))
+				return;
 			PeakList peakList;
 			Rectangle clipRect_Title, clipRect_Curve, clipRect_Screen, clipRect_List;
 			string displayedString;

@@ -786,7 +786,8 @@ namespace ChromManager
 
         /// <summary>
         /// Makes a standard component of each selected peak of this channel (named by its time),
-        /// with the peak's time window, and links the peak to it.
+        /// with the peak's time window, through the standards' dialog, and links the peak to it.
+        /// lastAddedStdComponet is the dialog's "apply to all selected" template.
         /// </summary>
         public void AddToStandardComponentList(Graphics gf, Rectangle clippedRectangle, DetectorData detectorData, int selectedPeakCount, ref StdComponet lastAddedStdComponet, ref bool added_stdComponet_fixedTimeRange, ref StdComponetList newAddedStdComponetList)
         {
@@ -796,12 +797,13 @@ namespace ChromManager
                 Peak peak = detectorData.peakList[i];
                 if (!peak.Selected)
                     continue;
-                StdComponet stdComponet = NewStdComponetOfPeak(sequence.standards.stdComponetList, detectorData, peak, added_stdComponet_fixedTimeRange);
-                sequence.standards.stdComponetList.Add(stdComponet);
+                DetectorPointList points = detectorData.detectorPointList_Conditioned;
+                StdComponet stdComponet = sequence.standards.Add_StdComponet(peak.Time, Math.Round(peak.Time, 3).ToString(), points[peak.indexInMatrix_Begin].Time, points[peak.indexInMatrix_End].Time, selectedPeakCount, ref lastAddedStdComponet, ref added_stdComponet_fixedTimeRange);
+                if (stdComponet == null)
+                    continue;
                 peak.randomID_StdComponet = stdComponet.randomID;
                 peak.Selected = false;
                 newAddedStdComponetList.Add(stdComponet);
-                lastAddedStdComponet = stdComponet;
             }
             haveToFillGraphPathOfPeaks.Set();
         }//of public void AddToStandardComponentList
@@ -817,27 +819,17 @@ namespace ChromManager
                 Peak peak = detectorData.peakList[i];
                 if (!peak.Selected)
                     continue;
-                added = NewStdComponetOfPeak(sequence.standards.stdComponetList_Unkown, detectorData, peak, added_stdComponet_fixedTimeRange);
-                sequence.standards.stdComponetList_Unkown.Add(added);
+                DetectorPointList points = detectorData.detectorPointList_Conditioned;
+                StdComponet stdComponet = sequence.standards.Add_StdComponet_GPCUnkown(peak.Time, Math.Round(peak.Time, 3).ToString(), points[peak.indexInMatrix_Begin].Time, points[peak.indexInMatrix_End].Time, selectedPeakCount, ref lastAddedStdComponet, ref added_stdComponet_fixedTimeRange);
+                if (stdComponet == null)
+                    continue;
+                added = stdComponet;
                 peak.randomID_StdComponet_GPCUnkown = added.randomID;
                 peak.Selected = false;
-                lastAddedStdComponet = added;
             }
             haveToFillGraphPathOfPeaks.Set();
             return added;
         }//of public StdComponet AddToGPCUnkownComponentList
-
-        StdComponet NewStdComponetOfPeak(StdComponetList stdComponetList, DetectorData detectorData, Peak peak, bool fixedTimeRange)
-        {
-            DetectorPointList points = detectorData.detectorPointList_Conditioned;
-            StdComponet stdComponet = new StdComponet(stdComponetList);
-            stdComponet.Name = Math.Round(peak.Time, 3).ToString();
-            stdComponet.Time = peak.Time;
-            stdComponet.timeBegin_BalseLine = points[peak.indexInMatrix_Begin].Time;
-            stdComponet.timeEnd_BalseLine = points[peak.indexInMatrix_End].Time;
-            stdComponet.fixedTimeRange = fixedTimeRange;
-            return stdComponet;
-        }//of StdComponet NewStdComponetOfPeak
 
         /// <summary>
         /// Adds a remark or image object to the detector data and opens its properties dialog.

@@ -142,6 +142,7 @@ namespace ChromManager
     /// </summary>
     public DisplayedObject(object parent) : base(parent)
     {
+      activated = false;  // not selected
       usage = enum_Usage.MultiLineRemark;
       imageFileName = "";
       remarks = new ArrayList();
@@ -709,14 +710,11 @@ namespace ChromManager
         float thickness = Peak.graphicsPath_BaselineEdgesRadious;
         thickness *= 2;
 
-        graphicsPath_Left.AddLine(drawedRectangleF.Left, drawedRectangleF.Top+thickness, drawedRectangleF.Left, drawedRectangleF.Bottom-thickness);
-        graphicsPath_Left.Widen(new Pen(Color.Black, thickness));
-        graphicsPath_Top.AddLine(drawedRectangleF.Left+thickness, drawedRectangleF.Top, drawedRectangleF.Right-thickness, drawedRectangleF.Top);
-        graphicsPath_Top.Widen(new Pen(Color.Black, thickness));
-        graphicsPath_Right.AddLine(drawedRectangleF.Right, drawedRectangleF.Top+thickness, drawedRectangleF.Right, drawedRectangleF.Bottom-thickness);
-        graphicsPath_Right.Widen(new Pen(Color.Black, thickness));
-        graphicsPath_Bottom.AddLine(drawedRectangleF.Left+thickness, drawedRectangleF.Bottom, drawedRectangleF.Right-thickness, drawedRectangleF.Bottom);
-        graphicsPath_Bottom.Widen(new Pen(Color.Black, thickness));
+        // each edge is the band that widening its line by thickness gives (GDI+ under Mono does not widen)
+        graphicsPath_Left.AddRectangle(new RectangleF(drawedRectangleF.Left-thickness/2, drawedRectangleF.Top+thickness, thickness, drawedRectangleF.Height-thickness*2));
+        graphicsPath_Top.AddRectangle(new RectangleF(drawedRectangleF.Left+thickness, drawedRectangleF.Top-thickness/2, drawedRectangleF.Width-thickness*2, thickness));
+        graphicsPath_Right.AddRectangle(new RectangleF(drawedRectangleF.Right-thickness/2, drawedRectangleF.Top+thickness, thickness, drawedRectangleF.Height-thickness*2));
+        graphicsPath_Bottom.AddRectangle(new RectangleF(drawedRectangleF.Left+thickness, drawedRectangleF.Bottom-thickness/2, drawedRectangleF.Width-thickness*2, thickness));
         graphicsPath_LeftTop.AddEllipse(new RectangleF(drawedRectangleF.Left - thickness, drawedRectangleF.Top - thickness
           , thickness*1, thickness*1));
         graphicsPath_LeftTop.Widen(new Pen(Color.Black, thickness));

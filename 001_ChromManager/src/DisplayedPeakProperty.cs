@@ -56,13 +56,13 @@ namespace ChromManager
 			backColor = Color.White;
 		}
 		/// <summary>
-		/// A column for the named peak property, with that property's default width, digits and
-		/// the property name as caption.
+		/// A shown column for the named peak property, with that property's default width and digits;
+		/// an empty caption shows the property's phrase.
 		/// </summary>
 		public DisplayedPeakProperty(object parent, string propertyName) : this(parent)
 		{
 			this.propertyName = propertyName;
-			caption = propertyName;
+			selected = true;
 			SetDefaultMemberValues();
 		}
 
@@ -476,35 +476,23 @@ namespace ChromManager
 		}
 		public void UpdateSizingGraphicsPaths(RectangleF drawedRectangleF)
 		{
+			// Each edge is the band that widening its line by 2 radii gives (GDI+ under Mono does not widen)
+			float width=(float)(Peak.graphicsPath_BaselineEdgesRadious*2);
+
 			//graphicsPath_Left
-			graphicsPath_Left.AddLine(
-				drawedRectangleF.Left+Peak.graphicsPath_BaselineEdgesRadious,
+			graphicsPath_Left.AddRectangle(new RectangleF(
+				drawedRectangleF.Left,
 				drawedRectangleF.Top,
-				drawedRectangleF.Left+Peak.graphicsPath_BaselineEdgesRadious,
-				drawedRectangleF.Bottom);
-			try
-			{
-				graphicsPath_Left.Widen(new Pen(Color.Black, (float)(Peak.graphicsPath_BaselineEdgesRadious*2)));
-			}
-			catch(Exception e)
-			{
-				Debug.Assert(false, e.Message);
-			}
+				width,
+				drawedRectangleF.Height));
 
 			//graphicsPath_Right
-			graphicsPath_Right.AddLine(
-				drawedRectangleF.Right-Peak.graphicsPath_BaselineEdgesRadious,
+			graphicsPath_Right.AddRectangle(new RectangleF(
+				drawedRectangleF.Right-width,
 				drawedRectangleF.Top,
-				drawedRectangleF.Right-Peak.graphicsPath_BaselineEdgesRadious,
-				drawedRectangleF.Bottom);
-			try
-			{
-				graphicsPath_Right.Widen(new Pen(Color.Black, (float)(Peak.graphicsPath_BaselineEdgesRadious*2)));
-			}
-			catch(Exception e)
-			{
-				Debug.Assert(false, e.Message);
-			}
+				width,
+				drawedRectangleF.Height));
 		}
+
 	}
 }

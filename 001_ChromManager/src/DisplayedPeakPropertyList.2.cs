@@ -97,7 +97,7 @@ namespace ChromManager
 			lefts[columns.Count] = Math.Min((int)x, rectangle.Right);
 			int bottom = rectangle.Top + cellHeight * lineCount;
 
-			Font font = GraphicRelateds.GetFont(gf, new Rectangle(0, 0, rectangle.Width, cellHeight), "Wg", 4, ((DisplayedPeakProperty)columns[0]).font);
+			Font font = GraphicRelateds.GetFont(gf, new Rectangle(0, 0, rectangle.Width, cellHeight * 3 / 4), "Wg", 4, ((DisplayedPeakProperty)columns[0]).font);
 			StringFormat stringFormat = new StringFormat(StringFormatFlags.NoWrap);
 			stringFormat.Trimming = StringTrimming.EllipsisCharacter;
 			stringFormat.LineAlignment = StringAlignment.Center;

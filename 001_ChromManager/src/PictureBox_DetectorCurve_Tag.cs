@@ -407,10 +407,38 @@ namespace ChromManager
 			AddToStandardComponentList_Form addToStandardComponentList_Form = new AddToStandardComponentList_Form(this);
 			if (addToStandardComponentList_Form.ShowDialog(pictureBox_DetectorCurve) == DialogResult.OK)
 			{
+				// The form has one row per selected peak, in peak order. A peak whose row names an
+				// existing component stays with it; the others become new components. A row's
+				// concentration becomes this sample's level in the peak's component.
+				StdLevel_AddToStandardList rows = addToStandardComponentList_Form.stdLevel_AddToStandardList;
+				System.Collections.ArrayList selectedPeaks = new System.Collections.ArrayList();
+				System.Collections.ArrayList stdComponets = new System.Collections.ArrayList();
+				for (int i = 0; i < detectorData.peakList.Count; i++)
+				{
+					if (detectorData.peakList[i].Selected)
+					{
+						StdComponet stdComponet_Existing = (rows != null && selectedPeaks.Count < rows.Count && rows[selectedPeaks.Count].Name != "")
+							? sequence.standards.stdComponetList[rows[selectedPeaks.Count].Name] : null;
+						detectorData.peakList[i].Selected = (stdComponet_Existing == null);
+						selectedPeaks.Add(detectorData.peakList[i]);
+						stdComponets.Add(stdComponet_Existing);
+					}
+				}
 				bool added_stdComponet_fixedTimeRange = false;
 				Graphics gf = pictureBox_DetectorCurve.CreateGraphics();
 				GraphicRelateds.AddToStandardComponentList(gf, pictureBox_DetectorCurve.ClientRectangle, detectorData, ref added_stdComponet_fixedTimeRange);
 				gf.Dispose();
+				for (int i = 0; rows != null && i < selectedPeaks.Count && i < rows.Count; i++)
+				{
+					StdComponet stdComponet = (StdComponet)stdComponets[i];
+					if (stdComponet == null)
+						stdComponet = sequence.standards.Get_StdComponet_randomID_StdComponet(((Peak)selectedPeaks[i]).randomID_StdComponet);
+					if (stdComponet != null && rows[i].Conc > 0 && stdComponet.stdLevelList.IsStdLevelExist(rows[i].Conc) == null)
+						sequence.standards.AddOneStdLevel(stdComponet.IndexInList, rows[i].Conc, rows[i].randomID_Sample);
+				}
+				// Averages the sample's peaks of the new components and refits the curves it is a
+				// level of.
+				addToStandardComponentList_Form.sample.UpdateAll_MetaData(Sample.enum_CheckToSet_AveragedReadyPurposes.Generic, true, null);
 			}
 			addToStandardComponentList_Form.Dispose();
 			AfterPeakEdit();

@@ -267,6 +267,8 @@ namespace ChromManager
 		public PrintedPage currentSelected_PrintedPage = null;
 		private void printDocument_PrintPage(object sender, System.Drawing.Printing.PrintPageEventArgs e)
 		{
+			if (Printings.DrawThroughImage(sender, e, printDocument_PrintPage))
+				return;
 			if (singlePrintedPage == null)
 			{
 				currentSelected_PrintedPage.Display(null, e.Graphics, e.MarginBounds, e.MarginBounds, e.MarginBounds, Printings.enum_DisplaySurface.Printer);

@@ -210,6 +210,7 @@ namespace ChromManager
 			{
 				marginsRectangle = location;
 				locationRectangle = Rectangle.FromLTRB(location.Left - margins.Left, location.Top - margins.Top, location.Right + margins.Right, location.Bottom + margins.Bottom);
+				clipRectangle = locationRectangle;	// the header and footer lie outside the margins
 			}
 			else
 			{

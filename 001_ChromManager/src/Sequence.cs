@@ -341,7 +341,11 @@ namespace ChromManager
             this.stepList = new StepList(this);
             this.stepList.samplePlate.CheckToAddOrRemoveStepsToMatchTotalPlateBoundary();
             
+            // A new sequence has no standards to fit yet, and no folder for its runs' files: the
+            // refit that adding the default factors asks for (GPC redraws every run) waits.
+            this.enabled_UpdateStandardCurve = false;
             this.AddDefaultCalcFactors();
+            this.enabled_UpdateStandardCurve = true;
 
             this.printModuleList = new PrintModuleList(this);
            
@@ -3007,6 +3011,7 @@ namespace ChromManager
 
                 if (!mainForm.releaseManager.validated)
                 {
+                    MessageBox.Show(this.mainForm.releaseManager.descriptions);
                     return false;
                 }
             }

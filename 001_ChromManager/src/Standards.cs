@@ -257,6 +257,9 @@ namespace ChromManager
 			MainForm mainForm = (MainForm)this.Get_ParentObject("MainForm");
 
 			StdComponet stdComponet = new StdComponet(null);
+			// Until it joins the list, the dialog finds the main form (for "Not used" on an unset
+			// baseline time) through this parent; Time then reads the component's own field.
+			stdComponet.parent = mainForm;
 			stdComponet.name = name;
 			stdComponet.time = time;
 			stdComponet.timeBegin_BalseLine = timeBegin_BalseLine;
@@ -336,6 +339,7 @@ namespace ChromManager
 			MainForm mainForm = (MainForm)this.Get_ParentObject("MainForm");
 
 			StdComponet stdComponet = new StdComponet(null);
+			stdComponet.parent = mainForm;
 			stdComponet.name = name;
 			stdComponet.time = time;
 			stdComponet.timeBegin_BalseLine = timeBegin_BalseLine;
@@ -919,9 +923,48 @@ namespace ChromManager
 			progressingForm.Dispose();
 		}
 
+		/// <summary>
+		/// Recomputes the molecular weights of every averaged GPC peak of the unknown samples that
+		/// are not running, from the current GPC curve.
+		/// </summary>
 		public void CalculateAssay_Samples_GPC()
 		{
+			Sequence sequence = (Sequence)this.Get_ParentObject("Sequence");
+			MainForm mainForm = (MainForm)this.Get_ParentObject("MainForm");
 
+			ProgressingForm progressingForm = new ProgressingForm();
+			progressingForm.Show();
+			progressingForm.totalCount = sequence.stepList.Count;
+
+			for (int k = 0; k < sequence.stepList.Count; k++)
+			{
+				if (sequence.stepList[k].Exist && sequence.stepList[k].function == Step.enum_SupportedFunctions.Sample)
+				{
+					Sample sample = (Sample)sequence.stepList[k];
+					if (sample.startToRun == null && sample.calculations_usage == Calculations.enum_Usage.Unknown)
+					{
+						progressingForm.Text = mainForm.phraseList["Calculate Assay of Sample"] + "..." + sample.Name;
+						progressingForm.UpdateProgressingControls(k);
+						sample.CheckToCreateDefaultMembers();
+						sample.calculations.CheckToDeSerializeFromIdle(sequence.Name);
+						for (int j = 0; j < sample.calculations.gPC_AveragedPeakListList.Count; j++)
+						{
+							PeakList peakList = sample.calculations.gPC_AveragedPeakListList[j];
+							for (int p = 0; p < peakList.Count; p++)
+							{
+								peakList[p].CalculateAssay_Averaged_GPC();
+							}
+						}
+						sample.calculations.CheckToReleaseLargeArrayForIdle();
+					}
+				}
+			}
+			if (sequence.sequence_Form != null && sequence.sequence_Form.sequence_UserControl != null &&
+				sequence.sequence_Form.sequence_UserControl.stdComponetList_Calculations_UserControl != null)
+			{
+				sequence.Update_stdComponetList_Calculations_UserControl(sequence.sequence_Form.sequence_UserControl.stdComponetList_Calculations_UserControl);
+			}
+			progressingForm.Dispose();
 		}
 
         public void UpdateOneStandardCurve_Linear(StdComponet stdComponet_Sequence)

@@ -591,6 +591,25 @@ public class StdComponetList_Calculations_UserControl : UserControl
     
     StdComponet stdComponet = stdComponetList[view.FocusedRowHandle];       
     
+    // A factor cell of an unknown: the old factor is taken out of the averaged responses, the
+    // new one stored and spread by its apply type, and the amounts recomputed.
+    if (view.FocusedColumn.FieldName.IndexOf("CalcFactor_") > -1)
+    {
+      if (Convert.ToDouble(e.Value) <= 0)
+      {
+        e.ErrorText = mainForm.phraseList["The Factor does not exist, use available one instead"];
+        e.Valid = false;
+        return;
+      }
+      CalcFactor calcFactor = stdComponet.Get_CalcFactor(view.FocusedColumn.FieldName);
+      if (calcFactor == null || calcFactor.Factor == (float)Convert.ToDouble(e.Value))
+      {
+        return;
+      }
+      sequence.Reverse_metaData_AsUnkown_ForAveragedPeakData_PropagateCalcFactor_Calculations(calcFactor, Standards.enum_PropagateCalcFactor.Factor, calcFactor.IndexInList);
+      calcFactor.Factor = (float)Convert.ToDouble(e.Value);
+      sequence.PropagateCalcFactor_Calculations(calcFactor, Standards.enum_PropagateCalcFactor.Factor, calcFactor.IndexInList);
+    }
   }
 
   public delegate void GridControl_StdComponetList_Calculations_RefreshDataSourceDelegate();

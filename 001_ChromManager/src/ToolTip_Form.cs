@@ -25,5 +25,36 @@ namespace ChromManager
 		{
 			get { return true; }
 		}
+
+		// What the tag draws on the tooltip is kept here, so a later repaint of the form shows it again.
+		private Bitmap drawing = null;
+
+		/// <summary>
+		/// The graphics the tag measures and draws the tooltip text with: it draws into the kept
+		/// picture, which the form then paints.
+		/// </summary>
+		public new Graphics CreateGraphics()
+		{
+			if (this.drawing == null)
+				this.drawing = new Bitmap(Screen.PrimaryScreen.Bounds.Width, 100);
+			Graphics graphics = Graphics.FromImage(this.drawing);
+			graphics.Clear(Color.Transparent);
+			this.Invalidate();
+			return graphics;
+		}
+
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			base.OnPaint(e);
+			if (this.drawing != null)
+				e.Graphics.DrawImage(this.drawing, 0, 0);
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && this.drawing != null)
+				this.drawing.Dispose();
+			base.Dispose(disposing);
+		}
 	}
 }

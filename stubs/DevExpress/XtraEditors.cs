@@ -17,6 +17,7 @@ namespace DevExpress.XtraEditors
 		protected readonly RepositoryItem properties;
 		object editValue;
 		bool forwarding;
+		bool modified; // the value changed by the user, or while the editor had focus, since the last validation
 		protected bool updating;
 		string toolTip;
 		System.Windows.Forms.ToolTip tip;
@@ -59,6 +60,7 @@ namespace DevExpress.XtraEditors
 			if (EditValueChanging != null) EditValueChanging(this, a);
 			if (a.Cancel) { Show(editValue); return false; }
 			editValue = value;
+			if (!show || Focused) modified = true;
 			if (show) Show(value);
 			OnEditValueChanged();
 			return true;
@@ -95,13 +97,16 @@ namespace DevExpress.XtraEditors
 
 		protected override void OnCausesValidationChanged(EventArgs e) { base.OnCausesValidationChanged(e); inner.CausesValidation = CausesValidation; }
 
-		/// <summary>Runs Validating and, if not cancelled, Validated; returns whether the value was accepted.</summary>
+		/// <summary>Runs Validating and, if not cancelled, Validated, only when the value was modified since the last
+		/// validation (a value set in code while the editor has no focus is not validated); returns whether it was accepted.</summary>
 		public bool DoValidate()
 		{
+			if (!modified) return true;
 			CancelEventArgs e = new CancelEventArgs();
 			RaiseValidating(e);
 			if (e.Cancel) return false;
 			RaiseValidated();
+			modified = false;
 			return true;
 		}
 

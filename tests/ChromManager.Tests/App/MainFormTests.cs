@@ -88,7 +88,7 @@ namespace ChromManager.Tests
 
 			Assert.True(File.Exists(Path.Combine(folder, "SystemSettings", "SecurityDB.bin")));
 			MainForm restarted = Started(folder);
-			Assert.Equal(1, restarted.securityDB.userAccountList.Count);
+			Assert.Single(restarted.securityDB.userAccountList);
 			Assert.Equal("operator1", restarted.securityDB.userAccountList[0].userID);
 			// The Windows user running the tests has no account among the accounts: no rights.
 			Assert.False(restarted.accessesOpened.sequenceNew);
@@ -99,7 +99,6 @@ namespace ChromManager.Tests
 		public void SystemEventsRecords_ListsTheLogInOfThisSession()
 		{
 			MainForm mainForm = Started(NewSystemDirectory());
-			DateTime started = mainForm.modiLogList[mainForm.modiLogList.Count - 1].modifiedTime;
 			ModiLogList_Form modiLogList_Form = new ModiLogList_Form(mainForm);
 			modiLogList_Form.Show();
 
@@ -107,7 +106,7 @@ namespace ChromManager.Tests
 				(DevExpress.XtraGrid.Views.Grid.GridView)modiLogList_Form.modiLogList_UserControl.gridControl_ModiLogList.MainView;
 			ModiLog row = (ModiLog)gridView.GetRow(mainForm.modiLogList.Count - 1);
 			Assert.Equal(UserAccount.enum_ModiLog_Type.UserAccount_LogIn.ToString(), row.type);
-			Assert.True(DateTime.Now - started < TimeSpan.FromMinutes(1));
+			Assert.True(DateTime.Now - row.modifiedTime < TimeSpan.FromMinutes(1));
 			modiLogList_Form.Dispose();
 			Closed(mainForm);
 		}

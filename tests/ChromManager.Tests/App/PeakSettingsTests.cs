@@ -43,11 +43,25 @@ namespace ChromManager.Tests
 			return path;
 		}
 
+		/// <summary>
+		/// A new sequence in a new folder (named by it, as File/New does) with its first two plate
+		/// positions in use, as a click on the plate does.
+		/// </summary>
 		static Sequence NewSequence()
 		{
-			return new Sequence(new MainForm(), Standards.enum_Usage.LCGC);
+			string folder = Path.Combine(Path.GetTempPath(), "prcs_" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			Sequence sequence = new Sequence(new MainForm(), Standards.enum_Usage.LCGC);
+			sequence.stepList[0].Exist = true;
+			sequence.stepList[1].Exist = true;
+			sequence.Name = folder;
+			return sequence;
 		}
 
+		/// <summary>
+		/// The first channel of the first run of each sample in use, read back into memory the
+		/// way the program does before it works on a run.
+		/// </summary>
 		static List<DetectorData> DetectorDataOfSamples(Sequence sequence)
 		{
 			var list = new List<DetectorData>();
@@ -221,12 +235,10 @@ namespace ChromManager.Tests
 			detectorData.pRCS.NoiseFrequency = 12;
 			detectorData.pRCS.excludedRange_PRCSList.Add(new ExcludedRange_PRCS(detectorData.pRCS.excludedRange_PRCSList));
 			detectorData.pRCS.excludedRange_PRCSList[0].EndTime = 7;
-			string folder = Path.Combine(Path.GetTempPath(), "prcs_" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(folder);
-			sequence.Serialize(folder, "", true);
+			sequence.Serialize(sequence.Name, "", false);
 
 			Sequence opened = new Sequence(sequence.mainForm, Standards.enum_Usage.LCGC);
-			Assert.True(opened.DeSerialize(folder, false));
+			Assert.True(opened.DeSerialize(sequence.Name, false));
 			PRCS pRCS = DetectorDataOfSamples(opened)[0].pRCS;
 
 			Assert.Equal(55f, pRCS.MinPeakArea);

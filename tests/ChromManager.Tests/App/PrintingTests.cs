@@ -155,7 +155,7 @@ namespace ChromManager.Tests
 		public void SummaryReport_DrawsTheComponentOverItsColumnsAndARowPerSample()
 		{
 			var sequence = NewSavedSequence(new MainForm());
-			StdComponet applyToAll = null;
+			StdComponet applyToAll = new StdComponet(null);	// a template: no dialog
 			bool fixedTimeRange = false;
 			StdComponet component = sequence.standards.Add_StdComponet(2.5f, "A", -1, -1, 1, ref applyToAll, ref fixedTimeRange);
 			component.Selected = true;

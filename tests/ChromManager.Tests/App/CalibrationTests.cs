@@ -1,0 +1,403 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
+using ChromManager;
+using Xunit;
+
+namespace ChromManager.Tests
+{
+	/// <summary>
+	/// Standards and calibration: components and levels, the linear fit, amounts of unknowns with
+	/// calculation factors, and the GPC fit with the molecular weights of an unknown. Every
+	/// sequence is built through the program's own code with imported text chromatograms.
+	/// </summary>
+	public class CalibrationTests
+	{
+		static Sequence NewSavedSequence(MainForm mainForm, Standards.enum_Usage usage, out string folder)
+		{
+			folder = Path.Combine(Path.GetTempPath(), "cal_" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			var sequence = new Sequence(mainForm, usage);
+			sequence.Serialize(folder, "", true);
+			return sequence;
+		}
+
+		/// <summary>Gaussian peaks (sigma 0.05 min) at the given times and heights on a flat baseline, 0-8 min.</summary>
+		static string Chromatogram(double[] times, double[] heights)
+		{
+			var text = new StringBuilder();
+			for (int i = 0; i * (1.0 / 300) <= 8; i++)
+			{
+				double t = i * (1.0 / 300), y = 0.01 * Math.Sin(i);
+				for (int p = 0; p < times.Length; p++)
+					y += heights[p] * Math.Exp(-0.5 * Math.Pow((t - times[p]) / 0.05, 2));
+				text.Append(t.ToString("F5", CultureInfo.InvariantCulture)).Append('\t')
+					.Append(y.ToString("F4", CultureInfo.InvariantCulture)).Append("\r\n");
+			}
+			string path = Path.Combine(Path.GetTempPath(), "cal_" + Guid.NewGuid().ToString("N") + ".txt");
+			File.WriteAllText(path, text.ToString());
+			return path;
+		}
+
+		/// <summary>A plate position in use, marked Standard or Unknown as the calculations tab does.</summary>
+		static Sample UsedSample(MainForm mainForm, Sequence sequence, int index, Calculations.enum_Usage usage, string folder)
+		{
+			Sample sample = (Sample)sequence.stepList[index];
+			sample.Exist = true;
+			sample.Name = usage + index.ToString();
+			sample.CheckToCreateDefaultMembers();
+			sample.CheckToCreate_calculations_And_CheckToDeSerializeFromIdle(folder);
+			sample.calculations.Usage = mainForm.phraseList.GetPhrase_enum_Usage_Calculations(usage);
+			return sample;
+		}
+
+		static DetectorData DetectorDataOf(Sample sample)
+		{
+			return sample.sampleRunList[0].runnableSectionList.Get_GUI_TimeProgram(0).detectorDataList[0];
+		}
+
+		static void Import(Sample sample, string path)
+		{
+			DetectorData detectorData = DetectorDataOf(sample);
+			detectorData.importRawData_FilaPathName = path;
+			detectorData.ImportRawData();
+		}
+
+		static StdComponet AddComponent(Sequence sequence, float time, string name)
+		{
+			StdComponet applyToAll = new StdComponet(null); // the dialog's "apply to all" template: no dialog
+			bool fixedTimeRange = false;
+			return sequence.standards.Add_StdComponet(time, name, -1, -1, 1, ref applyToAll, ref fixedTimeRange);
+		}
+
+		/// <summary>Answers the program's modal dialogs while a handler waits on one.</summary>
+		static Timer Answer(Action<Form> answer)
+		{
+			Timer timer = new Timer();
+			timer.Interval = 200;
+			timer.Tick += delegate
+			{
+				foreach (Form form in new System.Collections.ArrayList(Application.OpenForms))
+					if (form.Modal && form.Visible && !form.IsDisposed) answer(form);
+			};
+			timer.Start();
+			return timer;
+		}
+
+		static object Call(object owner, string method, params object[] args)
+		{
+			return owner.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(owner, args);
+		}
+
+		static T Bare<T>()
+		{
+			return (T)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(T));
+		}
+
+		/// <summary>
+		/// Standards Std2 (conc 10, peak height 40) and Std3 (conc 20, height 80) of component "A"
+		/// at 2 min, and the unknown Unk4 (height 60): imported, averaged, levels set, curve fitted
+		/// and the unknowns calculated.
+		/// </summary>
+		static Sample CalibratedLcgc(MainForm mainForm, out Sequence sequence, out StdComponet component)
+		{
+			string folder;
+			sequence = NewSavedSequence(mainForm, Standards.enum_Usage.LCGC, out folder);
+			Sample std10 = UsedSample(mainForm, sequence, 1, Calculations.enum_Usage.Standard, folder);
+			Sample std20 = UsedSample(mainForm, sequence, 2, Calculations.enum_Usage.Standard, folder);
+			Sample unknown = UsedSample(mainForm, sequence, 3, Calculations.enum_Usage.Unknown, folder);
+			component = AddComponent(sequence, 2.0f, "A");
+			sequence.CheckToUpdate_stdComponetList_Calculations(null, true, null);
+
+			Import(std10, Chromatogram(new[] { 2.0 }, new[] { 40.0 }));
+			Import(std20, Chromatogram(new[] { 2.0 }, new[] { 80.0 }));
+			Import(unknown, Chromatogram(new[] { 2.0 }, new[] { 60.0 }));
+			foreach (Sample sample in new[] { std10, std20, unknown })
+				sample.UpdateAll_MetaData(Sample.enum_CheckToSet_AveragedReadyPurposes.Generic, false, null);
+
+			// The levels, as the per-sample concentration cells of the standard samples set them.
+			std10.calculations.stdComponetList[component.IndexInList].Conc_StdSamples = 10;
+			std20.calculations.stdComponetList[component.IndexInList].Conc_StdSamples = 20;
+			sequence.standards.UpdateOneStandardCurve(component);
+			sequence.standards.CalculateAssay_Samples(component, false, null);
+			return unknown;
+		}
+
+		static Peak AveragedPeak(Sample sample, StdComponet component)
+		{
+			return sample.calculations.stdComponetList[component.IndexInList].peakList[0];
+		}
+
+		[Fact]
+		public void StandardsTab_Add_AddsTheComponentThroughTheDialog_AndRefusesASecondAtTheSameTime()
+		{
+			string folder;
+			MainForm mainForm = new MainForm();
+			Sequence sequence = NewSavedSequence(mainForm, Standards.enum_Usage.LCGC, out folder);
+			StdComponetList_UserControl control = new StdComponetList_UserControl(sequence);
+			control.mainForm = mainForm;
+			control.stdComponetList = sequence.standards.stdComponetList;
+			control.sequence_UserControl = Bare<Sequence_UserControl>();
+			Form host = new Form();
+			host.Controls.Add(control);
+			host.Show();
+			Application.DoEvents();
+
+			var dialogs = new System.Collections.Generic.HashSet<Form>();
+			Timer timer = Answer(form =>
+			{
+				if (!dialogs.Add(form)) return;
+				Add_StdComponet_Form add = form as Add_StdComponet_Form;
+				form.BeginInvoke((MethodInvoker)delegate
+				{
+					if (add != null) add.simpleButton_OK.PerformClick();
+					else form.Close(); // "The Time have been exist"
+				});
+			});
+			Call(control, "barButtonItem_Add_ItemClick", null, null);
+			Call(control, "barButtonItem_Add_ItemClick", null, null);
+			timer.Dispose();
+			host.Dispose();
+
+			Assert.Equal(2, System.Linq.Enumerable.Count(dialogs, f => f is Add_StdComponet_Form));
+			Assert.Equal(1, sequence.standards.stdComponetList.Count);
+			Assert.Equal(0f, sequence.standards.stdComponetList[0].Time);
+		}
+
+		[Fact]
+		public void TwoLevels_FitTheLine_TheCurveShowsTwoPointsOnIt_AndTheUnknownGetsItsAmount()
+		{
+			Sequence sequence;
+			StdComponet component;
+			Sample unknown = CalibratedLcgc(new MainForm(), out sequence, out component);
+
+			Assert.Equal(2, component.stdLevelList.Count);
+			Assert.True(component.allReferred_peak_Averaged_AveragedReady);
+			Assert.Equal(1.0, component.regressionMethod.regCo_ByArea, 4);
+
+			CaliCurve.DetectorData curve = sequence.standards.caliCurveList_ByArea[component.IndexInList];
+			int points = 0;
+			for (int i = 0; i < curve.detectorPointList.Count; i++)
+			{
+				CaliCurve.DetectorPoint point = curve.detectorPointList[i];
+				Assert.Equal(component.regressionMethod.GetCalibrated_MetaData_ByArea(point.time), point.response, 1);
+				if (point.caliIconUsage == CaliCurve.DisplayedCurve.enum_CaliIconUsage.ForStdPoints) points++;
+			}
+			Assert.Equal(2, points);
+
+			// The amount: 15 between the levels 10 and 20, by area and by height, per run and averaged.
+			Peak averaged = AveragedPeak(unknown, component);
+			Assert.Equal(15.0, averaged.Assay_ByArea_Averaged, 1);
+			Assert.Equal(15.0, averaged.Assay_ByHeight_Averaged, 1);
+			Assert.False(averaged.ExtraPolated_ByArea);
+			Peak runPeak = DetectorDataOf(unknown).peakList.GetPeak_randomID_StdComponet(component.randomID);
+			Assert.Equal(15.0, runPeak.Assay_ByArea, 1);
+			Assert.Equal(averaged.Assay_ByArea_Averaged.ToString("N2", CultureInfo.InvariantCulture),
+				unknown.GetDisplayedPeakPropertyString(new DisplayedPeakProperty(null, "Assay_ByArea_Averaged") { fractionDigits = 2 }, 0, component));
+		}
+
+		[Fact]
+		public void UnknownFactor_MultipliesOrDividesTheResponseBeforeTheCurve()
+		{
+			Sequence sequence;
+			StdComponet component;
+			MainForm mainForm = new MainForm();
+			Sample unknown = CalibratedLcgc(mainForm, out sequence, out component);
+			Peak averaged = AveragedPeak(unknown, component);
+			RegressionMethod fit = component.regressionMethod;
+
+			// A factor for all components of all unknowns, as the unknowns' factor list adds it (1).
+			CalcFactor dilution = new CalcFactor(sequence.calcFactorList_Unknown);
+			sequence.calcFactorList_Unknown.Add(dilution);
+			dilution.applyType = CalcFactor.enum_ApplyType.ToAllStdComponetsOfAllUnknowns;
+			sequence.calcFactorList_Unknown.PropagateCalcFactor(dilution, Standards.enum_PropagateCalcFactor.Add, -1);
+
+			// Its cell in the unknown's row of the calculations grid set to 2: x2 on the response.
+			StdComponetList_Calculations_UserControl calculationsGrid = Bare<StdComponetList_Calculations_UserControl>();
+			calculationsGrid.sequence = sequence;
+			calculationsGrid.mainForm = mainForm;
+			calculationsGrid.stdComponetList = unknown.calculations.stdComponetList;
+			var view = new DevExpress.XtraGrid.Views.Grid.GridView();
+			var gridControl = new DevExpress.XtraGrid.GridControl();
+			gridControl.MainView = view;
+			gridControl.DataSource = calculationsGrid.stdComponetList;
+			view.FocusedColumn = view.Columns["CalcFactor_0"];
+			view.FocusedRowHandle = component.IndexInList;
+			var edit = new DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventArgs(2.0);
+			Call(calculationsGrid, "On_ValidatingEditor_bandedGridView_StdComponetList_Calculations", view, edit);
+			Assert.True(edit.Valid);
+			Assert.Equal(fit.GetCalibrated_Conc_ByArea(2 * averaged.Area_Averaged), averaged.Assay_ByArea_Averaged, 2);
+			Assert.Equal(30.0, averaged.Assay_ByArea_Averaged, 0);
+
+			// Switched to divide in the factor list: the response is halved instead.
+			dilution.toMultiplyOrDevide = false;
+			sequence.calcFactorList_Unknown.PropagateCalcFactor(dilution, Standards.enum_PropagateCalcFactor.ToMultiplyOrDevide, 0);
+			Assert.Equal(fit.GetCalibrated_Conc_ByArea(averaged.Area_Averaged / 2), averaged.Assay_ByArea_Averaged, 2);
+
+			// A factor of 0 is refused.
+			edit = new DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventArgs(0.0);
+			Call(calculationsGrid, "On_ValidatingEditor_bandedGridView_StdComponetList_Calculations", view, edit);
+			Assert.False(edit.Valid);
+			gridControl.Dispose();
+		}
+
+		[Fact]
+		public void Fit_OneLevel_GoesThroughTheOrigin()
+		{
+			Sequence sequence;
+			StdComponet component;
+			Sample unknown = CalibratedLcgc(new MainForm(), out sequence, out component);
+			component.stdLevelList[1].IncludedForCalc = false;
+			sequence.standards.UpdateOneStandardCurve(component);
+
+			Assert.True(component.regressionMethod.ForcedToZero);
+			Assert.Equal(0.0, component.regressionMethod.GetCalibrated_Conc_ByArea(0), 3);
+			float area10 = component.regressionMethod.metaData_Max_ByArea;
+			Assert.Equal(10.0, component.regressionMethod.GetCalibrated_Conc_ByArea(area10), 2);
+
+			// The unknown (height 60) now lies beyond the only level: extrapolated.
+			sequence.standards.CalculateAssay_Samples(component, false, null);
+			Peak averaged = AveragedPeak(unknown, component);
+			Assert.True(averaged.ExtraPolated_ByArea);
+			Assert.Equal(15.0, averaged.Assay_ByArea_Averaged, 0);
+		}
+
+		[Fact]
+		public void Chromatogram_AddToStandardComponentList_AddsTheUnmatchedPeakAndTheLevelsOfTheRows()
+		{
+			string folder;
+			MainForm mainForm = new MainForm();
+			Sequence sequence = NewSavedSequence(mainForm, Standards.enum_Usage.LCGC, out folder);
+			Sample standard = UsedSample(mainForm, sequence, 0, Calculations.enum_Usage.Standard, folder);
+			StdComponet a = AddComponent(sequence, 2.0f, "A");
+			sequence.CheckToUpdate_stdComponetList_Calculations(null, true, null);
+			Import(standard, Chromatogram(new[] { 2.0, 4.0 }, new[] { 40.0, 20.0 }));
+			DetectorData detectorData = DetectorDataOf(standard);
+			Peak peakAt4 = null;
+			for (int i = 0; i < detectorData.peakList.Count; i++)
+			{
+				Peak peak = detectorData.peakList[i];
+				if (peak.function != Peak.enum_SupportedFunctions.Filtered) continue;
+				peak.Selected = true;	// both peaks selected on the curve
+				if (Math.Abs(peak.Time - 4.0) < 0.05) peakAt4 = peak;
+			}
+			Assert.NotNull(peakAt4);
+			var host = new Form();
+			var pictureBox = new PictureBox();
+			host.Controls.Add(pictureBox);
+			host.Show();
+			var tag = new PictureBox_DetectorCurve_Tag(pictureBox);
+			tag.sequence = sequence;
+			tag.detectorData = detectorData;
+			tag.detectorDataList = standard.sampleRunList[0].runnableSectionList.Get_GUI_TimeProgram(0).detectorDataList;
+
+			string matchedName = null;
+			var answered = new System.Collections.Generic.HashSet<Form>();
+			Timer timer = Answer(form =>
+			{
+				if (!answered.Add(form)) return;
+				form.BeginInvoke((MethodInvoker)delegate
+				{
+					AddToStandardComponentList_Form rows = form as AddToStandardComponentList_Form;
+					if (rows != null)
+					{
+						matchedName = rows.stdLevel_AddToStandardList[0].Name;
+						rows.stdLevel_AddToStandardList[0].Conc = 10;
+						rows.stdLevel_AddToStandardList[1].Conc = 5;
+						rows.simpleButton_OK.PerformClick();
+					}
+					else if (form is Add_StdComponet_Form) ((Add_StdComponet_Form)form).simpleButton_OK.PerformClick();
+					else form.Close();
+				});
+			});
+			Call(tag, "barButtonItem_AddToStandardComponentList_ItemClick", null, null);
+			timer.Dispose();
+			host.Dispose();
+
+			Assert.Equal("A", matchedName);	// the 2-min peak's row names "A"
+			Assert.Equal(2, sequence.standards.stdComponetList.Count);
+			StdComponet b = sequence.standards.stdComponetList[1];
+			Assert.Equal(peakAt4.randomID_StdComponet, b.randomID);
+			Assert.Equal(10f, a.stdLevelList[0].conc);
+			Assert.Equal(standard.randomID, a.stdLevelList[0].randomID_Sample);
+			Assert.Equal(5f, b.stdLevelList[0].conc);
+			Assert.Equal(standard.randomID, b.stdLevelList[0].randomID_Sample);
+			Assert.True(a.allReferred_peak_Averaged_AveragedReady);	// one level: a line through the origin
+			Assert.True(a.regressionMethod.ForcedToZero);
+		}
+
+		[Fact]
+		public void LevelsForm_ApplyToAllComponents_CopiesTheLevels()
+		{
+			Sequence sequence;
+			StdComponet component;
+			MainForm mainForm = new MainForm();
+			CalibratedLcgc(mainForm, out sequence, out component);
+			StdComponet other = AddComponent(sequence, 5.0f, "B");
+			StdLevelList_Form form = new StdLevelList_Form();
+			form.sequence = sequence;
+			form.mainForm = mainForm;
+			form.stdComponet_Sequence = component;
+			form.stdLevelList = component.stdLevelList;
+
+			Call(form, "barButtonItem_ApplyToAllComponents_ItemClick", null, null);
+			form.Dispose();
+
+			Assert.Equal(2, other.stdLevelList.Count);
+			for (int i = 0; i < 2; i++)
+			{
+				Assert.NotSame(component.stdLevelList[i], other.stdLevelList[i]);
+				Assert.Equal(component.stdLevelList[i].conc, other.stdLevelList[i].conc);
+				Assert.Equal(component.stdLevelList[i].randomID_Sample, other.stdLevelList[i].randomID_Sample);
+			}
+			Assert.True(form.memberModified);
+			Assert.True(form.haveTo_UpdateAllStandardCurve);
+		}
+
+		[Fact]
+		public void Gpc_ThreeStandards_FitLogMpOnTime_AndGiveTheUnknownsMolecularWeights()
+		{
+			string folder;
+			MainForm mainForm = new MainForm();
+			Sequence sequence = NewSavedSequence(mainForm, Standards.enum_Usage.GPC, out folder);
+			sequence.standards.gPCCaliType = Standards.enum_GPCCaliType.GPCCaliType_PeakPosition;
+			Sample standard = UsedSample(mainForm, sequence, 0, Calculations.enum_Usage.Standard, folder);
+			Sample unknown = UsedSample(mainForm, sequence, 1, Calculations.enum_Usage.Unknown, folder);
+
+			// Three standards: Mp 100000 at 3 min, 10000 at 4 min, 1000 at 5 min (log Mp = 8 - t).
+			double[] times = { 3.0, 4.0, 5.0 }, mp = { 100000, 10000, 1000 };
+			StdComponet[] components = new StdComponet[3];
+			for (int i = 0; i < 3; i++)
+				components[i] = AddComponent(sequence, (float)times[i], "PS" + mp[i]);
+			sequence.CheckToUpdate_stdComponetList_Calculations(null, true, null);
+			Import(standard, Chromatogram(times, new[] { 50.0, 50.0, 50.0 }));
+			DetectorDataOf(standard).UpdatePeakIdentification();
+			standard.UpdateAll_MetaData(Sample.enum_CheckToSet_AveragedReadyPurposes.Generic, false, null);
+			for (int i = 0; i < 3; i++)
+				sequence.standards.AddOneStdLevel(components[i].IndexInList, (float)mp[i], standard.randomID);
+
+			// The unknown: one peak at 4 min, its fixed range as an unknown component.
+			Import(unknown, Chromatogram(new[] { 4.0 }, new[] { 30.0 }));
+			StdComponet applyToAll = new StdComponet(null);
+			applyToAll.fixedTimeRange = true;
+			bool fixedTimeRange = false;
+			sequence.standards.Add_StdComponet_GPCUnkown(4.0f, "P", 3.5f, 4.5f, 1, ref applyToAll, ref fixedTimeRange);
+			DetectorDataOf(unknown).UpdatePeakIdentification();
+			unknown.UpdateAll_MetaData(Sample.enum_CheckToSet_AveragedReadyPurposes.Generic, false, null);
+
+			sequence.standards.UpdateStandardCurve_GPC();
+
+			Assert.True(sequence.standards.AllReferred_peak_Averaged_AveragedReady_GPC);
+			Assert.Equal(8.0, sequence.standards.regressionMethod.GetCalibrated_Conc_ByArea(0), 1);
+			Peak averaged = unknown.calculations.gPC_AveragedPeakListList[0][0];
+			Assert.InRange(averaged.gPC_Mp, 9500f, 10500f);
+			// A symmetrical peak on a falling log M line: Mn < Mp-ish < Mw < Mz < Mz+1.
+			Assert.True(averaged.gPC_Mn > 0 && averaged.gPC_Mn < averaged.gPC_Mw);
+			Assert.True(averaged.gPC_Mw < averaged.gPC_Mz && averaged.gPC_Mz < averaged.gPC_Mz1);
+			Assert.Equal(averaged.gPC_Mw / averaged.gPC_Mn, averaged.gPC_MwDvdMn, 3);
+		}
+	}
+}

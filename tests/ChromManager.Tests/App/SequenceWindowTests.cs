@@ -1,0 +1,467 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using ChromManager;
+using Xunit;
+
+namespace ChromManager.Tests
+{
+	/// <summary>
+	/// The sequence window (issue 11): the plate view and its selection, the tooltip, the Functions
+	/// tab, the Configures / Default settings / Plate Configure / Summary Report dialogs, Save As and
+	/// the CTC sample list. Each test opens a new sequence window as Sequence > New does.
+	/// </summary>
+	public class SequenceWindowTests
+	{
+		const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+		static object Call(object target, string method, params object[] args)
+		{
+			return target.GetType().GetMethod(method, Any).Invoke(target, args);
+		}
+
+		static void Pump(int times)
+		{
+			for (int i = 0; i < times; i++)
+			{
+				Application.DoEvents();
+				Thread.Sleep(10);
+			}
+		}
+
+		static string NewFolder()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "seqw_" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			return folder;
+		}
+
+		/// <summary>A new LC/GC sequence saved to a new folder and shown in its window.</summary>
+		static Sequence OpenWindow(MainForm mainForm)
+		{
+			string folder = NewFolder();
+			Sequence sequence = new Sequence(mainForm, Standards.enum_Usage.LCGC);
+			sequence.Serialize(folder, "", true);
+			mainForm.Open_Sequence_Form(folder, sequence);
+			Pump(30);
+			return sequence;
+		}
+
+		static Point Center(Step step)
+		{
+			RectangleF r = step.cEO_GraphicsPath.graphicsPath.GetBounds();
+			return new Point((int)(r.X + r.Width / 2), (int)(r.Y + r.Height / 2));
+		}
+
+		/// <summary>From another thread: waits up to 10 s for an open form of the given type name and runs the action on it, on its thread.</summary>
+		static void OnFormLater(string typeName, Action<Form> action)
+		{
+			Thread waiter = new Thread(() =>
+			{
+				for (int i = 0; i < 100; i++)
+				{
+					Thread.Sleep(100);
+					try
+					{
+						foreach (Form form in Application.OpenForms)
+							if (form.GetType().Name.Contains(typeName) && form.Visible && form.IsHandleCreated)
+							{
+								Form f = form;
+								f.BeginInvoke(new MethodInvoker(() => action(f)));
+								return;
+							}
+					}
+					catch (InvalidOperationException) { }   // the list changed meanwhile
+				}
+			});
+			waiter.IsBackground = true;
+			waiter.Start();
+		}
+
+		/// <summary>From another thread: closes every message box shown during the given time.</summary>
+		static void CloseMessageBoxes(int milliseconds)
+		{
+			Thread closer = new Thread(() =>
+			{
+				DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
+				while (DateTime.Now < end)
+				{
+					Thread.Sleep(100);
+					try
+					{
+						foreach (Form form in Application.OpenForms)
+							if (form.GetType().Name.Contains("MessageBox") && form.Visible && form.IsHandleCreated)
+								form.BeginInvoke(new MethodInvoker(form.Close));
+					}
+					catch (InvalidOperationException) { }
+				}
+			});
+			closer.IsBackground = true;
+			closer.Start();
+		}
+
+		/// <summary>Presses the named button of the dialog once it is shown.</summary>
+		static void PressLater<T>(string button) where T : Form
+		{
+			OnFormLater(typeof(T).Name, f => ((Button)typeof(T).GetField(button, Any).GetValue(f)).PerformClick());
+		}
+
+		/// <summary>The tool-bar or menu item with this text among the control's strips (the bars as they are shown).</summary>
+		static ToolStripItem StripItem(Control owner, string text)
+		{
+			foreach (Control c in owner.Controls)
+			{
+				ToolStrip strip = c as ToolStrip;
+				if (strip != null)
+					foreach (ToolStripItem item in strip.Items)
+						if (item.Text == text) return item;
+				ToolStripItem inner = StripItem(c, text);
+				if (inner != null) return inner;
+			}
+			return null;
+		}
+
+		[Fact]
+		public void NewSequenceWindow_PlateShowsTwelveWells()
+		{
+			MainForm mainForm = new MainForm();
+			Sequence sequence = OpenWindow(mainForm);
+			try
+			{
+				PictureBox plate = sequence.sequence_Form.sequence_UserControl.pictureBox_SamplePlate;
+				plate.Refresh();
+
+				Assert.Equal(12, sequence.stepList.Count);
+				var wells = new HashSet<Point>();
+				for (int i = 0; i < 12; i++)
+				{
+					Assert.NotNull(sequence.stepList[i].cEO_GraphicsPath);
+					Point center = Center(sequence.stepList[i]);
+					Assert.True(plate.ClientRectangle.Contains(center));
+					wells.Add(center);
+				}
+				Assert.Equal(12, wells.Count);
+			}
+			finally { sequence.sequence_Form.Dispose(); }
+		}
+
+		[Fact]
+		public void ClickAndRubberBandOnThePlate_SelectTheRowsOfTheSampleList()
+		{
+			MainForm mainForm = new MainForm();
+			Sequence sequence = OpenWindow(mainForm);
+			try
+			{
+				Sequence_UserControl window = sequence.sequence_Form.sequence_UserControl;
+				PictureBox_SamplePlate_Tag tag = window.pictureBox_SamplePlate_Tag;
+				sequence.stepList.UnselectAllSteps();
+				var rows = new SortedSet<int>();
+				window.samplePlate_StepList_UserControl.stepList_UserControl.gridView_StepList.SelectionChanged += (s, e) => { if (e.Added) rows.Add(e.RowHandle); else rows.Remove(e.RowHandle); };
+
+				Point p = Center(sequence.stepList[1]);
+				tag.On_MouseDown(window.pictureBox_SamplePlate, new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0));
+				tag.On_MouseUp(window.pictureBox_SamplePlate, new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0));
+				Assert.Equal(new[] { 1 }, new List<int>(rows).ToArray());
+				Assert.Same(sequence.stepList[1], tag.HoveredStep);
+
+				Point a = Center(sequence.stepList[2]), b = Center(sequence.stepList[3]);
+				tag.On_MouseDown(window.pictureBox_SamplePlate, new MouseEventArgs(MouseButtons.Left, 1, a.X, a.Y, 0));
+				tag.On_MouseMove(window.pictureBox_SamplePlate, new MouseEventArgs(MouseButtons.Left, 0, b.X, b.Y, 0));
+				tag.On_MouseUp(window.pictureBox_SamplePlate, new MouseEventArgs(MouseButtons.Left, 1, b.X, b.Y, 0));
+				Assert.Equal(new[] { 1, 2, 3 }, new List<int>(rows).ToArray());
+				Assert.True(sequence.stepList[2].Selected && sequence.stepList[3].Selected && !sequence.stepList[4].Selected);
+			}
+			finally { sequence.sequence_Form.Dispose(); }
+		}
+
+		[Fact]
+		public void HoveringAWell_ShowsItsTooltip_AndLeavingTheWellsHidesIt()
+		{
+			MainForm mainForm = new MainForm();
+			Sequence sequence = OpenWindow(mainForm);
+			try
+			{
+				Sequence_UserControl window = sequence.sequence_Form.sequence_UserControl;
+				ToolTip_Form toolTip = window.pictureBox_SamplePlate_Tag.toolTip_Form;
+				Point p = Center(sequence.stepList[4]);
+
+				Call(window.pictureBox_SamplePlate, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, p.X, p.Y, 0));
+				Assert.True(toolTip.Visible);
+				Assert.Same(sequence.stepList[4], toolTip.step);
+				Assert.EndsWith(": " + sequence.stepList[4].Name, window.samplePlate_StepList_UserControl.samplePlate_UserControl.dockPanel.Text);
+
+				Call(window.pictureBox_SamplePlate, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 0, 0, 0));
+				Assert.False(toolTip.Visible);
+			}
+			finally { sequence.sequence_Form.Dispose(); }
+		}
+
+		[Fact]
+		public void FunctionsTab_RenamesAndSetsRunTimeAndRepetitionsOfTheSelectedWell()
+		{
+			MainForm mainForm = new MainForm();
+			Sequence sequence = OpenWindow(mainForm);
+			try
+			{
+				Sequence_UserControl window = sequence.sequence_Form.sequence_UserControl;
+				SamplePlate_Configures_UserControl functions = window.samplePlate_Settings_UserControl.samplePlate_Configures_UserControl;
+				sequence.stepList.UnselectAllSteps();
+				sequence.stepList[0].Selected = true;
+				window.UpdateControls();
+
+				// typed, then Enter, as a user does
+				functions.textEdit_Name.Text = "Blank";
+				Call(functions, "textEdit_Name_KeyUp", functions.textEdit_Name, new KeyEventArgs(Keys.Enter));
+				functions.comboBoxEdit_RunTime.Text = "12.5";
+				Call(functions, "comboBoxEdit_RunTime_KeyUp", functions.comboBoxEdit_RunTime, new KeyEventArgs(Keys.Enter));
+				functions.comboBoxEdit_Repetitions.Text = "3";
+				Call(functions, "comboBoxEdit_Repetitions_KeyUp", functions.comboBoxEdit_Repetitions, new KeyEventArgs(Keys.D3));
+
+				Sample sample = (Sample)sequence.stepList[0];
+				Assert.Equal("Blank", sample.Name);
+				Assert.Equal(TimeSpan.FromMinutes(12.5), sample.RunTime);
+				Assert.Equal(3, sample.Repetitions);
+				Assert.Equal(3, sample.sampleRunList.Count);
+				Assert.Equal("S2", sequence.stepList[1].Name);
+			}
+			finally { sequence.sequence_Form.Dispose(); }
+		}
+
+		[Fact]
+		public void FunctionsTabFill_NamesTheSelectedWellsFromTheFillingDialog()
+		{
+			MainForm mainForm = new MainForm();
+			Sequence sequence = OpenWindow(mainForm);
+			try
+			{
+				SamplePlate_Configures_UserControl functions = sequence.sequence_Form.sequence_UserControl.samplePlate_Settings_UserControl.samplePlate_Configures_UserControl;
+				sequence.stepList.UnselectAllSteps();
+				for (int i = 6; i < 9; i++) sequence.stepList[i].Selected = true;
+
+				PressLater<SamplePlateFillingSettings>("simpleButton_Ok");   // its defaults: prefix "S", from 1
+				Call(functions, "simpleButton_Fill_Click", null, EventArgs.Empty);
+
+				Assert.Equal(new[] { "S1", "S2", "S3" }, new[] { sequence.stepList[6].Name, sequence.stepList[7].Name, sequence.stepList[8].Name });
+				Assert.True(sequence.stepList[6].Exist);
+			}
+			finally { sequence.sequence_Form.Dispose(); }
+		}
+
+		[Fact]
+		public void PlateConfigureOk_ChangesTheWellsTheWindowShows()
+		{
+			MainForm mainForm = new MainForm();
+			Sequence sequence = OpenWindow(mainForm);
+			try
+			{
+				Sequence_UserControl window = sequence.sequence_Form.sequence_UserControl;
+				var dialog = new SamplePlateConfiguration(window, sequence, sequence.stepList, sequence.stepList.samplePlate);
+				dialog.Show();
+				Pump(5);
+				dialog.comboBoxEdit_HorizontalWellCount.EditValue = "4";
+				dialog.comboBoxEdit_VerticalWellCount.EditValue = "4";
+				Call(dialog, "simpleButton_Ok_Click", null, EventArgs.Empty);
+				window.pictureBox_SamplePlate.Refresh();
+
+				Assert.Equal(DialogResult.OK, dialog.DialogResult);
+				Assert.Equal(16, sequence.stepList.Count);
+				Assert.NotNull(sequence.stepList[15].cEO_GraphicsPath);
+				Assert.Equal(4, sequence.stepList.samplePlate.HorizontalWellCount);
+			}
+			finally { sequence.sequence_Form.Dispose(); }
+		}
+
+		[Fact]
+		public void PlateConfigure_RefusesCircularRingsThatDoNotMatchTheLayerCount()
+		{
+			MainForm mainForm = new MainForm();
+			Sequence sequence = OpenWindow(mainForm);
+			try
+			{
+				var dialog = new SamplePlateConfiguration(sequence.sequence_Form.sequence_UserControl, sequence, sequence.stepList, sequence.stepList.samplePlate);
+				dialog.Show();
+				Pump(5);
+				dialog.comboBoxEdit_PlateShape.EditValue = mainForm.phraseList["Circular"];
+				dialog.comboBoxEdit_NumberOfCirculeLayer.EditValue = "3";
+				dialog.textEdit_WellCountOfCirculeLayers.EditValue = "8,4";
+				CloseMessageBoxes(5000);
+				Call(dialog, "simpleButton_Ok_Click", null, EventArgs.Empty);
+
+				Assert.Equal("Rectangular", sequence.stepList.samplePlate.PlateShape);
+				Assert.Equal(12, sequence.stepList.Count);
+				dialog.Dispose();
+			}
+			finally { sequence.sequence_Form.Dispose(); }
+		}
+
+		[Fact]
+		public void ConfiguresOk_StoresTheChosenStartTypeAndMarksTheWindowModified()
+		{
+			MainForm mainForm = new MainForm();
+			Sequence sequence = OpenWindow(mainForm);
+			try
+			{
+				sequence.sampleRun_GUI_TimeProgram_StartType = Sequence.enum_sampleRun_GUI_TimeProgram_StartType.WaitExternalTriger;
+				var dialog = new SequenceConfigurations_Form(sequence);
+				dialog.Show();
+				Pump(10);
+				var startType = dialog.sequenceStartSettings_UserControl.comboBoxEdit_sampleRun_GUI_TimeProgram_StartType;
+				startType.Text = mainForm.phraseList["AutoStart"];
+				Call(dialog, "simpleButton_Ok_Click", null, EventArgs.Empty);
+				Pump(10);
+
+				Assert.Equal(DialogResult.OK, dialog.DialogResult);
+				Assert.Equal(Sequence.enum_sampleRun_GUI_TimeProgram_StartType.AutoStart, sequence.sampleRun_GUI_TimeProgram_StartType);
+				Assert.EndsWith("*", sequence.sequence_Form.Text);
+			}
+			finally { sequence.sequence_Form.Dispose(); }
+		}
+
+		[Fact]
+		public void DefaultSettingsOk_StoresTheTypedDisplayRange()
+		{
+			MainForm mainForm = new MainForm();
+			Sequence sequence = OpenWindow(mainForm);
+			try
+			{
+				var dialog = new SequenceDefaultSettings_Form(sequence);
+				dialog.Show();
+				Pump(10);
+				Assert.Equal(sequence.displayRangeWhileRunning.FloatValue_2.ToString(), Convert.ToString(dialog.sequenceCalcAndView_UserControl.comboBoxEdit_displayedEnd.EditValue));
+				dialog.sequenceCalcAndView_UserControl.comboBoxEdit_displayedEnd.Text = "500";
+				Call(dialog, "simpleButton_Ok_Click", null, EventArgs.Empty);
+
+				Assert.Equal(DialogResult.OK, dialog.DialogResult);
+				Assert.Equal(500f, sequence.displayRangeWhileRunning.FloatValue_2);
+			}
+			finally { sequence.sequence_Form.Dispose(); }
+		}
+
+		[Fact]
+		public void SummaryReportOk_ShowsOneColumnPerCheckedComponentAndProperty()
+		{
+			MainForm mainForm = new MainForm();
+			Sequence sequence = OpenWindow(mainForm);
+			try
+			{
+				StdComponet component = new StdComponet(sequence.standards.stdComponetList);
+				sequence.standards.stdComponetList.Add(component);
+				component.Name = "Caffeine";
+				var dialog = new SummaryReport_Form();
+				dialog.sequence = sequence;
+				dialog.mainForm = mainForm;
+				dialog.Show();
+				Pump(10);
+				Assert.Equal(1, dialog.checkedListBox_StdComponets.Items.Count);
+
+				for (int i = 0; i < dialog.checkedListBox_DisplayedPeakProperties.Items.Count; i++)
+					dialog.checkedListBox_DisplayedPeakProperties.SetItemChecked(i, i < 2);
+				dialog.comboBoxEdit_Detector.EditValue = "1";
+				Call(dialog, "simpleButton_Ok_Click", null, EventArgs.Empty);
+
+				Assert.Equal(4, dialog.gridView_SummaryReport.Columns.Count);   // #, Name, 1 component x 2 properties
+				Assert.Equal("SummaryReport_1", dialog.gridView_SummaryReport.Columns[3].FieldName);
+				Assert.StartsWith("Caffeine: ", dialog.gridView_SummaryReport.Columns[3].Caption);
+				Assert.Equal(0, sequence.displayedChannel_SummaryReport_Form);
+				dialog.Dispose();
+			}
+			finally { sequence.sequence_Form.Dispose(); }
+		}
+
+		[Fact]
+		public void SaveAs_WritesTheSequenceToTheNewFolder_AndTheWindowShowsIt()
+		{
+			MainForm mainForm = new MainForm();
+			Sequence sequence = OpenWindow(mainForm);
+			try
+			{
+				sequence.stepList[0].Exist = true;
+				sequence.stepList[0].Name = "Renamed";
+				string folder = NewFolder();
+				sequence.sequence_Form.Do_SaveAs(folder);
+
+				Assert.True(File.Exists(folder + "\\sequence_structure.bin") || File.Exists(Path.Combine(folder, "sequence_structure.bin")));
+				Assert.Equal(folder, sequence.Name);
+				Assert.Equal(folder, sequence.sequence_Form.FolderToSaveTo);
+				Assert.Contains(folder, sequence.sequence_Form.Text);
+
+				var opened = new Sequence(mainForm, Standards.enum_Usage.LCGC);
+				Assert.True(opened.DeSerialize(folder, false));
+				Assert.Equal("Renamed", opened.stepList[0].Name);
+			}
+			finally { sequence.sequence_Form.Dispose(); }
+		}
+
+		[Fact]
+		public void ChangeInIndependentFilesFromAnotherThread_PutsTheAsteriskInTheTitle()
+		{
+			MainForm mainForm = new MainForm();
+			Sequence sequence = OpenWindow(mainForm);
+			try
+			{
+				Assert.False(sequence.sequence_Form.Text.EndsWith("*"));
+				Exception error = null;
+				Thread other = new Thread(() => { try { sequence.MemberModified_InIndependentFiles = true; } catch (Exception ex) { error = ex; } });
+				other.Start();
+				other.Join();
+				Pump(20);
+
+				Assert.Null(error);
+				Assert.EndsWith("*", sequence.sequence_Form.Text);
+			}
+			finally { sequence.sequence_Form.Dispose(); }
+		}
+
+		[Fact]
+		public void SamplePlateBar_OffersTheQcListOverSequencesSubmenu()
+		{
+			MainForm mainForm = new MainForm();
+			Sequence sequence = OpenWindow(mainForm);
+			try
+			{
+				var bar = sequence.sequence_Form.sequence_UserControl.samplePlate_StepList_UserControl;
+				var qc = (ToolStripDropDownItem)StripItem(bar, mainForm.phraseList["QC_List_Over_Sequences"]);
+				Assert.NotNull(qc);
+				Assert.Equal(mainForm.phraseList["New"], qc.DropDownItems[0].Text);
+			}
+			finally { sequence.sequence_Form.Dispose(); }
+		}
+
+		[Fact]
+		public void CtcSampleList_OpensFromTheSampleListAndExportsItsTextFile()
+		{
+			MainForm mainForm = new MainForm();
+			Sequence sequence = OpenWindow(mainForm);
+			try
+			{
+				StepList_UserControl sampleList = sequence.sequence_Form.sequence_UserControl.samplePlate_StepList_UserControl.stepList_UserControl;
+				CTCSampleList_Form shown = null;
+				OnFormLater("CTCSampleList_Form", f => { shown = (CTCSampleList_Form)f; f.Close(); });
+				StripItem(sampleList, "CTC Sample List").PerformClick();
+				Assert.NotNull(shown);
+				Assert.Same(sequence, shown.sequence);
+
+				// what its Text File item writes once a file and the columns are chosen
+				sequence.stepList[0].Exist = true;
+				sequence.stepList[0].Name = "Vial one";
+				var columns = new DisplayedPeakPropertyList(null);
+				columns.mainForm = mainForm;
+				columns.UpdateDefaultList(PeakList.enum_Usage.CTCSampleList);
+				for (int i = 0; i < columns.Count; i++) columns[i].Selected = columns[i].propertyName == "Name";
+				string file = Path.GetTempFileName();
+				sequence.Export_SampleList(file, columns, GenericIOs.enum_FileFormats.ASCII);
+
+				string[] lines = File.ReadAllLines(file);
+				Assert.Equal(1 + sequence.stepList.Count, lines.Length);
+				Assert.Contains("Vial one", lines[1]);
+				Assert.Contains("--", lines[2]);
+			}
+			finally { sequence.sequence_Form.Dispose(); }
+		}
+	}
+}
