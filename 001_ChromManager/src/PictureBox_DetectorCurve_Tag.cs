@@ -417,8 +417,7 @@ namespace ChromManager
 				{
 					if (detectorData.peakList[i].Selected)
 					{
-						StdComponet stdComponet_Existing = (rows != null && selectedPeaks.Count < rows.Count && rows[selectedPeaks.Count].Name != "")
-							? sequence.standards.stdComponetList[rows[selectedPeaks.Count].Name] : null;
+						StdComponet stdComponet_Existing = (rows[selectedPeaks.Count].Name != "") ? sequence.standards.stdComponetList[rows[selectedPeaks.Count].Name] : null;
 						detectorData.peakList[i].Selected = (stdComponet_Existing == null);
 						selectedPeaks.Add(detectorData.peakList[i]);
 						stdComponets.Add(stdComponet_Existing);
@@ -428,7 +427,7 @@ namespace ChromManager
 				Graphics gf = pictureBox_DetectorCurve.CreateGraphics();
 				GraphicRelateds.AddToStandardComponentList(gf, pictureBox_DetectorCurve.ClientRectangle, detectorData, ref added_stdComponet_fixedTimeRange);
 				gf.Dispose();
-				for (int i = 0; rows != null && i < selectedPeaks.Count && i < rows.Count; i++)
+				for (int i = 0; i < selectedPeaks.Count; i++)
 				{
 					StdComponet stdComponet = (StdComponet)stdComponets[i];
 					if (stdComponet == null)

@@ -342,10 +342,15 @@ namespace ChromManager
             this.stepList.samplePlate.CheckToAddOrRemoveStepsToMatchTotalPlateBoundary();
             
             // A new sequence has no standards to fit yet, and no folder for its runs' files: the
-            // refit that adding the default factors asks for (GPC redraws every run) waits.
+            // refit that adding the default factors asks for (GPC redraws every run) waits; only
+            // the (empty) GPC curve that the GPC views show is made.
             this.enabled_UpdateStandardCurve = false;
             this.AddDefaultCalcFactors();
             this.enabled_UpdateStandardCurve = true;
+            if (this.standards.usage == Standards.enum_Usage.GPC)
+            {
+                this.standards.ClearTo_Update_caliCurveList_GPC();
+            }
 
             this.printModuleList = new PrintModuleList(this);
            

@@ -1107,14 +1107,18 @@ namespace ChromManager
         }
         /// <summary>
         /// Adds a component through the standards (their dialog asks for its search mode and
-        /// baseline type); its time and name are then edited in the grid. False when cancelled or
-        /// when the time already exists.
+        /// baseline type), named "new Componet0", 1, ... when no name is given; its time and name
+        /// are then edited in the grid. False when cancelled or when the time already exists.
         /// </summary>
         public bool Add_StdComponet(float time, string name)
         {
             StdComponet stdComponet_ApplyToAll = null;
             bool added_stdComponet_fixedTimeRange = false;
             StdComponet stdComponet = null;
+            if (name == "")
+            {
+                name = stdComponetList.GetNextNewComponetName();
+            }
             if (stdComponetList.name == "stdComponetList_Unkown")
             {
                 stdComponet = standards.Add_StdComponet_GPCUnkown(time, name, -1, -1, 1, ref stdComponet_ApplyToAll, ref added_stdComponet_fixedTimeRange);

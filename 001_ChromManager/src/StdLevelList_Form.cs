@@ -1226,7 +1226,7 @@ namespace ChromManager
 			sequence.AddModiLog(StdComponet.enum_ModiLog_Type.StdComponet_Add_StdLevel.ToString(),
 				stdComponet_Sequence.Name + ":" + mainForm.phraseList["Apply From One Component"] + " " + stdComponet.Name);
 
-			DO_Load_gridControl_StdLevelList();
+			gridControl_StdLevelList.RefreshDataSource();
 			memberModified = true;
 		}
 

@@ -165,6 +165,7 @@ namespace ChromManager.Tests
 			Assert.Equal(2, System.Linq.Enumerable.Count(dialogs, f => f is Add_StdComponet_Form));
 			Assert.Equal(1, sequence.standards.stdComponetList.Count);
 			Assert.Equal(0f, sequence.standards.stdComponetList[0].Time);
+			Assert.Equal("new Componet0", sequence.standards.stdComponetList[0].Name);
 		}
 
 		[Fact]
@@ -355,6 +356,41 @@ namespace ChromManager.Tests
 			}
 			Assert.True(form.memberModified);
 			Assert.True(form.haveTo_UpdateAllStandardCurve);
+		}
+
+		[Fact]
+		public void LevelsForm_ApplyFromOneComponent_CopiesThePickedComponentsLevels()
+		{
+			Sequence sequence;
+			StdComponet component;
+			MainForm mainForm = new MainForm();
+			CalibratedLcgc(mainForm, out sequence, out component);
+			StdComponet other = AddComponent(sequence, 5.0f, "B");
+			StdLevelList_Form form = new StdLevelList_Form();
+			form.sequence = sequence;
+			form.mainForm = mainForm;
+			form.stdComponet_Sequence = other;
+			form.Show();
+
+			var answered = new System.Collections.Generic.HashSet<Form>();
+			Timer timer = Answer(dialog =>
+			{
+				GenericListBoxForm list = dialog as GenericListBoxForm;
+				if (list == null || !answered.Add(dialog)) return;
+				dialog.BeginInvoke((MethodInvoker)delegate
+				{
+					list.listBox_Items.SelectedIndex = component.IndexInList;	// "A"
+					list.DialogResult = DialogResult.OK;
+				});
+			});
+			Call(form, "barButtonItem_ApplyFromOneComponent_ItemClick", null, null);
+			timer.Dispose();
+			form.Dispose();
+
+			Assert.Equal(2, other.stdLevelList.Count);
+			Assert.Equal(20f, other.stdLevelList[1].conc);
+			Assert.Equal(component.stdLevelList[1].randomID_Sample, other.stdLevelList[1].randomID_Sample);
+			Assert.True(form.memberModified);
 		}
 
 		[Fact]

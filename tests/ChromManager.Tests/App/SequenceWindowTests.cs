@@ -404,6 +404,8 @@ namespace ChromManager.Tests
 			Sequence sequence = OpenWindow(mainForm);
 			try
 			{
+				sequence.MemberModified_InIndependentFiles = false;
+				sequence.sequence_Form.MemberModified(false);
 				Assert.False(sequence.sequence_Form.Text.EndsWith("*"));
 				Exception error = null;
 				Thread other = new Thread(() => { try { sequence.MemberModified_InIndependentFiles = true; } catch (Exception ex) { error = ex; } });
@@ -452,7 +454,7 @@ namespace ChromManager.Tests
 				var columns = new DisplayedPeakPropertyList(null);
 				columns.mainForm = mainForm;
 				columns.UpdateDefaultList(PeakList.enum_Usage.CTCSampleList);
-				for (int i = 0; i < columns.Count; i++) columns[i].Selected = columns[i].propertyName == "Name";
+				for (int i = 0; i < columns.Count; i++) columns[i].Selected = columns[i].propertyName == "SampleName";
 				string file = Path.GetTempFileName();
 				sequence.Export_SampleList(file, columns, GenericIOs.enum_FileFormats.ASCII);
 
