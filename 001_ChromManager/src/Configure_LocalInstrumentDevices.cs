@@ -504,6 +504,7 @@ namespace ChromManager
                 , Device.enum_DeviceType.MP9401, MP9401.enum_SubType.ch2_24bit);
 
             used_DeviceList.Add(newdevice);
+            this.gridControl_DeviceList.RefreshDataSource();
 
         }
         private void simpleButton_Remove_usedDetector_Click(object sender, System.EventArgs e)

@@ -399,6 +399,7 @@ namespace ChromManager.Tests
 			string folder;
 			MainForm mainForm = new MainForm();
 			Sequence sequence = NewSavedSequence(mainForm, Standards.enum_Usage.GPC, out folder);
+			Assert.Equal(1, sequence.standards.caliCurveList_ByArea.Count);	// the GPC views' curve, empty
 			sequence.standards.gPCCaliType = Standards.enum_GPCCaliType.GPCCaliType_PeakPosition;
 			Sample standard = UsedSample(mainForm, sequence, 0, Calculations.enum_Usage.Standard, folder);
 			Sample unknown = UsedSample(mainForm, sequence, 1, Calculations.enum_Usage.Unknown, folder);

@@ -235,7 +235,7 @@ namespace ChromManager.Tests
 			detectorData.pRCS.NoiseFrequency = 12;
 			detectorData.pRCS.excludedRange_PRCSList.Add(new ExcludedRange_PRCS(detectorData.pRCS.excludedRange_PRCSList));
 			detectorData.pRCS.excludedRange_PRCSList[0].EndTime = 7;
-			sequence.Serialize(sequence.Name, "", false);
+			sequence.Serialize(sequence.Name, "", true);
 
 			Sequence opened = new Sequence(sequence.mainForm, Standards.enum_Usage.LCGC);
 			Assert.True(opened.DeSerialize(sequence.Name, false));
