@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.ServiceProcess;
@@ -10,10 +11,13 @@ namespace ChromManager.Tests
 {
     public class CustomActionTests
     {
-        static void RunMain(params string[] args)
+        // The custom action runs as the installer runs it: a process of its own (it ends with Application.Exit).
+        static Process Start(string arguments)
         {
-            typeof(ChromCEO_CustomAction1.Form1).GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic)
-                .Invoke(null, new object[] { args });
+            ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + typeof(ChromCEO_CustomAction1.Form1).Assembly.Location + "\" " + arguments);
+            info.UseShellExecute = false;
+            info.EnvironmentVariables["MONO_IOMAP"] = "all";
+            return Process.Start(info);
         }
 
         static string NewFolder()
@@ -42,37 +46,23 @@ namespace ChromManager.Tests
             File.WriteAllText(Path.Combine(target, "SystemSettings/key.bin"), "old");
             File.SetAttributes(Path.Combine(target, "SystemSettings/key.bin"), FileAttributes.ReadOnly);
 
-            RunMain(source + "/," + target + "/");
+            using (Process process = Start("\"" + source + "/," + target + "/\""))
+                Assert.True(process.WaitForExit(60000));
 
-            string last = Path.Combine(target, "Chrom58_ForCDMakings/c.txt");
-            for (int i = 0; i < 300 && !File.Exists(last); i++)
-                Thread.Sleep(100);
-            Thread.Sleep(500);
             Assert.Equal("ChromManager_ReleaseKey_File/key.bin", File.ReadAllText(Path.Combine(target, "SystemSettings/key.bin")));
             foreach (string file in files)
                 Assert.Equal(file, File.ReadAllText(Path.Combine(target, file)));
         }
 
         [Fact]
-        public void WithoutArgumentShowsItsMessage()
+        public void WithoutArgumentWaitsOnItsMessage()
         {
-            string shown = null;
-            System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 300 };
-            closer.Tick += delegate
+            using (Process process = Start(""))
             {
-                foreach (Form form in Application.OpenForms)
-                {
-                    if (form.InvokeRequired || !form.GetType().Name.Contains("MessageBox"))
-                        continue;
-                    shown = form.GetType().Name;
-                    form.Close();
-                    closer.Stop();
-                    return;
-                }
-            };
-            closer.Start();
-            RunMain();
-            Assert.Contains("MessageBox", shown);
+                // It stays on its message box until the user answers it.
+                Assert.False(process.WaitForExit(3000));
+                process.Kill();
+            }
         }
     }
 

@@ -134,8 +134,15 @@ namespace ChromManager.Tests
             Exception given = new Exception();
             Exception exception = given;
             CloseMessageBoxes(8000);
+            // A loopback port where no instrument server listens.
+            int port = Remotings.port;
+            System.Net.Sockets.TcpListener listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            Remotings.port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
 
             bool connected = Remotings.CheckToConnectToInstrumentServer("Local Instrument", ref instrumentServer, ref exception);
+            Remotings.port = port;
 
             Assert.False(connected);
             Assert.Null(instrumentServer);
