@@ -141,7 +141,7 @@ namespace ChromManager
         {
             InstrumentServer remoteInstrumentServer = null;
             Exception ex = new Exception();
-            if (!Remotings.CheckToConnectToInstrumentServer("203.0.113.15", ref remoteInstrumentServer, ref ex))
+            if (!Remotings.CheckToConnectToInstrumentServer(System.Configuration.ConfigurationManager.AppSettings["Test0_InstrumentServerAddress"], ref remoteInstrumentServer, ref ex))
             {
                 MessageBox.Show("Can not be connected");
                 return;

@@ -212,7 +212,13 @@ namespace ChromManager
 			if (mouseStatus == enum_MouseStatus.NewPeak)
 			{
 				Graphics gf = pictureBox_DetectorCurve.CreateGraphics();
-				GraphicRelateds.CheckToAddNewPeak_StartPointMarked(gf, pictureBox_DetectorCurve.ClientRectangle, detectorData, mouseDownPoint, selectedObjectList);
+				// A click marks the start and a second click the end; a drag ends at its release.
+				if (GraphicRelateds.CheckToAddNewPeakToPointedDetectorData(gf, pictureBox_DetectorCurve.ClientRectangle, detectorData, mouseDownPoint, selectedObjectList))
+				{
+					mouseStatus = enum_MouseStatus.Pointer;
+					pictureBox_DetectorCurve.Cursor = cursor_Default;
+					AfterPeakEdit();
+				}
 				gf.Dispose();
 				return;
 			}
@@ -266,7 +272,7 @@ namespace ChromManager
 		{
 			Graphics gf = pictureBox_DetectorCurve.CreateGraphics();
 			Rectangle clientRectangle = pictureBox_DetectorCurve.ClientRectangle;
-			if (mouseStatus == enum_MouseStatus.NewPeak && e.Button == MouseButtons.Left)
+			if (mouseStatus == enum_MouseStatus.NewPeak && e.Button == MouseButtons.Left && (Math.Abs(e.X - mouseDownPoint.X) > 2 || Math.Abs(e.Y - mouseDownPoint.Y) > 2))
 			{
 				if (GraphicRelateds.CheckToAddNewPeak_EndPointMarked(gf, clientRectangle, detectorData, new Point(e.X, e.Y), selectedObjectList))
 				{
@@ -376,7 +382,7 @@ namespace ChromManager
 		}
 
 		/// <summary>
-		/// The next left press on the curve marks the start of the new peak, its release the end.
+		/// The next left click on the curve marks the start of the new peak, the next click (or the release of a drag) the end.
 		/// </summary>
 		public void barButtonItem_AddManualPeak_ItemClick(object sender, ItemClickEventArgs e)
 		{

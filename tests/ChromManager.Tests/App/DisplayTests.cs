@@ -300,5 +300,150 @@ namespace ChromManager.Tests
             Assert.Equal(list.locatedRectangle.Bottom, list.displayedTimeAxis.locatedRectangle.Top);
             Assert.Equal(curve.locatedRectangle.Right, list.locatedRectangle.Left);
         }
+
+        /// <summary>
+        /// The program started with the local instrument server and a new sequence in its window,
+        /// as File > New does; the dialogs that may come up are closed.
+        /// </summary>
+        static MainForm StartedWithSequence(out Sequence sequence, out System.Windows.Forms.Timer closer)
+        {
+            string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "disp_" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(System.IO.Path.Combine(folder, "SystemSettings"));
+            foreach (string art in new[] { "Images", "Icons" })   // the windows read the program's images and cursors
+            {
+                System.IO.Directory.CreateDirectory(System.IO.Path.Combine(folder, art));
+                foreach (string file in System.IO.Directory.GetFiles(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, art)))
+                    System.IO.File.Copy(file, System.IO.Path.Combine(folder, art, System.IO.Path.GetFileName(file)));
+            }
+            InstrumentServer server = null;
+            Exception ex = new Exception();
+            Remotings.CheckToConnectToInstrumentServer("Local Instrument", ref server, ref ex);
+            server.DeviceListPath = folder;
+            server.ExternalDuplicatedBackup = false;
+            closer = new System.Windows.Forms.Timer();
+            closer.Interval = 200;
+            closer.Tick += delegate
+            {
+                foreach (Form form in new System.Collections.ArrayList(Application.OpenForms))
+                    if (form.Modal) form.Close();
+            };
+            closer.Start();
+            MainForm mainForm = new MainForm();
+            mainForm.systemDirectory = folder;
+            mainForm.Show();
+            sequence = new Sequence(mainForm, Standards.enum_Usage.LCGC);
+            sequence.Serialize(folder, "", true);
+            mainForm.Open_Sequence_Form(folder, sequence);
+            Pump(10);
+            return mainForm;
+        }
+
+        static void Pump(int times)
+        {
+            for (int i = 0; i < times; i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+        }
+
+        /// <summary>The run of plate position <paramref name="index"/> on imported Gaussian peaks (sigma 0.05 min, 0-8 min), shown in its window.</summary>
+        static DetectorData ShownRunOfImportedData(Sequence sequence, int index, double[] times, double[] heights)
+        {
+            var text = new System.Text.StringBuilder();
+            for (int i = 0; i * (1.0 / 300) <= 8; i++)
+            {
+                double t = i * (1.0 / 300), y = 0.01 * Math.Sin(i);
+                for (int p = 0; p < times.Length; p++)
+                    y += heights[p] * Math.Exp(-0.5 * Math.Pow((t - times[p]) / 0.05, 2));
+                text.Append(t.ToString("F5", System.Globalization.CultureInfo.InvariantCulture)).Append('\t')
+                    .Append(y.ToString("F4", System.Globalization.CultureInfo.InvariantCulture)).Append("\r\n");
+            }
+            Sample sample = (Sample)sequence.stepList[index];
+            sample.Exist = true;
+            sample.CheckToCreateDefaultMembers();
+            sample.CheckToAddOrRemoveSampleRun(1);
+            DetectorData detectorData = sample.sampleRunList[0].runnableSectionList.Get_GUI_TimeProgram(0).detectorDataList[0];
+            detectorData.importRawData_FilaPathName = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllText(detectorData.importRawData_FilaPathName, text.ToString());
+            detectorData.ImportRawData();
+            sample.sampleRunList[0].BringToFront(false);
+            Pump(40);
+            return detectorData;
+        }
+
+        /// <summary>The run's picture box painted by its own paint handler into a bitmap.</summary>
+        static Bitmap PaintedWindow(DetectorData detectorData)
+        {
+            PictureBox_DetectorCurve_Tag tag = detectorData.detectorCurve_UserControl.pictureBox_DetectorCurve_Tag;
+            Rectangle client = tag.pictureBox_DetectorCurve.ClientRectangle;
+            Bitmap bitmap = new Bitmap(client.Width, client.Height);
+            using (Graphics gf = Graphics.FromImage(bitmap))
+            {
+                gf.Clear(Color.White);
+                tag.haveToReArrangeLayOut.Set();
+                tag.On_Paint(tag.pictureBox_DetectorCurve, new PaintEventArgs(gf, client));
+            }
+            return bitmap;
+        }
+
+        [Fact]
+        public void SampleRunWindow_ShowsTheImportedPeaksFilled_AndTwoClicksAddAManualPeak()
+        {
+            Sequence sequence;
+            System.Windows.Forms.Timer closer;
+            MainForm mainForm = StartedWithSequence(out sequence, out closer);
+            DetectorData detectorData = ShownRunOfImportedData(sequence, 0, new[] { 1.5, 3.0, 5.0 }, new[] { 40.0, 80.0, 25.0 });
+            Bitmap bitmap = PaintedWindow(detectorData);
+            DisplayedCurveList list = detectorData.displayedCurveList;
+
+            Assert.Equal(3, detectorData.peakList.Count);
+            Assert.True(list[0].locatedRectangle.Width > 0 && list.displayedTimeAxis.locatedRectangle.Height > 0);
+            Point inside = ToScreen(detectorData, 3, 20);
+            Assert.NotEqual(bitmap.GetPixel(ToScreen(detectorData, 2.5f, 20).X, inside.Y), bitmap.GetPixel(inside.X, inside.Y));
+
+            // Add manual peak, then a click at 2.7 min and one at 3.3 min.
+            PictureBox_DetectorCurve_Tag tag = detectorData.detectorCurve_UserControl.pictureBox_DetectorCurve_Tag;
+            tag.barButtonItem_AddManualPeak_ItemClick(null, null);
+            foreach (float time in new[] { 2.7f, 3.3f })
+            {
+                Point point = ToScreen(detectorData, time, 0);
+                tag.On_MouseDown(tag.pictureBox_DetectorCurve, new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0));
+                tag.On_MouseUp(tag.pictureBox_DetectorCurve, new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0));
+            }
+            Assert.Equal(4, detectorData.peakList.Count);
+            Assert.True(detectorData.peakList[1].manualRecognized);
+            Assert.Equal(PictureBox_DetectorCurve_Tag.enum_MouseStatus.Pointer, tag.mouseStatus);
+            closer.Stop();
+        }
+
+        [Fact]
+        public void PasteComparedGraphs_OverlaysTheCopiedRun()
+        {
+            Sequence sequence;
+            System.Windows.Forms.Timer closer;
+            MainForm mainForm = StartedWithSequence(out sequence, out closer);
+            DetectorData copied = ShownRunOfImportedData(sequence, 1, new[] { 2.0 }, new[] { 60.0 });
+            typeof(DetectorCurve_UserControl).GetMethod("barButtonItem_Copy_ItemClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(copied.detectorCurve_UserControl, new object[] { null, null });
+            DetectorData detectorData = ShownRunOfImportedData(sequence, 0, new[] { 3.0 }, new[] { 80.0 });
+
+            typeof(DetectorCurve_UserControl).GetMethod("barButtonItem_PasteComparedGraphs_ItemClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(detectorData.detectorCurve_UserControl, new object[] { null, null });
+            Bitmap bitmap = PaintedWindow(detectorData);
+
+            DisplayedCurveList list = detectorData.displayedCurveList;
+            Assert.Equal(2, list.Count);
+            Assert.Equal(DisplayedCurve.enum_Purposes.Compared, list[1].purpose);
+            // The copied run's peak at 2 min is drawn over this run's flat baseline.
+            int x = (int)list.displayedTimeAxis.GetMappedDisplayedValue(2) + list.locatedRectangle.Left;
+            int y = (int)list[1].GetMappedDisplayedValue(60) + list.locatedRectangle.Top;
+            bool drawn = false;
+            for (int dy = -2; dy <= 2; dy++)
+                if (bitmap.GetPixel(x, y + dy).ToArgb() != Color.White.ToArgb())
+                    drawn = true;
+            Assert.True(drawn);
+            closer.Stop();
+        }
     }
 }
