@@ -698,6 +698,9 @@ namespace DevExpress.XtraGrid.Views.Grid
 			RepositoryItem item = CellEdit(row, col);
 			string text = DisplayText(row, col, value, item);
 			RowCellCustomDrawEventArgs e = new RowCellCustomDrawEventArgs(g, r, row, col, value, text);
+			// A cell's drawing, the program's own included, stays inside the cell.
+			Region areaClip = g.Clip;
+			g.SetClip(r, System.Drawing.Drawing2D.CombineMode.Intersect);
 			if (CustomDrawCell != null) CustomDrawCell(this, e);
 			if (!e.Handled)
 			{
@@ -708,6 +711,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 				else
 					TextRenderer.DrawText(g, e.DisplayText, font, Rectangle.Inflate(r, -2, 0), fore, TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix);
 			}
+			g.Clip = areaClip;
 			g.DrawRectangle(SystemPens.ControlLight, r.X, r.Y, r.Width - 1, r.Height - 1);
 		}
 
