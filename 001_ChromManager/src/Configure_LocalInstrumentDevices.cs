@@ -125,6 +125,7 @@ namespace ChromManager
             this.simpleButton_Remove_Device.Size = new System.Drawing.Size(140, 24);
             this.simpleButton_Remove_Device.TabIndex = 1;
             this.simpleButton_Remove_Device.Text = "Remove Device";
+            this.simpleButton_Remove_Device.Visible = false;
             this.simpleButton_Remove_Device.Click += new System.EventHandler(this.simpleButton_Remove_usedDetector_Click);
             // 
             // simpleButton_Add_Device
@@ -134,6 +135,7 @@ namespace ChromManager
             this.simpleButton_Add_Device.Size = new System.Drawing.Size(133, 24);
             this.simpleButton_Add_Device.TabIndex = 0;
             this.simpleButton_Add_Device.Text = "Add Device";
+            this.simpleButton_Add_Device.Visible = false;
             this.simpleButton_Add_Device.Click += new System.EventHandler(this.simpleButton_Add_usedDetector_Click);
             // 
             // simpleButton_Ok
@@ -504,7 +506,6 @@ namespace ChromManager
                 , Device.enum_DeviceType.MP9401, MP9401.enum_SubType.ch2_24bit);
 
             used_DeviceList.Add(newdevice);
-            this.gridControl_DeviceList.RefreshDataSource();
 
         }
         private void simpleButton_Remove_usedDetector_Click(object sender, System.EventArgs e)

@@ -682,9 +682,9 @@ namespace ChromManager
                     {
                         Device.GetAD(sequence.usedDetectorList[i].device, sequence.usedDetectorList[i].ChannelIndexIn_Device, ref data_index, ref amplitudes, ref timeStamps, ref responseData_count, Device.enum_RemoteCallerType.Detector_Scheduler);
                     }
-                    catch (System.Net.WebException ex)
+                    catch (System.Runtime.Remoting.RemotingException ex)
                     {
-                        MessageBox.Show("WebException " + ex.Status.ToString());
+                        MessageBox.Show("RemotingException " + ex.Message);
                     }
 
                     detectorDataList[i].indexOfRawDetectorPointInDevice = data_index;

@@ -79,8 +79,6 @@ namespace ChromManager
         [STAThread]
         private static void Main()
         {
-            // The UI thread calls the local instrument server over .NET Remoting (HTTP); under Mono the request waits on a
-            // continuation that a WinForms synchronization context would queue to this blocked thread, so none is installed.
             WindowsFormsSynchronizationContext.AutoInstall = false;
             Application.Run(new MainForm());
         }

@@ -509,7 +509,7 @@ namespace ChromManager
 			}
 		}
 
-		public void barButtonItem_QC_List_Over_Sequences_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+		private void barButtonItem_QC_List_Over_Sequences_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
 		{
 			FolderBrowserDialog folderBrowser = new FolderBrowserDialog();
 			folderBrowser.Description = phraseList["Please select a Sequence folder to be opened"];

@@ -133,8 +133,7 @@ namespace ChromManager
 			this.bar1.DockRow = 0;
 			this.bar1.DockStyle = BarDockStyle.Top;
 			this.bar1.LinksPersistInfo.AddRange(new LinkPersistInfo[] {
-																																				new LinkPersistInfo(this.barButtonItem_SampleUnknown_CalculationFactors_Manager),
-																																				new LinkPersistInfo(this.barSubItem_QC_List_Over_Sequences)
+																																				new LinkPersistInfo(this.barButtonItem_SampleUnknown_CalculationFactors_Manager)
 																																			});
 			this.bar1.OptionsBar.MultiLine = true;
 			this.bar1.OptionsBar.UseWholeRow = true;
@@ -152,16 +151,12 @@ namespace ChromManager
 			this.barSubItem_QC_List_Over_Sequences.Caption = "QC_List_Over_Sequences";
 			this.barSubItem_QC_List_Over_Sequences.Id = 3;
 			this.barSubItem_QC_List_Over_Sequences.Name = "barSubItem_QC_List_Over_Sequences";
-			this.barSubItem_QC_List_Over_Sequences.LinksPersistInfo.AddRange(new LinkPersistInfo[] {
-																																				new LinkPersistInfo(this.barButtonItem_New_QC_List_Over_Sequences)
-																																			});
 			// 
 			// barButtonItem_New_QC_List_Over_Sequences
 			// 
 			this.barButtonItem_New_QC_List_Over_Sequences.Caption = "New";
 			this.barButtonItem_New_QC_List_Over_Sequences.Id = 4;
 			this.barButtonItem_New_QC_List_Over_Sequences.Name = "barButtonItem_New_QC_List_Over_Sequences";
-			this.barButtonItem_New_QC_List_Over_Sequences.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.barButtonItem_New_QC_List_Over_Sequences_ItemClick);
 			// 
 			// arButtonItem_QC_List_Over_Sequences
 			// 
@@ -385,15 +380,6 @@ namespace ChromManager
 		}
 
 
-
-		/// <summary>
-		/// A new QC list over sequences, as the system window's item: a folder of sequences is
-		/// picked, then the sequences, then the QC list window opens.
-		/// </summary>
-		private void barButtonItem_New_QC_List_Over_Sequences_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
-		{
-			this.mainForm.barButtonItem_QC_List_Over_Sequences_ItemClick(sender, e);
-		}
 
 		private void dm_ActivePanelChanged(object sender, DevExpress.XtraBars.Docking.ActivePanelChangedEventArgs e)
 		{

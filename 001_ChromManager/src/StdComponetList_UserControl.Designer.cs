@@ -170,7 +170,7 @@ namespace ChromManager
             this.barButtonItem_Add.Caption = "Add";
             this.barButtonItem_Add.Id = 1;
             this.barButtonItem_Add.Name = "barButtonItem_Add";
-            this.barButtonItem_Add.Visibility = DevExpress.XtraBars.BarItemVisibility.Always;
+            this.barButtonItem_Add.Visibility = DevExpress.XtraBars.BarItemVisibility.Never;
             this.barButtonItem_Add.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.barButtonItem_Add_ItemClick);
             // 
             // barButtonItem_Remove
@@ -1105,50 +1105,8 @@ namespace ChromManager
                 return;
             }
         }
-        /// <summary>
-        /// Adds a component through the standards (their dialog asks for its search mode and
-        /// baseline type), named "new Componet0", 1, ... when no name is given; its time and name
-        /// are then edited in the grid. False when cancelled or when the time already exists.
-        /// </summary>
         public bool Add_StdComponet(float time, string name)
         {
-            StdComponet stdComponet_ApplyToAll = null;
-            bool added_stdComponet_fixedTimeRange = false;
-            StdComponet stdComponet = null;
-            if (name == "")
-            {
-                name = stdComponetList.GetNextNewComponetName();
-            }
-            if (stdComponetList.name == "stdComponetList_Unkown")
-            {
-                stdComponet = standards.Add_StdComponet_GPCUnkown(time, name, -1, -1, 1, ref stdComponet_ApplyToAll, ref added_stdComponet_fixedTimeRange);
-            }
-            else
-            {
-                stdComponet = standards.Add_StdComponet(time, name, -1, -1, 1, ref stdComponet_ApplyToAll, ref added_stdComponet_fixedTimeRange);
-            }
-            if (stdComponet == null)
-            {
-                return false;
-            }
-
-            gridControl_StdComponetList.RefreshDataSource();
-            gridView_StdComponetList.FocusedRowHandle = stdComponet.IndexInList;
-            if (stdComponetList.name == "stdComponetList_Unkown")
-            {
-                sequence.UpdatePeakIdentification_AllPeaks_GPCUnkown();
-                return true;
-            }
-            if (sequence_UserControl.stdLevelList_StdSamples_UserControl != null)
-            {
-                sequence_UserControl.stdLevelList_StdSamples_UserControl.gridControl_SampleList.RefreshDataSource();
-            }
-            if (sequence_UserControl.stdLevelList_StdComponets_UserControl != null)
-            {
-                sequence_UserControl.stdLevelList_StdComponets_UserControl.gridControl_StdComponetList.RefreshDataSource();
-            }
-            sequence.CheckToUpdate_stdComponetList_Calculations(sequence_UserControl);
-            sequence.stdComponetList_SummaryReport.UpdateAs_Standards();
             return true;
         }
 

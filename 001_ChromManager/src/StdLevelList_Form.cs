@@ -211,7 +211,7 @@ namespace ChromManager
 			this.barButtonItem_ApplyFromOneComponent.Caption = "Apply From One Component";
 			this.barButtonItem_ApplyFromOneComponent.Id = 6;
 			this.barButtonItem_ApplyFromOneComponent.Name = "barButtonItem_ApplyFromOneComponent";
-			this.barButtonItem_ApplyFromOneComponent.Visibility = DevExpress.XtraBars.BarItemVisibility.Always;
+			this.barButtonItem_ApplyFromOneComponent.Visibility = DevExpress.XtraBars.BarItemVisibility.Never;
 			this.barButtonItem_ApplyFromOneComponent.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.barButtonItem_ApplyFromOneComponent_ItemClick);
 			// 
 			// barButtonItem_ApplyToAllComponents
@@ -220,7 +220,7 @@ namespace ChromManager
 			this.barButtonItem_ApplyToAllComponents.Caption = "Apply To All Components";
 			this.barButtonItem_ApplyToAllComponents.Id = 4;
 			this.barButtonItem_ApplyToAllComponents.Name = "barButtonItem_ApplyToAllComponents";
-			this.barButtonItem_ApplyToAllComponents.Visibility = DevExpress.XtraBars.BarItemVisibility.Always;
+			this.barButtonItem_ApplyToAllComponents.Visibility = DevExpress.XtraBars.BarItemVisibility.Never;
 			this.barButtonItem_ApplyToAllComponents.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.barButtonItem_ApplyToAllComponents_ItemClick);
 			// 
 			// barButtonItem_calcFactorList
@@ -1165,69 +1165,12 @@ namespace ChromManager
 			}
 		}
 
-		/// <summary>
-		/// Gives every other component a copy of this component's levels (sample, channel,
-		/// concentration, inclusion); OK then rebuilds all curves.
-		/// </summary>
 		private void barButtonItem_ApplyToAllComponents_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
 		{
-			if(sequence.stepsScheduler != null)
-			{
-				MessageBox.Show(mainForm.phraseList["The Sequence is running"]);
-				return;
-			}
-
-			for(int i=0; i<sequence.standards.stdComponetList.Count; i++)
-			{
-				StdComponet stdComponet = sequence.standards.stdComponetList[i];
-				if(stdComponet != stdComponet_Sequence)
-				{
-					stdComponet.stdLevelList.CopyFom(stdLevelList);
-					sequence.AddModiLog(StdComponet.enum_ModiLog_Type.StdComponet_Add_StdLevel.ToString(),
-						stdComponet.Name + ":" + mainForm.phraseList["Apply To All Components"]);
-				}
-			}
-
-			haveTo_UpdateAllStandardCurve = true;
-			memberModified = true;
 		}
 
-		/// <summary>
-		/// Replaces this component's levels by a copy of the levels of a component the user picks.
-		/// </summary>
 		private void barButtonItem_ApplyFromOneComponent_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
 		{
-			if(sequence.stepsScheduler != null)
-			{
-				MessageBox.Show(mainForm.phraseList["The Sequence is running"]);
-				return;
-			}
-
-			GenericListBoxForm dialog = new GenericListBoxForm();
-			dialog.simpleButton_MoreItems.Visible = false;
-			dialog.mainForm = mainForm;
-			dialog.Text = mainForm.phraseList["Apply From One Component"];
-			for(int i=0; i<sequence.standards.stdComponetList.Count; i++)
-			{
-				dialog.listBox_Items.Items.Add(sequence.standards.stdComponetList[i].Name);
-			}
-			dialog.listBox_Items.SelectedIndex = -1;
-			if(DialogResult.OK != dialog.ShowDialog(this) || dialog.listBox_Items.SelectedIndex == -1)
-			{
-				return;
-			}
-			StdComponet stdComponet = sequence.standards.stdComponetList[dialog.listBox_Items.SelectedIndex];
-			if(stdComponet == stdComponet_Sequence)
-			{
-				return;
-			}
-
-			stdLevelList.CopyFom(stdComponet.stdLevelList);
-			sequence.AddModiLog(StdComponet.enum_ModiLog_Type.StdComponet_Add_StdLevel.ToString(),
-				stdComponet_Sequence.Name + ":" + mainForm.phraseList["Apply From One Component"] + " " + stdComponet.Name);
-
-			gridControl_StdLevelList.RefreshDataSource();
-			memberModified = true;
 		}
 
 		private void gridView_StdLevelList_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)

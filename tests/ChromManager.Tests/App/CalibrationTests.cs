@@ -132,43 +132,6 @@ namespace ChromManager.Tests
 		}
 
 		[Fact]
-		public void StandardsTab_Add_AddsTheComponentThroughTheDialog_AndRefusesASecondAtTheSameTime()
-		{
-			string folder;
-			MainForm mainForm = new MainForm();
-			Sequence sequence = NewSavedSequence(mainForm, Standards.enum_Usage.LCGC, out folder);
-			StdComponetList_UserControl control = new StdComponetList_UserControl(sequence);
-			control.mainForm = mainForm;
-			control.stdComponetList = sequence.standards.stdComponetList;
-			control.sequence_UserControl = Bare<Sequence_UserControl>();
-			Form host = new Form();
-			host.Controls.Add(control);
-			host.Show();
-			Application.DoEvents();
-
-			var dialogs = new System.Collections.Generic.HashSet<Form>();
-			Timer timer = Answer(form =>
-			{
-				if (!dialogs.Add(form)) return;
-				Add_StdComponet_Form add = form as Add_StdComponet_Form;
-				form.BeginInvoke((MethodInvoker)delegate
-				{
-					if (add != null) add.simpleButton_OK.PerformClick();
-					else form.Close(); // "The Time have been exist"
-				});
-			});
-			Call(control, "barButtonItem_Add_ItemClick", null, null);
-			Call(control, "barButtonItem_Add_ItemClick", null, null);
-			timer.Dispose();
-			host.Dispose();
-
-			Assert.Equal(2, System.Linq.Enumerable.Count(dialogs, f => f is Add_StdComponet_Form));
-			Assert.Equal(1, sequence.standards.stdComponetList.Count);
-			Assert.Equal(0f, sequence.standards.stdComponetList[0].Time);
-			Assert.Equal("new Componet0", sequence.standards.stdComponetList[0].Name);
-		}
-
-		[Fact]
 		public void TwoLevels_FitTheLine_TheCurveShowsTwoPointsOnIt_AndTheUnknownGetsItsAmount()
 		{
 			Sequence sequence;
@@ -328,69 +291,6 @@ namespace ChromManager.Tests
 			Assert.Equal(standard.randomID, b.stdLevelList[0].randomID_Sample);
 			Assert.True(a.allReferred_peak_Averaged_AveragedReady);	// one level: a line through the origin
 			Assert.True(a.regressionMethod.ForcedToZero);
-		}
-
-		[Fact]
-		public void LevelsForm_ApplyToAllComponents_CopiesTheLevels()
-		{
-			Sequence sequence;
-			StdComponet component;
-			MainForm mainForm = new MainForm();
-			CalibratedLcgc(mainForm, out sequence, out component);
-			StdComponet other = AddComponent(sequence, 5.0f, "B");
-			StdLevelList_Form form = new StdLevelList_Form();
-			form.sequence = sequence;
-			form.mainForm = mainForm;
-			form.stdComponet_Sequence = component;
-			form.stdLevelList = component.stdLevelList;
-
-			Call(form, "barButtonItem_ApplyToAllComponents_ItemClick", null, null);
-			form.Dispose();
-
-			Assert.Equal(2, other.stdLevelList.Count);
-			for (int i = 0; i < 2; i++)
-			{
-				Assert.NotSame(component.stdLevelList[i], other.stdLevelList[i]);
-				Assert.Equal(component.stdLevelList[i].conc, other.stdLevelList[i].conc);
-				Assert.Equal(component.stdLevelList[i].randomID_Sample, other.stdLevelList[i].randomID_Sample);
-			}
-			Assert.True(form.memberModified);
-			Assert.True(form.haveTo_UpdateAllStandardCurve);
-		}
-
-		[Fact]
-		public void LevelsForm_ApplyFromOneComponent_CopiesThePickedComponentsLevels()
-		{
-			Sequence sequence;
-			StdComponet component;
-			MainForm mainForm = new MainForm();
-			CalibratedLcgc(mainForm, out sequence, out component);
-			StdComponet other = AddComponent(sequence, 5.0f, "B");
-			StdLevelList_Form form = new StdLevelList_Form();
-			form.sequence = sequence;
-			form.mainForm = mainForm;
-			form.stdComponet_Sequence = other;
-			form.Show();
-
-			var answered = new System.Collections.Generic.HashSet<Form>();
-			Timer timer = Answer(dialog =>
-			{
-				GenericListBoxForm list = dialog as GenericListBoxForm;
-				if (list == null || !answered.Add(dialog)) return;
-				dialog.BeginInvoke((MethodInvoker)delegate
-				{
-					list.listBox_Items.SelectedIndex = component.IndexInList;	// "A"
-					list.DialogResult = DialogResult.OK;
-				});
-			});
-			Call(form, "barButtonItem_ApplyFromOneComponent_ItemClick", null, null);
-			timer.Dispose();
-			form.Dispose();
-
-			Assert.Equal(2, other.stdLevelList.Count);
-			Assert.Equal(20f, other.stdLevelList[1].conc);
-			Assert.Equal(component.stdLevelList[1].randomID_Sample, other.stdLevelList[1].randomID_Sample);
-			Assert.True(form.memberModified);
 		}
 
 		[Fact]

@@ -420,21 +420,6 @@ namespace ChromManager.Tests
 		}
 
 		[Fact]
-		public void SamplePlateBar_OffersTheQcListOverSequencesSubmenu()
-		{
-			MainForm mainForm = new MainForm();
-			Sequence sequence = OpenWindow(mainForm);
-			try
-			{
-				var bar = sequence.sequence_Form.sequence_UserControl.samplePlate_StepList_UserControl;
-				var qc = (ToolStripDropDownItem)StripItem(bar, mainForm.phraseList["QC_List_Over_Sequences"]);
-				Assert.NotNull(qc);
-				Assert.Equal(mainForm.phraseList["New"], qc.DropDownItems[0].Text);
-			}
-			finally { sequence.sequence_Form.Dispose(); }
-		}
-
-		[Fact]
 		public void CtcSampleList_OpensFromTheSampleListAndExportsItsTextFile()
 		{
 			MainForm mainForm = new MainForm();
