@@ -190,6 +190,8 @@ namespace ChromManager
         /// </summary>
         private void printDocument1_PrintPage(object sender, PrintPageEventArgs e)
         {
+            if (Printings.DrawThroughImage(sender, e, printDocument1_PrintPage))
+                return;
             this.printDocument1_currentPrintedPage++;
 
             WindowsIdentity currentWindowsUser = WindowsIdentity.GetCurrent();
