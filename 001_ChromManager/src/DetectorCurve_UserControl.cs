@@ -2741,7 +2741,8 @@ namespace ChromManager
 					GenericIOs.enum_FileFormats.ASCII);
 
 				detectorData.notIDCPI.Set();
-				System.Diagnostics.Process.Start(saveFileDialog1.FileName);
+				try { System.Diagnostics.Process.Start(saveFileDialog1.FileName); }
+				catch (System.ComponentModel.Win32Exception) { }   // no program opens it (Mono): the file stays as written
 
 				saveFileDialog1.Dispose();
 			}

@@ -535,7 +535,8 @@ namespace ChromManager
 					return;
 				fileName = files[genericListBoxForm.listBox_Items.SelectedIndex];
 			}
-			System.Diagnostics.Process.Start(fileName);
+			try { System.Diagnostics.Process.Start(fileName); }
+			catch (System.ComponentModel.Win32Exception) { }   // no program opens it (Mono): the file stays as written
 		}
 
 		/// <summary>

@@ -560,7 +560,8 @@ namespace ChromManager
             phraseList.ExportData(saveFileDialog.FileName);
 
             // The exported file is opened with the program the shell associates with it.
-            System.Diagnostics.Process.Start(saveFileDialog.FileName);
+            try { System.Diagnostics.Process.Start(saveFileDialog.FileName); }
+            catch (System.ComponentModel.Win32Exception) { }   // no program opens it (Mono): the file stays as written
         }
 
         private void barButtonItem_ImportData_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
@@ -599,7 +600,8 @@ namespace ChromManager
             saveFileDialog.Dispose();
             phraseList.ExportData_Raw(saveFileDialog.FileName);
 
-            System.Diagnostics.Process.Start(saveFileDialog.FileName);
+            try { System.Diagnostics.Process.Start(saveFileDialog.FileName); }
+            catch (System.ComponentModel.Win32Exception) { }   // no program opens it (Mono): the file stays as written
         }
 
         private void barButtonItem_ExportData_Raw_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
@@ -615,7 +617,8 @@ namespace ChromManager
             saveFileDialog.Dispose();
             phraseList.ExportData_Raw(saveFileDialog.FileName);
 
-            System.Diagnostics.Process.Start(saveFileDialog.FileName);
+            try { System.Diagnostics.Process.Start(saveFileDialog.FileName); }
+            catch (System.ComponentModel.Win32Exception) { }   // no program opens it (Mono): the file stays as written
 
             // A raw export writes two files: the untranslated name list, then a second copy for
             // translators to overwrite with their translated phrases.

@@ -659,7 +659,8 @@ namespace ChromManager
 
                 // Opens the saved file with the program that Windows associates with its
                 // extension.
-                Process.Start(saveFileDialog.FileName);
+                try { Process.Start(saveFileDialog.FileName); }
+                catch (System.ComponentModel.Win32Exception) { }   // no program opens it (Mono): the file stays as written
             }
             saveFileDialog.Dispose();
         }

@@ -1753,7 +1753,8 @@ namespace ChromManager
 			                            }
 			                            // Opens the written file with the program the shell
 			                            // associates with its extension.
-			                            System.Diagnostics.Process.Start(saveDialog.FileName);
+			                            try { System.Diagnostics.Process.Start(saveDialog.FileName); }
+			                            catch (System.ComponentModel.Win32Exception) { }   // no program opens it (Mono): the file stays as written
 			                        }
 			                        genericListBoxForm_Detectors.Dispose();
 			                        genericListForMultiSelectionForm2.Dispose();
