@@ -72,6 +72,27 @@ namespace ChromManager.Tests
 			return owner.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(owner, args);
 		}
 
+		/// <summary>
+		/// A program folder as a new install lays it down: the settings and examples that the build ships beside the
+		/// exe, the instrument server's settings read from there, and the program started from that folder.
+		/// </summary>
+		static string NewInstall()
+		{
+			string folder = NewSystemDirectory();
+			string shipped = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
+			foreach (string data in new[] { "SystemSettings", "Examples" })
+				if (Directory.Exists(Path.Combine(shipped, data)))
+					foreach (string file in Directory.GetFiles(Path.Combine(shipped, data), "*", SearchOption.AllDirectories))
+					{
+						string copy = folder + file.Substring(shipped.Length);
+						Directory.CreateDirectory(Path.GetDirectoryName(copy));
+						File.Copy(file, copy, true);
+					}
+			server.DeviceListPath = folder;
+			Environment.CurrentDirectory = folder;
+			return folder;
+		}
+
 		[Fact]
 		public void UserAccount_AddedUserIsSavedAndFoundAgainAfterRestart()
 		{
@@ -161,6 +182,88 @@ namespace ChromManager.Tests
 				log.DeSerialize(stream, new BinaryFormatter());
 			Assert.Equal(UserAccount.enum_ModiLog_Type.UserAccount_LogIn.ToString(), log[0].type);
 			Assert.Equal(UserAccount.enum_ModiLog_Type.UserAccount_LogOut.ToString(), log[log.Count - 1].type);
+		}
+
+		[Fact]
+		public void HelpManuals_WithAManualInItsFolder_LeavesTheProgramRunning()
+		{
+			string folder = NewSystemDirectory();
+			Directory.CreateDirectory(Path.Combine(folder, "Manuals"));
+			File.WriteAllText(Path.Combine(folder, "Manuals", "UserManual.txt"), "manual");
+			MainForm mainForm = Started(folder);
+
+			Call(mainForm, "barButtonItem_Manuals_ItemClick", null, null);
+
+			Assert.True(mainForm.Visible);
+			Closed(mainForm);
+		}
+
+		[Fact]
+		public void NewSequence_WithTheShippedSettings_LandsItsBackupCopyInTheProgramsFolder()
+		{
+			string previous = Environment.CurrentDirectory;
+			try
+			{
+				string folder = NewInstall();
+				MainForm mainForm = Started(folder);
+				string sequenceFolder = Path.Combine(folder, "Seq1");
+				Directory.CreateDirectory(sequenceFolder);
+
+				// Sequence > New (LCGC) once its folder is chosen.
+				Sequence sequence = new Sequence(mainForm, Standards.enum_Usage.LCGC);
+				sequence.Serialize(sequenceFolder, "", true);
+				mainForm.Open_Sequence_Form(sequenceFolder, sequence);
+
+				string user = Path.GetFileName(System.Security.Principal.WindowsIdentity.GetCurrent().Name);
+				Assert.True(File.Exists(Path.Combine(folder, "ChromBackup", user, "Seq1", "sequence_structure.bin")));
+				Timer timer = AnswerDialogs();
+				sequence.sequence_Form.Dispose();
+				Closed(mainForm);
+				timer.Dispose();
+			}
+			finally { Environment.CurrentDirectory = previous; }
+		}
+
+		[Fact]
+		public void OpenDemoExampleSequence_OpensTheShippedExampleWithItsPeaks()
+		{
+			string previous = Environment.CurrentDirectory;
+			try
+			{
+				string folder = NewInstall();
+				MainForm mainForm = Started(folder);
+				Timer timer = new Timer();   // picks the first example listed; closes any other dialog
+				timer.Interval = 200;
+				timer.Tick += delegate
+				{
+					foreach (Form form in new System.Collections.ArrayList(Application.OpenForms))
+					{
+						GenericListBoxForm list = form as GenericListBoxForm;
+						if (list != null && list.Visible && list.listBox_Items.Items.Count > 0)
+						{
+							list.listBox_Items.SelectedIndex = 0;
+							list.simpleButton_OK.PerformClick();
+						}
+						else if (form.Modal && list == null)
+							form.Close();
+					}
+				};
+				timer.Start();
+
+				Call(mainForm, "barButtonItem_OpenDemoExampleSequence_ItemClick", null, null);
+
+				Sequence_Form opened = mainForm.GetOpened_Sequence_Form(folder + "\\Examples\\LCGC_Example");
+				Assert.NotNull(opened);
+				SampleRun sampleRun = ((Sample)opened.sequence.stepList[0]).sampleRunList[0];
+				sampleRun.BringToFront(false);   // its run window, as a double click on the well opens it
+				DetectorData detectorData = sampleRun.runnableSectionList.Get_GUI_TimeProgram(0).detectorDataList[0];
+				Assert.True(detectorData.detectorPointList_Raw.Count > 0);
+				Assert.Equal(2, detectorData.peakList.Count);
+				opened.Dispose();
+				Closed(mainForm);
+				timer.Dispose();
+			}
+			finally { Environment.CurrentDirectory = previous; }
 		}
 
 		[Fact]
