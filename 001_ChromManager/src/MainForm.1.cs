@@ -673,7 +673,7 @@ namespace ChromManager
 
 		public static bool ValidFileName(string fileName)
 		{
-			if(fileName == null || fileName.Trim() == "")
+			if(fileName == null)
 				return false;
 
 			return fileName.IndexOfAny(new char[] {'\\', '/', ':', '*', '?', '"', '<', '>', '|'}) < 0

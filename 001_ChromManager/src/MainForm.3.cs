@@ -82,6 +82,16 @@ namespace ChromManager
             // The UI thread calls the local instrument server over .NET Remoting (HTTP); under Mono the request waits on a
             // continuation that a WinForms synchronization context would queue to this blocked thread, so none is installed.
             WindowsFormsSynchronizationContext.AutoInstall = false;
+            // An error in a handler shows the exception dialog, as .NET does: the user goes on (Ignore) or quits (Abort);
+            // Mono without this handler prints the error and exits.
+            Application.ThreadException += delegate(object sender, ThreadExceptionEventArgs e)
+            {
+                using (ThreadExceptionDialog dialog = new ThreadExceptionDialog(e.Exception))
+                {
+                    if (dialog.ShowDialog() == DialogResult.Abort)
+                        Application.Exit();
+                }
+            };
             Application.Run(new MainForm());
         }
 
@@ -512,7 +522,7 @@ namespace ChromManager
             int i;
             OpenedForm openedForm1;
             Sequence_Form sequence_Form1;
-            for (i = 0; i < openedFormList.Count; i++)
+            for (i = openedFormList.Count - 1; i >= 0; i--)
             {
                 openedForm1 = openedFormList[i];
                 if (openedForm1.obj.GetType().Name == "Sequence")

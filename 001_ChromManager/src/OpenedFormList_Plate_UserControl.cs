@@ -1086,7 +1086,7 @@ namespace ChromManager
 
         private void barButtonItem_CloseAll_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
-            for (int i = 0; i < this.openedFormList.Count; i++)
+            for (int i = this.openedFormList.Count - 1; i >= 0; i--)
             {
                 OpenedForm openedForm = (OpenedForm)openedFormList[i];
                 if (openedForm.obj.GetType().Name == "Sequence")

@@ -430,7 +430,7 @@ namespace ChromManager
         private void barButtonItem_CloseAll_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
             // Closes Sequence and SampleRun windows. Entries of other types stay open.
-            for (int i = 0; i < openedFormList.Count ; i++)
+            for (int i = openedFormList.Count - 1; i >= 0; i--)
             {
                 OpenedForm openedForm = (OpenedForm)openedFormList[i];
                 if (openedForm.obj.GetType().Name == "Sequence")

@@ -1228,6 +1228,10 @@ namespace ChromManager
 			// is in progress, and this call must not reset the flag.
 			if (usingDo_Sequence_Form_Closing.WaitOne(0, true))
 				return false;
+			// An earlier call (the main window's closing) has saved and cleared this sequence already: a
+			// later Closing of this window neither asks nor saves the emptied plate again.
+			if (sequence_UserControl.pictureBox_SamplePlate.IsDisposed)
+				return true;
 			usingDo_Sequence_Form_Closing.Set();
 			if (sequence.stepsScheduler != null && sequence.stepsScheduler.IsAlive)
 			{

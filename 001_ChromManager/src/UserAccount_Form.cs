@@ -262,8 +262,8 @@ namespace ChromManager
 			this.ClientSize = new System.Drawing.Size(648, 390);
 			this.ControlBox = false;
 			this.Controls.Add(this.simpleButton_Cancel);
-			this.Controls.Add(this.gridControl_UserAccount);
 			this.Controls.Add(this.simpleButton_OK);
+			this.Controls.Add(this.gridControl_UserAccount);
 			this.Controls.Add(this.barDockControlLeft);
 			this.Controls.Add(this.barDockControlRight);
 			this.Controls.Add(this.barDockControlBottom);

@@ -1,6 +1,7 @@
 // Stand-in for DevExpress (DevExpress.XtraEditors), written from this program's calls on plain Windows Forms.
 // Each editor is a Control that holds the matching WinForms control (TextBox, ComboBox, NumericUpDown, ...);
-// EditValue is the typed or chosen value, and the inner control's Validating/Validated/KeyUp reach the editor's handlers.
+// EditValue is the typed or chosen value, and the inner control's Validating/Validated/KeyUp reach the editor's handlers
+// (Validating once the user has entered the editor).
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -18,6 +19,8 @@ namespace DevExpress.XtraEditors
 		object editValue;
 		bool forwarding;
 		bool modified; // the value changed by the user, or while the editor had focus, since the last validation
+		bool entered; // the user entered the editor since its last validation: as on .NET, only then is it validated
+		              // when focus leaves or its form closes (Mono's closing form validates every editor)
 		protected bool updating;
 		string toolTip;
 		System.Windows.Forms.ToolTip tip;
@@ -32,8 +35,9 @@ namespace DevExpress.XtraEditors
 			SetStyle(ControlStyles.Selectable, false);
 			inner.Dock = DockStyle.Fill;
 			Controls.Add(inner);
-			inner.Validating += delegate(object s, CancelEventArgs e) { RaiseValidating(e); };
-			inner.Validated += delegate { RaiseValidated(); };
+			inner.Enter += delegate { entered = true; };
+			inner.Validating += delegate(object s, CancelEventArgs e) { if (entered) RaiseValidating(e); };
+			inner.Validated += delegate { if (entered) { entered = false; RaiseValidated(); } };
 			inner.KeyUp += delegate(object s, KeyEventArgs e) { OnKeyUp(e); };
 			inner.KeyDown += delegate(object s, KeyEventArgs e) { OnKeyDown(e); };
 			inner.TextChanged += delegate { if (!updating) OnInnerTextChanged(); OnTextChanged(EventArgs.Empty); };

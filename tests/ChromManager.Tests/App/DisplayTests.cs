@@ -418,6 +418,29 @@ namespace ChromManager.Tests
         }
 
         [Fact]
+        public void TwoRunWindowsOfASample_OneClosesByItsCloseBox_CloseAllSampleRunsClosesTheOther()
+        {
+            Sequence sequence;
+            System.Windows.Forms.Timer closer;
+            MainForm mainForm = StartedWithSequence(out sequence, out closer);
+            Sample sample = (Sample)sequence.stepList[0];
+            sample.Exist = true;
+            sample.CheckToCreateDefaultMembers();
+            sample.CheckToAddOrRemoveSampleRun(2);
+            foreach (SampleRun sampleRun in sample.sampleRunList)   // as OK in the SampleRun List dialog
+                sequence.sequence_Form.BringToFront_SampleRun_Form(sampleRun, false);
+            Pump(40);
+
+            Form second = (Form)sample.sampleRunList[1].LinkedForm;
+            second.Close();
+            Assert.True(second.IsDisposed);
+            typeof(OpenedFormList_UserControl).GetMethod("barButtonItem_CloseAllSampleRuns_ItemClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(mainForm.Get_OpenedFormList_UserControl(), new object[] { null, null });
+            Assert.Null(sample.sampleRunList[0].LinkedForm);
+            closer.Stop();
+        }
+
+        [Fact]
         public void PasteComparedGraphs_OverlaysTheCopiedRun()
         {
             Sequence sequence;

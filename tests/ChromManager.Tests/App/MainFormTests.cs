@@ -28,12 +28,19 @@ namespace ChromManager.Tests
 			Exception ex = new Exception();
 			Remotings.CheckToConnectToInstrumentServer("Local Instrument", ref server, ref ex);
 			server.DeviceListPath = NewSystemDirectory();
+			server.ExternalDuplicatedBackup = false;	// C:\ChromBackup is no folder here
 		}
 
 		static string NewSystemDirectory()
 		{
 			string folder = Path.Combine(Path.GetTempPath(), "mf_" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(Path.Combine(folder, "SystemSettings"));
+			foreach (string art in new[] { "Images", "Icons" })	// the sequence windows draw the program's images
+			{
+				Directory.CreateDirectory(Path.Combine(folder, art));
+				foreach (string file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, art)))
+					File.Copy(file, Path.Combine(folder, art, Path.GetFileName(file)));
+			}
 			return folder;
 		}
 
@@ -67,6 +74,34 @@ namespace ChromManager.Tests
 			return timer;
 		}
 
+		/// <summary>Presses the button of each message box that holds the given text (Yes, No) while it waits; counts them.</summary>
+		static Timer Answer(string button, Action answered)
+		{
+			Timer timer = new Timer();
+			timer.Interval = 200;
+			timer.Tick += delegate
+			{
+				foreach (Form form in new System.Collections.ArrayList(Application.OpenForms))
+					if (form.Modal)
+						foreach (Control control in form.Controls)
+							if (control is Button && control.Visible && control.Text.Contains(button)) { answered(); ((Button)control).PerformClick(); }
+			};
+			timer.Start();
+			return timer;
+		}
+
+		/// <summary>A new sequence saved to a new folder and shown in its window, as Sequence > New does.</summary>
+		static Sequence OpenedSequence(MainForm mainForm, out string folder)
+		{
+			folder = Path.Combine(Path.GetTempPath(), "mfseq_" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			Sequence sequence = new Sequence(mainForm, Standards.enum_Usage.LCGC);
+			sequence.Serialize(folder, "", true);
+			mainForm.Open_Sequence_Form(folder, sequence);
+			Application.DoEvents();
+			return sequence;
+		}
+
 		static object Call(object owner, string method, params object[] args)
 		{
 			return owner.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(owner, args);
@@ -82,7 +117,11 @@ namespace ChromManager.Tests
 			userAccount_Form.Show();
 			Call(userAccount_Form, "barButtonItem_Add_ItemClick", null, null);
 			userAccount_Form.userAccountList[0].UserID = "operator1";
-			Call(userAccount_Form, "simpleButton_OK_Click", null, EventArgs.Empty);
+			// OK is pressed where the dialog shows it, after the SizeChanged that Mono raises at start.
+			Control ok = (Control)typeof(UserAccount_Form).GetField("simpleButton_OK", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(userAccount_Form);
+			Control pressed = userAccount_Form.GetChildAtPoint(new Point(ok.Left + ok.Width / 2, ok.Top + ok.Height / 2));
+			Assert.Same(ok, pressed);
+			((Button)pressed).PerformClick();
 			userAccount_Form.Dispose();
 			Closed(mainForm);
 
@@ -161,6 +200,52 @@ namespace ChromManager.Tests
 				log.DeSerialize(stream, new BinaryFormatter());
 			Assert.Equal(UserAccount.enum_ModiLog_Type.UserAccount_LogIn.ToString(), log[0].type);
 			Assert.Equal(UserAccount.enum_ModiLog_Type.UserAccount_LogOut.ToString(), log[log.Count - 1].type);
+		}
+
+		[Fact]
+		public void Closing_SavesEachModifiedSequenceOnce_AndItsRenamedSampleIsFoundAgain()
+		{
+			MainForm mainForm = Started(NewSystemDirectory());
+			string[] folders = new string[2];
+			Sequence[] sequences = new Sequence[2];
+			for (int k = 0; k < 2; k++)
+			{
+				sequences[k] = OpenedSequence(mainForm, out folders[k]);
+				sequences[k].stepList[1].Exist = true;
+				sequences[k].stepList[1].Name = "Std" + k;
+			}
+			int asked = 0;
+			Timer timer = Answer("Yes", () => asked++);
+			Closed(mainForm);
+			Assert.Equal(2, asked);
+			// Then each window's own Closing, as Mono's Application.Exit raises it after the main window's: no second question.
+			foreach (Sequence sequence in sequences)
+				sequence.sequence_Form.Close();
+			timer.Dispose();
+
+			Assert.Equal(2, asked);
+			for (int k = 0; k < 2; k++)
+			{
+				Sequence opened = new Sequence(mainForm, Standards.enum_Usage.LCGC);
+				Assert.True(opened.DeSerialize(folders[k], false));
+				Assert.Equal(12, opened.stepList.Count);
+				Assert.Equal("Std" + k, opened.stepList[1].Name);
+			}
+		}
+
+		[Fact]
+		public void CloseAll_InTheOpenedWindowsList_ClosesEverySequenceWindow()
+		{
+			MainForm mainForm = Started(NewSystemDirectory());
+			string folder;
+			Sequence first = OpenedSequence(mainForm, out folder), second = OpenedSequence(mainForm, out folder);
+			Timer timer = Answer("No", delegate { });
+			Call(mainForm.Get_OpenedFormList_UserControl(), "barButtonItem_CloseAll_ItemClick", null, null);
+			timer.Dispose();
+
+			Assert.True(first.sequence_Form.IsDisposed);
+			Assert.True(second.sequence_Form.IsDisposed);
+			Closed(mainForm);
 		}
 
 		[Fact]

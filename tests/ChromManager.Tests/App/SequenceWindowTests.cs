@@ -83,8 +83,8 @@ namespace ChromManager.Tests
 			waiter.Start();
 		}
 
-		/// <summary>From another thread: closes every message box shown during the given time.</summary>
-		static void CloseMessageBoxes(int milliseconds)
+		/// <summary>From another thread: closes every message box shown during the given time (and lists them in shown).</summary>
+		static void CloseMessageBoxes(int milliseconds, List<Form> shown = null)
 		{
 			Thread closer = new Thread(() =>
 			{
@@ -96,7 +96,10 @@ namespace ChromManager.Tests
 					{
 						foreach (Form form in Application.OpenForms)
 							if (form.GetType().Name.Contains("MessageBox") && form.Visible && form.IsHandleCreated)
+							{
+								if (shown != null && !shown.Contains(form)) shown.Add(form);
 								form.BeginInvoke(new MethodInvoker(form.Close));
+							}
 					}
 					catch (InvalidOperationException) { }
 				}
@@ -230,6 +233,26 @@ namespace ChromManager.Tests
 				Assert.Equal("S2", sequence.stepList[1].Name);
 			}
 			finally { sequence.sequence_Form.Dispose(); }
+		}
+
+		[Fact]
+		public void ClosingTheWindowFromTheEmptyNameBox_ShowsNoInvalidItemName()
+		{
+			MainForm mainForm = new MainForm();
+			Sequence sequence = OpenWindow(mainForm);
+			SamplePlate_Configures_UserControl functions = sequence.sequence_Form.sequence_UserControl.samplePlate_Settings_UserControl.samplePlate_Configures_UserControl;
+			sequence.stepList.UnselectAllSteps();
+			sequence.sequence_Form.sequence_UserControl.UpdateControls();
+			Assert.Equal("", functions.textEdit_Name.Text);
+			functions.textEdit_Name.Focus();	// the user clicks into the box, then closes the window
+			Pump(5);
+			sequence.MemberModified = sequence.MemberModified_InIndependentFiles = false;	// no "To save ?"
+			var shown = new List<Form>();
+			CloseMessageBoxes(5000, shown);
+			sequence.sequence_Form.Close();
+
+			Assert.True(sequence.sequence_Form.IsDisposed);
+			Assert.Empty(shown);
 		}
 
 		[Fact]
