@@ -80,6 +80,16 @@ namespace ChromManager
         private static void Main()
         {
             WindowsFormsSynchronizationContext.AutoInstall = false;
+            // An error in a handler shows the exception dialog, as .NET does: the user goes on (Ignore) or quits (Abort);
+            // Mono without this handler prints the error and exits.
+            Application.ThreadException += delegate(object sender, ThreadExceptionEventArgs e)
+            {
+                using (ThreadExceptionDialog dialog = new ThreadExceptionDialog(e.Exception))
+                {
+                    if (dialog.ShowDialog() == DialogResult.Abort)
+                        Application.Exit();
+                }
+            };
             Application.Run(new MainForm());
         }
 
@@ -510,7 +520,7 @@ namespace ChromManager
             int i;
             OpenedForm openedForm1;
             Sequence_Form sequence_Form1;
-            for (i = 0; i < openedFormList.Count; i++)
+            for (i = openedFormList.Count - 1; i >= 0; i--)
             {
                 openedForm1 = openedFormList[i];
                 if (openedForm1.obj.GetType().Name == "Sequence")
