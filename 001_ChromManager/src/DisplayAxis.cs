@@ -1091,12 +1091,12 @@ namespace ChromManager
         }
 
       // The visible width is kept. If it would run past the last data time, the window is moved
-      // back so its end sits on that time.
+      // back so its end sits on that time, but not before the bar's minimum.
       float value = this.hScrollBar.Value + interval;
       if ( value > max )
         {
-        this.DisplayedEnd = max;
-        this.DisplayedBegin = this.DisplayedEnd - interval;
+        this.DisplayedBegin = Math.Max ( max - interval, this.hScrollBar.Minimum );
+        this.DisplayedEnd = this.displayedBegin + interval;
 
         this.hScrollBar.Value = (int)(this.DisplayedBegin);
         }

@@ -481,6 +481,8 @@ namespace ChromManager
 
             if (purpose == enum_Purposes.Generic && detectorData.peakList != null && detectorData == mainDetectorData)
                 DisplayPeaks(gf, detectorData, timeAxis, listRectangle.Height, primaryScreen_Bounds);
+            if (purpose == enum_Purposes.Generic && detectorData == mainDetectorData && mainDisplayedCurveList.RemarksDisplayed && detectorData.displayedObjectList != null)
+                DisplayRemarks(gf, detectorData, timeAxis, primaryScreen_Bounds);
 
             gf.Clip = originalClip;
             gf.Transform = originalTransformMatrix;
@@ -575,6 +577,24 @@ namespace ChromManager
             }
             haveToFillGraphPathOfPeaks.Reset();
         }//of void DisplayPeaks
+
+        /// <summary>
+        /// Draws the remarks and images of the detector data at their times and responses.
+        /// </summary>
+        void DisplayRemarks(Graphics gf, DetectorData detectorData, DisplayedTimeAxis timeAxis, Rectangle primaryScreen_Bounds)
+        {
+            for (int i = 0; i < detectorData.displayedObjectList.Count; i++)
+            {
+                DisplayedObject displayedObject = detectorData.displayedObjectList[i];
+                PointF leftTop = MapPoint(timeAxis, displayedObject.time_Begin, displayedObject.response_End);
+                PointF rightBottom = MapPoint(timeAxis, displayedObject.time_End, displayedObject.response_Begin);
+                RectangleF rectangle = RectangleF.FromLTRB(leftTop.X, leftTop.Y, rightBottom.X, rightBottom.Y);
+                if (displayedObject.usage == DisplayedObject.enum_Usage.Image)
+                    GraphicRelateds.DisplayImage(displayedObject, rectangle, gf, primaryScreen_Bounds, Printings.enum_DisplaySurface.Screen);
+                else if (displayedObject.usage == DisplayedObject.enum_Usage.MultiLineRemark)
+                    displayedObject.DisplayMultiLineRemark(rectangle, gf, primaryScreen_Bounds, Printings.enum_DisplaySurface.Screen);
+            }
+        }//of void DisplayRemarks
 
         /// <summary>
         /// The peak of this curve's data under the point (picture-box coordinates), or null.
@@ -832,15 +852,28 @@ namespace ChromManager
         }//of public StdComponet AddToGPCUnkownComponentList
 
         /// <summary>
-        /// Adds a remark or image object to the detector data and opens its properties dialog.
+        /// Adds a remark or image object to the detector data where it was placed (clippedRectangle,
+        /// picture-box coordinates, kept as times and responses of this curve) and opens its dialog;
+        /// an object whose dialog is closed without OK is not kept.
         /// </summary>
         public void AddDisplayedObject(Graphics gf, Rectangle clippedRectangle, DetectorData detectorData, DisplayedObject.enum_Usage usage)
         {
-            if (IndexInList != detectorData.IndexInList || detectorData.displayedObjectList == null)
+            if (purpose != enum_Purposes.Generic || IndexInList != detectorData.IndexInList || detectorData.displayedObjectList == null)
                 return;
+            DisplayedCurveList mainDisplayedCurveList = (DisplayedCurveList)parent;
+            Rectangle listRectangle = mainDisplayedCurveList.locatedRectangle;
             DisplayedObject displayedObject = new DisplayedObject(detectorData.displayedObjectList, usage);
+            displayedObject.time_Begin = mainDisplayedCurveList.displayedTimeAxis.GetPointedValue(clippedRectangle.Left - listRectangle.Left);
+            displayedObject.time_End = mainDisplayedCurveList.displayedTimeAxis.GetPointedValue(clippedRectangle.Right - listRectangle.Left);
+            displayedObject.response_Begin = GetPointedValue(clippedRectangle.Bottom - listRectangle.Top);
+            displayedObject.response_End = GetPointedValue(clippedRectangle.Top - listRectangle.Top);
             detectorData.displayedObjectList.Add(displayedObject);
-            displayedObject.ShowPropertiesDialog();
+            DisplayedObjectForm displayedObjectForm = new DisplayedObjectForm(displayedObject);
+            if (displayedObjectForm.ShowDialog(pictureBox_DetectorCurve_Tag != null ? pictureBox_DetectorCurve_Tag.pictureBox_DetectorCurve : null) == DialogResult.OK)
+                displayedObject.MemberModified = true;
+            else
+                detectorData.displayedObjectList.Remove(displayedObject);
+            displayedObjectForm.Dispose();
         }//of public void AddDisplayedObject
 
         public bool IsEqual_DisplayedRange(DisplayedCurve displayedCurve, DisplayedCurveList.enum_Purposes_CopyFrom purposes_CopyFrom)

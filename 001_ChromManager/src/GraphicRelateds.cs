@@ -502,9 +502,9 @@ namespace ChromManager
 		/// Layout of a detector curve list in a sample run's picture box, a printed page object or a
 		/// thumbnail: axis strips of the shown axes left and right, the plot area between them and
 		/// the time-axis strip below (when shown), starting topStartsFrom pixels down the
-		/// rectangle; topStartsFrom returns the bottom of the laid-out area. With a tag, each shown
-		/// axis gets its scroll bar, position tip and zoom buttons on the tag's picture box. Returns
-		/// false when the rectangle or the time range leaves nothing to lay out.
+		/// rectangle. With a tag, each shown axis gets its scroll bar, position tip and zoom buttons
+		/// on the tag's picture box (their fonts are kept when gf is null, as after a copy to the
+		/// clipboard). Returns false when the rectangle or the time range leaves nothing to lay out.
 		/// </summary>
 		public static bool ReArrangeLayOut_DisplayedCurveList(ref int topStartsFrom, DisplayedCurveList displayedCurveList,
 			PictureBox_DetectorCurve_Tag pictureBox_DetectorCurve_Tag, PictureBox pictureBox_ToDisplay, Graphics gf,
@@ -578,7 +578,8 @@ namespace ChromManager
 					displayedCurve.pictureBox_Slider.BackColor = Color.LightYellow;
 					displayedCurve.pictureBox_Slider.Visible = false;
 				}
-				displayedCurve.pictureBox_Slider_Font = GetFont(gf, new Rectangle(0, 0, 1000, locatedRectangle.Width / 2 - 1), "TestStr", 2, null);
+				if(gf != null)
+					displayedCurve.pictureBox_Slider_Font = GetFont(gf, new Rectangle(0, 0, 1000, locatedRectangle.Width / 2 - 1), "TestStr", 2, null);
 				if(displayedCurve.simpleButton_ZoomIn == null)
 				{
 					displayedCurve.simpleButton_ZoomIn = new DevExpress.XtraEditors.SimpleButton();
@@ -612,7 +613,6 @@ namespace ChromManager
 			displayedTimeAxis.translateMatrix.Translate(locatedRectangle.Left, locatedRectangle.Top);
 			displayedTimeAxis.pictureBox_DetectorCurve_Tag = pictureBox_DetectorCurve_Tag;
 			displayedTimeAxis.UpdateMappingData();
-			topStartsFrom = providedRectangle.Bottom;
 
 			if(host == null || ! usedDisplayedCurveList.TimeAxisDisplayed)
 			{
@@ -641,7 +641,8 @@ namespace ChromManager
 				displayedTimeAxis.pictureBox_Slider.BackColor = Color.LightYellow;
 				displayedTimeAxis.pictureBox_Slider.Visible = false;
 			}
-			displayedTimeAxis.pictureBox_Slider_Font = GetFont(gf, new Rectangle(0, 0, 1000, locatedRectangle.Height / 2 - 1), "TestStr", 2, null);
+			if(gf != null)
+				displayedTimeAxis.pictureBox_Slider_Font = GetFont(gf, new Rectangle(0, 0, 1000, locatedRectangle.Height / 2 - 1), "TestStr", 2, null);
 			int side = locatedRectangle.Height / 2 - 2;
 			if(displayedTimeAxis.simpleButton_ZoomIn == null)
 			{

@@ -222,6 +222,8 @@ namespace ChromManager
 				gf.Dispose();
 				return;
 			}
+			if (mouseStatus == enum_MouseStatus.AddRemark || mouseStatus == enum_MouseStatus.AddImage)
+				return;
 			mouseStatus = enum_MouseStatus.AfterLButtomDown;
 		}
 
@@ -237,7 +239,7 @@ namespace ChromManager
 				{
 					if (mouseStatus == enum_MouseStatus.AfterLButtomDown)
 						mouseStatus = enum_MouseStatus.SelectRect;
-					if (mouseStatus == enum_MouseStatus.SelectRect)
+					if (mouseStatus == enum_MouseStatus.SelectRect || mouseStatus == enum_MouseStatus.AddRemark || mouseStatus == enum_MouseStatus.AddImage)
 					{
 						Graphics gf = pictureBox_DetectorCurve.CreateGraphics();
 						// The old rubber band is drawn again to erase it, then the new one.
@@ -280,6 +282,20 @@ namespace ChromManager
 					pictureBox_DetectorCurve.Cursor = cursor_Default;
 					AfterPeakEdit();
 				}
+			}
+			else if ((mouseStatus == enum_MouseStatus.AddRemark || mouseStatus == enum_MouseStatus.AddImage) && e.Button == MouseButtons.Left)
+			{
+				MainForm.Win32_DrawGraphicsPath(gf, selectRectGraphicsPath, true, "", "PS_SOLID", 1);
+				selectRectGraphicsPath.Reset();
+				// A click instead of a drag places an object of a fifth of the plot's width and height.
+				Rectangle rect = MainForm.GetNormalizedRectangle(mouseDownPoint.X, mouseDownPoint.Y, e.X, e.Y);
+				if (rect.Width <= 10 || rect.Height <= 10)
+					rect.Size = new Size(detectorData.displayedCurveList.locatedRectangle.Width / 5, detectorData.displayedCurveList.locatedRectangle.Height / 5);
+				DisplayedObject.enum_Usage usage = mouseStatus == enum_MouseStatus.AddRemark ? DisplayedObject.enum_Usage.MultiLineRemark : DisplayedObject.enum_Usage.Image;
+				mouseStatus = enum_MouseStatus.Pointer;
+				pictureBox_DetectorCurve.Cursor = cursor_Default;
+				GraphicRelateds.AddDisplayedObject(gf, rect, detectorData, usage);
+				pictureBox_DetectorCurve.Invalidate();
 			}
 			else if (mouseStatus == enum_MouseStatus.SelectRect)
 			{
@@ -390,20 +406,19 @@ namespace ChromManager
 			pictureBox_DetectorCurve.Cursor = Cursor_NewPeak;
 		}
 
+		/// <summary>
+		/// The next drag (or click) on the curve places the remark, then its dialog opens.
+		/// </summary>
 		public void barButtonItem_AddRemark_ItemClick(object sender, ItemClickEventArgs e)
 		{
-			Graphics gf = pictureBox_DetectorCurve.CreateGraphics();
-			GraphicRelateds.AddDisplayedObject(gf, pictureBox_DetectorCurve.ClientRectangle, detectorData, DisplayedObject.enum_Usage.MultiLineRemark);
-			gf.Dispose();
-			pictureBox_DetectorCurve.Invalidate();
+			mouseStatus = enum_MouseStatus.AddRemark;
+			pictureBox_DetectorCurve.Cursor = Cursors.Cross;
 		}
 
 		public void barButtonItem_AddImage_ItemClick(object sender, ItemClickEventArgs e)
 		{
-			Graphics gf = pictureBox_DetectorCurve.CreateGraphics();
-			GraphicRelateds.AddDisplayedObject(gf, pictureBox_DetectorCurve.ClientRectangle, detectorData, DisplayedObject.enum_Usage.Image);
-			gf.Dispose();
-			pictureBox_DetectorCurve.Invalidate();
+			mouseStatus = enum_MouseStatus.AddImage;
+			pictureBox_DetectorCurve.Cursor = Cursors.Cross;
 		}
 
 		public void barButtonItem_AddToStandardComponentList_ItemClick(object sender, ItemClickEventArgs e)

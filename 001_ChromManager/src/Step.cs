@@ -1363,8 +1363,6 @@ namespace ChromManager
 						{
 							this . tryToCreating_bitmap_Contained = null;
 
-							sampleRun . CheckToReleaseLargeArrayForIdle ();
-							
 							gui_TimeProgram . detectorDataList . tobeExclusivelyUsed . ReleaseMutex ();
 							
 							sequence . usingUserSerialization . ReleaseMutex ();
@@ -1418,8 +1416,6 @@ namespace ChromManager
 						{
 							this . tryToCreating_bitmap_Contained = null;
 
-							sampleRun . CheckToReleaseLargeArrayForIdle ();
-							
 							gui_TimeProgram . detectorDataList . tobeExclusivelyUsed . ReleaseMutex ();
 							
 							sequence . usingUserSerialization . ReleaseMutex ();
@@ -1473,8 +1469,6 @@ namespace ChromManager
 							{
 								this . tryToCreating_bitmap_Contained = null;
 
-								sampleRun . CheckToReleaseLargeArrayForIdle ();
-								
 								gui_TimeProgram . detectorDataList . tobeExclusivelyUsed . ReleaseMutex ();
 								
 								sequence . usingUserSerialization . ReleaseMutex ();
@@ -1493,8 +1487,6 @@ namespace ChromManager
 							Threadings . BeginInvoke (samplePlate_UserControl, samplePlate_UserControl.fill_samplePlate_Delegate, new object[] {this});
 						}
 					}
-					
-					sampleRun . CheckToReleaseLargeArrayForIdle ();
 					
 					gui_TimeProgram . detectorDataList . tobeExclusivelyUsed . ReleaseMutex ();
 					

@@ -418,14 +418,16 @@ namespace ChromManager.Tests
         }
 
         [Fact]
-        public void PasteComparedGraphs_OverlaysTheCopiedRun()
+        public void Copy_LeavesTheChartAsItWas_AndPasteComparedGraphsOverlaysTheCopiedRun()
         {
             Sequence sequence;
             System.Windows.Forms.Timer closer;
             MainForm mainForm = StartedWithSequence(out sequence, out closer);
             DetectorData copied = ShownRunOfImportedData(sequence, 1, new[] { 2.0 }, new[] { 60.0 });
+            Rectangle shown = copied.displayedCurveList.locatedRectangle;
             typeof(DetectorCurve_UserControl).GetMethod("barButtonItem_Copy_ItemClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
                 .Invoke(copied.detectorCurve_UserControl, new object[] { null, null });
+            Assert.Equal(shown, copied.displayedCurveList.locatedRectangle);
             DetectorData detectorData = ShownRunOfImportedData(sequence, 0, new[] { 3.0 }, new[] { 80.0 });
 
             typeof(DetectorCurve_UserControl).GetMethod("barButtonItem_PasteComparedGraphs_ItemClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
@@ -443,6 +445,104 @@ namespace ChromManager.Tests
                 if (bitmap.GetPixel(x, y + dy).ToArgb() != Color.White.ToArgb())
                     drawn = true;
             Assert.True(drawn);
+            closer.Stop();
+        }
+
+        [Fact]
+        public void AddRemark_DraggedOnTheCurve_ShowsItsTwoLinesThere_AndStaysAfterSaveAndOpen()
+        {
+            Sequence sequence;
+            System.Windows.Forms.Timer closer;
+            MainForm mainForm = StartedWithSequence(out sequence, out closer);
+            DetectorData detectorData = ShownRunOfImportedData(sequence, 0, new[] { 3.0 }, new[] { 80.0 });
+            closer.Stop();
+            // The remark dialog is filled with two lines and confirmed, as a user does.
+            System.Windows.Forms.Timer typist = new System.Windows.Forms.Timer();
+            typist.Interval = 200;
+            typist.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms)
+                    if (form is DisplayedObjectForm && form.Visible)
+                    {
+                        typist.Stop();
+                        System.Reflection.BindingFlags any = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+                        ((RichTextBox)typeof(DisplayedObjectForm).GetField("richTextBox_Remarks", any).GetValue(form)).Lines = new[] { "Injected twice", "see log" };
+                        typeof(DisplayedObjectForm).GetMethod("simpleButton_OK_Click", any).Invoke(form, new object[] { null, EventArgs.Empty });
+                        return;
+                    }
+            };
+            typist.Start();
+
+            PictureBox_DetectorCurve_Tag tag = detectorData.detectorCurve_UserControl.pictureBox_DetectorCurve_Tag;
+            tag.barButtonItem_AddRemark_ItemClick(null, null);
+            Point from = ToScreen(detectorData, 4.5f, 70), to = ToScreen(detectorData, 7.5f, 40);
+            tag.On_MouseDown(tag.pictureBox_DetectorCurve, new MouseEventArgs(MouseButtons.Left, 1, from.X, from.Y, 0));
+            tag.On_MouseUp(tag.pictureBox_DetectorCurve, new MouseEventArgs(MouseButtons.Left, 1, to.X, to.Y, 0));
+            Bitmap bitmap = PaintedWindow(detectorData);
+
+            Assert.Equal(1, detectorData.displayedObjectList.Count);
+            Assert.Equal(new object[] { "Injected twice", "see log" }, detectorData.displayedObjectList[0].remarks.ToArray());
+            bool textDrawn = false;
+            for (int x = from.X + 1; x < to.X; x++)
+                for (int y = from.Y + 1; y < to.Y; y++)
+                    if (bitmap.GetPixel(x, y).R < 100 && bitmap.GetPixel(x, y).B < 100)
+                        textDrawn = true;
+            Assert.True(textDrawn);
+
+            sequence.CheckToUpdate_Serialize_MemberModified();
+            Sequence opened = new Sequence(mainForm, Standards.enum_Usage.LCGC);
+            opened.DeSerialize(sequence.Name, false);
+            DisplayedObject remark = ((Sample)opened.stepList[0]).sampleRunList[0].runnableSectionList.Get_GUI_TimeProgram(0).detectorDataList[0].displayedObjectList[0];
+            Assert.Equal(new object[] { "Injected twice", "see log" }, remark.remarks.ToArray());
+            Assert.InRange(remark.time_Begin, 4.4f, 4.6f);
+            Assert.InRange(remark.response_End, 68f, 72f);
+        }
+
+        [Fact]
+        public void TimeScrollBarArrow_KeepsTheWindow_WhenTheDataIsShorterThanIt()
+        {
+            Sequence sequence;
+            System.Windows.Forms.Timer closer;
+            MainForm mainForm = StartedWithSequence(out sequence, out closer);
+            DetectorData detectorData = ShownRunOfImportedData(sequence, 0, new[] { 3.0 }, new[] { 80.0 });
+            DisplayedTimeAxis timeAxis = detectorData.displayedCurveList.displayedTimeAxis;
+            // 0 to 24 min shown over 8 min of data, as while a run acquires; then the right arrow.
+            timeAxis.displayedEnd = 24;
+            timeAxis.hScrollBar_Scroll(timeAxis.hScrollBar, new ScrollEventArgs(ScrollEventType.SmallIncrement, 1));
+
+            Assert.Equal(0f, timeAxis.displayedBegin);
+            Assert.Equal(8f, timeAxis.displayedEnd, 2);
+            closer.Stop();
+        }
+
+        [Fact]
+        public void ApplyToAllSamples_SearchesBothRunsAgain_AndTheOtherOpenRunKeepsItsCurveAndData()
+        {
+            Sequence sequence;
+            System.Windows.Forms.Timer closer;
+            MainForm mainForm = StartedWithSequence(out sequence, out closer);
+            DetectorData s1 = ShownRunOfImportedData(sequence, 0, new[] { 2.0, 5.0 }, new[] { 80.0, 10.0 });
+            DetectorData s2 = ShownRunOfImportedData(sequence, 1, new[] { 2.0, 5.0 }, new[] { 80.0, 10.0 });
+            // The plate draws S1's thumbnail and the sequence is saved; then, in S2, the minimum
+            // peak area is raised above the small peak's and applied to all samples.
+            ((Sample)sequence.stepList[0]).TryToCreating_bitmap_Contained();
+            sequence.CheckToUpdate_Serialize_MemberModified();
+            s2.pRCS.MinPeakArea = 150;
+            sequence.Update_PeakFilters(s2);
+            sequence.UpdatePeakIdentification_AllPeaks(s2, Calculations.enum_Usage.Both_Standard_Unknown, true);
+            Assert.Equal(2401, s1.detectorPointList_Conditioned.Count);
+
+            sequence.CheckToUpdate_Serialize_MemberModified();
+            Sequence opened = new Sequence(mainForm, Standards.enum_Usage.LCGC);
+            opened.DeSerialize(sequence.Name, false);
+            for (int i = 0; i < 2; i++)
+            {
+                SampleRun sampleRun = ((Sample)opened.stepList[i]).sampleRunList[0];
+                sampleRun.CheckToDeSerializeFromIdle(sequence.Name);
+                DetectorData detectorData = sampleRun.runnableSectionList.Get_GUI_TimeProgram(0).detectorDataList[0];
+                Assert.Equal(2401, detectorData.detectorPointList_Conditioned.Count);
+                Assert.Equal(1, detectorData.peakList.GetPeakCount_Filtered());
+            }
             closer.Stop();
         }
     }
