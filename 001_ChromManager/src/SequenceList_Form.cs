@@ -80,7 +80,7 @@ namespace ChromManager
 			// 
 			this.simpleButton_OK.Location = new System.Drawing.Point(112, 324);
 			this.simpleButton_OK.Name = "simpleButton_OK";
-			this.simpleButton_OK.Size = new System.Drawing.Size(144, 23);
+			this.simpleButton_OK.Size = new System.Drawing.Size(144, 32);
 			this.simpleButton_OK.TabIndex = 1;
 			this.simpleButton_OK.Text = "OK";
 			this.simpleButton_OK.Click += new System.EventHandler(this.simpleButton_OK_Click);
@@ -89,7 +89,7 @@ namespace ChromManager
 			// 
 			this.simpleButton_Cancel.Location = new System.Drawing.Point(288, 324);
 			this.simpleButton_Cancel.Name = "simpleButton_Cancel";
-			this.simpleButton_Cancel.Size = new System.Drawing.Size(144, 23);
+			this.simpleButton_Cancel.Size = new System.Drawing.Size(144, 32);
 			this.simpleButton_Cancel.TabIndex = 2;
 			this.simpleButton_Cancel.Text = "Cancel";
 			this.simpleButton_Cancel.Click += new System.EventHandler(this.simpleButton_Cancel_Click);

@@ -299,11 +299,25 @@ namespace DevExpress.XtraEditors
 		}
 	}
 
-	/// <summary>A button painted with a ViewStyle.</summary>
+	/// <summary>A button painted with a ViewStyle. Its caption is drawn here, on one line clipped to the button, as the real
+	/// control draws it: Mono's button lays a caption out in whole lines only and draws none when the font is about as tall as the button.</summary>
 	public class SimpleButton : Button
 	{
 		ViewStyle style;
+		bool painting;
 		public ViewStyle Style { get { return style; } set { style = value; if (value != null) value.ApplyTo(this); } }
+
+		// The base paints face, border and focus without the caption.
+		public override string Text { get { return painting ? "" : base.Text; } set { base.Text = value; } }
+
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			painting = true;
+			try { base.OnPaint(e); }
+			finally { painting = false; }
+			TextRenderer.DrawText(e.Graphics, Text, Font, ClientRectangle, Enabled ? ForeColor : SystemColors.GrayText,
+				TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine);
+		}
 	}
 
 	/// <summary>Editor of RepositoryItemCheckEdit: EditValue is a bool.</summary>

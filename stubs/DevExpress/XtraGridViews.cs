@@ -155,6 +155,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 		int editingRow = -1;
 		GridColumn editingColumn;
 		GridColumn dragColumn;
+		GridColumn sizeColumn;
+		int sizeStartX, sizeStartWidth;
 		System.Windows.Forms.ToolTip errorTip;
 		readonly Dictionary<Type, RepositoryItem> defaultEdits = new Dictionary<Type, RepositoryItem>();
 
@@ -499,11 +501,10 @@ namespace DevExpress.XtraGrid.Views.Grid
 			set { if (activeEditor != null) activeEditor.EditValue = value; }
 		}
 
+		/// <summary>The column's options decide; a read-only property still gets its editor, which writes nothing back.</summary>
 		bool CanEdit(GridColumn column)
 		{
-			if (column == null || !column.Editable) return false;
-			PropertyDescriptor pd = Property(GetRow(focusedRow), column);
-			return pd != null && !pd.IsReadOnly;
+			return column != null && column.Editable && Property(GetRow(focusedRow), column) != null;
 		}
 
 		/// <summary>The repository item that edits and shows a cell: CustomRowCellEdit's choice, else one by the value's type.</summary>
@@ -570,10 +571,17 @@ namespace DevExpress.XtraGrid.Views.Grid
 		}
 
 		/// <summary>Raises ValidatingEditor for the open editor's value; a valid value is written to the row's property
-		/// (CellValueChanged follows), an invalid one is not written and its ErrorText is shown. The editor stays open.</summary>
+		/// (CellValueChanged follows), an invalid one is not written and its ErrorText is shown. A value that the property's
+		/// type cannot take is refused before ValidatingEditor. The editor stays open.</summary>
 		public bool ValidateEditor()
 		{
 			if (activeEditor == null) return true;
+			PropertyDescriptor pd = Property(GetRow(editingRow), editingColumn);
+			if (pd != null && !pd.IsReadOnly)
+			{
+				try { ConvertTo(activeEditor.EditValue, pd.PropertyType); }
+				catch (Exception) { ShowError("Invalid value"); return false; }
+			}
 			BaseContainerValidateEditorEventArgs e = new BaseContainerValidateEditorEventArgs(activeEditor.EditValue);
 			if (ValidatingEditor != null) ValidatingEditor(this, e);
 			if (!e.Valid) { ShowError(e.ErrorText); return false; }
@@ -717,10 +725,22 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		// ---- mouse and keys ----
 
+		/// <summary>The column whose right edge in the header lies under a point, null if none.</summary>
+		GridColumn ColumnEdgeAt(Point p)
+		{
+			int headerTop = GroupPanelHeight + BandPanelHeight, fixedWidth;
+			if (GridControl == null || p.Y < headerTop || p.Y >= RowsTop) return null;
+			foreach (KeyValuePair<GridColumn, Rectangle> kv in ColumnBounds(out fixedWidth))
+				if (Math.Abs(p.X - kv.Value.Right) <= 3 && (IsFixed(kv.Key) || kv.Value.Right > fixedWidth)) return kv.Key;
+			return null;
+		}
+
 		internal override void OnMouseDown(MouseEventArgs e)
 		{
 			CloseEditor();
 			if (MouseDown != null) MouseDown(this, e);
+			sizeColumn = e.Button == MouseButtons.Left ? ColumnEdgeAt(e.Location) : null;
+			if (sizeColumn != null) { sizeStartX = e.X; sizeStartWidth = sizeColumn.Width; return; }
 			GridHitInfo hi = CalcHitInfo(e.Location);
 			if (hi.InColumn && (hi.Column.Options & ColumnOptions.CanMoving) != 0) dragColumn = hi.Column;
 			if (!hi.InRowCell || e.Button != MouseButtons.Left && e.Button != MouseButtons.Right) return;
@@ -747,6 +767,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		internal override void OnMouseUp(MouseEventArgs e)
 		{
 			if (MouseUp != null) MouseUp(this, e);
+			sizeColumn = null;
 			GridColumn drag = dragColumn;
 			dragColumn = null;
 			if (drag == null) return;
@@ -756,7 +777,12 @@ namespace DevExpress.XtraGrid.Views.Grid
 			if (DragObjectDrop != null) DragObjectDrop(this, new DragObjectDropEventArgs(drag));
 		}
 
-		internal override void OnMouseMove(MouseEventArgs e) { if (MouseMove != null) MouseMove(this, e); }
+		internal override void OnMouseMove(MouseEventArgs e)
+		{
+			if (MouseMove != null) MouseMove(this, e);
+			if (sizeColumn != null) sizeColumn.Width = Math.Max(sizeColumn.MinWidth, sizeStartWidth + e.X - sizeStartX);
+			GridControl.Cursor = sizeColumn != null || ColumnEdgeAt(e.Location) != null ? Cursors.VSplit : null;
+		}
 
 		internal override void OnDoubleClick(EventArgs e)
 		{

@@ -331,6 +331,34 @@ namespace ChromManager.Tests
 		}
 
 		[Fact]
+		public void AddToStandardComponentList_TheGridRefusesAConcentrationThatIsNoNumber()
+		{
+			string folder;
+			MainForm mainForm = new MainForm();
+			Sequence sequence = NewSavedSequence(mainForm, Standards.enum_Usage.LCGC, out folder);
+			Sample standard = UsedSample(mainForm, sequence, 0, Calculations.enum_Usage.Standard, folder);
+			Import(standard, Chromatogram(new[] { 2.0 }, new[] { 40.0 }));
+			DetectorData detectorData = DetectorDataOf(standard);
+			for (int i = 0; i < detectorData.peakList.Count; i++) detectorData.peakList[i].Selected = true;
+			var tag = new PictureBox_DetectorCurve_Tag(new PictureBox());
+			tag.sequence = sequence;
+			tag.detectorData = detectorData;
+			tag.detectorDataList = standard.sampleRunList[0].runnableSectionList.Get_GUI_TimeProgram(0).detectorDataList;
+			using (var form = new AddToStandardComponentList_Form(tag))
+			{
+				form.Show();
+				float conc = form.stdLevel_AddToStandardList[0].Conc;
+				var view = form.gridView_StdLevel_AddToStandardList;
+				view.FocusedRowHandle = 0;
+				view.FocusedColumn = view.Columns["Conc"];
+				view.ShowEditor();
+				view.ActiveEditor.Text = "x1";	// typed, then Enter
+				view.CloseEditor();
+				Assert.Equal(conc, form.stdLevel_AddToStandardList[0].Conc);
+			}
+		}
+
+		[Fact]
 		public void LevelsForm_ApplyToAllComponents_CopiesTheLevels()
 		{
 			Sequence sequence;

@@ -130,6 +130,39 @@ namespace ChromManager.Tests
 		}
 
 		[Fact]
+		public void SampleListGrid_DescriptionsCellOpensTheNotesDialogAndTheStepKeepsTheNote()
+		{
+			using (var host = new Form())
+			{
+				Sequence sequence;
+				var view = ShowSampleList(host, out sequence).gridView_StepList;
+				view.FocusedRowHandle = 1;
+				view.FocusedColumn = view.Columns["Descriptions"];
+				view.ShowEditor();			// a click on the "Edit" cell
+				Assert.NotNull(view.ActiveEditor);
+
+				var answer = new Timer();	// the notes dialog, once shown: a note typed, then OK
+				answer.Interval = 200;
+				answer.Tick += delegate
+				{
+					foreach (Form form in Application.OpenForms)
+						if (form is GenericRemarkBoxForm && form.Visible)
+						{
+							answer.Stop();
+							Field<RichTextBox>(form, "richTextBox_Remarks").Text = "spiked blank";
+							Field<SimpleButton>(form, "simpleButton_OK").PerformClick();
+							return;
+						}
+				};
+				answer.Start();
+				typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic)
+					.Invoke(view.ActiveEditor, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+				answer.Dispose();
+				Assert.Equal(new object[] { "spiked blank" }, sequence.stepList[1].descriptions.ToArray());
+			}
+		}
+
+		[Fact]
 		public void SampleListGrid_DoesNotWriteANameThatItsValidatingHandlerRefuses()
 		{
 			using (var host = new Form())

@@ -112,6 +112,26 @@ namespace ChromManager.Tests
 		}
 
 		[Fact]
+		public void SystemEventsRecords_DraggingTheEdgeOfTheDateTimeHeaderWidensTheColumn()
+		{
+			MainForm mainForm = Started(NewSystemDirectory());
+			ModiLogList_Form modiLogList_Form = new ModiLogList_Form(mainForm);
+			modiLogList_Form.Show();
+			DevExpress.XtraGrid.GridControl grid = modiLogList_Form.modiLogList_UserControl.gridControl_ModiLogList;
+			DevExpress.XtraGrid.Views.Grid.GridView gridView = (DevExpress.XtraGrid.Views.Grid.GridView)grid.MainView;
+			DevExpress.XtraGrid.Columns.GridColumn dateTime = gridView.Columns["ModifiedTime"];
+			int x = 0;	// along the headers to the edge between DateTime and Type
+			while (gridView.CalcHitInfo(new Point(x, 5)).Column != gridView.Columns["Type"]) x++;
+
+			Call(grid, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, x, 5, 0));
+			Call(grid, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, x + 60, 5, 0));
+			Call(grid, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, x + 60, 5, 0));
+			Assert.Equal(160, dateTime.Width);
+			modiLogList_Form.Dispose();
+			Closed(mainForm);
+		}
+
+		[Fact]
 		public void Language_PhraseSavedInTheEditorIsTheCaptionAfterRestart()
 		{
 			string folder = NewSystemDirectory();

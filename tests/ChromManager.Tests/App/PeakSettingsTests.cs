@@ -5,6 +5,7 @@ using System.IO;
 using System.Reflection;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
+using System.Windows.Forms;
 using ChromManager;
 using Xunit;
 
@@ -147,6 +148,26 @@ namespace ChromManager.Tests
 			List<Peak> peaks = Filtered(detectorData);
 			Assert.Equal(2, peaks.Count);
 			Assert.True(peaks.TrueForAll(p => p.Time < 3.5 || p.Time > 4.5));
+		}
+
+		[Fact]
+		public void TimeFiltersAdd_TheGridTakesInTheNewRangeAtOnce()
+		{
+			Sequence sequence = NewSequence();
+			var timeFilters = new PeakTimeFilters_PRCS_UserControl();
+			timeFilters.detectorData = DetectorDataOfSamples(sequence)[0];
+			timeFilters.mainForm = (MainForm)sequence.Get_ParentObject("MainForm");
+			using (var host = new Form())
+			{
+				host.Controls.Add(timeFilters);
+				host.Show();
+				var add = (Button)typeof(PeakTimeFilters_PRCS_UserControl).GetField("simpleButton_Add", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(timeFilters);
+				add.PerformClick();
+				for (int i = 0; i < 5; i++) Application.DoEvents();
+
+				Assert.Single(timeFilters.detectorData.pRCS.excludedRange_PRCSList);
+				Assert.Equal(0, timeFilters.gridView_ExcludedRange_PRCSList.FocusedRowHandle);	// the row that Remove acts on
+			}
 		}
 
 		[Fact]

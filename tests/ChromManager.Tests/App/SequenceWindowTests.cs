@@ -253,6 +253,30 @@ namespace ChromManager.Tests
 		}
 
 		[Fact]
+		public void FillDialog_CancelShowsItsCaptionInTheProgramsFont()
+		{
+			MainForm mainForm = new MainForm();
+			Sequence sequence = OpenWindow(mainForm);
+			try
+			{
+				using (var fill = new SamplePlateFillingSettings(sequence.sequence_Form.sequence_UserControl))
+				{
+					fill.Show();
+					Button cancel = (Button)typeof(SamplePlateFillingSettings).GetField("simpleButton_Cancel", Any).GetValue(fill);
+					Assert.True(cancel.Font.Height > cancel.Height - 6);	// 114 x 20, the font nearly as tall
+					var bitmap = new Bitmap(cancel.Width, cancel.Height);
+					cancel.DrawToBitmap(bitmap, cancel.ClientRectangle);
+					int dark = 0;	// caption pixels, the border left out
+					for (int x = 4; x < bitmap.Width - 4; x++)
+						for (int y = 4; y < bitmap.Height - 4; y++)
+							if (bitmap.GetPixel(x, y).GetBrightness() < 0.3f) dark++;
+					Assert.True(dark > 20);
+				}
+			}
+			finally { sequence.sequence_Form.Dispose(); }
+		}
+
+		[Fact]
 		public void PlateConfigureOk_ChangesTheWellsTheWindowShows()
 		{
 			MainForm mainForm = new MainForm();
