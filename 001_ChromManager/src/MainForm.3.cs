@@ -79,10 +79,27 @@ namespace ChromManager
         [STAThread]
         private static void Main()
         {
+            // Mono lays a button's caption out in whole lines only, so a button whose font is about as tall as the button
+            // shows no caption; .NET draws it clipped. Before each button paints, that layout flag is dropped.
+            Application.AddMessageFilter(new ButtonCaptions());
             // The UI thread calls the local instrument server over .NET Remoting (HTTP); under Mono the request waits on a
             // continuation that a WinForms synchronization context would queue to this blocked thread, so none is installed.
             WindowsFormsSynchronizationContext.AutoInstall = false;
             Application.Run(new MainForm());
+        }
+
+        class ButtonCaptions : IMessageFilter
+        {
+            static readonly System.Reflection.FieldInfo flags = typeof(ButtonBase).GetField("text_format_flags",
+                System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);   // Mono's, absent on .NET
+
+            public bool PreFilterMessage(ref Message m)
+            {
+                ButtonBase button = m.Msg == 0x000F && flags != null ? Control.FromHandle(m.HWnd) as ButtonBase : null;   // WM_PAINT
+                if (button != null)
+                    flags.SetValue(button, (TextFormatFlags)flags.GetValue(button) & ~TextFormatFlags.TextBoxControl);
+                return false;
+            }
         }
 
         #region NewOlds
