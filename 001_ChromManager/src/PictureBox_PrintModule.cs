@@ -1117,6 +1117,8 @@ namespace ChromManager
                         if (genericListBoxForm_sampleLocation.ShowDialog(this) == DialogResult.OK && genericListBoxForm_sampleLocation.listBox_Items.SelectedIndex != -1)
                         {
                             String text = (String)genericListBoxForm_sampleLocation.listBox_Items.Items[genericListBoxForm_sampleLocation.listBox_Items.SelectedIndex];
+                            // In a sample's print module "Current object" heads the list, so the samples start at the second item.
+                            int indexOfSample = genericListBoxForm_sampleLocation.listBox_Items.SelectedIndex - (printModuleList.usage == PrintModuleList.enum_Usage.DetectorData ? 1 : 0);
 
                             if (displayedObject.usage == DisplayedObject.enum_Usage.DisplayedCurveList_CaliCurve_PrintedPage || displayedObject.usage == DisplayedObject.enum_Usage.DisplayedCurveList_CaliData_PrintedPage)
                             {
@@ -1126,7 +1128,7 @@ namespace ChromManager
                                 }
                                 else
                                 {
-                                    Sample sample = (Sample)sequence.stepList.GetStep(Step.enum_SupportedFunctions.Sample, Calculations.enum_Usage.Both_Standard_Unknown, genericListBoxForm_sampleLocation.listBox_Items.SelectedIndex);
+                                    Sample sample = (Sample)sequence.stepList.GetStep(Step.enum_SupportedFunctions.Sample, Calculations.enum_Usage.Both_Standard_Unknown, indexOfSample);
                                     sample.CheckToCreateDefaultMembers();
                                     displayedObject.randomID_DisplayedObject_Sample_CaliCurve = sample.randomID;
                                 }
@@ -1139,7 +1141,7 @@ namespace ChromManager
                                 }
                                 else
                                 {
-                                    Sample sample = (Sample)sequence.stepList.GetStep(Step.enum_SupportedFunctions.Sample, Calculations.enum_Usage.Both_Standard_Unknown, genericListBoxForm_sampleLocation.listBox_Items.SelectedIndex);
+                                    Sample sample = (Sample)sequence.stepList.GetStep(Step.enum_SupportedFunctions.Sample, Calculations.enum_Usage.Both_Standard_Unknown, indexOfSample);
                                     sample.CheckToCreateDefaultMembers();
 
                                     if (displayedObject.usage == DisplayedObject.enum_Usage.DetectorPeak_PrintedPage || displayedObject.usage == DisplayedObject.enum_Usage.DisplayedCurveList_PrintedPage || displayedObject.usage == DisplayedObject.enum_Usage.SampleRun_runDateTime || displayedObject.usage == DisplayedObject.enum_Usage.SampleRunIndex || displayedObject.usage == DisplayedObject.enum_Usage.SampleRunInformations)

@@ -235,6 +235,48 @@ namespace ChromManager.Tests
 		}
 
 		[Fact]
+		public void SamplePrintModule_NewDetectorPeakOfTheLastSample_TakesThatSample()
+		{
+			var mainForm = new MainForm();
+			Sequence sequence = NewSavedSequence(mainForm);
+			PrintModule printModule = RunWithPeaks(sequence).printModuleList[0];	// the first sample's print module
+			Sample last = (Sample)sequence.stepList[1];
+			last.Exist = true;
+			last.CheckToAddOrRemoveSampleRun(1);
+			using (var form = new PrintModule_Form(printModule))
+			{
+				form.Show();
+				// New displayed object: Detector Peak, on the page, for the last sample of the list.
+				var answer = new Timer { Interval = 200 };
+				answer.Tick += delegate
+				{
+					foreach (Form dialog in new System.Collections.ArrayList(Application.OpenForms))
+					{
+						GenericListBoxForm list = dialog as GenericListBoxForm;
+						if (list == null || !list.Visible) continue;
+						ListBox items = list.listBox_Items;
+						items.SelectedIndex = list.Text == mainForm.phraseList["Please select a Sample"] ? items.Items.Count - 1
+							: Math.Max(0, items.Items.IndexOf(mainForm.phraseList.GetDisplayedObjectUsagePhrase("DetectorPeak_PrintedPage")));
+						list.DialogResult = DialogResult.OK;
+					}
+				};
+				answer.Start();
+				try
+				{
+					printModule.pictureBox_PrintModule.DO_barButtonItem_NewDisplayedObject_ItemClick(true);
+				}
+				finally
+				{
+					answer.Dispose();
+				}
+			}
+			DisplayedObjectList objects = printModule.printedPageList[0].displayedObjectList;
+			DisplayedObject detectorPeak = objects[objects.Count - 1];
+			Assert.Equal(DisplayedObject.enum_Usage.DetectorPeak_PrintedPage, detectorPeak.usage);
+			Assert.Equal(last.randomID, detectorPeak.randomID_Sample);
+		}
+
+		[Fact]
 		public void ToPrint_PrintsEachPageInsideTheModuleListsMarginsAndOrientation()
 		{
 			var mainForm = new MainForm();
