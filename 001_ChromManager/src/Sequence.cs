@@ -963,6 +963,12 @@ namespace ChromManager
 
             if (notForSingleStep || (step == null))
             {
+                // The curve lists follow the components as the samples' lists have just done: one
+                // area and one height curve per component.
+                if (this.standards.usage == Standards.enum_Usage.LCGC)
+                {
+                    this.standards.ClearTo_Update_caliCurveList();
+                }
                 if ((stdComponetList_Calculations_UserControl != null) && (stdComponetList_Calculations_UserControl.gridControl_StdComponetList_Calculations != null))
                 {
                     stdComponetList_Calculations_UserControl.gridControl_StdComponetList_Calculations.RefreshDataSource();

@@ -417,6 +417,61 @@ namespace ChromManager.Tests
             closer.Stop();
         }
 
+        /// <summary>
+        /// Answers the dialogs of Add to standard (or unknown) component list: the rows get the given
+        /// concentrations, the component dialog applies to all selected peaks, any other dialog closes.
+        /// </summary>
+        static System.Windows.Forms.Timer AnswerAddToComponentList(params float[] concs)
+        {
+            var answer = new System.Windows.Forms.Timer { Interval = 200 };
+            answer.Tick += delegate
+            {
+                foreach (Form form in new System.Collections.ArrayList(Application.OpenForms))
+                    if (form is AddToStandardComponentList_Form && form.Visible)
+                    {
+                        AddToStandardComponentList_Form rows = (AddToStandardComponentList_Form)form;
+                        for (int i = 0; i < concs.Length; i++)
+                            rows.stdLevel_AddToStandardList[i].Conc = concs[i];
+                        rows.simpleButton_OK.PerformClick();
+                    }
+                    else if (form is Add_StdComponet_Form && form.Visible)
+                    {
+                        ((Add_StdComponet_Form)form).checkBox_ApplyToAll.Checked = true;
+                        ((Add_StdComponet_Form)form).simpleButton_OK.PerformClick();
+                    }
+                    else if (form.Modal && form.Visible) form.Close();
+            };
+            answer.Start();
+            return answer;
+        }
+
+        static void SelectPeaks(DetectorData detectorData)
+        {
+            for (int i = 0; i < detectorData.peakList.Count; i++)
+                detectorData.peakList[i].Selected = true;
+        }
+
+        [Fact]
+        public void AddToStandardComponentList_TwoPeaks_TheCalibrationCurveViewShowsACurveForEach()
+        {
+            Sequence sequence;
+            System.Windows.Forms.Timer closer;
+            StartedWithSequence(out sequence, out closer);
+            closer.Stop();
+            DetectorData detectorData = ShownRunOfImportedData(sequence, 0, new[] { 2.0, 5.0 }, new[] { 40.0, 20.0 });
+            SelectPeaks(detectorData);
+            var answer = AnswerAddToComponentList();
+            detectorData.detectorCurve_UserControl.pictureBox_DetectorCurve_Tag.barButtonItem_AddToStandardComponentList_ItemClick(null, null);
+
+            // Standards > Calibration Curve: one curve by area and one by height per component.
+            CaliCurves_UserControl view = sequence.sequence_Form.sequence_UserControl.caliCurves_UserControl;
+            view.DoLoad();
+            answer.Stop();
+            Assert.Equal(2, sequence.standards.stdComponetList.Count);
+            Assert.Equal(2, sequence.standards.caliCurveList_ByHeight.Count);
+            Assert.Same(sequence.standards.caliCurveList_ByArea[1], ((CaliCurve.DetectorCurve_UserControl)view.detectorCurve_UserControls[1]).detectorData);
+        }
+
         [Fact]
         public void PasteComparedGraphs_OverlaysTheCopiedRun()
         {
