@@ -457,6 +457,9 @@ namespace ChromManager
 			Graphics gf = pictureBox_DetectorCurve.CreateGraphics();
 			GraphicRelateds.AddToGPCUnkownComponentList(gf, pictureBox_DetectorCurve.ClientRectangle, detectorData, ref added_stdComponet_fixedTimeRange);
 			gf.Dispose();
+			// The run is searched again, now in the new component's fixed range, which gives the
+			// peak its slices and molecular weights, as Data > Update peak identification does.
+			detectorCurve_UserControl.UpdatePeakIdentification();
 			AfterPeakEdit();
 		}
 	}

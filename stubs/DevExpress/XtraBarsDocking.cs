@@ -173,6 +173,9 @@ namespace DevExpress.XtraBars.Docking
 		DockVisibility visibility;
 		TabsPosition tabsPosition;
 		readonly DockPanelOptions options = new DockPanelOptions();
+		/// <summary>The size the program gave the panel; a split container shares its room in these proportions.</summary>
+		Size givenSize;
+		bool sharing;
 
 		public event DockPanelCancelEventHandler ClosingPanel;
 
@@ -515,8 +518,28 @@ namespace DevExpress.XtraBars.Docking
 			if (ShowsCaption && options.ShowCloseButton && e.Button == MouseButtons.Left && CloseBox.Contains(e.Location)) Close();
 		}
 
+		/// <summary>
+		/// A split container shares its room among its panels in the proportions of the sizes the program gave them, so
+		/// that none outgrows it, also when its size changes or Mono applies a stale window size to a panel afterwards.
+		/// </summary>
+		protected override void OnLayout(LayoutEventArgs levent)
+		{
+			List<DockPanel> shown = children.FindAll(delegate(DockPanel ch) { return ch.Parent == this; });
+			int total = 0;
+			foreach (DockPanel ch in shown) total += dock == DockingStyle.Left ? ch.givenSize.Height : ch.givenSize.Width;
+			for (int i = 0; total > 0 && i < shown.Count - 1; i++)
+			{
+				shown[i].sharing = true;
+				if (dock == DockingStyle.Left) shown[i].Height = DisplayRectangle.Height * shown[i].givenSize.Height / total;
+				else shown[i].Width = DisplayRectangle.Width * shown[i].givenSize.Width / total;
+				shown[i].sharing = false;
+			}
+			base.OnLayout(levent);
+		}
+
 		protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
 		{
+			if (!sharing && (specified & BoundsSpecified.Size) != 0) givenSize = new Size(width, height);
 			// A panel docked at the top of the form ends above what is docked at its bottom (status bar, panels before it).
 			if (parentPanel == null && floatForm == null && Parent != null && BaseDock == DockStyle.Top)
 			{

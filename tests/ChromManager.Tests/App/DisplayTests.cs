@@ -305,7 +305,7 @@ namespace ChromManager.Tests
         /// The program started with the local instrument server and a new sequence in its window,
         /// as File > New does; the dialogs that may come up are closed.
         /// </summary>
-        static MainForm StartedWithSequence(out Sequence sequence, out System.Windows.Forms.Timer closer)
+        static MainForm StartedWithSequence(out Sequence sequence, out System.Windows.Forms.Timer closer, Standards.enum_Usage usage = Standards.enum_Usage.LCGC)
         {
             string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "disp_" + Guid.NewGuid().ToString("N"));
             System.IO.Directory.CreateDirectory(System.IO.Path.Combine(folder, "SystemSettings"));
@@ -331,7 +331,7 @@ namespace ChromManager.Tests
             MainForm mainForm = new MainForm();
             mainForm.systemDirectory = folder;
             mainForm.Show();
-            sequence = new Sequence(mainForm, Standards.enum_Usage.LCGC);
+            sequence = new Sequence(mainForm, usage);
             sequence.Serialize(folder, "", true);
             mainForm.Open_Sequence_Form(folder, sequence);
             Pump(10);
@@ -470,6 +470,63 @@ namespace ChromManager.Tests
             Assert.Equal(2, sequence.standards.stdComponetList.Count);
             Assert.Equal(2, sequence.standards.caliCurveList_ByHeight.Count);
             Assert.Same(sequence.standards.caliCurveList_ByArea[1], ((CaliCurve.DetectorCurve_UserControl)view.detectorCurve_UserControls[1]).detectorData);
+        }
+
+        [Fact]
+        public void GpcUnknown_RunWindowShowsItsPeak_AndAddToUnknownComponentList_GivesMpMnMwMz()
+        {
+            Sequence sequence;
+            System.Windows.Forms.Timer closer;
+            MainForm mainForm = StartedWithSequence(out sequence, out closer, Standards.enum_Usage.GPC);
+            closer.Stop();
+            // The unknown's run window is open, large, while the standards are calibrated: Mp 100000,
+            // 30000, 10000 and 3000 at 3, 4, 5 and 6 min, added from the standard's chromatogram.
+            DetectorData unknownRun = ShownRunOfImportedData(sequence, 1, new[] { 4.5 }, new[] { 40.0 });
+            unknownRun.detectorCurve_UserControl.FindForm().Size = new Size(1590, 990);
+            DetectorData standardRun = ShownRunOfImportedData(sequence, 0, new[] { 3.0, 4.0, 5.0, 6.0 }, new[] { 50.0, 50.0, 50.0, 50.0 });
+            Sample standard = (Sample)sequence.stepList[0];
+            standard.calculations.Usage = mainForm.phraseList.GetPhrase_enum_Usage_Calculations(Calculations.enum_Usage.Standard);
+            standardRun.UpdatePeakIdentification();
+            SelectPeaks(standardRun);
+            double[] mp = { 100000, 30000, 10000, 3000 };
+            var answer = AnswerAddToComponentList(100000, 30000, 10000, 3000);
+            standardRun.detectorCurve_UserControl.pictureBox_DetectorCurve_Tag.barButtonItem_AddToStandardComponentList_ItemClick(null, null);
+            Pump(40);
+
+            // Data > Update peak identification in the unknown's window: the chart stays above the peak grid.
+            unknownRun.detectorCurve_UserControl.UpdatePeakIdentification();
+            Pump(40);
+            PictureBox_DetectorCurve_Tag tag = unknownRun.detectorCurve_UserControl.pictureBox_DetectorCurve_Tag;
+            Rectangle timeAxis = tag.pictureBox_DetectorCurve.RectangleToScreen(unknownRun.displayedCurveList.displayedTimeAxis.locatedRectangle);
+            Rectangle grid = unknownRun.detectorPeak_UserControl.RectangleToScreen(unknownRun.detectorPeak_UserControl.ClientRectangle);
+
+            // A click on the peak, then Calculations > Add to unknown component list.
+            Point point = ToScreen(unknownRun, 4.5f, 20);
+            tag.On_MouseDown(tag.pictureBox_DetectorCurve, new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0));
+            tag.On_MouseUp(tag.pictureBox_DetectorCurve, new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0));
+            tag.barButtonItem_AddToUnkownComponentList_ItemClick(null, null);
+            answer.Stop();
+            Assert.True(timeAxis.Bottom <= grid.Top && grid.Height > 50);
+
+            // By hand: the least-squares line of log Mp on the standards' times, then each slice's M.
+            double st = 0, sy = 0, stt = 0, sty = 0;
+            for (int i = 0; i < 4; i++)
+            {
+                double t = standardRun.peakList[i].Time, y = Math.Log10(mp[i]);
+                st += t; sy += y; stt += t * t; sty += t * y;
+            }
+            double b = (4 * sty - st * sy) / (4 * stt - st * st), a = (sy - b * st) / 4;
+            Peak peak = unknownRun.peakList[0];
+            double h = 0, hm = 0, hmm = 0, hdm = 0;
+            foreach (GPCSlice slice in peak.gPC_Slices)
+            {
+                double m = Math.Pow(10, a + b * slice.rV);
+                h += slice.height; hm += slice.height * m; hmm += slice.height * m * m; hdm += slice.height / m;
+            }
+            Assert.Equal(1, Math.Pow(10, a + b * peak.Time) / peak.GPC_Mp, 3);
+            Assert.Equal(1, h / hdm / peak.GPC_Mn, 3);
+            Assert.Equal(1, hm / h / peak.GPC_Mw, 3);
+            Assert.Equal(1, hmm / hm / peak.GPC_Mz, 3);
         }
 
         [Fact]
