@@ -201,6 +201,67 @@ namespace ChromManager.Tests
 		}
 
 		[Fact]
+		public void TwoComponents_ThreeLevels_TheUnknownsTwoRunsGetAmountsFromEachCurve()
+		{
+			string folder;
+			MainForm mainForm = new MainForm();
+			Sequence sequence = NewSavedSequence(mainForm, Standards.enum_Usage.LCGC, out folder);
+			Sample unknown = UsedSample(mainForm, sequence, 3, Calculations.enum_Usage.Unknown, folder);
+			unknown.CheckToAddOrRemoveSampleRun(2);
+			StdComponet[] components = { AddComponent(sequence, 2.0f, "A"), AddComponent(sequence, 5.0f, "B") };
+			sequence.CheckToUpdate_stdComponetList_Calculations(null, true, null);
+
+			// S1 to S3: A (height 4 x level) and B (2 x level) at the levels 10, 20 and 40; the
+			// unknown's two runs. Areas [sample, component], the unknown's runs as samples 3 and 4.
+			float[] levels = { 10, 20, 40 };
+			double[,] areas = new double[5, 2];
+			for (int s = 0; s < 5; s++)
+			{
+				Sample sample = s < 3 ? UsedSample(mainForm, sequence, s, Calculations.enum_Usage.Standard, folder) : unknown;
+				DetectorData detectorData = sample.sampleRunList[s < 3 ? 0 : s - 3].runnableSectionList.Get_GUI_TimeProgram(0).detectorDataList[0];
+				detectorData.importRawData_FilaPathName = Chromatogram(new[] { 2.0, 5.0 },
+					s < 3 ? new[] { 4.0 * levels[s], 2.0 * levels[s] } : s == 3 ? new[] { 100.0, 30.0 } : new[] { 104.0, 28.0 });
+				detectorData.ImportRawData();
+				for (int c = 0; c < 2; c++)
+					areas[s, c] = detectorData.peakList.GetPeak_randomID_StdComponet(components[c].randomID).Area;
+				sample.UpdateAll_MetaData(Sample.enum_CheckToSet_AveragedReadyPurposes.Generic, false, null);
+				for (int c = 0; s < 3 && c < 2; c++)
+					sample.calculations.stdComponetList[c].Conc_StdSamples = levels[s];   // the standard sample's concentration cells
+			}
+			sequence.standards.UpdateAllStandardCurve();
+			sequence.standards.CalculateAssay_Samples(null, false, null);
+			sequence.stdComponetList_SummaryReport.UpdateAs_Standards();	// as Data > Summary Report opens
+
+			for (int c = 0; c < 2; c++)
+			{
+				// By hand: the least-squares line of level on area through the three standards.
+				double sx = 0, sy = 0, sxx = 0, sxy = 0;
+				for (int s = 0; s < 3; s++)
+				{
+					sx += areas[s, c]; sy += levels[s]; sxx += areas[s, c] * areas[s, c]; sxy += areas[s, c] * levels[s];
+				}
+				double slope = (3 * sxy - sx * sy) / (3 * sxx - sx * sx), intercept = (sy - slope * sx) / 3;
+				double run1 = intercept + slope * areas[3, c], run2 = intercept + slope * areas[4, c];
+				double mean = (run1 + run2) / 2, sd = Math.Abs(run1 - run2) / Math.Sqrt(2);
+				Peak averaged = AveragedPeak(unknown, components[c]);
+				Assert.Equal(mean, averaged.Assay_ByArea_Averaged, 2);
+				Assert.Equal(sd, averaged.Assay_ByArea_SD, 2);
+				Assert.Equal(100 * sd / mean, averaged.Assay_ByArea_RSD, 2);
+
+				// The Calibration Curve view's curve goes through the three levels; the summary
+				// report's row of the unknown holds the averaged amount.
+				CaliCurve.DetectorData curve = sequence.standards.caliCurveList_ByArea[c];
+				int points = 0;
+				for (int i = 0; i < curve.detectorPointList.Count; i++)
+					if (curve.detectorPointList[i].caliIconUsage == CaliCurve.DisplayedCurve.enum_CaliIconUsage.ForStdPoints) points++;
+				Assert.Equal(3, points);
+				for (int i = 0; i < sequence.displayedPeakPropertyList_SummaryReport.Count; i++)
+					sequence.displayedPeakPropertyList_SummaryReport[i].Selected = sequence.displayedPeakPropertyList_SummaryReport[i].propertyName == "Assay_ByArea_Averaged";
+				Assert.Equal(mean, double.Parse(unknown.GetValueString_SummaryReport(c), CultureInfo.InvariantCulture), 2);
+			}
+		}
+
+		[Fact]
 		public void UnknownFactor_MultipliesOrDividesTheResponseBeforeTheCurve()
 		{
 			Sequence sequence;
