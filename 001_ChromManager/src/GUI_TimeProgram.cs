@@ -1342,7 +1342,10 @@ namespace ChromManager
 
             formatter.Serialize(stream, sample.Name + "(" + sampleRun.IndexInList_1_Based + ")");
 
+            // The copy leaves the run's modified state as it was, so the next save still writes its changes.
+            sampleRun.memberModified_DetectionDemand = MBRObj.enum_memberModified_DetectionDemand.NotChanged;
             detectorData.Serialize(cEO_TemporaryFolder, cEO_TemporaryFolder, false, stream, formatter);
+            sampleRun.memberModified_DetectionDemand = MBRObj.enum_memberModified_DetectionDemand.Normal;
         }
         public void PasteOneDetectorData(Stream stream, BinaryFormatter formatter, string cEO_TemporaryFolder, DetectorData focusedDetectorData)
         {

@@ -584,6 +584,29 @@ namespace ChromManager.Tests
         }
 
         [Fact]
+        public void Copy_AfterAPeakFilterChange_TheNextSaveKeepsTheSearchedPeaks()
+        {
+            Sequence sequence;
+            System.Windows.Forms.Timer closer;
+            MainForm mainForm = StartedWithSequence(out sequence, out closer);
+            DetectorData detectorData = ShownRunOfImportedData(sequence, 0, new[] { 2.0, 5.0 }, new[] { 80.0, 10.0 });
+            sequence.CheckToUpdate_Serialize_MemberModified();
+            // The minimum peak area raised above the small peak's, Data > Update peak identification, Copy, Save.
+            detectorData.pRCS.MinPeakArea = 150;
+            detectorData.detectorCurve_UserControl.UpdatePeakIdentification();
+            typeof(DetectorCurve_UserControl).GetMethod("barButtonItem_Copy_ItemClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(detectorData.detectorCurve_UserControl, new object[] { null, null });
+            sequence.CheckToUpdate_Serialize_MemberModified();
+
+            Sequence opened = new Sequence(mainForm, Standards.enum_Usage.LCGC);
+            opened.DeSerialize(sequence.Name, false);
+            SampleRun sampleRun = ((Sample)opened.stepList[0]).sampleRunList[0];
+            sampleRun.CheckToDeSerializeFromIdle(sequence.Name);
+            Assert.Equal(1, sampleRun.runnableSectionList.Get_GUI_TimeProgram(0).detectorDataList[0].peakList.GetPeakCount_Filtered());
+            closer.Stop();
+        }
+
+        [Fact]
         public void AddRemark_DraggedOnTheCurve_ShowsItsTwoLinesThere_AndStaysAfterSaveAndOpen()
         {
             Sequence sequence;
