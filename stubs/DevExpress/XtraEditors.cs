@@ -95,7 +95,16 @@ namespace DevExpress.XtraEditors
 			set { if (inner == null) base.Text = value; else inner.Text = value; }
 		}
 
-		public new bool Focused { get { return base.Focused || inner.Focused || inner.ContainsFocus; } }
+		/// <summary>Whether the editor has the input focus. Mono validates a control that focus leaves before the focus moves
+		/// (.NET after), but its container no longer names it active by then: as on .NET, it is no longer focused.</summary>
+		public new bool Focused
+		{
+			get
+			{
+				IContainerControl c = GetContainerControl();
+				return (base.Focused || inner.Focused || inner.ContainsFocus) && (c == null || c.ActiveControl == this || Contains(c.ActiveControl));
+			}
+		}
 		public new bool Focus() { return inner.Focus(); }
 		protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); inner.Focus(); }
 

@@ -236,6 +236,38 @@ namespace ChromManager.Tests
 		}
 
 		[Fact]
+		public void CalculationsTab_ChoosingStandardForTheHoveredWell_SetsItsUsageAndRebuildsItsRunTabs()
+		{
+			MainForm mainForm = new MainForm();
+			Sequence sequence = OpenWindow(mainForm);
+			try
+			{
+				Sequence_UserControl window = sequence.sequence_Form.sequence_UserControl;
+				SamplePlate_Settings_UserControl settings = window.samplePlate_Settings_UserControl;
+				Sample sample = (Sample)sequence.stepList[0];
+				sequence.stepList.UnselectAllSteps();
+				sample.Selected = true;
+				settings.samplePlate_Configures_UserControl.simpleButton_Apply.PerformClick();	// the well is used
+				sample.Selected = true;
+				window.UpdateControls();
+				window.pictureBox_SamplePlate_Tag.HoveredStep = sample;
+				settings.dm.ActivePanel = settings.dockPanel_Calculations;
+				Pump(10);
+
+				DevExpress.XtraEditors.ComboBoxEdit usage = settings.calculations_UserControl.calculationsUsage_UserControl.comboBoxEdit_Usage;
+				usage.Focus();	// the user opens the list and picks "Standard"
+				Pump(5);
+				((ComboBox)usage.Controls[0]).SelectedIndex = 0;
+
+				Assert.Equal(mainForm.phraseList.GetPhrase_enum_Usage_Calculations(Calculations.enum_Usage.Standard), sample.calculations.Usage);
+				HoveredStep_Sample_UserControl hovered = window.hoveredStep_Sample_UserControl;
+				Assert.Same(hovered.dockPanel_SampleRuns[0], hovered.dm.ActivePanel);
+				Assert.True(hovered.dm.ActivePanel.Enabled);
+			}
+			finally { sequence.sequence_Form.Dispose(); }
+		}
+
+		[Fact]
 		public void ClosingTheWindowFromTheEmptyNameBox_ShowsNoInvalidItemName()
 		{
 			MainForm mainForm = new MainForm();
