@@ -2741,8 +2741,7 @@ namespace ChromManager
 					GenericIOs.enum_FileFormats.ASCII);
 
 				detectorData.notIDCPI.Set();
-				try { System.Diagnostics.Process.Start(saveFileDialog1.FileName); }
-				catch (System.ComponentModel.Win32Exception) { }   // no program opens it (Mono): the file stays as written
+				GenericIOs.OpenWithAssociatedProgram(saveFileDialog1.FileName);
 
 				saveFileDialog1.Dispose();
 			}

@@ -1079,8 +1079,7 @@ namespace ChromManager
 
                 // The exported file is opened with the program Windows associates with its
                 // extension.
-                try { System.Diagnostics.Process.Start(FD.FileName); }
-                catch (System.ComponentModel.Win32Exception) { }   // no program opens it (Mono): the file stays as written
+                GenericIOs.OpenWithAssociatedProgram(FD.FileName);
             }
         }
 

@@ -337,6 +337,16 @@ namespace ChromManager
         }
 
 
+        /// <summary>
+        /// Opens a written file with the program that the desktop associates with it; where no
+        /// program opens it (Mono refuses with Win32Exception) the file stays as written.
+        /// </summary>
+        public static void OpenWithAssociatedProgram(string fileName)
+        {
+            try { System.Diagnostics.Process.Start(fileName); }
+            catch (System.ComponentModel.Win32Exception) { }
+        }
+
         public static void CopyDirectory(string folderToCopyFrom,string folderToSaveTo)
         {
             ProgressingForm proressingForm=new ProgressingForm();

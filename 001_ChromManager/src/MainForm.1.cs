@@ -535,8 +535,7 @@ namespace ChromManager
 					return;
 				fileName = files[genericListBoxForm.listBox_Items.SelectedIndex];
 			}
-			try { System.Diagnostics.Process.Start(fileName); }
-			catch (System.ComponentModel.Win32Exception) { }   // no program opens it (Mono): the file stays as written
+			GenericIOs.OpenWithAssociatedProgram(fileName);
 		}
 
 		/// <summary>

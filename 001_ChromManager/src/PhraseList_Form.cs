@@ -560,8 +560,7 @@ namespace ChromManager
             phraseList.ExportData(saveFileDialog.FileName);
 
             // The exported file is opened with the program the shell associates with it.
-            try { System.Diagnostics.Process.Start(saveFileDialog.FileName); }
-            catch (System.ComponentModel.Win32Exception) { }   // no program opens it (Mono): the file stays as written
+            GenericIOs.OpenWithAssociatedProgram(saveFileDialog.FileName);
         }
 
         private void barButtonItem_ImportData_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
@@ -600,8 +599,7 @@ namespace ChromManager
             saveFileDialog.Dispose();
             phraseList.ExportData_Raw(saveFileDialog.FileName);
 
-            try { System.Diagnostics.Process.Start(saveFileDialog.FileName); }
-            catch (System.ComponentModel.Win32Exception) { }   // no program opens it (Mono): the file stays as written
+            GenericIOs.OpenWithAssociatedProgram(saveFileDialog.FileName);
         }
 
         private void barButtonItem_ExportData_Raw_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
@@ -617,8 +615,7 @@ namespace ChromManager
             saveFileDialog.Dispose();
             phraseList.ExportData_Raw(saveFileDialog.FileName);
 
-            try { System.Diagnostics.Process.Start(saveFileDialog.FileName); }
-            catch (System.ComponentModel.Win32Exception) { }   // no program opens it (Mono): the file stays as written
+            GenericIOs.OpenWithAssociatedProgram(saveFileDialog.FileName);
 
             // A raw export writes two files: the untranslated name list, then a second copy for
             // translators to overwrite with their translated phrases.

@@ -659,8 +659,7 @@ namespace ChromManager
 
                 // Opens the saved file with the program that Windows associates with its
                 // extension.
-                try { Process.Start(saveFileDialog.FileName); }
-                catch (System.ComponentModel.Win32Exception) { }   // no program opens it (Mono): the file stays as written
+                GenericIOs.OpenWithAssociatedProgram(saveFileDialog.FileName);
             }
             saveFileDialog.Dispose();
         }

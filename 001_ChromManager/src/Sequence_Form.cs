@@ -1757,8 +1757,7 @@ namespace ChromManager
 			                            }
 			                            // Opens the written file with the program the shell
 			                            // associates with its extension.
-			                            try { System.Diagnostics.Process.Start(saveDialog.FileName); }
-			                            catch (System.ComponentModel.Win32Exception) { }   // no program opens it (Mono): the file stays as written
+			                            GenericIOs.OpenWithAssociatedProgram(saveDialog.FileName);
 			                        }
 			                        genericListBoxForm_Detectors.Dispose();
 			                        genericListForMultiSelectionForm2.Dispose();
