@@ -6,6 +6,7 @@ using System.Text;
 using System.Windows.Forms;
 using ChromManager;
 using Xunit;
+using static ChromManager.Tests.Handlers;
 
 namespace ChromManager.Tests
 {
@@ -85,11 +86,6 @@ namespace ChromManager.Tests
 			};
 			timer.Start();
 			return timer;
-		}
-
-		static object Call(object owner, string method, params object[] args)
-		{
-			return owner.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(owner, args);
 		}
 
 		static T Bare<T>()

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using ChromManager;
 using Xunit;
+using static ChromManager.Tests.Handlers;
 
 namespace ChromManager.Tests
 {
@@ -546,8 +547,7 @@ namespace ChromManager.Tests
             Form second = (Form)sample.sampleRunList[1].LinkedForm;
             second.Close();
             Assert.True(second.IsDisposed);
-            typeof(OpenedFormList_UserControl).GetMethod("barButtonItem_CloseAllSampleRuns_ItemClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                .Invoke(mainForm.Get_OpenedFormList_UserControl(), new object[] { null, null });
+            Call(mainForm.Get_OpenedFormList_UserControl(), "barButtonItem_CloseAllSampleRuns_ItemClick", null, null);
             Assert.Null(sample.sampleRunList[0].LinkedForm);
             closer.Stop();
         }
@@ -560,13 +560,11 @@ namespace ChromManager.Tests
             MainForm mainForm = StartedWithSequence(out sequence, out closer);
             DetectorData copied = ShownRunOfImportedData(sequence, 1, new[] { 2.0 }, new[] { 60.0 });
             Rectangle shown = copied.displayedCurveList.locatedRectangle;
-            typeof(DetectorCurve_UserControl).GetMethod("barButtonItem_Copy_ItemClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                .Invoke(copied.detectorCurve_UserControl, new object[] { null, null });
+            Call(copied.detectorCurve_UserControl, "barButtonItem_Copy_ItemClick", null, null);
             Assert.Equal(shown, copied.displayedCurveList.locatedRectangle);
             DetectorData detectorData = ShownRunOfImportedData(sequence, 0, new[] { 3.0 }, new[] { 80.0 });
 
-            typeof(DetectorCurve_UserControl).GetMethod("barButtonItem_PasteComparedGraphs_ItemClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                .Invoke(detectorData.detectorCurve_UserControl, new object[] { null, null });
+            Call(detectorData.detectorCurve_UserControl, "barButtonItem_PasteComparedGraphs_ItemClick", null, null);
             Bitmap bitmap = PaintedWindow(detectorData);
 
             DisplayedCurveList list = detectorData.displayedCurveList;
@@ -594,8 +592,7 @@ namespace ChromManager.Tests
             // The minimum peak area raised above the small peak's, Data > Update peak identification, Copy, Save.
             detectorData.pRCS.MinPeakArea = 150;
             detectorData.detectorCurve_UserControl.UpdatePeakIdentification();
-            typeof(DetectorCurve_UserControl).GetMethod("barButtonItem_Copy_ItemClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                .Invoke(detectorData.detectorCurve_UserControl, new object[] { null, null });
+            Call(detectorData.detectorCurve_UserControl, "barButtonItem_Copy_ItemClick", null, null);
             sequence.CheckToUpdate_Serialize_MemberModified();
 
             Sequence opened = new Sequence(mainForm, Standards.enum_Usage.LCGC);

@@ -6,6 +6,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using ChromManager;
 using Xunit;
+using static ChromManager.Tests.Handlers;
 
 namespace ChromManager.Tests
 {
@@ -100,11 +101,6 @@ namespace ChromManager.Tests
 			mainForm.Open_Sequence_Form(folder, sequence);
 			Application.DoEvents();
 			return sequence;
-		}
-
-		static object Call(object owner, string method, params object[] args)
-		{
-			return owner.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(owner, args);
 		}
 
 		/// <summary>

@@ -8,6 +8,7 @@ using System.Threading;
 using System.Windows.Forms;
 using ChromManager;
 using Xunit;
+using static ChromManager.Tests.Handlers;
 
 namespace ChromManager.Tests
 {
@@ -19,11 +20,6 @@ namespace ChromManager.Tests
 	public class SequenceWindowTests
 	{
 		const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
-		static object Call(object target, string method, params object[] args)
-		{
-			return target.GetType().GetMethod(method, Any).Invoke(target, args);
-		}
 
 		static void Pump(int times)
 		{
