@@ -27,7 +27,7 @@ namespace ChromManager
 		// Peak size filters
 		public float minPeakArea = 1; // mV*s
 		public float maxPeakArea = 10000000000f;
-		public float minPeakWidth = 0; // min
+		public float minPeakWidth = 0.001f; // min
 		public float maxPeakWidth = 100;
 		public float minPeakHeight = 1; // mV
 		public float maxPeakHeight = 100000;

@@ -347,14 +347,19 @@ namespace ChromManager
             gridBand_others.Columns.Add(gridColumn_others);
             gridBand_others.MinWidth += gridColumn_others.Width;
 
-            // These handlers are added again on every reload, so after several reloads each event
-            // reaches its handler more than once.
+            // This method runs again on every reload, so each handler is removed before it is
+            // added: each event reaches its handler once.
+            this.gridView_StepList.ShownEditor -= new EventHandler(this.On_ShownEditor_gridView_StepList);
             this.gridView_StepList.ShownEditor += new EventHandler(this.On_ShownEditor_gridView_StepList);
+            this.gridView_StepList.CustomRowCellEdit -= new DevExpress.XtraGrid.Views.Grid.CustomRowCellEditEventHandler(this.On_CustomRowCellEdit_gridView_StepList);
             this.gridView_StepList.CustomRowCellEdit += new DevExpress.XtraGrid.Views.Grid.CustomRowCellEditEventHandler(this.On_CustomRowCellEdit_gridView_StepList);
+            this.gridView_StepList.ValidatingEditor -= new DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventHandler(this.On_ValidatingEditor_gridView_StepList);
             this.gridView_StepList.ValidatingEditor += new DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventHandler(this.On_ValidatingEditor_gridView_StepList);
 
+            this.gridView_StepList.CustomDrawCell -= new DevExpress.XtraGrid.Views.Base.RowCellCustomDrawEventHandler(this.gridView_StepList_CustomDrawCell);
             this.gridView_StepList.CustomDrawCell += new DevExpress.XtraGrid.Views.Base.RowCellCustomDrawEventHandler(this.gridView_StepList_CustomDrawCell);
 
+            this.gridView_StepList.SelectionChanged -= new SelectionChangedEventHandler(gridView_StepList_SelectionChanged);
             this.gridView_StepList.SelectionChanged += new SelectionChangedEventHandler(gridView_StepList_SelectionChanged);
 
             // The grid scrolls so the plate's current begin step is the top visible row.
@@ -492,9 +497,11 @@ namespace ChromManager
                 gridView_StepList.FocusedColumn.FieldName == "Exist"
                 )
             {
-                // These handlers are added as new delegates each time the editor is shown and are
-                // never removed, so a shared editor control can run them more than once.
+                // The editor control is shared, so each handler is removed before it is added
+                // again: each click or key reaches it once.
+                textBox.MouseDown -= new MouseEventHandler(this.editor_MouseDown);
                 textBox.MouseDown += new MouseEventHandler(this.editor_MouseDown);
+                textBox.KeyDown -= new KeyEventHandler(this.editor_KeyDown);
                 textBox.KeyDown += new KeyEventHandler(this.editor_KeyDown);
             }
         }

@@ -553,6 +553,37 @@ namespace ChromManager.Tests
         }
 
         [Fact]
+        public void RunWindowOfANewSample_ClosesAfterAClickIntoMinPeakWidth()
+        {
+            Sequence sequence;
+            System.Windows.Forms.Timer closer;
+            MainForm mainForm = StartedWithSequence(out sequence, out closer);
+            Sample sample = (Sample)sequence.stepList[0];
+            sample.Exist = true;
+            sample.CheckToCreateDefaultMembers();
+            sample.sampleRunList[0].BringToFront(false);
+            Pump(40);
+            Form window = (Form)sample.sampleRunList[0].LinkedForm;
+            PeakSizeFilters_PRCS_UserControl sizeFilters = null;
+            var controls = new System.Collections.Generic.List<Control> { window };
+            for (int i = 0; sizeFilters == null; i++)
+            {
+                foreach (Control child in controls[i].Controls) controls.Add(child);
+                sizeFilters = controls[i] as PeakSizeFilters_PRCS_UserControl;
+            }
+            Control minPeakWidth = (Control)typeof(PeakSizeFilters_PRCS_UserControl).GetField("comboBoxEdit_MinPeakWidth", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(sizeFilters);
+            for (Control c = sizeFilters; c != null; c = c.Parent)   // Peak filters > Size Filters
+                if (c is TabPage) ((TabControl)c.Parent).SelectedTab = (TabPage)c;
+            minPeakWidth.Focus();
+            Pump(5);
+            Assert.True(minPeakWidth.ContainsFocus);
+            window.Close();
+            Pump(5);
+            Assert.True(window.IsDisposed);
+            closer.Stop();
+        }
+
+        [Fact]
         public void Copy_LeavesTheChartAsItWas_AndPasteComparedGraphsOverlaysTheCopiedRun()
         {
             Sequence sequence;

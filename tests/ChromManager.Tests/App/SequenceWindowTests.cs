@@ -232,6 +232,59 @@ namespace ChromManager.Tests
 		}
 
 		[Fact]
+		public void SampleListDescriptionsCell_AfterSeveralPlateEdits_OneClickOpensOneDialog()
+		{
+			MainForm mainForm = new MainForm();
+			Sequence sequence = OpenWindow(mainForm);
+			try
+			{
+				Sequence_UserControl window = sequence.sequence_Form.sequence_UserControl;
+				SamplePlate_Configures_UserControl functions = window.samplePlate_Settings_UserControl.samplePlate_Configures_UserControl;
+				sequence.stepList.UnselectAllSteps();
+				sequence.stepList[3].Selected = true;
+				window.UpdateControls();
+				foreach (string runTime in new[] { "46", "47", "45" })
+				{
+					functions.comboBoxEdit_RunTime.Text = runTime;
+					Call(functions, "comboBoxEdit_RunTime_KeyUp", functions.comboBoxEdit_RunTime, new KeyEventArgs(Keys.Enter));
+					Pump(5);
+				}
+
+				// the Descriptions cell of S4 clicked: its editor is shown, then pressed
+				var view = window.samplePlate_StepList_UserControl.stepList_UserControl.gridView_StepList;
+				view.FocusedRowHandle = 3;
+				view.FocusedColumn = view.Columns["Descriptions"];
+				view.ShowEditor();
+				int dialogs = 0;
+				Thread closer = new Thread(() =>
+				{
+					var seen = new List<Form>();
+					for (int i = 0; i < 30; i++)
+					{
+						Thread.Sleep(100);
+						try
+						{
+							foreach (Form form in Application.OpenForms)
+								if (form is GenericRemarkBoxForm && form.Visible && form.IsHandleCreated && !seen.Contains(form))
+								{
+									seen.Add(form);
+									dialogs++;
+									form.BeginInvoke(new MethodInvoker(form.Close));
+								}
+						}
+						catch (InvalidOperationException) { }
+					}
+				});
+				closer.IsBackground = true;
+				closer.Start();
+				Call(view.ActiveEditor, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+				closer.Join();
+				Assert.Equal(1, dialogs);
+			}
+			finally { sequence.sequence_Form.Dispose(); }
+		}
+
+		[Fact]
 		public void CalculationsTab_ChoosingStandardForTheHoveredWell_SetsItsUsageAndRebuildsItsRunTabs()
 		{
 			MainForm mainForm = new MainForm();
