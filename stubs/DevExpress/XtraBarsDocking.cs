@@ -456,8 +456,13 @@ namespace DevExpress.XtraBars.Docking
 		void SelectChild(DockPanel ch)
 		{
 			if (tabs == null) return;
+			// Mono's TabControl takes the focus when its tab changes (.NET's does not), so a container that a rebuild
+			// disposes later stays behind in the form's focus chain: not while it is disabled.
+			bool enabled = tabs.Enabled;
+			tabs.Enabled = false;
 			foreach (TabPage page in tabs.TabPages)
 				if (page.Controls.Contains(ch)) tabs.SelectedTab = page;
+			tabs.Enabled = enabled;
 		}
 
 		/// <summary>Brings the panel to front: shows it, selects its tab in every container up the chain.</summary>

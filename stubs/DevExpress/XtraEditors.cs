@@ -43,6 +43,7 @@ namespace DevExpress.XtraEditors
 			inner.TextChanged += delegate { if (!updating) OnInnerTextChanged(); OnTextChanged(EventArgs.Empty); };
 			inner.MouseDown += delegate(object s, MouseEventArgs e) { OnMouseDown(e); };
 			inner.DoubleClick += delegate { OnDoubleClick(EventArgs.Empty); };
+			inner.Click += delegate { OnClick(EventArgs.Empty); };
 			properties.Changed += PropertiesChanged;
 			Size = new Size(100, inner.PreferredSize.Height);
 		}

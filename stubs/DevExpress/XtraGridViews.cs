@@ -3,7 +3,8 @@
 // A GridView shows one row per item of its GridControl's DataSource and one cell per shown column (the item's property
 // FieldName). A cell edit opens the cell's repository item editor over the cell; on Enter, on leaving it or on
 // ValidateEditor() the view raises ValidatingEditor (Valid = false refuses the value, shows ErrorText and keeps the old
-// value), then writes the value to the item's property and raises CellValueChanged.
+// value), then writes the value to the item's property and raises CellValueChanged. Escape closes the editor and puts
+// back the value the cell had when it opened; a ReadOnly column's editor opens but writes nothing.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -154,6 +155,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		BaseEdit activeEditor;
 		int editingRow = -1;
 		GridColumn editingColumn;
+		object editingStartValue;
 		GridColumn dragColumn;
 		GridColumn sizeColumn;
 		int sizeStartX, sizeStartWidth;
@@ -538,7 +540,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 			MakeRowVisible(focusedRow);
 			BaseEdit ed = CellEdit(focusedRow, column).CreateEditor();
 			ed.EditValue = GetRowCellValue(focusedRow, column);
-			editingRow = focusedRow; editingColumn = column;
+			if ((column.Options & ColumnOptions.ReadOnly) != 0 && ed.InnerControl is TextBoxBase) ((TextBoxBase)ed.InnerControl).ReadOnly = true;
+			editingRow = focusedRow; editingColumn = column; editingStartValue = ed.EditValue;
 			activeEditor = ed;
 			PlaceEditor();
 			GridControl.Controls.Add(ed);
@@ -560,22 +563,27 @@ namespace DevExpress.XtraGrid.Views.Grid
 		void EditorKeyDown(object sender, KeyEventArgs e)
 		{
 			if (e.KeyCode == Keys.Enter && !(sender is TextBox && ((TextBox)sender).Multiline)) { e.Handled = true; CloseEditor(); GridControl.Focus(); }
-			else if (e.KeyCode == Keys.Escape) { e.Handled = true; HideEditor(); GridControl.Focus(); }
+			else if (e.KeyCode == Keys.Escape) { e.Handled = true; HideEditor(); PostValue(editingRow, editingColumn, editingStartValue); GridControl.Focus(); }
 		}
 
 		void EditorLeave(object sender, EventArgs e)
 		{
 			BaseEdit ed = activeEditor;
+			// Focus that leaves the grid (its container names the new control by now) posts the value at once, before
+			// that control's Click; a click into the grid closes the editor itself. The editor goes once focus has moved.
+			IContainerControl c = GridControl == null ? null : GridControl.GetContainerControl();
+			bool left = c != null && c.ActiveControl != GridControl;
+			if (left) ValidateEditor();
 			if (GridControl != null && GridControl.IsHandleCreated)
-				GridControl.BeginInvoke(new MethodInvoker(delegate { if (activeEditor == ed) CloseEditor(); }));
+				GridControl.BeginInvoke(new MethodInvoker(delegate { if (activeEditor == ed) { if (left) HideEditor(); else CloseEditor(); } }));
 		}
 
 		/// <summary>Raises ValidatingEditor for the open editor's value; a valid value is written to the row's property
 		/// (CellValueChanged follows), an invalid one is not written and its ErrorText is shown. A value that the property's
-		/// type cannot take is refused before ValidatingEditor. The editor stays open.</summary>
+		/// type cannot take is refused before ValidatingEditor; a ReadOnly column's editor posts nothing. The editor stays open.</summary>
 		public bool ValidateEditor()
 		{
-			if (activeEditor == null) return true;
+			if (activeEditor == null || (editingColumn.Options & ColumnOptions.ReadOnly) != 0) return true;
 			PropertyDescriptor pd = Property(GetRow(editingRow), editingColumn);
 			if (pd != null && !pd.IsReadOnly)
 			{
@@ -680,7 +688,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 					{
 						Rectangle h = new Rectangle(kv.Value.X, GroupPanelHeight + BandPanelHeight, kv.Value.Width, HeaderHeight);
 						ControlPaint.DrawButton(g, h, ButtonState.Normal);
-						TextRenderer.DrawText(g, col.Caption, font, h, SystemColors.ControlText, TextFormatFlags.VerticalCenter | TextFormatFlags.HorizontalCenter | TextFormatFlags.EndEllipsis);
+						TextRenderer.DrawText(g, col.Caption, font, h, SystemColors.ControlText, TextFormatFlags.VerticalCenter | TextFormatFlags.HorizontalCenter | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix);
 					}
 					int n = RowCount;
 					for (int row = topRow; row < n; row++)
@@ -814,7 +822,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 			if (char.IsControl(e.KeyChar) || activeEditor != null) return;
 			ShowEditor();
 			TextBox tb = activeEditor == null ? null : activeEditor.InnerControl as TextBox;
-			if (tb == null) return;
+			if (tb == null || tb.ReadOnly) return;
 			tb.Text = e.KeyChar.ToString();
 			tb.SelectionStart = tb.Text.Length;
 			e.Handled = true;

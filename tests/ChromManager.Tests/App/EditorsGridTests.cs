@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using ChromManager;
 using DevExpress.XtraEditors;
 using Xunit;
+using static ChromManager.Tests.Handlers;
 
 namespace ChromManager.Tests
 {
@@ -173,6 +174,58 @@ namespace ChromManager.Tests
 
 				EditCell(control.gridView_StepList, 1, "Name", "bad?name/");
 				Assert.Equal(before, sequence.stepList[1].Name);
+			}
+		}
+
+		[Fact]
+		public void PeakExportColumnsDialog_HeightTickedAndOkPressedAtOnce_IsSelected()
+		{
+			var mainForm = new MainForm();
+			var list = new DisplayedPeakPropertyList(null);	// as the run window's peak export makes it
+			list.sequenceForReference = new Sequence(mainForm, Standards.enum_Usage.LCGC);
+			list.mainForm = mainForm;
+			list.UpdateDefaultList(PeakList.enum_Usage.Generic_All);
+			list.Select(PeakList.enum_Usage.Generic);
+			int height = 0;
+			while (list[height].propertyName != "Height") height++;
+			Assert.False(list[height].Selected);
+			using (var form = new GenericListForMultiSelectionForm())
+			{
+				form.mainForm = mainForm;
+				form.usage = GenericListForMultiSelectionForm.enum_Usage.SelectedDisplayedPeakProperty;
+				form.dataSource = list;
+				form.Show();
+				var view = Field<DevExpress.XtraGrid.Views.Grid.GridView>(form, "gridView_Selection");
+				view.FocusedRowHandle = height;
+				view.FocusedColumn = view.Columns["Selected"];
+				view.ShowEditor();
+				((CheckBox)view.ActiveEditor.Controls[0]).Checked = true;
+				form.simpleButton_OK.Focus();		// OK pressed at once
+				form.simpleButton_OK.PerformClick();
+
+				Assert.Equal(DialogResult.OK, form.DialogResult);
+				Assert.True(list[height].Selected);
+			}
+		}
+
+		[Fact]
+		public void SampleListGrid_EscapeLeavesTheNameAsItWasBeforeTyping()
+		{
+			using (var host = new Form())
+			{
+				Sequence sequence;
+				var view = ShowSampleList(host, out sequence).gridView_StepList;
+				string before = sequence.stepList[2].Name;
+				view.FocusedRowHandle = 2;
+				view.FocusedColumn = view.Columns["Name"];
+				view.ShowEditor();
+				Control box = view.ActiveEditor.Controls[0];
+				box.Text = "x";			// typed key by key: each one is validated as it comes
+				box.Text = "x*y";
+				Call(box, "OnKeyDown", new KeyEventArgs(Keys.Escape));
+
+				Assert.Null(view.ActiveEditor);
+				Assert.Equal(before, sequence.stepList[2].Name);
 			}
 		}
 	}

@@ -264,6 +264,85 @@ namespace ChromManager.Tests
 		}
 
 		[Fact]
+		public void CalculationsTab_HoveringAWellAfterTwoWellsBecameStandards_ShowsItsRunTabs()
+		{
+			MainForm mainForm = new MainForm();
+			Sequence sequence = OpenWindow(mainForm);
+			try
+			{
+				Sequence_UserControl window = sequence.sequence_Form.sequence_UserControl;
+				SamplePlate_Settings_UserControl settings = window.samplePlate_Settings_UserControl;
+				PictureBox_SamplePlate_Tag tag = window.pictureBox_SamplePlate_Tag;
+				sequence.stepList.UnselectAllSteps();
+				for (int i = 0; i < 4; i++) sequence.stepList[i].Selected = true;
+				settings.samplePlate_Configures_UserControl.simpleButton_Apply.PerformClick();	// four wells used
+				sequence.stepList.UnselectAllSteps();
+				window.UpdateControls();
+				settings.dm.ActivePanel = settings.dockPanel_Calculations;
+				Pump(10);
+				DevExpress.XtraEditors.ComboBoxEdit usage = settings.calculations_UserControl.calculationsUsage_UserControl.comboBoxEdit_Usage;
+				for (int i = 0; i < 2; i++)
+				{
+					Point p = Center(sequence.stepList[i]);	// a click on the well, then "Standard" picked
+					tag.On_MouseDown(window.pictureBox_SamplePlate, new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0));
+					tag.On_MouseUp(window.pictureBox_SamplePlate, new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0));
+					Pump(5);
+					usage.Focus();
+					Pump(5);
+					((ComboBox)usage.Controls[0]).SelectedIndex = 0;
+					Pump(5);
+				}
+				Point q = Center(sequence.stepList[2]);
+				Call(window.pictureBox_SamplePlate, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, q.X, q.Y, 0));
+				Pump(5);
+				HoveredStep_Sample_UserControl hovered = window.hoveredStep_Sample_UserControl;
+				Assert.Same(sequence.stepList[2], tag.HoveredStep);
+				Assert.Same(hovered.dockPanel_SampleRuns[0], hovered.dm.ActivePanel);
+			}
+			finally { sequence.sequence_Form.Dispose(); }
+		}
+
+		[Fact]
+		public void StandardComponentsGrid_LevelsCellOpensTheLevelsWindowWhereAConcentrationIsChanged_AndTheTimeStays()
+		{
+			MainForm mainForm = new MainForm();
+			Sequence sequence = OpenWindow(mainForm);
+			try
+			{
+				StdComponet applyToAll = new StdComponet(null);
+				bool fixedTimeRange = false;
+				StdComponet component = sequence.standards.Add_StdComponet(1.0f, "A", -1, -1, 1, ref applyToAll, ref fixedTimeRange);
+				sequence.standards.AddOneStdLevel(component.IndexInList, 10, -1);
+				StdComponetList_UserControl components = sequence.sequence_Form.sequence_UserControl.stdComponetList_UserControl;
+				components.DO_Load_gridControl_StdComponetList();
+				DevExpress.XtraGrid.Views.Grid.GridView view = components.gridView_StdComponetList;
+				view.FocusedRowHandle = 0;
+
+				view.FocusedColumn = view.Columns["Time"];	// read-only: its editor opens, a typed time is not kept
+				view.ShowEditor();
+				view.ActiveEditor.Text = "3";
+				view.CloseEditor();
+				Assert.Equal(1.0f, component.Time);
+
+				OnFormLater("StdLevelList_Form", f =>	// the levels window: concentration 15 typed, then OK
+				{
+					DevExpress.XtraGrid.Views.Grid.GridView levels = ((StdLevelList_Form)f).gridView_StdLevelList;
+					levels.FocusedRowHandle = 0;
+					levels.FocusedColumn = levels.Columns["Conc"];
+					levels.ShowEditor();
+					levels.ActiveEditor.Text = "15";
+					levels.CloseEditor();
+					((Button)typeof(StdLevelList_Form).GetField("simpleButton_OK", Any).GetValue(f)).PerformClick();
+				});
+				view.FocusedColumn = view.Columns["StandardLevels"];
+				view.ShowEditor();			// a click on the cell, then one on its editor
+				Call(view.ActiveEditor.Controls[0], "OnClick", EventArgs.Empty);
+				Assert.Equal(15f, component.stdLevelList[0].Conc);
+			}
+			finally { sequence.sequence_Form.Dispose(); }
+		}
+
+		[Fact]
 		public void ClosingTheWindowFromTheEmptyNameBox_ShowsNoInvalidItemName()
 		{
 			MainForm mainForm = new MainForm();
