@@ -62,11 +62,14 @@ namespace ChromManager
 
 		/// <summary>
 		/// Makes the missing children: one run per repetition (-1, endless, counts as one),
-		/// the calculations and the pump gradient. Activation flags already held are kept.
+		/// the calculations and the pump gradient. Activation flags already held are kept, and so
+		/// are the modified flags: making the defaults is no change of the sample.
 		/// </summary>
 		public new void CheckToCreateDefaultMembers ()
 		{
 			Sequence sequence = (Sequence)Get_ParentObject ("Sequence");
+			MBRObj.enum_memberModified_DetectionDemand demand_Old = this.memberModified_DetectionDemand;
+			this.memberModified_DetectionDemand = MBRObj.enum_memberModified_DetectionDemand.NotChanged;
 			if (this.sampleRunList == null)
 			{
 				ArrayList activated_Old = new ArrayList (this.repetitions_Activated);
@@ -94,6 +97,7 @@ namespace ChromManager
 					this.pumpGradientList . CopyFrom (sequence . usedPumpList [0] . pumpGradientList);
 				}
 			}
+			this.memberModified_DetectionDemand = demand_Old;
 		}
 
 		public void CheckToCreate_calculations_And_CheckToDeSerializeFromIdle (string folderToSaveTo)

@@ -473,6 +473,27 @@ namespace ChromManager.Tests
 		}
 
 		[Fact]
+		public void OpeningTheExampleSequence_LeavesItUnchangedUntilAChange()
+		{
+			MainForm mainForm = new MainForm();
+			string folder = NewFolder();
+			foreach (string file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Examples", "LCGC_Example")))
+				File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
+
+			Sequence sequence = (Sequence)Call(mainForm, "Do_Sequence_Open", folder);   // as Sequence > Open does
+			try
+			{
+				Pump(30);
+				Assert.False(sequence.MemberModified || sequence.MemberModified_InIndependentFiles);   // what closing asks "To save ?" on
+				Assert.False(sequence.sequence_Form.Text.EndsWith("*"));
+
+				sequence.stepList[1].Exist = true;
+				Assert.EndsWith("*", sequence.sequence_Form.Text);
+			}
+			finally { sequence.sequence_Form.Dispose(); }
+		}
+
+		[Fact]
 		public void ChangeInIndependentFilesFromAnotherThread_PutsTheAsteriskInTheTitle()
 		{
 			MainForm mainForm = new MainForm();
