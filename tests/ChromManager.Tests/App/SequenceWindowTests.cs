@@ -79,8 +79,8 @@ namespace ChromManager.Tests
 			waiter.Start();
 		}
 
-		/// <summary>From another thread: closes every message box shown during the given time (and lists them in shown).</summary>
-		static void CloseMessageBoxes(int milliseconds, List<Form> shown = null)
+		/// <summary>From another thread: closes every message box (or form of the named type) shown during the given time (and lists them in shown).</summary>
+		static void CloseMessageBoxes(int milliseconds, List<Form> shown = null, string typeName = "MessageBox")
 		{
 			Thread closer = new Thread(() =>
 			{
@@ -91,7 +91,7 @@ namespace ChromManager.Tests
 					try
 					{
 						foreach (Form form in Application.OpenForms)
-							if (form.GetType().Name.Contains("MessageBox") && form.Visible && form.IsHandleCreated)
+							if (form.GetType().Name.Contains(typeName) && form.Visible && form.IsHandleCreated)
 							{
 								if (shown != null && !shown.Contains(form)) shown.Add(form);
 								form.BeginInvoke(new MethodInvoker(form.Close));
@@ -255,31 +255,10 @@ namespace ChromManager.Tests
 				view.FocusedRowHandle = 3;
 				view.FocusedColumn = view.Columns["Descriptions"];
 				view.ShowEditor();
-				int dialogs = 0;
-				Thread closer = new Thread(() =>
-				{
-					var seen = new List<Form>();
-					for (int i = 0; i < 30; i++)
-					{
-						Thread.Sleep(100);
-						try
-						{
-							foreach (Form form in Application.OpenForms)
-								if (form is GenericRemarkBoxForm && form.Visible && form.IsHandleCreated && !seen.Contains(form))
-								{
-									seen.Add(form);
-									dialogs++;
-									form.BeginInvoke(new MethodInvoker(form.Close));
-								}
-						}
-						catch (InvalidOperationException) { }
-					}
-				});
-				closer.IsBackground = true;
-				closer.Start();
+				var dialogs = new List<Form>();
+				CloseMessageBoxes(3000, dialogs, "GenericRemarkBoxForm");
 				Call(view.ActiveEditor, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
-				closer.Join();
-				Assert.Equal(1, dialogs);
+				Assert.Single(dialogs);
 			}
 			finally { sequence.sequence_Form.Dispose(); }
 		}
