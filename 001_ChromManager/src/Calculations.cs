@@ -194,6 +194,7 @@ namespace ChromManager
 
                 if (stdComponetList[stdComponet_.Time] != null)
                 {
+                    stdComponetList[stdComponet_.Time].Name = stdComponet_.name;
                     stdComponetList_forUnknown.Add(stdComponetList[stdComponet_.Time]);
                 }
                 else

@@ -3520,8 +3520,10 @@ namespace ChromManager
 			this.minimumValue_Afetr_negativeValueDetected_der_First_0=0;
 
 			// Percent area and height depend on every filtered peak, so they are computed only
-			// after the final peaks are in.
+			// after the final peaks are in; the sample's averages, taken peak by peak before, then
+			// take them up.
 			this.peakList.CalcPercentAreaAndPercentHeightOfFilteredPeaks ();
+			this.CheckToSet_AveragedReady (Sample.enum_CheckToSet_AveragedReadyPurposes.Generic, false, null);
 
 			if (this.SampleRun.sampleRun_Form_Load.WaitOne (0,true)
 				&& this.detectorPeak_UserControl !=null && !this.detectorPeak_UserControl.Disposing)

@@ -1,4 +1,4 @@
-#region
+﻿#region
 
 using System;
 using System.ComponentModel;
@@ -79,8 +79,9 @@ namespace ChromManager
         [STAThread]
         private static void Main()
         {
-            // Mono lays a button's caption out in whole lines only, so a button whose font is about as tall as the button
-            // shows no caption; .NET draws it clipped. Before each button paints, that layout flag is dropped.
+            // Mono lays the text of a button, check box or label out in whole lines only, so one whose font is about as tall
+            // as the control shows no text; .NET draws it clipped. Before each paints, that layout flag is dropped, and text
+            // in a control lower than two lines stays on one line, as .NET shows it, rather than wrapping out of sight.
             Application.AddMessageFilter(new ButtonCaptions());
             WindowsFormsSynchronizationContext.AutoInstall = false;
             // An error in a handler shows the exception dialog, as .NET does: the user goes on (Ignore) or quits (Abort);
@@ -100,12 +101,21 @@ namespace ChromManager
         {
             static readonly System.Reflection.FieldInfo flags = typeof(ButtonBase).GetField("text_format_flags",
                 System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);   // Mono's, absent on .NET
+            static readonly System.Reflection.FieldInfo format = typeof(Label).GetField("string_format",
+                System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);   // Mono's, absent on .NET
 
             public bool PreFilterMessage(ref Message m)
             {
-                ButtonBase button = m.Msg == 0x000F && flags != null ? Control.FromHandle(m.HWnd) as ButtonBase : null;   // WM_PAINT
-                if (button != null)
-                    flags.SetValue(button, (TextFormatFlags)flags.GetValue(button) & ~TextFormatFlags.TextBoxControl);
+                Control control = m.Msg == 0x000F && flags != null ? Control.FromHandle(m.HWnd) : null;   // WM_PAINT
+                bool oneLine = control != null && control.Height < 2 * control.Font.Height;
+                if (control is ButtonBase)
+                    flags.SetValue(control, (TextFormatFlags)flags.GetValue(control) & ~(TextFormatFlags.TextBoxControl | TextFormatFlags.SingleLine)
+                        | (oneLine ? TextFormatFlags.SingleLine : 0));
+                else if (control is Label)
+                {
+                    StringFormat labelFormat = (StringFormat)format.GetValue(control);
+                    labelFormat.FormatFlags = labelFormat.FormatFlags & ~(StringFormatFlags.LineLimit | StringFormatFlags.NoWrap) | (oneLine ? StringFormatFlags.NoWrap : 0);
+                }
                 return false;
             }
         }

@@ -416,7 +416,8 @@ namespace ChromManager
 		/// <summary>
 		/// The only writer of Peak.AveragedReady and of the averaged values: the averaged peak of
 		/// the given peak's component and channel is ready when every run included for averaging
-		/// holds a peak of that component; it then gets the averages, SD and RSD over those runs.
+		/// holds a peak of that component; it then gets the averages, SD and RSD over those runs, and
+		/// each average stands in its plain value too, which the grids of a one-run sample show.
 		/// A null component means the component of the given peak. With forFurtherCalculation the
 		/// standard curve (standard sample) or the assay (unknown sample) is updated as well.
 		/// </summary>
@@ -510,33 +511,43 @@ namespace ChromManager
 
 					for (int i = 0 ; i < peaks . Count ; i ++) values [i] = ((Peak)peaks [i]) . percentHeight;
 					peak_Averaged . PercentHeight_Averaged = GetAveraged (values, out sd, out rsd); peak_Averaged . PercentHeight_SD = sd; peak_Averaged . PercentHeight_RSD = rsd;
+					peak_Averaged . percentHeight = peak_Averaged . percentHeight_Averaged;
 
 					for (int i = 0 ; i < peaks . Count ; i ++) values [i] = ((Peak)peaks [i]) . percentArea;
 					peak_Averaged . PercentArea_Averaged = GetAveraged (values, out sd, out rsd); peak_Averaged . PercentArea_SD = sd; peak_Averaged . PercentArea_RSD = rsd;
+					peak_Averaged . percentArea = peak_Averaged . percentArea_Averaged;
 
 					for (int i = 0 ; i < peaks . Count ; i ++) values [i] = ((Peak)peaks [i]) . tweentyHeightWidth;
 					peak_Averaged . TweentyHeightWidth_Averaged = GetAveraged (values, out sd, out rsd); peak_Averaged . TweentyHeightWidth_SD = sd; peak_Averaged . TweentyHeightWidth_RSD = rsd;
+					peak_Averaged . tweentyHeightWidth = peak_Averaged . tweentyHeightWidth_Averaged;
 
 					for (int i = 0 ; i < peaks . Count ; i ++) values [i] = ((Peak)peaks [i]) . tenthHeightWidth;
 					peak_Averaged . TenthHeightWidth_Averaged = GetAveraged (values, out sd, out rsd); peak_Averaged . TenthHeightWidth_SD = sd; peak_Averaged . TenthHeightWidth_RSD = rsd;
+					peak_Averaged . tenthHeightWidth = peak_Averaged . tenthHeightWidth_Averaged;
 
 					for (int i = 0 ; i < peaks . Count ; i ++) values [i] = ((Peak)peaks [i]) . halfHeightWidth;
 					peak_Averaged . HalfHeightWidth_Averaged = GetAveraged (values, out sd, out rsd); peak_Averaged . HalfHeightWidth_SD = sd; peak_Averaged . HalfHeightWidth_RSD = rsd;
+					peak_Averaged . halfHeightWidth = peak_Averaged . halfHeightWidth_Averaged;
 
 					for (int i = 0 ; i < peaks . Count ; i ++) values [i] = ((Peak)peaks [i]) . asysmentry;
 					peak_Averaged . Asysmentry_Averaged = GetAveraged (values, out sd, out rsd); peak_Averaged . Asysmentry_SD = sd; peak_Averaged . Asysmentry_RSD = rsd;
+					peak_Averaged . asysmentry = peak_Averaged . asysmentry_Averaged;
 
 					for (int i = 0 ; i < peaks . Count ; i ++) values [i] = ((Peak)peaks [i]) . plateNumbers;
 					peak_Averaged . PlateNumbers_Averaged = GetAveraged (values, out sd, out rsd); peak_Averaged . PlateNumbers_SD = sd; peak_Averaged . PlateNumbers_RSD = rsd;
+					peak_Averaged . plateNumbers = peak_Averaged . plateNumbers_Averaged;
 
 					for (int i = 0 ; i < peaks . Count ; i ++) values [i] = ((Peak)peaks [i]) . resolution;
 					peak_Averaged . Resolution_Averaged = GetAveraged (values, out sd, out rsd); peak_Averaged . Resolution_SD = sd; peak_Averaged . Resolution_RSD = rsd;
+					peak_Averaged . resolution = peak_Averaged . resolution_Averaged;
 
 					for (int i = 0 ; i < peaks . Count ; i ++) values [i] = ((Peak)peaks [i]) . capacityFactor;
 					peak_Averaged . CapacityFactor_Averaged = GetAveraged (values, out sd, out rsd); peak_Averaged . CapacityFactor_SD = sd; peak_Averaged . CapacityFactor_RSD = rsd;
+					peak_Averaged . capacityFactor = peak_Averaged . capacityFactor_Averaged;
 
 					for (int i = 0 ; i < peaks . Count ; i ++) values [i] = ((Peak)peaks [i]) . signalToNoiseRatio;
 					peak_Averaged . SignalToNoiseRatio_Averaged = GetAveraged (values, out sd, out rsd); peak_Averaged . SignalToNoiseRatio_SD = sd; peak_Averaged . SignalToNoiseRatio_RSD = rsd;
+					peak_Averaged . signalToNoiseRatio = peak_Averaged . signalToNoiseRatio_Averaged;
 
 					if (! isGPCUnknown)
 					{

@@ -221,6 +221,42 @@ namespace ChromManager.Tests
 		}
 
 		[Fact]
+		public void TwoRunsImported_ThePercentsAveragedAreTheMeanOfTheRunsPercents()
+		{
+			string folder;
+			MainForm mainForm = new MainForm();
+			Sequence sequence = NewSavedSequence(mainForm, Standards.enum_Usage.LCGC, out folder);
+			Sample unknown = UsedSample(mainForm, sequence, 3, Calculations.enum_Usage.Unknown, folder);
+			unknown.CheckToAddOrRemoveSampleRun(2);
+			StdComponet[] components = { AddComponent(sequence, 2.0f, "A"), AddComponent(sequence, 5.0f, "B") };
+			sequence.CheckToUpdate_stdComponetList_Calculations(null, true, null);
+
+			// Each run imported as the run window's Import raw data does it: the peak search alone.
+			float[,] percentArea = new float[2, 2], percentHeight = new float[2, 2];
+			for (int r = 0; r < 2; r++)
+			{
+				DetectorData detectorData = unknown.sampleRunList[r].runnableSectionList.Get_GUI_TimeProgram(0).detectorDataList[0];
+				detectorData.importRawData_FilaPathName = Chromatogram(new[] { 2.0, 5.0 }, r == 0 ? new[] { 100.0, 30.0 } : new[] { 60.0, 50.0 });
+				detectorData.ImportRawData();
+				for (int c = 0; c < 2; c++)
+				{
+					Peak peak = detectorData.peakList.GetPeak_randomID_StdComponet(components[c].randomID);
+					percentArea[r, c] = peak.percentArea;
+					percentHeight[r, c] = peak.percentHeight;
+				}
+			}
+
+			unknown.CheckToCreate_calculations_And_CheckToDeSerializeFromIdle(folder);
+			for (int c = 0; c < 2; c++)
+			{
+				Peak averaged = AveragedPeak(unknown, components[c]);
+				Assert.Equal((percentArea[0, c] + percentArea[1, c]) / 2, averaged.PercentArea_Averaged, 2);
+				Assert.Equal((percentHeight[0, c] + percentHeight[1, c]) / 2, averaged.PercentHeight_Averaged, 2);
+				Assert.Equal(averaged.PercentArea_Averaged, unknown.calculations.stdComponetList[c].PercentArea);	// the column a one-run sample's grid shows
+			}
+		}
+
+		[Fact]
 		public void UnknownFactor_MultipliesOrDividesTheResponseBeforeTheCurve()
 		{
 			Sequence sequence;

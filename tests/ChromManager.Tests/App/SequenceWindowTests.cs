@@ -375,6 +375,39 @@ namespace ChromManager.Tests
 		}
 
 		[Fact]
+		public void StandardComponentsGrid_RenamingAComponent_RenamesItInTheUnknownsCalculations()
+		{
+			MainForm mainForm = new MainForm();
+			Sequence sequence = OpenWindow(mainForm);
+			try
+			{
+				Sample sample = (Sample)sequence.stepList[0];
+				sequence.stepList.UnselectAllSteps();
+				sample.Selected = true;
+				sequence.sequence_Form.sequence_UserControl.samplePlate_Settings_UserControl.samplePlate_Configures_UserControl.simpleButton_Apply.PerformClick();	// the well is used
+				StdComponet applyToAll = new StdComponet(null);
+				bool fixedTimeRange = false;
+				StdComponet component = sequence.standards.Add_StdComponet(2.0f, "2", -1, -1, 1, ref applyToAll, ref fixedTimeRange);
+				sequence.CheckToUpdate_stdComponetList_Calculations(null, true, null);	// named by its time, as a peak makes it
+				StdComponetList_UserControl components = sequence.sequence_Form.sequence_UserControl.stdComponetList_UserControl;
+				components.DO_Load_gridControl_StdComponetList();
+				DevExpress.XtraGrid.Views.Grid.GridView view = components.gridView_StdComponetList;
+				view.FocusedRowHandle = 0;
+
+				view.FocusedColumn = view.Columns["Name"];
+				view.ShowEditor();
+				view.ActiveEditor.Text = "A";
+				view.CloseEditor();
+				Pump(10);
+
+				Assert.Equal("A", component.Name);
+				sample.calculations.CheckToDeSerializeFromIdle(sequence.Name);
+				Assert.Equal("A", sample.calculations.stdComponetList[0].Name);
+			}
+			finally { sequence.sequence_Form.Dispose(); }
+		}
+
+		[Fact]
 		public void ClosingTheWindowFromTheEmptyNameBox_ShowsNoInvalidItemName()
 		{
 			MainForm mainForm = new MainForm();
