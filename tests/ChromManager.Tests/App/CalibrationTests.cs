@@ -122,6 +122,17 @@ namespace ChromManager.Tests
 			return unknown;
 		}
 
+		/// <summary>The components A (2 min) and B (5 min) and the unknown Unknown3 of two runs.</summary>
+		static Sample UnknownOfTwoRuns(MainForm mainForm, out Sequence sequence, out StdComponet[] components, out string folder)
+		{
+			sequence = NewSavedSequence(mainForm, Standards.enum_Usage.LCGC, out folder);
+			Sample unknown = UsedSample(mainForm, sequence, 3, Calculations.enum_Usage.Unknown, folder);
+			unknown.CheckToAddOrRemoveSampleRun(2);
+			components = new[] { AddComponent(sequence, 2.0f, "A"), AddComponent(sequence, 5.0f, "B") };
+			sequence.CheckToUpdate_stdComponetList_Calculations(null, true, null);
+			return unknown;
+		}
+
 		static Peak AveragedPeak(Sample sample, StdComponet component)
 		{
 			return sample.calculations.stdComponetList[component.IndexInList].peakList[0];
@@ -163,12 +174,10 @@ namespace ChromManager.Tests
 		public void TwoComponents_ThreeLevels_TheUnknownsTwoRunsGetAmountsFromEachCurve()
 		{
 			string folder;
+			Sequence sequence;
+			StdComponet[] components;
 			MainForm mainForm = new MainForm();
-			Sequence sequence = NewSavedSequence(mainForm, Standards.enum_Usage.LCGC, out folder);
-			Sample unknown = UsedSample(mainForm, sequence, 3, Calculations.enum_Usage.Unknown, folder);
-			unknown.CheckToAddOrRemoveSampleRun(2);
-			StdComponet[] components = { AddComponent(sequence, 2.0f, "A"), AddComponent(sequence, 5.0f, "B") };
-			sequence.CheckToUpdate_stdComponetList_Calculations(null, true, null);
+			Sample unknown = UnknownOfTwoRuns(mainForm, out sequence, out components, out folder);
 
 			// S1 to S3: A (height 4 x level) and B (2 x level) at the levels 10, 20 and 40; the
 			// unknown's two runs. Areas [sample, component], the unknown's runs as samples 3 and 4.
@@ -224,12 +233,10 @@ namespace ChromManager.Tests
 		public void TwoRunsImported_ThePercentsAveragedAreTheMeanOfTheRunsPercents()
 		{
 			string folder;
+			Sequence sequence;
+			StdComponet[] components;
 			MainForm mainForm = new MainForm();
-			Sequence sequence = NewSavedSequence(mainForm, Standards.enum_Usage.LCGC, out folder);
-			Sample unknown = UsedSample(mainForm, sequence, 3, Calculations.enum_Usage.Unknown, folder);
-			unknown.CheckToAddOrRemoveSampleRun(2);
-			StdComponet[] components = { AddComponent(sequence, 2.0f, "A"), AddComponent(sequence, 5.0f, "B") };
-			sequence.CheckToUpdate_stdComponetList_Calculations(null, true, null);
+			Sample unknown = UnknownOfTwoRuns(mainForm, out sequence, out components, out folder);
 
 			// Each run imported as the run window's Import raw data does it: the peak search alone.
 			float[,] percentArea = new float[2, 2], percentHeight = new float[2, 2];
