@@ -1,4 +1,4 @@
-﻿#region
+#region
 
 using System;
 using System.ComponentModel;
@@ -107,7 +107,9 @@ namespace ChromManager
             public bool PreFilterMessage(ref Message m)
             {
                 Control control = m.Msg == 0x000F && flags != null ? Control.FromHandle(m.HWnd) : null;   // WM_PAINT
-                bool oneLine = control != null && control.Height < 2 * control.Font.Height;
+                if (!(control is ButtonBase || control is Label))
+                    return false;
+                bool oneLine = control.Height < 2 * control.Font.Height;
                 if (control is ButtonBase)
                     flags.SetValue(control, (TextFormatFlags)flags.GetValue(control) & ~(TextFormatFlags.TextBoxControl | TextFormatFlags.SingleLine)
                         | (oneLine ? TextFormatFlags.SingleLine : 0));
