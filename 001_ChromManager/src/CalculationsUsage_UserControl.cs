@@ -440,7 +440,9 @@ namespace ChromManager
 				calculations.CheckToReleaseLargeArrayForIdle();
 			}
 			// Only existing Sample steps show their usage. Anything else clears the references and
-			// shows Unknown.
+			// shows Unknown. The shown usage is written with validation off, so that it is not
+			// applied to the selected wells.
+			comboBoxEdit_Usage.CausesValidation = false;
 			if (step != null && step.function == Step.enum_SupportedFunctions.Sample && step.Exist == true)
 			{
 				sample = (Sample) step;
@@ -457,6 +459,7 @@ namespace ChromManager
 				calculations = null;
 				comboBoxEdit_Usage.EditValue = Calculations.enum_Usage.Unknown;
 			} 
+			comboBoxEdit_Usage.CausesValidation = true;
 		}
 		#endregion
 

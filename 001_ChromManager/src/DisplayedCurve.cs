@@ -809,7 +809,7 @@ namespace ChromManager
         /// with the peak's time window, through the standards' dialog, and links the peak to it.
         /// lastAddedStdComponet is the dialog's "apply to all selected" template.
         /// </summary>
-        public void AddToStandardComponentList(Graphics gf, Rectangle clippedRectangle, DetectorData detectorData, int selectedPeakCount, ref StdComponet lastAddedStdComponet, ref bool added_stdComponet_fixedTimeRange, ref StdComponetList newAddedStdComponetList)
+        public void AddToStandardComponentList(Graphics gf, Rectangle clippedRectangle, DetectorData detectorData, int selectedPeakCount, ref StdComponet lastAddedStdComponet, ref bool added_stdComponet_fixedTimeRange, ref System.Collections.ArrayList newAddedStdComponetList)
         {
             Sequence sequence = (Sequence)detectorData.Get_ParentObject("Sequence");
             for (int i = 0; i < detectorData.peakList.Count; i++)

@@ -57,13 +57,20 @@ namespace ChromManager
 		}
 		/// <summary>
 		/// A shown column for the named peak property, with that property's default width and digits;
-		/// an empty caption shows the property's phrase.
+		/// an empty caption shows the property's phrase. A property with no default of its own gets
+		/// a width and digits that the column dialog offers, wide enough for a GPC molecular weight
+		/// and the autosampler's longest method name.
 		/// </summary>
 		public DisplayedPeakProperty(object parent, string propertyName) : this(parent)
 		{
 			this.propertyName = propertyName;
 			selected = true;
 			SetDefaultMemberValues();
+			if (totalCharacters == 0)
+			{
+				totalCharacters = 24;
+				fractionDigits = 2;
+			}
 		}
 
 		//private routines

@@ -1404,10 +1404,11 @@ namespace ChromManager
 			return returnInt;
 		}
 
-		public static StdComponetList AddToStandardComponentList(Graphics gf, Rectangle clippedRectangle, 
+		public static System.Collections.ArrayList AddToStandardComponentList(Graphics gf, Rectangle clippedRectangle, 
 					DetectorData detectorData, ref bool added_stdComponet_fixedTimeRange) 
 		{
-			StdComponetList newAddedStdComponetList = new StdComponetList(null);
+			// A plain list, so that the sequence's list stays each added component's owner list.
+			System.Collections.ArrayList newAddedStdComponetList = new System.Collections.ArrayList();
 
 			try
 			{
@@ -1461,10 +1462,10 @@ namespace ChromManager
 			return newAddedStdComponetList;
 		}
 
-		public static StdComponetList AddToGPCUnkownComponentList(Graphics gf, Rectangle clippedRectangle, 
+		public static System.Collections.ArrayList AddToGPCUnkownComponentList(Graphics gf, Rectangle clippedRectangle, 
 			DetectorData detectorData, ref bool added_stdComponet_fixedTimeRange) 
 		{
-			StdComponetList newAddedStdComponetList = new StdComponetList(null);
+			System.Collections.ArrayList newAddedStdComponetList = new System.Collections.ArrayList();
 
 			try
 			{

@@ -2805,7 +2805,8 @@ namespace ChromManager
 		{
 		Sequence parentSequence = (Sequence)Get_ParentObject("Sequence");
 		PeakList parentPeakList = (PeakList)Get_ParentObject("PeakList");
-		StdComponetList tStdComponetList = new StdComponetList(null);
+		// A plain list: a StdComponetList would become each collected component's owner list.
+		System.Collections.ArrayList tStdComponetList = new System.Collections.ArrayList();
 		DetectorData parentDetectorData = (DetectorData)Get_ParentObject("DetectorData");
 
 		// The old id is cleared first, so this peak's own previous component is not counted as
@@ -2926,7 +2927,7 @@ namespace ChromManager
 		{
 			Sequence parentSequence = (Sequence)Get_ParentObject("Sequence");
 			PeakList parentPeakList = (PeakList)Get_ParentObject("PeakList");
-			StdComponetList tStdComponetList = new StdComponetList(null);
+			System.Collections.ArrayList tStdComponetList = new System.Collections.ArrayList();
 			DetectorData parentDetectorData = (DetectorData)Get_ParentObject("DetectorData");
 
 			// The id is cleared first, so this peak's own previous match is not counted as taken.

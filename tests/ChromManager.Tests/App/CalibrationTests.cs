@@ -264,6 +264,17 @@ namespace ChromManager.Tests
 		}
 
 		[Fact]
+		public void AnUnknownWithoutTheFirstComponentsPeak_LeavesTheComponentsNumbers()
+		{
+			Sequence sequence;
+			StdComponet[] components;
+			string folder;
+			Sample unknown = UnknownOfTwoRuns(new MainForm(), out sequence, out components, out folder);
+			Import(unknown, Chromatogram(new[] { 5.0, 7.0 }, new[] { 40.0, 20.0 }));	// B's peak, then a peak of no component
+			Assert.Equal(2, components[1].IndexInList_1_Based);	// the "#" of the components' grid
+		}
+
+		[Fact]
 		public void UnknownFactor_MultipliesOrDividesTheResponseBeforeTheCurve()
 		{
 			Sequence sequence;
@@ -391,6 +402,7 @@ namespace ChromManager.Tests
 			Assert.Equal(standard.randomID, b.stdLevelList[0].randomID_Sample);
 			Assert.True(a.allReferred_peak_Averaged_AveragedReady);	// one level: a line through the origin
 			Assert.True(a.regressionMethod.ForcedToZero);
+			Assert.Equal(2, b.IndexInList_1_Based);	// the "#" of the components' grid
 		}
 
 		[Fact]

@@ -296,7 +296,7 @@ namespace ChromManager.Tests
 		}
 
 		[Fact]
-		public void CalculationsTab_HoveringAWellAfterTwoWellsBecameStandards_ShowsItsRunTabs()
+		public void CalculationsTab_HoveringAWellAfterTwoWellsBecameStandards_ShowsItsRunTabs_AndLeavesTheirUsage()
 		{
 			MainForm mainForm = new MainForm();
 			Sequence sequence = OpenWindow(mainForm);
@@ -330,6 +330,11 @@ namespace ChromManager.Tests
 				HoveredStep_Sample_UserControl hovered = window.hoveredStep_Sample_UserControl;
 				Assert.Same(sequence.stepList[2], tag.HoveredStep);
 				Assert.Same(hovered.dockPanel_SampleRuns[0], hovered.dm.ActivePanel);
+
+				window.pictureBox_SamplePlate.Focus();	// the focus leaves the combo: the hovered well's usage is not applied
+				Pump(5);
+				string standard = mainForm.phraseList.GetPhrase_enum_Usage_Calculations(Calculations.enum_Usage.Standard);
+				Assert.Equal(standard, ((Sample)sequence.stepList[1]).calculations.Usage);
 			}
 			finally { sequence.sequence_Form.Dispose(); }
 		}
@@ -676,16 +681,17 @@ namespace ChromManager.Tests
 				// what its Text File item writes once a file and the columns are chosen
 				sequence.stepList[0].Exist = true;
 				sequence.stepList[0].Name = "Vial one";
+				sequence.stepList[0].Method_CTC = Step.GetString_method_CTC(Step.enum_Method_CTC.SingleStepLCInjection);
 				var columns = new DisplayedPeakPropertyList(null);
 				columns.mainForm = mainForm;
-				columns.UpdateDefaultList(PeakList.enum_Usage.CTCSampleList);
-				for (int i = 0; i < columns.Count; i++) columns[i].Selected = columns[i].propertyName == "SampleName";
+				columns.UpdateDefaultList(PeakList.enum_Usage.CTCSampleList);	// the default columns
 				string file = Path.GetTempFileName();
 				sequence.Export_SampleList(file, columns, GenericIOs.enum_FileFormats.ASCII);
 
 				string[] lines = File.ReadAllLines(file);
 				Assert.Equal(1 + sequence.stepList.Count, lines.Length);
 				Assert.Contains("Vial one", lines[1]);
+				Assert.Contains("Single Step LC Injection", lines[1]);
 				Assert.Contains("--", lines[2]);
 			}
 			finally { sequence.sequence_Form.Dispose(); }
