@@ -391,6 +391,7 @@ namespace ChromManager
             // update rather than at once. It is cleared only after the rebuild has run.
             if (haveToReCall_DO_Load_gridControl_DetectorPeak) {
                 DO_Load_gridControl_DetectorPeak();
+                DetectorPeak_UserControl_SizeChanged(this, EventArgs.Empty);   // placed below the top bar again, as Load does
                 haveToReCall_DO_Load_gridControl_DetectorPeak = false;
             }
 

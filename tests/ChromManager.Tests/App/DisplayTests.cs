@@ -531,6 +531,34 @@ namespace ChromManager.Tests
         }
 
         [Fact]
+        public void GpcRunWindow_AfterItsWellsUsageChanged_ShowsThePeakGridBelowItsBar()
+        {
+            Sequence sequence;
+            System.Windows.Forms.Timer closer;
+            MainForm mainForm = StartedWithSequence(out sequence, out closer, Standards.enum_Usage.GPC);
+            DetectorData run = ShownRunOfImportedData(sequence, 0, new[] { 3.0, 5.0, 7.0 }, new[] { 100.0, 60.0, 40.0 });
+
+            // The sequence window's Calculations > Usage: Standard picked for the well, its run window open.
+            SamplePlate_Settings_UserControl settings = sequence.sequence_Form.sequence_UserControl.samplePlate_Settings_UserControl;
+            sequence.stepList.UnselectAllSteps();
+            sequence.stepList[0].Selected = true;
+            sequence.sequence_Form.sequence_UserControl.UpdateControls();
+            settings.dm.ActivePanel = settings.dockPanel_Calculations;
+            Pump(10);
+            DevExpress.XtraEditors.ComboBoxEdit usage = settings.calculations_UserControl.calculationsUsage_UserControl.comboBoxEdit_Usage;
+            usage.Focus();
+            Pump(5);
+            ((ComboBox)usage.Controls[0]).SelectedIndex = 0;
+            Pump(40);
+            closer.Stop();
+
+            Assert.Equal(Calculations.enum_Usage.Standard, ((Sample)sequence.stepList[0]).calculations_usage);
+            DetectorPeak_UserControl peaks = run.detectorPeak_UserControl;
+            Control bar = (Control)typeof(DetectorPeak_UserControl).GetField("barDockControlTop", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(peaks);
+            Assert.Equal(bar.Bottom, peaks.gridControl_DetectorPeak.Top);
+        }
+
+        [Fact]
         public void TwoRunWindowsOfASample_OneClosesByItsCloseBox_CloseAllSampleRunsClosesTheOther()
         {
             Sequence sequence;
