@@ -1,4 +1,6 @@
+using System;
 using System.Reflection;
+using System.Threading;
 
 namespace ChromManager.Tests
 {
@@ -8,6 +10,42 @@ namespace ChromManager.Tests
 		internal static object Call(object owner, string method, params object[] args)
 		{
 			return owner.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(owner, args);
+		}
+
+		/// <summary>
+		/// From another thread: runs look every 100 ms until it returns true or the result is disposed. The test disposes it once
+		/// its own step that may show a dialog has returned, so there is no clock and a dialog that comes late is still met.
+		/// </summary>
+		internal static IDisposable LookOut(Func<bool> look)
+		{
+			return new Watcher(look);
+		}
+
+		sealed class Watcher : IDisposable
+		{
+			volatile bool stopped;
+			readonly Thread thread;
+
+			internal Watcher(Func<bool> look)
+			{
+				thread = new Thread(() =>
+				{
+					while (!stopped)
+					{
+						Thread.Sleep(100);
+						try { if (look()) return; }
+						catch (InvalidOperationException) { }	// the list of open forms changed meanwhile
+					}
+				});
+				thread.IsBackground = true;
+				thread.Start();
+			}
+
+			public void Dispose()
+			{
+				stopped = true;
+				thread.Join();
+			}
 		}
 	}
 }

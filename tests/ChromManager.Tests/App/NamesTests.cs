@@ -23,27 +23,16 @@ namespace ChromManager.Tests
             return mainForm;
         }
 
-        // Closes the message boxes that a handler shows on another thread (Mono shows them as forms).
-        static Thread CloseMessageBoxes(int milliseconds)
+        // Closes the message boxes that a handler shows (Mono shows them as forms) until the test disposes the result.
+        static IDisposable CloseMessageBoxes()
         {
-            Thread closer = new Thread(() =>
+            return Handlers.LookOut(() =>
             {
-                DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
-                while (DateTime.Now < end)
-                {
-                    try
-                    {
-                        foreach (Form f in Application.OpenForms)
-                            if (f.GetType().Name.Contains("MessageBox"))
-                                f.BeginInvoke(new MethodInvoker(f.Close));
-                    }
-                    catch (InvalidOperationException) { }
-                    Thread.Sleep(100);
-                }
+                foreach (Form f in Application.OpenForms)
+                    if (f.GetType().Name.Contains("MessageBox"))
+                        f.BeginInvoke(new MethodInvoker(f.Close));
+                return false;
             });
-            closer.IsBackground = true;
-            closer.Start();
-            return closer;
         }
 
         [Fact]
@@ -113,15 +102,17 @@ namespace ChromManager.Tests
             ((DevExpress.XtraGrid.GridControl)typeof(UserAccount_Form).GetField("gridControl_UserAccount", field).GetValue(form)).DataSource = form.userAccountList;
             ((DevExpress.XtraGrid.Views.Grid.GridView)typeof(UserAccount_Form).GetField("gridView_UserAccount", field).GetValue(form)).FocusedRowHandle = 0;
 
-            CloseMessageBoxes(5000);
             Thread click = new Thread(() =>
             {
                 try { typeof(UserAccount_Form).GetMethod("barButtonItem_Remove_ItemClick", field).Invoke(form, new object[] { null, null }); }
                 catch (Exception) { }
             });
             click.IsBackground = true;
-            click.Start();
-            Assert.True(click.Join(10000));
+            using (CloseMessageBoxes())
+            {
+                click.Start();
+                click.Join();
+            }
 
             Assert.Equal(2, form.userAccountList.Count);
             Assert.Equal(0, mainForm.modiLogList.Count);
@@ -133,7 +124,6 @@ namespace ChromManager.Tests
             InstrumentServer instrumentServer = null;
             Exception given = new Exception();
             Exception exception = given;
-            CloseMessageBoxes(8000);
             // A loopback port where no instrument server listens.
             int port = Remotings.port;
             System.Net.Sockets.TcpListener listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
@@ -141,7 +131,9 @@ namespace ChromManager.Tests
             Remotings.port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
 
-            bool connected = Remotings.CheckToConnectToInstrumentServer("Local Instrument", ref instrumentServer, ref exception);
+            bool connected;
+            using (CloseMessageBoxes())
+                connected = Remotings.CheckToConnectToInstrumentServer("Local Instrument", ref instrumentServer, ref exception);
             Remotings.port = port;
 
             Assert.False(connected);

@@ -54,60 +54,41 @@ namespace ChromManager.Tests
 			return new Point((int)(r.X + r.Width / 2), (int)(r.Y + r.Height / 2));
 		}
 
-		/// <summary>From another thread: waits up to 10 s for an open form of the given type name and runs the action on it, on its thread.</summary>
-		static void OnFormLater(string typeName, Action<Form> action)
+		/// <summary>From another thread: runs the action on the first open form of the given type name, on its thread, until the test disposes the result.</summary>
+		static IDisposable OnFormLater(string typeName, Action<Form> action)
 		{
-			Thread waiter = new Thread(() =>
+			return LookOut(() =>
 			{
-				for (int i = 0; i < 100; i++)
-				{
-					Thread.Sleep(100);
-					try
+				foreach (Form form in Application.OpenForms)
+					if (form.GetType().Name.Contains(typeName) && form.Visible && form.IsHandleCreated)
 					{
-						foreach (Form form in Application.OpenForms)
-							if (form.GetType().Name.Contains(typeName) && form.Visible && form.IsHandleCreated)
-							{
-								Form f = form;
-								f.BeginInvoke(new MethodInvoker(() => action(f)));
-								return;
-							}
+						Form f = form;
+						f.BeginInvoke(new MethodInvoker(() => action(f)));
+						return true;
 					}
-					catch (InvalidOperationException) { }   // the list changed meanwhile
-				}
+				return false;
 			});
-			waiter.IsBackground = true;
-			waiter.Start();
 		}
 
-		/// <summary>From another thread: closes every message box (or form of the named type) shown during the given time (and lists them in shown).</summary>
-		static void CloseMessageBoxes(int milliseconds, List<Form> shown = null, string typeName = "MessageBox")
+		/// <summary>From another thread: closes every message box (or form of the named type) shown until the test disposes the result (and lists them in shown).</summary>
+		static IDisposable CloseMessageBoxes(List<Form> shown = null, string typeName = "MessageBox")
 		{
-			Thread closer = new Thread(() =>
+			return LookOut(() =>
 			{
-				DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
-				while (DateTime.Now < end)
-				{
-					Thread.Sleep(100);
-					try
+				foreach (Form form in Application.OpenForms)
+					if (form.GetType().Name.Contains(typeName) && form.Visible && form.IsHandleCreated)
 					{
-						foreach (Form form in Application.OpenForms)
-							if (form.GetType().Name.Contains(typeName) && form.Visible && form.IsHandleCreated)
-							{
-								if (shown != null && !shown.Contains(form)) shown.Add(form);
-								form.BeginInvoke(new MethodInvoker(form.Close));
-							}
+						if (shown != null && !shown.Contains(form)) shown.Add(form);
+						form.BeginInvoke(new MethodInvoker(form.Close));
 					}
-					catch (InvalidOperationException) { }
-				}
+				return false;
 			});
-			closer.IsBackground = true;
-			closer.Start();
 		}
 
 		/// <summary>Presses the named button of the dialog once it is shown.</summary>
-		static void PressLater<T>(string button) where T : Form
+		static IDisposable PressLater<T>(string button) where T : Form
 		{
-			OnFormLater(typeof(T).Name, f => ((Button)typeof(T).GetField(button, Any).GetValue(f)).PerformClick());
+			return OnFormLater(typeof(T).Name, f => ((Button)typeof(T).GetField(button, Any).GetValue(f)).PerformClick());
 		}
 
 		/// <summary>The tool-bar or menu item with this text among the control's strips (the bars as they are shown).</summary>
@@ -256,8 +237,8 @@ namespace ChromManager.Tests
 				view.FocusedColumn = view.Columns["Descriptions"];
 				view.ShowEditor();
 				var dialogs = new List<Form>();
-				CloseMessageBoxes(3000, dialogs, "GenericRemarkBoxForm");
-				Call(view.ActiveEditor, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+				using (CloseMessageBoxes(dialogs, "GenericRemarkBoxForm"))
+					Call(view.ActiveEditor, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
 				Assert.Single(dialogs);
 			}
 			finally { sequence.sequence_Form.Dispose(); }
@@ -361,7 +342,7 @@ namespace ChromManager.Tests
 				view.CloseEditor();
 				Assert.Equal(1.0f, component.Time);
 
-				OnFormLater("StdLevelList_Form", f =>	// the levels window: concentration 15 typed, then OK
+				using (OnFormLater("StdLevelList_Form", f =>	// the levels window: concentration 15 typed, then OK
 				{
 					DevExpress.XtraGrid.Views.Grid.GridView levels = ((StdLevelList_Form)f).gridView_StdLevelList;
 					levels.FocusedRowHandle = 0;
@@ -370,10 +351,12 @@ namespace ChromManager.Tests
 					levels.ActiveEditor.Text = "15";
 					levels.CloseEditor();
 					((Button)typeof(StdLevelList_Form).GetField("simpleButton_OK", Any).GetValue(f)).PerformClick();
-				});
-				view.FocusedColumn = view.Columns["StandardLevels"];
-				view.ShowEditor();			// a click on the cell, then one on its editor
-				Call(view.ActiveEditor.Controls[0], "OnClick", EventArgs.Empty);
+				}))
+				{
+					view.FocusedColumn = view.Columns["StandardLevels"];
+					view.ShowEditor();			// a click on the cell, then one on its editor
+					Call(view.ActiveEditor.Controls[0], "OnClick", EventArgs.Empty);
+				}
 				Assert.Equal(15f, component.stdLevelList[0].Conc);
 			}
 			finally { sequence.sequence_Form.Dispose(); }
@@ -425,8 +408,8 @@ namespace ChromManager.Tests
 			Pump(5);
 			sequence.MemberModified = sequence.MemberModified_InIndependentFiles = false;	// no "To save ?"
 			var shown = new List<Form>();
-			CloseMessageBoxes(5000, shown);
-			sequence.sequence_Form.Close();
+			using (CloseMessageBoxes(shown))
+				sequence.sequence_Form.Close();
 
 			Assert.True(sequence.sequence_Form.IsDisposed);
 			Assert.Empty(shown);
@@ -443,8 +426,8 @@ namespace ChromManager.Tests
 				sequence.stepList.UnselectAllSteps();
 				for (int i = 6; i < 9; i++) sequence.stepList[i].Selected = true;
 
-				PressLater<SamplePlateFillingSettings>("simpleButton_Ok");   // its defaults: prefix "S", from 1
-				Call(functions, "simpleButton_Fill_Click", null, EventArgs.Empty);
+				using (PressLater<SamplePlateFillingSettings>("simpleButton_Ok"))   // its defaults: prefix "S", from 1
+					Call(functions, "simpleButton_Fill_Click", null, EventArgs.Empty);
 
 				Assert.Equal(new[] { "S1", "S2", "S3" }, new[] { sequence.stepList[6].Name, sequence.stepList[7].Name, sequence.stepList[8].Name });
 				Assert.True(sequence.stepList[6].Exist);
@@ -513,8 +496,8 @@ namespace ChromManager.Tests
 				dialog.comboBoxEdit_PlateShape.EditValue = mainForm.phraseList["Circular"];
 				dialog.comboBoxEdit_NumberOfCirculeLayer.EditValue = "3";
 				dialog.textEdit_WellCountOfCirculeLayers.EditValue = "8,4";
-				CloseMessageBoxes(5000);
-				Call(dialog, "simpleButton_Ok_Click", null, EventArgs.Empty);
+				using (CloseMessageBoxes())
+					Call(dialog, "simpleButton_Ok_Click", null, EventArgs.Empty);
 
 				Assert.Equal("Rectangular", sequence.stepList.samplePlate.PlateShape);
 				Assert.Equal(12, sequence.stepList.Count);
@@ -673,8 +656,8 @@ namespace ChromManager.Tests
 			{
 				StepList_UserControl sampleList = sequence.sequence_Form.sequence_UserControl.samplePlate_StepList_UserControl.stepList_UserControl;
 				CTCSampleList_Form shown = null;
-				OnFormLater("CTCSampleList_Form", f => { shown = (CTCSampleList_Form)f; f.Close(); });
-				StripItem(sampleList, "CTC Sample List").PerformClick();
+				using (OnFormLater("CTCSampleList_Form", f => { shown = (CTCSampleList_Form)f; f.Close(); }))
+					StripItem(sampleList, "CTC Sample List").PerformClick();
 				Assert.NotNull(shown);
 				Assert.Same(sequence, shown.sequence);
 
