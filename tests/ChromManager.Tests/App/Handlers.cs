@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
 
 namespace ChromManager.Tests
 {
-	/// <summary>Calls a window's own (mostly private) handler or method by name, as its button or menu item does.</summary>
+	/// <summary>Calls a window's own (mostly private) handler or method by name, as its button or menu item does, and answers the dialogs a test step shows.</summary>
 	static class Handlers
 	{
 		internal static object Call(object owner, string method, params object[] args)
@@ -19,6 +21,21 @@ namespace ChromManager.Tests
 		internal static IDisposable LookOut(Func<bool> look)
 		{
 			return new Watcher(look);
+		}
+
+		/// <summary>From another thread: closes every message box (or form of the named type) shown until the test disposes the result (and lists them in shown).</summary>
+		internal static IDisposable CloseMessageBoxes(List<Form> shown = null, string typeName = "MessageBox")
+		{
+			return LookOut(() =>
+			{
+				foreach (Form form in Application.OpenForms)
+					if (form.GetType().Name.Contains(typeName) && form.Visible && form.IsHandleCreated)
+					{
+						if (shown != null && !shown.Contains(form)) shown.Add(form);
+						form.BeginInvoke(new MethodInvoker(form.Close));
+					}
+				return false;
+			});
 		}
 
 		sealed class Watcher : IDisposable

@@ -7,6 +7,7 @@ using System.Threading;
 using System.Windows.Forms;
 using ChromManager;
 using Xunit;
+using static ChromManager.Tests.Handlers;
 
 namespace ChromManager.Tests
 {
@@ -21,18 +22,6 @@ namespace ChromManager.Tests
             mainForm.phraseList = new PhraseList(null);
             mainForm.modiLogList = new ModiLogList(null);
             return mainForm;
-        }
-
-        // Closes the message boxes that a handler shows (Mono shows them as forms) until the test disposes the result.
-        static IDisposable CloseMessageBoxes()
-        {
-            return Handlers.LookOut(() =>
-            {
-                foreach (Form f in Application.OpenForms)
-                    if (f.GetType().Name.Contains("MessageBox"))
-                        f.BeginInvoke(new MethodInvoker(f.Close));
-                return false;
-            });
         }
 
         [Fact]

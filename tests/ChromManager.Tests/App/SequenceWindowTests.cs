@@ -70,21 +70,6 @@ namespace ChromManager.Tests
 			});
 		}
 
-		/// <summary>From another thread: closes every message box (or form of the named type) shown until the test disposes the result (and lists them in shown).</summary>
-		static IDisposable CloseMessageBoxes(List<Form> shown = null, string typeName = "MessageBox")
-		{
-			return LookOut(() =>
-			{
-				foreach (Form form in Application.OpenForms)
-					if (form.GetType().Name.Contains(typeName) && form.Visible && form.IsHandleCreated)
-					{
-						if (shown != null && !shown.Contains(form)) shown.Add(form);
-						form.BeginInvoke(new MethodInvoker(form.Close));
-					}
-				return false;
-			});
-		}
-
 		/// <summary>Presses the named button of the dialog once it is shown.</summary>
 		static IDisposable PressLater<T>(string button) where T : Form
 		{
