@@ -1188,9 +1188,9 @@ namespace ChromManager
 				e.Cancel = true;
 
 			this.closing = true;
-			// Polls every 50 ms on the UI thread until every step's tryToCreating_bitmap_Contained
-			// is null. toWait stays true only when no step holds one. The form stays unresponsive
-			// for as long as any step still has one.
+			// Runs the renders queued on this window thread until every step's
+			// tryToCreating_bitmap_Contained is null; each returns at once, since closing is set.
+			// toWait stays true only when no step holds one.
 			while (true)
 			{
 				bool toWait = true;
@@ -1202,7 +1202,7 @@ namespace ChromManager
 				if (toWait)
 					break;
 				else
-					Thread.Sleep(50);
+					Application.DoEvents();
 			}
 
 			// The demo responder is stopped on every Closing, even when the close was cancelled

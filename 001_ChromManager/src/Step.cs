@@ -162,7 +162,7 @@ namespace ChromManager
 			isInWaitingState											=	new ManualResetEvent (false);
 		}
 
-		public Thread						tryToCreating_bitmap_Contained									=	null;
+		public IAsyncResult					tryToCreating_bitmap_Contained									=	null;
 		public Mutex						toUse_bitmap_Contained											=	new Mutex ();
 		public Bitmap						bitmap_Contained												=	null;
 		public Bitmap						bitmap_Contained_Selected										=	null;
@@ -1274,7 +1274,7 @@ namespace ChromManager
 			this . toUse_bitmap_Contained . WaitOne ();
 
 			// Only Sample steps have chromatograms; for any other step the method just clears the
-			// thread field and releases the mutex at the end.
+			// render field and releases the mutex at the end.
 			if (this . GetType () . Name == "Sample")
 			{
 				if (((Sample)(object)this) . sampleRunList == null)
@@ -1482,8 +1482,8 @@ namespace ChromManager
 
 							linkedForm = sequence_Form . sequence_UserControl . samplePlate_StepList_UserControl . samplePlate_UserControl;
 							SamplePlate_UserControl samplePlate_UserControl = linkedForm;
-							// The plate control redraws on its own UI thread; BeginInvoke does not
-							// wait, so this thread goes on to release its locks.
+							// The plate control redraws as a later message on its window thread;
+							// BeginInvoke does not wait, so the render goes on to release its locks.
 							Threadings . BeginInvoke (samplePlate_UserControl, samplePlate_UserControl.fill_samplePlate_Delegate, new object[] {this});
 						}
 					}
@@ -1501,9 +1501,9 @@ namespace ChromManager
 		}
 
 		/// <summary>
-		/// Throws away both thumbnails and starts a new render thread, unless one is already
-		/// running; it does nothing when the sample map is hidden or when there are more than 24
-		/// steps.
+		/// Throws away both thumbnails and hands a new render to the plate's window thread (text
+		/// is measured and drawn on that one thread only), unless one is already under way; it
+		/// does nothing when the sample map is hidden or when there are more than 24 steps.
 		/// </summary>
 		public void Update_bitmap_Contained ()
 		{
@@ -1528,8 +1528,7 @@ namespace ChromManager
 							bitmap_Contained_Selected = null;
 						}
 						
-						this . tryToCreating_bitmap_Contained = new Thread (new ThreadStart (this . TryToCreating_bitmap_Contained));
-						this . tryToCreating_bitmap_Contained . Start ();
+						this . tryToCreating_bitmap_Contained = Threadings . BeginInvoke (sequence . stepList . samplePlate . sequence_UserControl, new ThreadStart (this . TryToCreating_bitmap_Contained));
 					}
 					this . toUse_bitmap_Contained . ReleaseMutex ();
 				}
@@ -1557,8 +1556,7 @@ namespace ChromManager
 							{
 								if (this . tryToCreating_bitmap_Contained == null)
 								{
-									this . tryToCreating_bitmap_Contained = new Thread (new ThreadStart (this . TryToCreating_bitmap_Contained));
-									this . tryToCreating_bitmap_Contained . Start ();
+									this . tryToCreating_bitmap_Contained = Threadings . BeginInvoke (sequence . stepList . samplePlate . sequence_UserControl, new ThreadStart (this . TryToCreating_bitmap_Contained));
 								}
 
 								this . toUse_bitmap_Contained . ReleaseMutex ();

@@ -10,23 +10,24 @@ namespace ChromManager
 	public class Threadings
 	{
 		/// <summary>
-		/// Queues method(args) on the thread that owns control and returns at once. A control that
-		/// is gone, being disposed or not yet created is skipped, since its thread has nothing left
-		/// to update.
+		/// Queues method(args) on the thread that owns control and returns at once, with the call's
+		/// IAsyncResult. A control that is gone, being disposed or not yet created is skipped (null
+		/// is returned), since its thread has nothing left to update.
 		/// </summary>
-		public static void BeginInvoke(Control control, Delegate method, params object[] args)
+		public static IAsyncResult BeginInvoke(Control control, Delegate method, params object[] args)
 		{
 			if(control == null || method == null || control.IsDisposed || control.Disposing || !control.IsHandleCreated)
-				return;
+				return null;
 
 			try
 			{
-				control.BeginInvoke(method, args);
+				return control.BeginInvoke(method, args);
 			}
 			catch(InvalidOperationException)
 			{
 				// The handle was destroyed between the test above and the call.
 			}
+			return null;
 		}
 
 		public static void TryTo_GCCollect()

@@ -559,6 +559,28 @@ namespace ChromManager.Tests
         }
 
         [Fact]
+        public void PlateThumbnailOfAnImportedRun_IsDrawnOnThePlatesWindowThread()
+        {
+            Sequence sequence;
+            System.Windows.Forms.Timer closer;
+            MainForm mainForm = StartedWithSequence(out sequence, out closer);
+            ShownRunOfImportedData(sequence, 0, new[] { 3.0 }, new[] { 80.0 });
+            Sample sample = (Sample)sequence.stepList[0];
+            sample.sampleRunList[0].TimeRun = 8;   // as the run window's Import raw data sets it
+
+            // The window thread holds the sequence's serialization lock, as while it saves: a render
+            // on another thread would wait for it, one on the window thread takes it again.
+            sequence.usingUserSerialization.WaitOne();
+            sample.Update_bitmap_Contained();
+            for (int i = 0; i < 100 && sample.tryToCreating_bitmap_Contained != null; i++)
+                Pump(1);
+            bool made = sample.bitmap_Contained != null && sample.bitmap_Contained_Selected != null;
+            sequence.usingUserSerialization.ReleaseMutex();
+            closer.Stop();
+            Assert.True(made);
+        }
+
+        [Fact]
         public void TwoRunWindowsOfASample_OneClosesByItsCloseBox_CloseAllSampleRunsClosesTheOther()
         {
             Sequence sequence;
