@@ -143,6 +143,9 @@ namespace ChromManager
 			return GetFont(gf, rectangle, drawedString, 0, referencedFont);
 		}
 
+		// The family of the fonts GetFont tries without a referenced font, made once.
+		static FontFamily arialFontFamily = new FontFamily("Arial");
+
 		public static Font GetFont(Graphics gf, Rectangle rectangle, string drawedString, int minFontHeight, Font referencedFont)
 		{
 			// Multiplying by 10/10 leaves the size unchanged; the allowed area is the whole
@@ -155,10 +158,10 @@ namespace ChromManager
 			for( ; ; )
 			{
 				if(referencedFont != null)
-					returnFont = new Font(referencedFont.FontFamily.Name, fontSizeInPoints, 
+					returnFont = new Font(referencedFont.FontFamily, fontSizeInPoints, 
 															referencedFont.Style, GraphicsUnit.Pixel, ((System.Byte)(136)));
 				else
-					returnFont = new Font("Arial", fontSizeInPoints, 
+					returnFont = new Font(arialFontFamily, fontSizeInPoints, 
 						FontStyle.Regular, GraphicsUnit.Pixel, ((System.Byte)(136)));
 
 				if(fontSizeInPoints <= minFontHeight + 2)
@@ -169,6 +172,8 @@ namespace ChromManager
 				if((sizeF.Width < allowedWidth && sizeF.Height < allowedHeight)
 					 || fontSizeInPoints <= minFontHeight)
 					return returnFont;
+				// A font that does not fit is freed here, not left to the finalizer thread.
+				returnFont.Dispose();
 					fontSizeInPoints --;
 			}
 		}
@@ -538,11 +543,14 @@ namespace ChromManager
 				DisplayedCurve displayedCurve = usedDisplayedCurveList[index];
 				displayedCurve.pictureBox_DetectorCurve_Tag = pictureBox_DetectorCurve_Tag;
 				if(! displayedCurve.CurveDisplayed || ! displayedCurve.AxisDisplayed)
-				{
 					displayedCurve.DisposeZommingAndScrollingControls();
+				if(! displayedCurve.CurveDisplayed)
 					continue;
-				}
-				if(displayedCurve.AxisLocatedLeft)
+				// A shown curve whose axis is hidden takes no strip; its values map onto the
+				// height a strip would have.
+				if(! displayedCurve.AxisDisplayed)
+					locatedRectangle = new Rectangle(providedRectangle.Left, providedRectangle.Top, width, providedRectangle.Height - scrBarHeight);
+				else if(displayedCurve.AxisLocatedLeft)
 				{
 					locatedRectangle = new Rectangle(providedRectangle.Left + start_leftHorPosition, providedRectangle.Top, width, providedRectangle.Height - scrBarHeight);
 					start_leftHorPosition += width;
@@ -556,7 +564,7 @@ namespace ChromManager
 				displayedCurve.translateMatrix = new Matrix();
 				displayedCurve.translateMatrix.Translate(locatedRectangle.Left, locatedRectangle.Top);
 				displayedCurve.UpdateMappingData();
-				if(host == null)
+				if(host == null || ! displayedCurve.AxisDisplayed)
 					continue;
 
 				// The curve's controls take the half of the strip away from its ruler.

@@ -1458,6 +1458,10 @@ namespace ChromManager
 						
 						gf_Rendering_Selected . Transform = transformMatrix_backUp;
 						
+						// The peaks' outline paths were rebuilt at the thumbnail's scale; the run
+						// window rebuilds them at its own on its next paint.
+						detectorData . displayedCurveList . SetAll_haveToFillGraphPathOfPeaks ();
+						
 						//////////////// begin to paint
 						
 						this . tryToCreating_bitmap_Contained = null;

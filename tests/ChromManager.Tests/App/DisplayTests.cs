@@ -374,7 +374,7 @@ namespace ChromManager.Tests
         }
 
         /// <summary>The run's picture box painted by its own paint handler into a bitmap.</summary>
-        static Bitmap PaintedWindow(DetectorData detectorData)
+        static Bitmap PaintedWindow(DetectorData detectorData, bool reArrangeLayOut = true)
         {
             PictureBox_DetectorCurve_Tag tag = detectorData.detectorCurve_UserControl.pictureBox_DetectorCurve_Tag;
             Rectangle client = tag.pictureBox_DetectorCurve.ClientRectangle;
@@ -382,7 +382,8 @@ namespace ChromManager.Tests
             using (Graphics gf = Graphics.FromImage(bitmap))
             {
                 gf.Clear(Color.White);
-                tag.haveToReArrangeLayOut.Set();
+                if (reArrangeLayOut)
+                    tag.haveToReArrangeLayOut.Set();
                 tag.On_Paint(tag.pictureBox_DetectorCurve, new PaintEventArgs(gf, client));
             }
             return bitmap;
@@ -564,7 +565,7 @@ namespace ChromManager.Tests
             Sequence sequence;
             System.Windows.Forms.Timer closer;
             MainForm mainForm = StartedWithSequence(out sequence, out closer);
-            ShownRunOfImportedData(sequence, 0, new[] { 3.0 }, new[] { 80.0 });
+            DetectorData detectorData = ShownRunOfImportedData(sequence, 0, new[] { 3.0 }, new[] { 80.0 });
             Sample sample = (Sample)sequence.stepList[0];
             sample.sampleRunList[0].TimeRun = 8;   // as the run window's Import raw data sets it
 
@@ -578,6 +579,17 @@ namespace ChromManager.Tests
             sequence.usingUserSerialization.ReleaseMutex();
             closer.Stop();
             Assert.True(made);
+            // The curve runs along the thumbnail's lower half, not flat along its top.
+            int curvePixels = 0;
+            for (int y = sample.bitmap_Contained.Height / 2; y < sample.bitmap_Contained.Height; y++)
+                for (int x = 0; x < sample.bitmap_Contained.Width; x++)
+                    if (sample.bitmap_Contained.GetPixel(x, y).ToArgb() == detectorData.displayedCurveList[0].AxisColor.ToArgb())
+                        curvePixels++;
+            Assert.True(curvePixels > sample.bitmap_Contained.Width / 2);
+            // The open run window's next paint fills its peak at its own scale, not the thumbnail's.
+            Bitmap window = PaintedWindow(detectorData, false);
+            Point inside = ToScreen(detectorData, 3, 20);
+            Assert.NotEqual(window.GetPixel(ToScreen(detectorData, 2.5f, 20).X, inside.Y), window.GetPixel(inside.X, inside.Y));
         }
 
         [Fact]
