@@ -494,10 +494,11 @@ namespace ChromManager
       Font font_axisText = null;
       string display_axisText = this.axisText;
       // The font is shrunk from 72 px one pixel at a time until the text fits, and the loop stops
-      // at 1 px even if nothing fits.
+      // at 1 px even if nothing fits. Each font that does not fit is freed here, not left to the
+      // finalizer thread.
       while (true)
         {
-        font_axisText = new Font ( "Arial", m_fontSize, FontStyle.Regular, GraphicsUnit.Pixel, (byte)(0x88) );
+        font_axisText = new Font ( GraphicRelateds.arialFontFamily, m_fontSize, FontStyle.Regular, GraphicsUnit.Pixel, (byte)(0x88) );
 
         if ( m_fontSize == 1 )
           break;
@@ -506,6 +507,7 @@ namespace ChromManager
         if ( sizeF.Height < valueLocated_Height ) 
           break;
 
+        font_axisText.Dispose ();
         m_fontSize = m_fontSize - 1;
         }
 
@@ -514,7 +516,7 @@ namespace ChromManager
       string display_valueText = "";
       while (true)
         {
-        font_valueText = new Font ( "Arial", m_fontSize, FontStyle.Regular, GraphicsUnit.Pixel, (byte)(0x88) );
+        font_valueText = new Font ( GraphicRelateds.arialFontFamily, m_fontSize, FontStyle.Regular, GraphicsUnit.Pixel, (byte)(0x88) );
 
         if ( m_fontSize == 1 )
           break;
@@ -523,6 +525,7 @@ namespace ChromManager
         if ( sizeF.Height < valueText_Height ) 
           break;
 
+        font_valueText.Dispose ();
         m_fontSize = m_fontSize - 1;
         }
 

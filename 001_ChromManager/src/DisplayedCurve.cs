@@ -214,8 +214,9 @@ namespace ChromManager
             SizeF recordSize;
             int sizeF = 72;
             Font txtDrawer = null;
-            // The font steps down until a line fits the label band.
-            while (true) { txtDrawer = new Font("Arial", sizeF, FontStyle.Regular, GraphicsUnit.Pixel, ((byte)(136))); if (sizeF == 1) break; recordSize = gf.MeasureString("0", txtDrawer); if (recordSize.Height < txtHeightRegion) break; sizeF--; }
+            // The font steps down until a line fits the label band; each font that does not fit
+            // is freed here, not left to the finalizer thread.
+            while (true) { txtDrawer = new Font(GraphicRelateds.arialFontFamily, sizeF, FontStyle.Regular, GraphicsUnit.Pixel, ((byte)(136))); if (sizeF == 1) break; recordSize = gf.MeasureString("0", txtDrawer); if (recordSize.Height < txtHeightRegion) break; txtDrawer.Dispose(); sizeF--; }
             SolidBrush txtBrush = new SolidBrush(AxisColor);
             Pen rulerPen = new Pen(AxisColor, 1);
 
@@ -278,10 +279,12 @@ namespace ChromManager
             }
             gf.DrawLine(rulerPen, rulerLeft, 0, rulerLeft, drawingRectangle.Height);
 
-            // The title runs vertically in the inner half of the strip, centred on its height.
+            // The title runs vertically in the inner half of the strip, centred on its height. A
+            // smaller title font replaces one that the loop made, which is freed; the label font is
+            // kept.
             Font titleFont = txtDrawer;
             recordSize = gf.MeasureString(axisText, titleFont);
-            while (recordSize.Width > drawingRectangle.Height && titleFont.Size > 2) { titleFont = new Font("Arial", titleFont.Size - 1, FontStyle.Regular, GraphicsUnit.Pixel, ((byte)(136))); recordSize = gf.MeasureString(axisText, titleFont); }
+            while (recordSize.Width > drawingRectangle.Height && titleFont.Size > 2) { Font smallerFont = new Font(GraphicRelateds.arialFontFamily, titleFont.Size - 1, FontStyle.Regular, GraphicsUnit.Pixel, ((byte)(136))); if (titleFont != txtDrawer) titleFont.Dispose(); titleFont = smallerFont; recordSize = gf.MeasureString(axisText, titleFont); }
             float titleLeft = AxisLocatedLeft ? drawingRectangle.Width / 2 - recordSize.Height - 1 : drawingRectangle.Width - recordSize.Height - 1;
             DrawVerticalString(gf, axisText, titleFont, txtBrush, new RectangleF(titleLeft, drawingRectangle.Height / 2 - recordSize.Width / 2, recordSize.Height, recordSize.Width));
 

@@ -143,8 +143,9 @@ namespace ChromManager
 			return GetFont(gf, rectangle, drawedString, 0, referencedFont);
 		}
 
-		// The family of the fonts GetFont tries without a referenced font, made once.
-		static FontFamily arialFontFamily = new FontFamily("Arial");
+		// The family of the Arial fonts that GetFont (without a referenced font) and the axis
+		// painters try, made once.
+		internal static FontFamily arialFontFamily = new FontFamily("Arial");
 
 		public static Font GetFont(Graphics gf, Rectangle rectangle, string drawedString, int minFontHeight, Font referencedFont)
 		{
