@@ -376,19 +376,19 @@ namespace ChromManager
         }
 
         /// <summary>
-        /// AutoCheck is off, so this handler flips FixedTimeRange on stdComponet directly and then
+        /// AutoCheck is off, so this handler sets FixedTimeRange on stdComponet directly and then
         /// sets both buttons from it to keep them opposite.
         /// </summary>
         private void radioButton_PeakTimeSearch_Click(object sender, System.EventArgs e)
         {
-            stdComponet.FixedTimeRange = !(stdComponet.FixedTimeRange);
+            stdComponet.FixedTimeRange = false;
             this.radioButton_FixedTimeRange.Checked = stdComponet.FixedTimeRange;
             this.radioButton_PeakTimeSearch.Checked = !(stdComponet.FixedTimeRange);
         }
 
         private void radioButton_FixedTimeRange_Click(object sender, System.EventArgs e)
         {
-            stdComponet.FixedTimeRange = !(stdComponet.FixedTimeRange);
+            stdComponet.FixedTimeRange = true;
             this.radioButton_FixedTimeRange.Checked = stdComponet.FixedTimeRange;
             this.radioButton_PeakTimeSearch.Checked = !(stdComponet.FixedTimeRange);
         }
@@ -408,9 +408,14 @@ namespace ChromManager
             this.DialogResult = DialogResult.Cancel;
         }
 
+        // While a key other than Enter is released, a text that is not (yet) a baseline type is
+        // refused without a message; a typed baseline type is taken at once, as a picked one.
+        bool validatingOnKeyUp = false;
         private void comboBoxEdit_BaseLineType_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
         {
+            validatingOnKeyUp = e.KeyCode != Keys.Enter;
             comboBoxEdit_BaseLineType.DoValidate();
+            validatingOnKeyUp = false;
         }
 
         private void comboBoxEdit_BaseLineType_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -422,7 +427,8 @@ namespace ChromManager
         {
             if (!comboBoxEdit_BaseLineType.Properties.Items.Contains(System.Convert.ToString(comboBoxEdit_BaseLineType.EditValue)))
             {
-                System.Windows.Forms.MessageBox.Show(mainForm.phraseList["The BaseLine Type does not exist, use available one instead"]);
+                if (!validatingOnKeyUp)
+                    System.Windows.Forms.MessageBox.Show(mainForm.phraseList["The BaseLine Type does not exist, use available one instead"]);
                 // Cancelling stops Validated from running, so stdComponet.baseLineType keeps its
                 // old value while the text is not one of the listed phrases.
                 e.Cancel = true;
