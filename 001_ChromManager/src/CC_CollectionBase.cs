@@ -462,6 +462,7 @@ namespace ChromManager
 		public void Clear()
 		{
 			List.Clear();
+			this.OnRecordChanged(new ListChangedEventArgs(ListChangedType.Reset, -1));
 			MemberModified = true;
 		}
 		public void Insert(int index, StdLevel_AddToStandard stdLevel_AddToStandard)
