@@ -56,7 +56,16 @@ namespace ChromManager
 		}
 		public void Clear()
 		{
+			foreach( object item in this.List )
+			{
+				CEO_BoundCircleF n_CEO_BondCF = item as CEO_BoundCircleF;
+				if( n_CEO_BondCF != null )
+				{
+					n_CEO_BondCF.OwnerList = null;
+				}
+			}
 			this.List.Clear();
+			this.OnRecordChanged(new ListChangedEventArgs(ListChangedType.Reset, -1));
 		}                 
 		
 		/// <summary>
@@ -80,7 +89,15 @@ namespace ChromManager
 		public CEO_BoundCircleF this[int index]
 		{
 			get { return( (CEO_BoundCircleF) List[index] ); }
-			set { List[index] = value; }
+			set
+			{
+				List[index] = value;
+				if( value != null )
+				{
+					value.OwnerList = this;
+				}
+				this.OnRecordChanged(new ListChangedEventArgs(ListChangedType.ItemChanged, index));
+			}
 		}
 
 		/// <summary>
