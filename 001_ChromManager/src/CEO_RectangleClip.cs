@@ -87,6 +87,11 @@ namespace ChromManager
 			// (pt2.y - pt1.y) = slp * pt2.x - slp * pt1.x
 			// (pt2.y - pt1.y) = slp * ( pt2.x - pt1.x ) , by distributive property
 			// 1/(pt2.x - pt1.x) *  (pt2.y - pt1.y) = slp 
+			if( pt1.X == pt2.X )
+			{
+				intercepted = true;
+				return new PointF(pt1.X, Math.Max(pt1.Y, pt2.Y) > this.clipRectangleF.Bottom ? this.clipRectangleF.Bottom : this.clipRectangleF.Top);
+			}
 			float slp = (pt2.Y - pt1.Y) / (pt2.X - pt1.X);
 			// substituing pt1.y = f(pt1.x) one gets
 			// slp * pt1.x + cut_y = slp * pt2.x + cut_y 
@@ -102,12 +107,12 @@ namespace ChromManager
 			//being interrupted first
 
 			PointF intercepted_Left = new PointF(this.clipRectangleF.Left, slp * clipRectangleF.Left + cut_y);
-			if(	IsPointF_Between_PointFs_X_Range(intercepted_Left, pt1, pt2) )
+			if(	IsPointF_Between_PointFs_X_Range(intercepted_Left, pt1, pt2) && intercepted_Left.Y >= this.clipRectangleF.Top && intercepted_Left.Y <= this.clipRectangleF.Bottom )
 			{
 				return intercepted_Left;
 			}
 			PointF intercepted_Right = new PointF(this.clipRectangleF.Right, slp * clipRectangleF.Right + cut_y);
-			if( IsPointF_Between_PointFs_X_Range(intercepted_Right, pt1, pt2) )
+			if( IsPointF_Between_PointFs_X_Range(intercepted_Right, pt1, pt2) && intercepted_Right.Y >= this.clipRectangleF.Top && intercepted_Right.Y <= this.clipRectangleF.Bottom )
 			{
 				return intercepted_Right;
 			}
