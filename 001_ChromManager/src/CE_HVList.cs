@@ -157,6 +157,9 @@ namespace ChromManager
         {
             this.List.Clear();
 
+            //Raise record changed event
+            this.OnRecordChanged(new ListChangedEventArgs(ListChangedType.Reset, -1));
+
             //Set member modified
             this.MemberModified = true;
         }
