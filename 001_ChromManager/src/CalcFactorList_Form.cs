@@ -529,6 +529,26 @@ namespace ChromManager
 			else
 				this.sequence.calcFactorList_Unknown.PropagateCalcFactor( newCalcFactor, Standards.enum_PropagateCalcFactor.Add, -1 );
 
+			if( this.sequence_UserControl.stdLevelList_StdComponets_UserControl != null )
+				this.sequence_UserControl.stdLevelList_StdComponets_UserControl.DO_Load_gridControl_StdComponetList();
+			if( this.sequence_UserControl.stdLevelList_StdSamples_UserControl != null )
+				this.sequence_UserControl.stdLevelList_StdSamples_UserControl.DO_Load_gridControl_SampleList();
+
+			if( this.calcFactorList == this.sequence.calcFactorList_Standard )
+				this.sequence.UpdateAll_MetaData( null, Calculations.enum_Usage.Standard );
+			else
+				this.sequence.UpdateAll_MetaData( null, Calculations.enum_Usage.Unknown );
+
+			this.sequence.standards.UpdateAllStandardCurve();
+
+			if( this.sequence.standards.usage == Standards.enum_Usage.LCGC )
+				this.sequence.standards.Update_caliCurveData();
+			else if( this.sequence.standards.usage == Standards.enum_Usage.GPC )
+				this.sequence.standards.Update_caliCurveData_GPC();
+
+			if( this.sequence_UserControl.caliCurves_UserControl != null )
+				this.sequence_UserControl.caliCurves_UserControl.DoLoad();
+
 			this.memberModified = true;
 		}
 
