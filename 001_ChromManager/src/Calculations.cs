@@ -393,7 +393,7 @@ namespace ChromManager
                 if (isRepeatedFromBackupFile == false && File.Exists(path_Backup))
                 {
                     File.Copy(path_Backup, path, true);
-                    DeSerialize(folderToSaveTo, true);
+                    return DeSerialize(folderToSaveTo, true);
                 }
                 else
                 {
