@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 
 namespace CaliCurve
@@ -55,8 +56,8 @@ namespace CaliCurve
             PointF pt1 = new PointF(x1, y1);
             PointF pt2 = new PointF(x2, y2);
 
-            // Segments with both ends outside the clip area are never drawn, even when they cross
-            // it.
+            // Segments with both ends outside the clip area are drawn only over the part that
+            // crosses it.
             bool intercepted = true;
 
             if (PointF_Inside_RectangleF(pt1, clipRectangleF))
@@ -79,6 +80,12 @@ namespace CaliCurve
                     PointF interceptPointF = GetFirstInterceptedPointF(pt1, pt2, ref intercepted);
                     gf.DrawLine(pen, interceptPointF, pt2);
                 }
+                else
+                {
+                    PointF clipped1 = pt1, clipped2 = pt2;
+                    if (ClipSegment(ref clipped1, ref clipped2))
+                        gf.DrawLine(pen, clipped1, clipped2);
+                }
             }
         }
 
@@ -99,6 +106,36 @@ namespace CaliCurve
             return false;
         }
 
+        private bool IsPointF_On_Segment_In_Clip(PointF pt, PointF pt1, PointF pt2, bool checkX)
+        {
+            float v = checkX ? pt.X : pt.Y, v1 = checkX ? pt1.X : pt1.Y, v2 = checkX ? pt2.X : pt2.Y;
+            return v >= Math.Min(v1, v2) && v <= Math.Max(v1, v2) && PointF_Inside_RectangleF(pt, clipRectangleF);
+        }
+
+        private bool ClipSegment(ref PointF pt1, ref PointF pt2)
+        {
+            float dx = pt2.X - pt1.X, dy = pt2.Y - pt1.Y;
+            float t0 = 0f, t1 = 1f;
+            float[] p = { -dx, dx, -dy, dy };
+            float[] q = { pt1.X - clipRectangleF.Left, clipRectangleF.Right - pt1.X, pt1.Y - clipRectangleF.Top, clipRectangleF.Bottom - pt1.Y };
+            for (int i = 0; i < 4; i++)
+            {
+                if (p[i] == 0f)
+                {
+                    if (q[i] < 0f) return false;
+                    continue;
+                }
+                float t = q[i] / p[i];
+                if (p[i] < 0f) { if (t > t0) t0 = t; }
+                else if (t < t1) t1 = t;
+            }
+            if (t0 > t1) return false;
+            PointF start = pt1;
+            pt1 = new PointF(start.X + t0 * dx, start.Y + t0 * dy);
+            pt2 = new PointF(start.X + t1 * dx, start.Y + t1 * dy);
+            return true;
+        }
+
         public PointF GetFirstInterceptedPointF(PointF pt1, PointF pt2, ref bool intercepted)
         {
             // Slope-intercept form: a vertical segment divides by zero and gives an infinite or
@@ -110,22 +147,21 @@ namespace CaliCurve
             intercepted = true;
 
             PointF interceptedPointF_Left = new PointF(clipRectangleF.Left, K * clipRectangleF.Left + B);
-            // The range check assumes pt1.X is not greater than pt2.X; with reversed points no
-            // edge passes and intercepted turns false. It also checks only X, so a point beyond
-            // the top or bottom can still be accepted on a left or right edge.
-            if (IsPointF_Between_PointFs_X_Range(interceptedPointF_Left, pt1, pt2))
+            // An edge point is accepted only when it lies within the segment's range, in either
+            // direction, and inside the clip area.
+            if (IsPointF_On_Segment_In_Clip(interceptedPointF_Left, pt1, pt2, true))
                 return interceptedPointF_Left;
 
             PointF interceptedPointF_Right = new PointF(clipRectangleF.Right, K * clipRectangleF.Right + B);
-            if (IsPointF_Between_PointFs_X_Range(interceptedPointF_Right, pt1, pt2))
+            if (IsPointF_On_Segment_In_Clip(interceptedPointF_Right, pt1, pt2, true))
                 return interceptedPointF_Right;
 
-            PointF interceptedPointF_Top = new PointF((clipRectangleF.Top - B) / K, clipRectangleF.Top);
-            if (IsPointF_Between_PointFs_X_Range(interceptedPointF_Top, pt1, pt2))
+            PointF interceptedPointF_Top = new PointF(pt1.X + (clipRectangleF.Top - pt1.Y) / (pt2.Y - pt1.Y) * (pt2.X - pt1.X), clipRectangleF.Top);
+            if (IsPointF_On_Segment_In_Clip(interceptedPointF_Top, pt1, pt2, false))
                 return interceptedPointF_Top;
 
-            PointF interceptedPointF_Bottom = new PointF((clipRectangleF.Bottom - B) / K, clipRectangleF.Bottom);
-            if (IsPointF_Between_PointFs_X_Range(interceptedPointF_Bottom, pt1, pt2))
+            PointF interceptedPointF_Bottom = new PointF(pt1.X + (clipRectangleF.Bottom - pt1.Y) / (pt2.Y - pt1.Y) * (pt2.X - pt1.X), clipRectangleF.Bottom);
+            if (IsPointF_On_Segment_In_Clip(interceptedPointF_Bottom, pt1, pt2, false))
                 return interceptedPointF_Bottom;
 
             intercepted = false;
