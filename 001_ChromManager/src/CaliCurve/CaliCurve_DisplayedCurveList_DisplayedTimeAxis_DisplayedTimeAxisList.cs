@@ -463,8 +463,8 @@ namespace CaliCurve
 			axisText = (string)formatter.Deserialize(stream);
 			axisColor = (Color)formatter.Deserialize(stream);
 
-			// The parent must be a DisplayedCurveList here, or the cast throws.
-			DisplayedCurveList displayedCurveList = (DisplayedCurveList)parent;
+			// The owning DisplayedCurveList is found through the parent chain.
+			DisplayedCurveList displayedCurveList = (DisplayedCurveList)Get_ParentObject("DisplayedCurveList");
 			// Both range values are always present in the stream, so when the range is not kept
 			// they are still read and dropped to stay in step with the fields that follow.
 			if (displayedCurveList.DisplayedRangeSaved)
