@@ -361,7 +361,7 @@ namespace CaliCurve
 			for(int n=0; n<a.Count; n++)
 			{
 				DisplayedCurve axis = a[n];
-				DetectorData detectorData_X = null;
+				DetectorData detectorData_X = this;
 				if(axis.purpose == DisplayedCurve.enum_Purposes.Generic)
 					detectorData_X = detectorDataList[axis.IndexInList];
 				if(detectorData_X.detectorPointList.Count > 0 && axis.CurveDisplayed)
