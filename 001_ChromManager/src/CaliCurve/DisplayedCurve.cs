@@ -171,7 +171,7 @@ namespace CaliCurve
 			// fall every 100. For a range of 0.05, 0.05*100 is the first product above 1, so
 			// maxCtrl is 100 and ticks fall every 0.01.
 			if(displayedRange>1) {double p=1; while(true){if( ((int)displayedRange)/((int)System.Math.Pow(10,p))==0){maxCtrl=(float)1/(float)System.Math.Pow(10,p-1); break;} p=p+1;}}
-			else				 {double p=1; while(true){if( displayedRange*System.Math.Pow(10,p)>1)			  {maxCtrl=(float)System.Math.Pow(10,p); break;}         p=p+1;}}
+			else				 {double p=1; while(true){if( displayedRange==0 || displayedRange*System.Math.Pow(10,p)>1)			  {maxCtrl=(float)System.Math.Pow(10,p); break;}         p=p+1;}}
 			int					currentValue=(int)(displayedBegin*maxCtrl),maxNumber=(int)(displayedEnd*maxCtrl)+0;
 
 			SizeF				txtSize;
@@ -334,6 +334,7 @@ namespace CaliCurve
 			// released in reverse order at the end, so any early return added between them must
 			// release both.
 			tobeExclusivelyUsed.WaitOne();
+			try{
 			DisplayedObject			displayedObject = (DisplayedObject)Get_ParentObject("DisplayedObject");
 			DisplayedCurveList								mainDisplayedCurveList		 = (DisplayedCurveList)Get_ParentObject("DisplayedCurveList");
 			System.Drawing.Pen 		linePen = new System.Drawing.Pen(new SolidBrush(AxisColor),this.CurveLineWidth);			System.Drawing.Pen 		linePen_Detected_CaliIcon	= new System.Drawing.Pen(new SolidBrush(Color.Red),1);			
@@ -357,6 +358,7 @@ namespace CaliCurve
 			// this curve's position in its list must match those lists.
 			DetectorData	detectorData=detectorDataList[IndexInList];	sourceObject=detectorData;
 			detectorData.tobeExclusivelyUsed.WaitOne();
+			try{
 			DetectorPointList detectorPointList=detectorData.detectorPointList;
 			DetectorPoint	previous_detectorPoint=null,detectorPoint=null;
 			PointF					point_DetectorCurve_Previous=new PointF();		PointF					point_DetectorCurve=new PointF();
@@ -467,7 +469,7 @@ namespace CaliCurve
 					sample.calculations.CheckToReleaseLargeArrayForIdle();
 				}
 			}
-			detectorData.tobeExclusivelyUsed.ReleaseMutex();
+			}finally{detectorData.tobeExclusivelyUsed.ReleaseMutex();}
 			gf.Clip = originalClip;		gf.Transform =originalTransformMatrix;
 
 			// Every paint pushes the current begin and end, so the history lists feed
@@ -476,7 +478,7 @@ namespace CaliCurve
 			displayedBegin_RecentList.Add(new IndexedFloatValue(displayedBegin_RecentList,this.DisplayedBegin),5);
 			displayedEnd_RecentList.Add(new IndexedFloatValue(displayedEnd_RecentList,this.DisplayedEnd),5);
 			
-			tobeExclusivelyUsed.ReleaseMutex();
+			}finally{tobeExclusivelyUsed.ReleaseMutex();}
 		}
 		public bool BackToPreviuosDisplayedDataRanges()
 		{
@@ -502,9 +504,9 @@ namespace CaliCurve
 			// again.
 			if((int)displayedBegin<vScrollBar.Minimum)	{	this.DisplayedBegin=vScrollBar.Minimum;this.DisplayedEnd=displayedBegin+displayedGap; return false; }
 			else if((int)displayedBegin>vScrollBar.Maximum)	{	this.DisplayedBegin=vScrollBar.Maximum;this.DisplayedEnd=displayedBegin+displayedGap; return false; }
-			// The scrollbar value holds the negated begin. vScrollBar_Scroll negates it back, so
-			// both places must keep the same sign.
-			vScrollBar.Value=-(int)displayedBegin;
+			// The scrollbar value holds begin mirrored within the limits. vScrollBar_Scroll mirrors
+			// it back, so both places must keep the same mapping.
+			vScrollBar.Value=vScrollBar.Minimum+vScrollBar.Maximum-(int)displayedBegin;
 			displayedGap=displayedEnd-displayedBegin;
 			// Small steps are a tenth of the visible gap and large steps a third. Both are at
 			// least 1, since scroll steps are whole numbers.
@@ -515,7 +517,7 @@ namespace CaliCurve
 		public void vScrollBar_Scroll(object sender, System.Windows.Forms.ScrollEventArgs e)
 		{
 			float gap; gap=displayedEnd-displayedBegin;
-			this.DisplayedBegin=-vScrollBar.Value;
+			this.DisplayedBegin=vScrollBar.Minimum+vScrollBar.Maximum-vScrollBar.Value;
 			this.DisplayedEnd=displayedBegin+gap;
 			if(pictureBox_DetectorCurve_Tag!=null) {pictureBox_DetectorCurve_Tag.haveToReArrangeLayOut.Set(); pictureBox_DetectorCurve_Tag.pictureBox_DetectorCurve.Refresh();}
 			else {if(displayedObject !=null) displayedObject.UpdateDislay();}
