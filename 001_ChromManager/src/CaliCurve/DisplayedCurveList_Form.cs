@@ -648,16 +648,22 @@ namespace CaliCurve
 
 
 
+			gridView_DisplayedCurveList.CustomDrawCell -=new DevExpress.XtraGrid.Views.Base.RowCellCustomDrawEventHandler(gridView_DisplayedCurveList_CustomDrawCell);
 			gridView_DisplayedCurveList.CustomDrawCell +=new DevExpress.XtraGrid.Views.Base.RowCellCustomDrawEventHandler(gridView_DisplayedCurveList_CustomDrawCell);
 
+			gridView_DisplayedCurveList.ShowingEditor -= new System.ComponentModel.CancelEventHandler(gridView_DisplayedCurveList_ShowingEditor);
 			gridView_DisplayedCurveList.ShowingEditor += new System.ComponentModel.CancelEventHandler(gridView_DisplayedCurveList_ShowingEditor);
+			gridView_DisplayedCurveList.ShownEditor -=new EventHandler(gridView_DisplayedCurveList_ShownEditor);
 			gridView_DisplayedCurveList.ShownEditor +=new EventHandler(gridView_DisplayedCurveList_ShownEditor);
 
+			gridView_DisplayedCurveList.MouseDown -=new System.Windows.Forms.MouseEventHandler(gridView_DisplayedCurveList_MouseDown);
 			gridView_DisplayedCurveList.MouseDown +=new System.Windows.Forms.MouseEventHandler(gridView_DisplayedCurveList_MouseDown);
 
+			gridView_DisplayedCurveList.CustomRowCellEdit -=new DevExpress.XtraGrid.Views.Grid.CustomRowCellEditEventHandler(this.On_CustomRowCellEdit_gridView_DisplayedCurveList);
 			gridView_DisplayedCurveList.CustomRowCellEdit +=new DevExpress.XtraGrid.Views.Grid.CustomRowCellEditEventHandler(this.On_CustomRowCellEdit_gridView_DisplayedCurveList);
 
 
+			gridView_DisplayedCurveList.ValidatingEditor -=new DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventHandler(On_ValidatingEditor_gridView_DisplayedCurveList);
 			gridView_DisplayedCurveList.ValidatingEditor +=new DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventHandler(On_ValidatingEditor_gridView_DisplayedCurveList);
 
 			
