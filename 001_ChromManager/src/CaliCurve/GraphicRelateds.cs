@@ -503,6 +503,7 @@ namespace CaliCurve
         {
             DetectorData _detectorData = detectorData;
             DisplayedCurveList _displayedCurveList = null;
+            bool curveListLocked = false;
             // A null list falls back to the detector data's own list.
             if (displayedCurveList != null)
             {
@@ -522,6 +523,7 @@ namespace CaliCurve
 
                 DisplayedCurve displayedCurve = null;
                 _detectorData.tobeExclusivelyUsed_displayedCurveList.WaitOne();
+                curveListLocked = true;
                 for (int i = 0; i < _displayedCurveList.Count; i++)
                 {
                     displayedCurve = _displayedCurveList[i];
@@ -544,6 +546,7 @@ namespace CaliCurve
                     }
                 }
                 _detectorData.tobeExclusivelyUsed_displayedCurveList.ReleaseMutex();
+                curveListLocked = false;
 
                 if (_displayedCurveList.TimeAxisDisplayed &&
                     clippedRectangle.IntersectsWith(_displayedCurveList.displayedTimeAxis.locatedRectangle))
@@ -553,7 +556,10 @@ namespace CaliCurve
                 }
             }
             catch (Exception)
-            { }
+            {
+                if (curveListLocked)
+                    _detectorData.tobeExclusivelyUsed_displayedCurveList.ReleaseMutex();
+            }
 
             return true;
         }
@@ -561,6 +567,7 @@ namespace CaliCurve
         static public void Display_PositionTips(DetectorData detectorData, Point point, bool partialDisplay,
             bool displayedCurveList_or_displayedTimeAxis)
         {
+            bool curveListLocked = false;
             try
             {
                 // With partialDisplay false both the curves and the time axis get a tip; otherwise
@@ -568,6 +575,7 @@ namespace CaliCurve
                 if (!partialDisplay || displayedCurveList_or_displayedTimeAxis)
                 {
                     detectorData.tobeExclusivelyUsed_displayedCurveList.WaitOne();
+                    curveListLocked = true;
                     for (int i = 0; i < detectorData.displayedCurveList.Count; i++)
                     {
                         if (detectorData.displayedCurveList[i].CurveDisplayed &&
@@ -577,6 +585,7 @@ namespace CaliCurve
                         }
                     }
                     detectorData.tobeExclusivelyUsed_displayedCurveList.ReleaseMutex();
+                    curveListLocked = false;
                 }
 
                 if (!partialDisplay || !displayedCurveList_or_displayedTimeAxis)
@@ -588,7 +597,10 @@ namespace CaliCurve
                 }
             }
             catch (Exception)
-            { }
+            {
+                if (curveListLocked)
+                    detectorData.tobeExclusivelyUsed_displayedCurveList.ReleaseMutex();
+            }
         }
 
         static public void Invisible_PositionTips(DetectorData detectorData)
