@@ -227,13 +227,13 @@ namespace CaliCurve
 
 			try
 			{
-				// Painting is repeated, with a refresh between tries, until
-				// PaintObjects_DisplayedCurveList returns true.
-				while (! GraphicRelateds.PaintObjects_DisplayedCurveList ( 	null ,this, e.Graphics , 
+				// If PaintObjects_DisplayedCurveList returns false, the control is invalidated so
+				// that a later paint tries again.
+				if (! GraphicRelateds.PaintObjects_DisplayedCurveList ( 	null ,this, e.Graphics , 
 					e.ClipRectangle, detectorData ,
 					System.Windows.Forms.Screen.PrimaryScreen.Bounds ) )
 				{
-					this.pictureBox_DetectorCurve.Refresh() ;
+					this.pictureBox_DetectorCurve.Invalidate() ;
 				}
 			}
 			catch ( System.OverflowException )
@@ -390,6 +390,7 @@ namespace CaliCurve
 					}
 				}
 			} // if ( e.Button == System.Windows.Forms.MouseButtons.Left )
+			gf.Dispose() ;
 
 			System.TimeSpan span = System.DateTime.Now - this.latestTime_Display_PositionTips;
 
