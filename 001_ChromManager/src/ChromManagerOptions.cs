@@ -680,7 +680,7 @@ namespace ChromManager
         for(int i = 0; i < Count; i++)
             if(this[i].Activated)
             {
-                if (this[i].NewLine)
+                if (this[i].NewLine || totalLine == 0)
                 {
                     displayingString = "";
                     width = 0;
@@ -762,7 +762,7 @@ namespace ChromManager
         for(int i = 0; i < Count; i++)
             if(this[i].Activated)
             {
-                if (this[i].NewLine)
+                if (this[i].NewLine || lineIndex == -1)
                 {
                     displayingString = "";
                     left = drawedRectangleF.Left;
