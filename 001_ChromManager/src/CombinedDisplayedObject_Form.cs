@@ -465,6 +465,8 @@ namespace ChromManager
             {
                 // Any mouse press or key press in this editor opens the file dialog, so an image
                 // name cannot be typed by hand.
+                edit.MouseDown -= new MouseEventHandler(editor_MouseDown);
+                edit.KeyDown -= new KeyEventHandler(editor_KeyDown);
                 edit.MouseDown += new MouseEventHandler(editor_MouseDown);
                 edit.KeyDown += new KeyEventHandler(editor_KeyDown);
                 return;
@@ -550,7 +552,7 @@ namespace ChromManager
                 string sourceFileDirectory = Path.GetDirectoryName(openFileDialog.FileName);
                 // A plain string comparison. The copy is skipped only when the picked file's
                 // folder text equals sequence.Name exactly.
-                if (sourceFileDirectory != sequence.Name)
+                if (sourceFileDirectory != sequence.Name && !File.Exists(sequence.Name + "\\" + combinedDisplayedObjectItem.ImageFileName))
                 {
                     File.Copy(sourceFileDirectory + "\\" + combinedDisplayedObjectItem.ImageFileName, sequence.Name + "\\" + combinedDisplayedObjectItem.ImageFileName);
                 }
