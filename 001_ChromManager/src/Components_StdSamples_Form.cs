@@ -320,10 +320,14 @@ namespace ChromManager
 			this.gridView_StdComponetList.Columns["UsedDataChannel_1_Based_StdSamples"].Width = 100;
 
 			//Load events
+			this.gridView_StdComponetList.ValidatingEditor -= new DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventHandler(this.On_ValidatingEditor_gridView_StdComponetList);
 			this.gridView_StdComponetList.ValidatingEditor += new DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventHandler(this.On_ValidatingEditor_gridView_StdComponetList);
+			this.gridView_StdComponetList.CustomRowCellEdit -= new CustomRowCellEditEventHandler(On_CustomRowCellEdit_gridView_StdComponetList);
 			this.gridView_StdComponetList.CustomRowCellEdit += new CustomRowCellEditEventHandler(On_CustomRowCellEdit_gridView_StdComponetList);	
 
+			this.gridView_StdComponetList.CustomDrawCell -= new DevExpress.XtraGrid.Views.Base.RowCellCustomDrawEventHandler(this.gridView_StdComponetList_CustomDrawCell);
 			this.gridView_StdComponetList.CustomDrawCell += new DevExpress.XtraGrid.Views.Base.RowCellCustomDrawEventHandler(this.gridView_StdComponetList_CustomDrawCell);
+			this.gridView_StdComponetList.MouseDown -= new MouseEventHandler(this.gridView_StdComponetList_MouseDown);
 			this.gridView_StdComponetList.MouseDown += new MouseEventHandler(this.gridView_StdComponetList_MouseDown);
 		}
 
