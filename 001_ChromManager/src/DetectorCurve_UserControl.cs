@@ -2183,7 +2183,7 @@ namespace ChromManager
 			{
 				clipRect_Curve = new Rectangle(
 					e.MarginBounds.Left, 0 + 0, e.MarginBounds.Width,
-					e.MarginBounds.Height/1);
+					e.MarginBounds.Height/3);
 			}
 			else
 			{
