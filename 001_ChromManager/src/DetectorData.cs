@@ -987,7 +987,16 @@ namespace ChromManager
     
 				if (completedto_ConvertedString_ForConversion)
 				{
-					float newValue=(float)Convert.ToDouble (convertedString);
+					float newValue;
+					try {newValue=(float)Convert.ToDouble (convertedString);}
+					catch
+					{
+						reader.Close ();
+						fileSTream.Close ();
+						this.CloseIntervalStorrings ();
+						detectorDataList.tobeExclusivelyUsed.ReleaseMutex ();
+						throw;
+					}
 
 					if (!getTimeValue)
 					{
@@ -1946,9 +1955,9 @@ namespace ChromManager
 				detectorPointList_Raw_Diluted.Add (cur);
 				for (i=0;i<this.detectorPointList_Raw.Count;i++)
 				{
-					// A point is kept once its time lies more than samplingRate seconds after the
+					// A point is kept once its time lies at least 1/samplingRate seconds after the
 					// last kept point.
-					if ((this.detectorPointList_Raw[i].time-cur.time)*60>samplingRate)
+					if ((this.detectorPointList_Raw[i].time-cur.time)*60*samplingRate>=1)
 					{
 						cur=(DetectorPoint)this.detectorPointList_Raw[i];
 						detectorPointList_Raw_Diluted.Add(cur);
@@ -3562,8 +3571,8 @@ namespace ChromManager
 		}
 		/// <summary>
 		/// Full re-detection of peaks for this channel: removes all peaks, then runs the three
-		/// detection stages. The lock order here takes toUse_DO_PeakIdentificationProcess before
-		/// the list mutex.
+		/// detection stages. The lock order here takes the list mutex before
+		/// toUse_DO_PeakIdentificationProcess.
 		/// </summary>
 		public void UpdatePeakIdentification () 
 		{
@@ -3598,15 +3607,15 @@ namespace ChromManager
 
 			SampleRun sampleRun=(SampleRun)this.Get_ParentObject ("SampleRun");
 			sampleRun.memberModified_DetectionDemand=MBRObj.enum_memberModified_DetectionDemand.SetToTrue;
-			this.toUse_DO_PeakIdentificationProcess.WaitOne ();
 			detectorDataList.tobeExclusivelyUsed.WaitOne ();
+			this.toUse_DO_PeakIdentificationProcess.WaitOne ();
 
 			this.Initial_DO_PeakIdentification ();
 			this.DO_PeakIdentification();
 			this.Finallize_DO_PeakIdentification();
 
-			detectorDataList.tobeExclusivelyUsed.ReleaseMutex ();
 			this.toUse_DO_PeakIdentificationProcess.ReleaseMutex ();
+			detectorDataList.tobeExclusivelyUsed.ReleaseMutex ();
 
 			if (this.detectorPointList_Raw.Count>0)
 			{
