@@ -77,6 +77,7 @@ namespace ChromManager
 
         public ValidatingEditor_RefreshDataSourceDelegate validatingEditor_RefreshDataSourceDelegate = null;
         public ValidatingEditor_Area_HeightDelegate validatingEditor_Area_HeightDelegate = null;
+        private Peak peak_ValidatingEditor_Area_Height = null;
 
 
         public RepositoryItemComboBox repositoryItemComboBox_StdComponetNames = null;
@@ -623,20 +624,30 @@ namespace ChromManager
             #endregion
             
             // Editing & validating
+            gridView_DetectorPeak.ValidatingEditor -= new BaseContainerValidateEditorEventHandler(this.On_ValidatingEditor_gridView_DetectorPeak);
             gridView_DetectorPeak.ValidatingEditor += new BaseContainerValidateEditorEventHandler(this.On_ValidatingEditor_gridView_DetectorPeak);
 
             // Repository
+            gridView_DetectorPeak.CustomRowCellEdit -= new CustomRowCellEditEventHandler(this.On_CustomRowCellEdit_gridView_DetectorPeak);
             gridView_DetectorPeak.CustomRowCellEdit += new CustomRowCellEditEventHandler(this.On_CustomRowCellEdit_gridView_DetectorPeak);
             
             // Events
+            gridView_DetectorPeak.CustomDrawCell -= new RowCellCustomDrawEventHandler(this.On_CustomDrawCell_gridView_DetectorPeak);
             gridView_DetectorPeak.CustomDrawCell += new RowCellCustomDrawEventHandler(this.On_CustomDrawCell_gridView_DetectorPeak);
+            gridView_DetectorPeak.MouseDown -= new MouseEventHandler(this.On_MouseDown_gridView_DetectorPeak);
             gridView_DetectorPeak.MouseDown += new MouseEventHandler(this.On_MouseDown_gridView_DetectorPeak);
+            gridView_DetectorPeak.ShowingEditor -= new System.ComponentModel.CancelEventHandler(this.gridView_DetectorPeak_ShowingEditor);
             gridView_DetectorPeak.ShowingEditor += new System.ComponentModel.CancelEventHandler(this.gridView_DetectorPeak_ShowingEditor);
+            gridView_DetectorPeak.ShownEditor -= new EventHandler(this.gridView_DetectorPeak_ShownEditor);
             gridView_DetectorPeak.ShownEditor += new EventHandler(this.gridView_DetectorPeak_ShownEditor);
+            gridView_DetectorPeak.MouseUp -= new MouseEventHandler(this.gridView_DetectorPeak_MouseUp);
             gridView_DetectorPeak.MouseUp += new MouseEventHandler(this.gridView_DetectorPeak_MouseUp);
+            gridView_DetectorPeak.DragObjectDrop -= new DevExpress.XtraGrid.Views.Base.DragObjectDropEventHandler(gridView_DetectorPeak_DragObjectDrop);
             gridView_DetectorPeak.DragObjectDrop += new DevExpress.XtraGrid.Views.Base.DragObjectDropEventHandler(gridView_DetectorPeak_DragObjectDrop);
 
+            gridControl_DetectorPeak.HandleDestroyed -= new EventHandler(this.gridControl_DetectorPeak_HandleDestroyed);
             gridControl_DetectorPeak.HandleDestroyed += new EventHandler(this.gridControl_DetectorPeak_HandleDestroyed);
+            gridControl_DetectorPeak.SizeChanged -= new EventHandler(this.gridControl_DetectorPeak_SizeChanged);
             gridControl_DetectorPeak.SizeChanged += new EventHandler(this.gridControl_DetectorPeak_SizeChanged);
 
             gridView_DetectorPeak.EndUpdate();
@@ -801,6 +812,7 @@ namespace ChromManager
                     peak.height = MBRObj.ConvertObjToFloat(e.Value);
                 }
                 peak.MemberModified = true;
+                peak_ValidatingEditor_Area_Height = peak;
 
 				// Deferred for the same reason as the name edit. The recalculation runs on the UI
 				// thread once validation has finished.
@@ -833,9 +845,11 @@ namespace ChromManager
 
         public void ValidatingEditor_Area_Height()
         {
-            // This reads whichever row has focus when the queued call runs, not the row that was
-            // edited. Focus must not move between the edit and this call.
-            Peak peak = peakList_Filtered[gridView_DetectorPeak.FocusedRowHandle];
+            // This uses the peak recorded when the edit was validated; without one, it reads the
+            // focused row.
+            Peak peak = peak_ValidatingEditor_Area_Height;
+            peak_ValidatingEditor_Area_Height = null;
+            if (peak == null) peak = peakList_Filtered[gridView_DetectorPeak.FocusedRowHandle];
 
             if (peak.randomID_StdComponet != -1) {
                 Sample sample_temp = (Sample)peak.Get_ParentObject("Sample");
@@ -957,7 +971,9 @@ namespace ChromManager
                     peak.MemberModified = true;
                     gridView_DetectorPeak.InvalidateRowCell(info.RowHandle, info.Column);
                     gridView_DetectorPeak.UpdateCurrentRow();
-                    detectorCurve_UserControl.UpdatePeak(peakList_Filtered[info.RowHandle]);
+                    if (detectorCurve_UserControl != null && detectorCurve_UserControl.Disposing == false) {
+                        detectorCurve_UserControl.UpdatePeak(peakList_Filtered[info.RowHandle]);
+                    }
                 }
             }
             else if (info.Column.FieldName == "GPC_Slices") {
