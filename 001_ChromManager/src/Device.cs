@@ -497,6 +497,10 @@ namespace ChromManager
 		{
             if (this.dOHandler != null)
             {
+                if (this.dOHandler.channelIndexIn_Device == channelIndexIn_Device && this.dOHandler.period_Timer != null)
+                {
+                    this.dOHandler.period_Timer.Enabled = false;
+                }
                 this.dOHandler = null;
             }
             this.dOHandler = new DOHandler(this, channelIndexIn_Device, dOState, period);
