@@ -135,8 +135,8 @@ namespace DirectShow_SearchingHW
 			{
 				currentChar=recLine[charArrPos];
 				currentCharTobeAppended=currentChar.ToString();
-				// A sign starts a number when idle; a second sign, or one after the decimal point,
-				// ends the current number.
+				// A sign starts a number when idle, or ends the current main part and starts the next;
+				// in an exponent, a second sign or one after the decimal point ends the number.
 				if(currentCharTobeAppended=="+" || currentCharTobeAppended=="-")
 				{
 					if(rawDataTextParsingStatus==enum_RawDataTextParsingStatus.None)
@@ -149,8 +149,10 @@ namespace DirectShow_SearchingHW
 					{
 						if(signMarkAppearedInMainPart==false && decimalPointAppearedInMainPart==false)
 						{
+							numStringTobeParsed=tmpStringMainPart;
+							numStringDetermined=true;
 							signMarkAppearedInMainPart=true;
-							tmpStringMainPart+=currentCharTobeAppended;
+							tmpStringMainPart=currentCharTobeAppended;
 						}
 						else
 						{
@@ -161,9 +163,9 @@ namespace DirectShow_SearchingHW
 								numStringTobeParsed=tmpStringMainPart;
 								numStringDetermined=true;
 							}
-							rawDataTextParsingStatus=enum_RawDataTextParsingStatus.None;
-							tmpStringMainPart="";
-							signMarkAppearedInMainPart=false;
+							rawDataTextParsingStatus=enum_RawDataTextParsingStatus.MainPart;
+							tmpStringMainPart=currentCharTobeAppended;
+							signMarkAppearedInMainPart=true;
 							decimalPointAppearedInMainPart=false;
 						}
 					}
