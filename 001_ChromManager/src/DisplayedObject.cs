@@ -374,6 +374,9 @@ namespace ChromManager
 
       randomID_DisplayedObject = displayedObject.randomID_DisplayedObject;
       randomID_Sample = displayedObject.randomID_Sample;
+      byArea_ByHeight_CaliCurve = displayedObject.byArea_ByHeight_CaliCurve;
+      displayedChannel_CaliCurve = displayedObject.displayedChannel_CaliCurve;
+      randomID_StdComponet_Sequence = displayedObject.randomID_StdComponet_Sequence;
       randomID_DisplayedObject_Sample_CaliCurve = displayedObject.randomID_DisplayedObject_Sample_CaliCurve;
     }
     public override void Serialize(Stream stream, IFormatter formatter)
