@@ -268,8 +268,8 @@ namespace ChromManager
 			{
 				// Single-value fields fill just this one line. Description and remark branches
 				// replace the array with one entry per stored line. If the sample or run is not
-				// found, the line stays null.
-				strings = new string[1];
+				// found, the line stays empty.
+				strings = new string[] { "" };
 				if ( this.displayedObject.usage == DisplayedObject.enum_Usage.SampleName
 					|| this.displayedObject.usage == DisplayedObject.enum_Usage.SampleDescriptions
 					|| this.displayedObject.usage == DisplayedObject.enum_Usage.SampleIndex)
@@ -454,20 +454,26 @@ namespace ChromManager
 					|| this.displayedObject.usage == DisplayedObject.enum_Usage.SampleName
 					|| this.displayedObject.usage == DisplayedObject.enum_Usage.SampleDescriptions)
 				{
-					this.Text += ", ";
 					var sample = sequence.Get_Sample( this.displayedObject.randomID_DisplayedObject);
-					this.Text = this.Text + this.mainForm.phraseList[ "Sample"] + this.mainForm.phraseList[ "Name"]+": "+sample.Name;
+					if ( sample != null)
+					{
+						this.Text += ", ";
+						this.Text = this.Text + this.mainForm.phraseList[ "Sample"] + this.mainForm.phraseList[ "Name"]+": "+sample.Name;
+					}
 				}
 				if ( this.displayedObject.usage == DisplayedObject.enum_Usage.SampleRun_runDateTime
 					|| this.displayedObject.usage == DisplayedObject.enum_Usage.SampleRunIndex)
 				{
 					var sampleRun = sequence.Get_SampleRun( this.displayedObject.randomID_DisplayedObject);
-					// A run's sample is found through the run's own parent chain, not through the
-					// ID.
-					var sample = (Sample) sampleRun.Get_ParentObject("Sample");
-					this.Text += ", ";
-					this.Text += this.mainForm.phraseList[ "Sample"] + this.mainForm.phraseList[ "Name"]+": "+sample.Name;
-					this.Text += ", " + this.mainForm.phraseList[ "SampleRun"] + ": ("+ sampleRun.IndexInList_1_Based +")";
+					if ( sampleRun != null)
+					{
+						// A run's sample is found through the run's own parent chain, not through the
+						// ID.
+						var sample = (Sample) sampleRun.Get_ParentObject("Sample");
+						this.Text += ", ";
+						this.Text += this.mainForm.phraseList[ "Sample"] + this.mainForm.phraseList[ "Name"]+": "+sample.Name;
+						this.Text += ", " + this.mainForm.phraseList[ "SampleRun"] + ": ("+ sampleRun.IndexInList_1_Based +")";
+					}
 				}
 			}
 			else if ( this.displayedObject != null
@@ -659,18 +665,19 @@ namespace ChromManager
                 // comes from another folder.
                 if (this.displayedObject.imageFileName != newFileName)
                 {
-                    this.displayedObject.imageFileName = newFileName;
-                    this.textBox_ImageFileName.Text = this.displayedObject.imageFileName;
                     string imageFilePath = Path.GetDirectoryName(openFileDialog1.FileName);
                     // This is a plain string comparison. The same folder written differently
                     // counts as a different folder and triggers a copy.
                     if (imageFilePath != this.sequence.Name)
                     {
-                        // File.Copy without overwrite throws IOException if a file of that name
-                        // already exists in the sequence folder.
-                        File.Copy(imageFilePath + "\\" + this.displayedObject.imageFileName,
-                            this.sequence.Name + "\\" + this.displayedObject.imageFileName);
+                        // A file of that name already in the sequence folder is kept, not
+                        // replaced.
+                        if (!File.Exists(this.sequence.Name + "\\" + newFileName))
+                            File.Copy(imageFilePath + "\\" + newFileName,
+                                this.sequence.Name + "\\" + newFileName);
                     }
+                    this.displayedObject.imageFileName = newFileName;
+                    this.textBox_ImageFileName.Text = this.displayedObject.imageFileName;
                 }
             }
         }
