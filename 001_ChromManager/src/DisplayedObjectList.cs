@@ -147,6 +147,7 @@ namespace ChromManager
 		public void Clear()
 		{
 			List.Clear();
+			OnRecordChanged( new System.ComponentModel.ListChangedEventArgs( System.ComponentModel.ListChangedType.Reset, -1 ) );
 			MemberModified = true;
 		}
 
