@@ -295,8 +295,8 @@ namespace ChromManager
 		public void UpdatePhrases()
 		{
 			// The title shows the localized name of the property being edited. Every label and
-			// button text goes through mainForm.phraseList, and all fonts come from
-			// mainForm.UsedFont.
+			// button text goes through mainForm.phraseList, and fonts come from
+			// mainForm.UsedFont, except the three preview buttons, which keep the property's font.
 			this.Text = mainForm.phraseList["Displayed Peak Property"] + " : " + mainForm.phraseList.GetDisplayedPeakPropertyPhrase(displayedPeakProperty.propertyName);
 			this.Font = mainForm.UsedFont;
 
@@ -318,11 +318,11 @@ namespace ChromManager
 			this.simpleButton_RemoveDisplayedPeakProperty.Font = mainForm.UsedFont;
 
 			this.button_Font.Text = mainForm.phraseList["Font"];
-			this.button_Font.Font = mainForm.UsedFont;
+			this.button_Font.Font = displayedPeakProperty.font;
 			this.button_Color.Text = mainForm.phraseList["Color"];
-			this.button_Color.Font = mainForm.UsedFont;
+			this.button_Color.Font = displayedPeakProperty.font;
 			this.button_BackColor.Text = mainForm.phraseList["Back color"];
-			this.button_BackColor.Font = mainForm.UsedFont;
+			this.button_BackColor.Font = displayedPeakProperty.font;
 		}
 
 		private void comboBoxEdit_TotalCharacters_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
