@@ -344,6 +344,8 @@ namespace ChromManager
 				   {
 		               detectorData=sequence.Get_DetectorData(displayedObject);
 
+					   if(detectorData!=null)
+					   {
 					   Sample sample=(Sample)detectorData.Get_ParentObject("Sample");
 					   this.Text=this.Text+mainForm.phraseList["Sample"]+mainForm.phraseList["Name"]+": "+sample.Name;
 					   // The run number is appended only when the sample has more than one run.
@@ -351,6 +353,7 @@ namespace ChromManager
 					   {
 						   SampleRun sampleRun=(SampleRun)detectorData.Get_ParentObject("SampleRun");
 						   this.Text=this.Text+"("+(sampleRun.IndexInList_1_Based)+")";
+					   }
 					   }
 					   if(detectorData!=null)
 					   {
