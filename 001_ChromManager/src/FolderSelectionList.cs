@@ -72,6 +72,8 @@ namespace ChromManager
 		/// </summary>
 		public void Clear()
 		{
+            for (int i = List.Count - 1; i >= 0; i--)
+                List.RemoveAt(i);
             List.Clear();
 		}
 		public void Insert(int index,FolderSelection folderSelection)
