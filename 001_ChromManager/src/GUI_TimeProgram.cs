@@ -1236,6 +1236,7 @@ namespace ChromManager
                                     streamWriter1.Close();
                                 if (fileStream1 != null)
                                     fileStream1.Close();
+                                continue;
                             }
 
                             string fileName_RawData_Clearned = sequence.Name + @"\RawDataFiles_TXT\" + "RawData_Det_" + detectorData2.IndexInList_1_Based.ToString() + "_Overlapped.txt";
@@ -1263,9 +1264,9 @@ namespace ChromManager
                                 InstrumentServer instrumentServer1 = null;
                                 detectorData2.Export_peakList(fileName_AllPeaks, GenericIOs.enum_FileFormats.ASCII, dpl, ref instrumentServer1, "", -1, DetectorData.enum_PeakListViewFilters.Filtered);
                                 detectorData2.notIDCPI.Set();
+                                string fileName_AllPeaks_Clearned = sequence.Name + @"\RawDataFiles_TXT\" + "AllPeaks_Det_" + detectorData2.IndexInList_1_Based.ToString() + "_Overlapped.txt";
+                                File.Copy(fileName_AllPeaks, fileName_AllPeaks_Clearned, true);
                             }
-                            string fileName_AllPeaks_Clearned = sequence.Name + @"\RawDataFiles_TXT\" + "AllPeaks_Det_" + detectorData2.IndexInList_1_Based.ToString() + "_Overlapped.txt";
-                            File.Copy(fileName_AllPeaks, fileName_AllPeaks_Clearned, true);
 
                             string fileName_SearchedPeaks = sequence.Name + @"\RawDataFiles_TXT\" + dateTime_Now_String + "_SearchedPeaks_" + sample.Name +
                                "_Det_" + detectorData2.IndexInList_1_Based.ToString() + "_Repeat_" + Convert.ToString(sample.repetitions_Running) + ".txt";
@@ -1275,9 +1276,9 @@ namespace ChromManager
                                 InstrumentServer instrumentServer1 = null;
                                 detectorData2.Export_peakList(fileName_SearchedPeaks, GenericIOs.enum_FileFormats.ASCII, dpl, ref instrumentServer1, "", -1, DetectorData.enum_PeakListViewFilters.Searched);
                                 detectorData2.notIDCPI.Set();
+                                string fileName_SearchedPeaks_Clearned = sequence.Name + @"\RawDataFiles_TXT\" + "SearchedPeaks_Det_" + detectorData2.IndexInList_1_Based.ToString() + "_Overlapped.txt";
+                                File.Copy(fileName_SearchedPeaks, fileName_SearchedPeaks_Clearned, true);
                             }
-                            string fileName_SearchedPeaks_Clearned = sequence.Name + @"\RawDataFiles_TXT\" + "SearchedPeaks_Det_" + detectorData2.IndexInList_1_Based.ToString() + "_Overlapped.txt";
-                            File.Copy(fileName_SearchedPeaks, fileName_SearchedPeaks_Clearned, true);
                         }
                     }//else
                 }//if (sequence.autoRawDataExport)
