@@ -13,15 +13,15 @@ namespace ChromManager
         public static string GetASCIIChar(int startIndex)
         {
             string asciis = "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
-            // Only single letters A to Z are produced. Any index of 26 or more becomes "A", as
-            // does a negative index, whose Substring call throws and is caught in WriteExcelCell.
+            // Indexes 0 to 25 give A to Z, and 26 or more give multi-letter names such as "AA". A
+            // negative index makes the Substring call throw, which is caught in WriteExcelCell.
             if (startIndex < asciis.Length)
             {
                 return asciis.Substring(startIndex, 1);
             }
             else
             {
-                return "A";
+                return GetASCIIChar(startIndex / asciis.Length - 1) + asciis.Substring(startIndex % asciis.Length, 1);
             }
         }
 
