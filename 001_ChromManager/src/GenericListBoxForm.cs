@@ -182,8 +182,8 @@ namespace ChromManager
       }
 
       // This runs after the block above, so its label text and font replace the ones set there
-      // whenever stdLevelList_Form is set.
-      if(this.stdLevelList_Form!=null)
+      // whenever stdLevelList_Form is set and a phrase list is loaded.
+      if(this.stdLevelList_Form!=null && this.mainForm.phraseList!=null)
       {
         this.label_Descriptions.Text = this.mainForm.phraseList["Descriptions"];
         this.label_Descriptions.Font= this.mainForm.UsedFont;
