@@ -313,7 +313,8 @@ namespace ChromManager
           // The edited value is converted to Int32 and must be one of the combo items. For
           // example, 100 characters or 7 fraction digits is rejected, and the error text comes
           // from the phrase list.
-          if(!this.repositoryItemComboBox_TotalCharacters.Items.Contains(System.Convert.ToInt32(e.Value)))
+          int totalCharacters;
+          if(!int.TryParse(System.Convert.ToString(e.Value), out totalCharacters) || !this.repositoryItemComboBox_TotalCharacters.Items.Contains(totalCharacters))
           {
             e.ErrorText = this.mainForm.phraseList["The Total Characters is not supported"];
             e.Valid = false;
@@ -322,7 +323,8 @@ namespace ChromManager
         }
         else if(gridview.FocusedColumn.FieldName=="FractionDigits")
         {
-          if(!this.repositoryItemComboBox_FractionDigits.Items.Contains(System.Convert.ToInt32(e.Value)))
+          int fractionDigits;
+          if(!int.TryParse(System.Convert.ToString(e.Value), out fractionDigits) || !this.repositoryItemComboBox_FractionDigits.Items.Contains(fractionDigits))
           {
             e.ErrorText = this.mainForm.phraseList["The Fraction Digits is not supported"];
             e.Valid = false;
