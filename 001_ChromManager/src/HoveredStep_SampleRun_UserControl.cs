@@ -130,7 +130,7 @@ namespace ChromManager {
 			if(sequence_Form == null) {
 				return;
 			}
-			if(sequence_Form.loaded == true) {
+			if(sequence_Form.loaded == true && hoveredStep_SampleRun_PictureBox != null) {
 				SetLocationRectangle();
 			}
 		}
