@@ -493,7 +493,7 @@ namespace ChromManager
         private void HoveredStep_Sample_UserControl_Paint(object sender, PaintEventArgs e)
         {
             //redraw background image of ChromManager
-            Graphics graphics = this.CreateGraphics();
+            Graphics graphics = e.Graphics;
             graphics.DrawImage(MainForm.Image_FromFile(mainForm.systemDirectory + "\\Images\\ChromManager.jpg"), this.ClientRectangle);
         }
 
