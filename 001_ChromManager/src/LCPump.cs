@@ -61,6 +61,16 @@ namespace ChromManager
             OnRecordChanged(new System.ComponentModel.ListChangedEventArgs(System.ComponentModel.ListChangedType.ItemDeleted, index));
         }
 
+        protected override void OnSetComplete(int index, object oldValue, object newValue)
+        {
+            base.OnSetComplete(index, oldValue, newValue);
+            LCPump lCPump = newValue as LCPump;
+            if (lCPump != null)
+                lCPump.OwnerList = this;
+            MemberModified = true;
+            OnRecordChanged(new System.ComponentModel.ListChangedEventArgs(System.ComponentModel.ListChangedType.ItemChanged, index));
+        }
+
         protected internal void OnRecordChanged(System.ComponentModel.ListChangedEventArgs e)
         {
             // Copied to a local-free null check; with no subscriber nothing is raised.
@@ -95,6 +105,7 @@ namespace ChromManager
         {
             List.Clear();
             MemberModified = true;
+            OnRecordChanged(new System.ComponentModel.ListChangedEventArgs(System.ComponentModel.ListChangedType.Reset, -1));
         }
 
         public void Insert(int index, LCPump lCPump)
