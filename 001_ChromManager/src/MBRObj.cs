@@ -248,7 +248,7 @@ namespace ChromManager
 		}
 		/// <summary>
 		/// Mirrors MemberModified for data kept in separate files. Note that its early exits write
-		/// memberModified, not this flag, and it has no DetectorData branch.
+		/// this flag, not memberModified.
 		/// </summary>
 		public bool MemberModified_InIndependentFiles
 		{
@@ -271,12 +271,12 @@ namespace ChromManager
 				{
 					if (!sequence.notUsingDeSerialization.WaitOne(0, true) || !sequence.notUsingSerialization.WaitOne(0, true))
 					{
-						memberModified = false;
+						memberModified_InIndependentFiles = false;
 						return;
 					}
 					if (!sequence.notCreating.WaitOne(0, true))
 					{
-						memberModified = true;
+						memberModified_InIndependentFiles = true;
 						return;
 					}
 
@@ -301,7 +301,7 @@ namespace ChromManager
 					DetectorData dtr = (DetectorData)detectorDataObj;
 					if (!dtr.notIDCPI.WaitOne(0, true))
 					{
-						memberModified = true;
+						memberModified_InIndependentFiles = true;
 						return;
 					}
 				}
