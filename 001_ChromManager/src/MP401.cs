@@ -374,7 +374,8 @@ namespace ChromManager
 
             if (r != 0)
             {
-                // When calibration fails the handle is dropped without calling MP401_CloseDevice.
+                // When calibration fails the handle is closed and dropped.
+                MP401_CloseDevice(this.hDevice);
                 this.hDevice = -1;
                 this.notTryToConnect.Set();
                 this.device_Exist.Reset();
