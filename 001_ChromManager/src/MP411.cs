@@ -344,7 +344,14 @@ namespace ChromManager
 			MP411_DO(hDevice, GetDoutState_Port(dOutStates));	
 
 
-			MP411_DA_Mode(hDevice, 0, 0);
+			if((enum_SubType)subType == enum_SubType.ch8_5V)
+			{
+				MP411_DA_Mode(hDevice, 1, 1);	
+			}
+			else
+			{
+				MP411_DA_Mode(hDevice, 0, 0);
+			}
 
 			startToRun = new Thread(new ThreadStart(StartToRun));
 			startToRun.Priority = ThreadPriority.Highest;
@@ -382,7 +389,10 @@ namespace ChromManager
 			for (int i = 0; i < availableChannels; i ++)
 			{
 				sampleSpeed = (int)samplingRateList[i].floatValue;
-				rawDataBufferList[i].dataInterval_Response = 1000 / sampleSpeed;
+				if(samplingRateList[i].floatValue > 0)
+					rawDataBufferList[i].dataInterval_Response = (int)(1000 / samplingRateList[i].floatValue);
+				else
+					rawDataBufferList[i].dataInterval_Response = 1000 / 10;
 			}
 
 
@@ -628,6 +638,7 @@ namespace ChromManager
 				MainForm.Beep(2000, 2000);
 				System.Windows.Forms.MessageBox.Show("MP411 -- GetAD(Device device ...Exception");
 				System.Windows.Forms.MessageBox.Show(ex.ToString());
+				return;
 			}
 
 
