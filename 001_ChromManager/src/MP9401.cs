@@ -128,9 +128,6 @@ namespace ChromManager
         public static bool SetFor_PumpControl(int hDevice, int pCInterfacePos)
         {
             bool needsToCloseDevice = false;
-            // CloseDevice runs on the handle passed in before the -1 check, so a caller's open
-            // handle is closed here and then still used below.
-            MP9401_CloseDevice(hDevice);
             if (hDevice == -1)
             {
                 hDevice = MP9401_OpenDevice(pCInterfacePos - 1);
@@ -274,10 +271,9 @@ namespace ChromManager
                 //Start여도 영점 조정이 안된 상태면 Start가 될 때까지 대기(아주 길진 않다)
                 int result = 1;
                 int waitValue = 0;
-                // This loop has no upper bound, so the count is checked only after POLL returns 0.
-                // The waitValue > 200 test below rejects calibrations that took over 200 polls
-                // (about 40 s), but cannot end a poll that never returns 0.
-                while (result != 0)
+                // This loop stops after about 200 polls (about 40 s). The waitValue > 200 test
+                // below then rejects calibrations that took over 200 polls.
+                while (result != 0 && waitValue <= 200)
                 {
                     result = MP9401_POLL(hDevice);
                     waitValue++;
@@ -557,7 +553,7 @@ namespace ChromManager
             //Start여도 영점 조정이 안된 상태면 Start가 될 때까지 대기(아주 길진 않다)
             int result = 1;
             int waitValue = 0;
-            while (result != 0)
+            while (result != 0 && waitValue <= 200)
             {
                 result = MP9401_POLL(hDevice);
                 waitValue++;
@@ -567,6 +563,7 @@ namespace ChromManager
             if (waitValue > 200)
             {
                 hDevice = -1;
+                isNotRunning_startToConnect.Set();
                 return;
             }
 
@@ -663,8 +660,8 @@ namespace ChromManager
                             {
                                 float simulationTime = detectorPointList_StartToSimulation_ch0[this.curIndex_detectorPointList_StartToSimulation_ch0].time;
                                 // Points with negative time are skipped. If all the remaining
-                                // points are negative, the index reaches Count and the read below
-                                // runs past the end of the list.
+                                // points are negative, the index reaches Count and no sample is
+                                // written for this channel on this pass.
                                 while (simulationTime < 0)
                                 {
                                     this.curIndex_detectorPointList_StartToSimulation_ch0++;
@@ -672,6 +669,8 @@ namespace ChromManager
                                         break;
                                     simulationTime = detectorPointList_StartToSimulation_ch0[this.curIndex_detectorPointList_StartToSimulation_ch0].time;
                                 }
+                                if (this.curIndex_detectorPointList_StartToSimulation_ch0 >= this.detectorPointList_StartToSimulation_ch0.Count)
+                                    continue;
                                 float simulationResponse = detectorPointList_StartToSimulation_ch0[this.curIndex_detectorPointList_StartToSimulation_ch0].response;
                                 this.rawDataBufferList[channelIndex].responseAr[rawDataBufferList[channelIndex].NextIndexToUpdated_Response] = simulationResponse * this.gainOfSignal_StartToSimulation_ch0;
                                 // The simulated timestamp is the simulation start time plus the
