@@ -514,10 +514,10 @@ namespace ChromManager
 				int tmp_poll = 1;
 				int count = 0;
 				
-				// Polls until A/D conversion ends, sleeping shutterTime/10 between polls. If more
-				// than 100 polls were needed, the frame is rejected after the conversion has
-				// already finished.
-				while(tmp_poll!=0)
+				// Polls until A/D conversion ends, sleeping shutterTime/10 between polls. Polling
+				// stops after 101 polls, and if more than 100 polls were needed the frame is
+				// rejected.
+				while(tmp_poll!=0 && count<=100)
 				{
 					tmp_poll = MP9403_Poll(hDevice);		//wait A/D end
 					count ++;
@@ -535,11 +535,6 @@ namespace ChromManager
 					for(int j=0; j<pixelForOneFrame; j++)
 					{
 						tmpFrame[j] = tmpFrame[j] + spectrumFrame[j];
-					}
-					// Reset for negative Unit
-					for(int j=0; j<pixelForOneFrame; j++)
-					{
-						tmpFrame[j] = tmpFrame[j] + (long)((spectrumFrame[j]-20000f)*1.4392129f);
 					}
 				}
 			}
