@@ -22,6 +22,7 @@ namespace ChromManager
 		public Thread startToRun_Auxillary_1 = null;
 		public Thread startToRun_Auxillary_2 = null;
 		public Thread startToRun_Auxillary_3 = null;
+		private object drawLock = new object();
 		public MillerUrey_DemoContent_Form(Sequence sequence, MillerUrey_DemoSensorResponsor.enum_DemoContents enum_DemoContents, Device device)
 		{
 			this.sequence = sequence;		
@@ -112,7 +113,11 @@ namespace ChromManager
 		public void DrawImage(Graphics gf, String fileName, int seconds)
 		{			
 			Image img = MainForm.Image_FromFile(fileName);
-			gf.DrawImage(img, 0, 0, this.ClientRectangle.Width, this.ClientRectangle.Height);										
+			lock(this.drawLock)
+			{
+				if(!this.isNotAskedToStop.WaitOne(0, true)) return;
+				gf.DrawImage(img, 0, 0, this.ClientRectangle.Width, this.ClientRectangle.Height);
+			}
 		}
 		/// <summary>
 		/// Draws text wrapped inside the client area, then holds the screen by blocking the calling
@@ -123,6 +128,9 @@ namespace ChromManager
 		public void DrawString(Graphics gf, bool toFillRectangle, Color filledColor, int fontHeigh, Color textColor, string drawedString, int seconds)
 		{
 			RectangleF drawRect = new RectangleF(0, 0, this.ClientRectangle.Width, this.ClientRectangle.Height);
+			lock(this.drawLock)
+			{
+			if(!this.isNotAskedToStop.WaitOne(0, true)) return;
 			if(toFillRectangle)
 			{				
 				gf.FillRectangle(new SolidBrush(filledColor), drawRect);
@@ -131,10 +139,11 @@ namespace ChromManager
 			// for the font.
 			Font font = new Font("Arial", fontHeigh, FontStyle.Regular, GraphicsUnit.Pixel, ((Byte)(136)));
 			gf.DrawString(drawedString, font, new SolidBrush(textColor), drawRect);
+			}
 			Thread.Sleep(1000*seconds);	
 		}
 		/// <summary>
-		/// Runs on its own thread, plays the slides for the chosen part once, then calls Close.
+		/// Runs on its own thread, plays the slides for the chosen part once, then has the UI thread call Close.
 		/// Each text is shown twice: first on a solid fill that clears the previous photo, then
 		/// over its photo with no fill. MainReactor takes 4 × (5 + 5) = 40 s, and VaporGenerator
 		/// and UVLightSource add a final 3 s pause to that. A part with no branch shows nothing and
@@ -348,7 +357,10 @@ namespace ChromManager
 				DrawImage(gf, fileName, 0);
 			}//MillerUrey_DemoSensorResponsor.enum_DemoContents.SignalConversionAndDataProcessing
 			//////////////////////////////////////////////////////////////////////////////////
-			this.Close();			
+			lock(this.drawLock)
+			{
+				if(this.isNotAskedToStop.WaitOne(0, true)) this.BeginInvoke(new MethodInvoker(this.Close));
+			}
 		}
 		public void StartToRun_Auxillary_1()
 		{
@@ -665,8 +677,11 @@ namespace ChromManager
 			// Resetting the event is the only stop signal; every helper loop polls it with
 			// WaitOne(0, true), which returns at once instead of blocking. This handler then
 			// blocks, checking every 200 ms, until all three helper threads have ended. The slide
-			// thread is not stored and is not waited for.
+			// thread is not stored; only a slide being drawn is waited for.
 			this.isNotAskedToStop.Reset();
+			lock(this.drawLock)
+			{
+			}
 			while(true)
 			{
 				// How long this waits depends on where each loop polls. MainReactor sounds are
