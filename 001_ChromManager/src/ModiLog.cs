@@ -84,7 +84,7 @@ namespace ChromManager
         {
             get
             {
-                if (newFolderToSaveTo != "")
+                if (!string.IsNullOrEmpty(newFolderToSaveTo))
                     return newFolderToSaveTo;
                 else if (parent != null)
                 {
@@ -286,7 +286,7 @@ namespace ChromManager
         {
             get
             {
-                if (newFolderToSaveTo != "")
+                if (!string.IsNullOrEmpty(newFolderToSaveTo))
                     return newFolderToSaveTo;
                 else if (parent != null)
                 {
