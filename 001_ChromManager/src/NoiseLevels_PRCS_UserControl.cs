@@ -531,9 +531,14 @@ namespace ChromManager
 		{
 		}
 
+		// While a key other than Enter is released, a value that is not (yet) valid, such as "0.0" or "-",
+		// is refused without a message; a valid one is taken at once, as a picked one.
+		bool validatingOnKeyUp = false;
 		private void comboBoxEdit_NoiseAmplititude_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
+			validatingOnKeyUp = e.KeyCode != Keys.Enter;
 			comboBoxEdit_NoiseAmplititude.DoValidate();
+			validatingOnKeyUp = false;
 		}
 
 		private void comboBoxEdit_NoiseAmplititude_SelectedValueChanged(object sender, System.EventArgs e)
@@ -552,10 +557,10 @@ namespace ChromManager
 			catch
 			{
 				e.Cancel = true;
-				MessageBox.Show(mainForm.phraseList["The value is out of limits"]);
+				if(!validatingOnKeyUp) MessageBox.Show(mainForm.phraseList["The value is out of limits"]);
 				return;
 			}
-			if(d < (float)0.0001 || d > 2500) { e.Cancel = true; MessageBox.Show("The value is out of limits"); }
+			if(d < (float)0.0001 || d > 2500) { e.Cancel = true; if(!validatingOnKeyUp) MessageBox.Show("The value is out of limits"); }
 		}
 
 		private void comboBoxEdit_NoiseAmplititude_Validated(object sender, System.EventArgs e)
@@ -565,7 +570,9 @@ namespace ChromManager
 
 		private void comboBoxEdit_NoiseAmplititude_Factor_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
+			validatingOnKeyUp = e.KeyCode != Keys.Enter;
 			comboBoxEdit_NoiseAmplititude_Factor.DoValidate();
+			validatingOnKeyUp = false;
 		}
 
 		private void comboBoxEdit_NoiseAmplititude_Factor_SelectedValueChanged(object sender, System.EventArgs e)
@@ -584,10 +591,10 @@ namespace ChromManager
 			catch
 			{
 				e.Cancel = true;
-				MessageBox.Show(mainForm.phraseList["The value is out of limits"]);
+				if(!validatingOnKeyUp) MessageBox.Show(mainForm.phraseList["The value is out of limits"]);
 				return;
 			}
-			if(d < 0.01 || d > 100) { e.Cancel = true; MessageBox.Show("The value is out of limits"); }
+			if(d < 0.01 || d > 100) { e.Cancel = true; if(!validatingOnKeyUp) MessageBox.Show("The value is out of limits"); }
 		}
 
 		private void comboBoxEdit_NoiseAmplititude_Factor_Validated(object sender, System.EventArgs e)
@@ -597,7 +604,9 @@ namespace ChromManager
 
 		private void comboBoxEdit_NoiseFrequency_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
+			validatingOnKeyUp = e.KeyCode != Keys.Enter;
 			comboBoxEdit_NoiseFrequency.DoValidate();
+			validatingOnKeyUp = false;
 		}
 
 		private void comboBoxEdit_NoiseFrequency_SelectedValueChanged(object sender, System.EventArgs e)
@@ -616,10 +625,10 @@ namespace ChromManager
 			catch
 			{
 				e.Cancel = true;
-				MessageBox.Show(mainForm.phraseList["The value is out of limits"]);
+				if(!validatingOnKeyUp) MessageBox.Show(mainForm.phraseList["The value is out of limits"]);
 				return;
 			}
-			if(d < 0.01 || d > 1000) { e.Cancel = true; MessageBox.Show("The value is out of limits"); }
+			if(d < 0.01 || d > 1000) { e.Cancel = true; if(!validatingOnKeyUp) MessageBox.Show("The value is out of limits"); }
 		}
 
 		private void comboBoxEdit_NoiseFrequency_Validated(object sender, System.EventArgs e)
@@ -629,7 +638,9 @@ namespace ChromManager
 
 		private void comboBoxEdit_NoiseFrequency_Factor_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
+			validatingOnKeyUp = e.KeyCode != Keys.Enter;
 			comboBoxEdit_NoiseFrequency_Factor.DoValidate();
+			validatingOnKeyUp = false;
 		}
 
 		private void comboBoxEdit_NoiseFrequency_Factor_SelectedValueChanged(object sender, System.EventArgs e)
@@ -648,10 +659,10 @@ namespace ChromManager
 			catch
 			{
 				e.Cancel = true;
-				MessageBox.Show(mainForm.phraseList["The value is out of limits"]);
+				if(!validatingOnKeyUp) MessageBox.Show(mainForm.phraseList["The value is out of limits"]);
 				return;
 			}
-			if(d < 0.01 || d > 100) { e.Cancel = true; MessageBox.Show("The value is out of limits"); }
+			if(d < 0.01 || d > 100) { e.Cancel = true; if(!validatingOnKeyUp) MessageBox.Show("The value is out of limits"); }
 		}
 
 		private void comboBoxEdit_NoiseFrequency_Factor_Validated(object sender, System.EventArgs e)
@@ -661,7 +672,9 @@ namespace ChromManager
 
 		private void comboBoxEdit_BaseLineDrift_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
+			validatingOnKeyUp = e.KeyCode != Keys.Enter;
 			comboBoxEdit_BaseLineDrift.DoValidate();
+			validatingOnKeyUp = false;
 		}
 
 		private void comboBoxEdit_BaseLineDrift_SelectedValueChanged(object sender, System.EventArgs e)
@@ -680,10 +693,10 @@ namespace ChromManager
 			catch
 			{
 				e.Cancel = true;
-				MessageBox.Show(mainForm.phraseList["The value is out of limits"]);
+				if(!validatingOnKeyUp) MessageBox.Show(mainForm.phraseList["The value is out of limits"]);
 				return;
 			}
-			if(d < -250 || d > 250) { e.Cancel = true; MessageBox.Show("The value is out of limits"); }
+			if(d < -250 || d > 250) { e.Cancel = true; if(!validatingOnKeyUp) MessageBox.Show("The value is out of limits"); }
 		}
 
 		private void comboBoxEdit_BaseLineDrift_Validated(object sender, System.EventArgs e)
@@ -693,7 +706,9 @@ namespace ChromManager
 
 		private void comboBoxEdit_BaseLineDrift_Factor_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
+			validatingOnKeyUp = e.KeyCode != Keys.Enter;
 			comboBoxEdit_BaseLineDrift_Factor.DoValidate();
+			validatingOnKeyUp = false;
 		}
 
 		private void comboBoxEdit_BaseLineDrift_Factor_SelectedValueChanged(object sender, System.EventArgs e)
@@ -712,10 +727,10 @@ namespace ChromManager
 			catch
 			{
 				e.Cancel = true;
-				MessageBox.Show(mainForm.phraseList["The value is out of limits"]);
+				if(!validatingOnKeyUp) MessageBox.Show(mainForm.phraseList["The value is out of limits"]);
 				return;
 			}
-			if(d < 0.01 || d > 100) { e.Cancel = true; MessageBox.Show("The value is out of limits"); }
+			if(d < 0.01 || d > 100) { e.Cancel = true; if(!validatingOnKeyUp) MessageBox.Show("The value is out of limits"); }
 		}
 
 		private void comboBoxEdit_BaseLineDrift_Factor_Validated(object sender, System.EventArgs e)
