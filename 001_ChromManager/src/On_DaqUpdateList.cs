@@ -24,8 +24,8 @@ namespace ChromManager {
 		}
 
 		/// <summary>
-		/// Grids are notified only for adds and deletes. Replacing an entry through the indexer and
-		/// calling Clear raise no ListChanged event.
+		/// Grids are notified for adds and deletes. Replacing an entry through the indexer raises
+		/// ItemChanged, and calling Clear raises Reset.
 		/// </summary>
 		protected override void OnRemoveComplete(int index, Object value) {
 			base.OnRemoveComplete (index, value);
@@ -53,6 +53,7 @@ namespace ChromManager {
 		}
 		public void Clear() {
 			List.Clear();
+			this.OnRecordChanged(new System.ComponentModel.ListChangedEventArgs(System.ComponentModel.ListChangedType.Reset, -1));
 			this.MemberModified = true;
 		}
 		public void Insert(int index, On_DaqUpdate on_DaqUpdate) {
@@ -65,7 +66,13 @@ namespace ChromManager {
 
 		public On_DaqUpdate this[int index] {
 			get {return (On_DaqUpdate)List[index];}
-			set {List[index] = value;}
+			set {
+				List[index] = value;
+				if (value != null)
+					value.OwnerList = this;
+				this.OnRecordChanged(new System.ComponentModel.ListChangedEventArgs(System.ComponentModel.ListChangedType.ItemChanged, index));
+				this.MemberModified = true;
+			}
 		}
 
 		/// <summary>
