@@ -262,6 +262,8 @@ namespace ChromManager
 		
 		public void Insert(int index, OpenedForm openedForm)
 		{
+			openedForm.mainForm = this.mainForm;
+
 			base.List.Insert(index, openedForm);
 			this.MemberModified = true;
 
