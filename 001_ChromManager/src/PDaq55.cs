@@ -303,7 +303,11 @@ namespace ChromManager
 
 			int samplingRate = 10;
 			ClearDOutStates(dOutStates);
-			PDaq55_DO_ThreadSyn(this.GetDoutState_Port(dOutStates));
+			if (!PDaq55_DO_ThreadSyn(this.GetDoutState_Port(dOutStates))) {
+				hDevice = -1;
+				isNotRunning_startToConnect.Set();
+				return;
+			}
 			for (int i = 0; i < this.availableChannels; i++) {
 				// The clamped samplingRate, limited to 10..60, is not passed to PDaq55_Run. The
 				// run call is repeated once per channel.
@@ -314,7 +318,11 @@ namespace ChromManager
 				if (samplingRate < 10) {
 					samplingRate = 10;
 				}
-				PDaq55_Run_ThreadSyn();
+				if (!PDaq55_Run_ThreadSyn()) {
+					hDevice = -1;
+					isNotRunning_startToConnect.Set();
+					return;
+				}
 			}
 
 			startToRun = new System.Threading.Thread(new System.Threading.ThreadStart(this.StartToRun));
@@ -357,11 +365,10 @@ namespace ChromManager
 			}
 
 			for (int i = 0; i < this.availableChannels; i++) {
-				int sampleRate_hz = (int)(samplingRateList[i].floatValue);
+				float sampleRate_hz = samplingRateList[i].floatValue;
 				// This is the minimum spacing in milliseconds between stored response samples.
-				// Example: 10 Hz gives 100 ms. A rate below 1 Hz truncates to 0 and throws a
-				// divide-by-zero.
-				rawDataBufferList[i].dataInterval_Response = 1000 / sampleRate_hz;
+				// Example: 10 Hz gives 100 ms, and 0.5 Hz gives 2000 ms.
+				rawDataBufferList[i].dataInterval_Response = (int)(1000f / sampleRate_hz);
 			}
 
 			// Reads the port once before the timestamps are set. The comment says this avoids
