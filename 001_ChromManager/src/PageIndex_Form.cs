@@ -366,6 +366,7 @@ namespace ChromManager
                 return;
 
             PageIndexItem item = this.displayedObject.pageIndexItemList[view.FocusedRowHandle];
+            obj.Enabled = true;
             // Editing rules: the image name is edited only through the file dialog, and only for
             // Image items. Text is editable only for Text items. Usage and Activated are always
             // editable. Any other cell's editor is disabled.
@@ -453,9 +454,9 @@ namespace ChromManager
                 // folder's path is spelled exactly like sequence.Name.
                 if (subDir != this.sequence.Name)
                 {
-                    // File.Copy without the overwrite flag throws if a file of that name is
-                    // already in the sequence folder.
-                    File.Copy((subDir + '\\') + pageIndexItem.ImageFileName, (this.sequence.Name + '\\') + pageIndexItem.ImageFileName);
+                    // A file of that name already in the sequence folder is kept, not replaced.
+                    if (!File.Exists((this.sequence.Name + '\\') + pageIndexItem.ImageFileName))
+                        File.Copy((subDir + '\\') + pageIndexItem.ImageFileName, (this.sequence.Name + '\\') + pageIndexItem.ImageFileName);
                 }
             }
         }
