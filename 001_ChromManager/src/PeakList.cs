@@ -171,6 +171,7 @@ namespace ChromManager
 			binaryFormatter.Serialize (stream, this.Count);
 			for (int i = 0; i < this.Count; i++)
 				this[i].Serialize (stream, binaryFormatter);
+			binaryFormatter.Serialize (stream, this.usage);
 
 			stream.Close();
 
@@ -203,13 +204,16 @@ namespace ChromManager
 			Stream stream = null;
 			try
 			{
-				stream = new FileStream (filename, FileMode.Append, FileAccess.Write, FileShare.Write);
+				stream = new FileStream (filename, FileMode.Create, FileAccess.Write, FileShare.Write);
 				BinaryFormatter binaryFormatter = new BinaryFormatter();
 
 				stream.Position = stream.Length;
 
-				for (int i = prevIndex_IntervalStorrings+1; i < this.Count; i++)
+				base.Serialize (stream, binaryFormatter);
+				binaryFormatter.Serialize (stream, this.Count);
+				for (int i = 0; i < this.Count; i++)
 					this[i].Serialize (stream, binaryFormatter);
+				binaryFormatter.Serialize (stream, this.usage);
 
 				stream.Close();
 			}
