@@ -724,9 +724,15 @@ namespace ChromManager
         #endregion
 
         #region Max Peak Height
+        // While a key other than Enter is released, a value that is not (yet) valid, such as the
+        // first digits of a maximum below the minimum, is refused without a message; a valid one
+        // is taken at once, as a picked one.
+        bool validatingOnKeyUp = false;
         private void comboBoxEdit_MaxPeakHeight_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
         {
+            validatingOnKeyUp = e.KeyCode != Keys.Enter;
             this.comboBoxEdit_MaxPeakHeight.DoValidate();
+            validatingOnKeyUp = false;
         }
         private void comboBoxEdit_MaxPeakHeight_SelectedValueChanged(object sender, System.EventArgs e)
         {
@@ -742,13 +748,15 @@ namespace ChromManager
             catch
             {
                 e.Cancel = true;
-                MessageBox.Show(mainForm.phraseList["The value is out of limits"]);
+                if (!validatingOnKeyUp)
+                    MessageBox.Show(mainForm.phraseList["The value is out of limits"]);
                 return;
             }
             if (v < 0.0001f || v > 100000000000f || v < pRCS.MinPeakHeight)
             {
                 e.Cancel = true;
-                MessageBox.Show(mainForm.phraseList["The value is out of limits"]);
+                if (!validatingOnKeyUp)
+                    MessageBox.Show(mainForm.phraseList["The value is out of limits"]);
                 return;
             }
         }
