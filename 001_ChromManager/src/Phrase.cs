@@ -39,9 +39,9 @@ namespace ChromManager
         public void CopyFrom(Phrase phrase)
         {
             Name = phrase.Name;
-            // Sets the text from the copied name, not from the other phrase's text, so after the
-            // copy both fields hold the name.
-            DefinedPhrase = Name;
+            // Sets the text from the other phrase's text, so after the copy both fields match
+            // the source phrase.
+            DefinedPhrase = phrase.DefinedPhrase;
             // The setters above mark the phrase modified; this clears that, so a copy counts as
             // unchanged.
             MemberModified = false;
