@@ -179,6 +179,8 @@ namespace ChromManager
 		{
 			notUsingToPrinting.WaitOne();
 			notUsingToPrinting.Reset();
+			try
+			{
 			//
 			MainForm mainForm = (MainForm)Get_ParentObject("MainForm");
 			System.Windows.Forms.PrintDialog printDialog = mainForm.PrintDialog;
@@ -218,6 +220,7 @@ namespace ChromManager
 				//
 				printDocument.PrinterSettings.MinimumPage = 1;
 				printDocument.PrinterSettings.MaximumPage = totalPageToPrint_Copy*copiesToPrint;
+				printDocument.PrinterSettings.Copies = 1;
 				printDocument.PrinterSettings.FromPage = printDocument.PrinterSettings.MinimumPage;
 				printDocument.PrinterSettings.ToPage = printDocument.PrinterSettings.MaximumPage;
 				//
@@ -246,6 +249,11 @@ namespace ChromManager
 				printDocument.EndPrint += new PrintEventHandler(printDocument_EndPrint);
 				//
 				printDocument.Print();
+			}
+			}
+			finally
+			{
+				notUsingToPrinting.Set();
 			}
 		
 			//
