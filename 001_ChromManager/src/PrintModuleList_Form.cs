@@ -503,6 +503,7 @@ namespace ChromManager
 			// Hooks the editor shown for the current cell, so a double-click inside an open cell
 			// editor opens that row's module.
 			DevExpress.XtraEditors.BaseEdit edit = this.gridView_PrintModuleList.ActiveEditor ;
+			edit.DoubleClick -= new EventHandler( this.editor_DoubleClick ) ;
 			edit.DoubleClick += new EventHandler( this.editor_DoubleClick ) ;
 		}
 
