@@ -534,9 +534,9 @@ namespace ChromManager
 
         /// <summary>
         /// This only checks the SubType_1_4 and SubType_1_8 variants of the Valrovel_Prep device,
-        /// which sum four or eight channels. Every other device passes. The comparison is an exact
-        /// float equality, so a step with channels of 0.1 and 0.2 and a total of 0.3 can fail
-        /// because of rounding.
+        /// which sum four or eight channels. Every other device passes. The comparison is made in
+        /// decimal after each float is rounded to its seven significant digits, so a step with
+        /// channels of 0.1 and 0.2 and a total of 0.3 passes.
         /// </summary>
         public bool IsAllFlowRateReasonable(Used_Device used_Device)
         {            
@@ -548,7 +548,7 @@ namespace ChromManager
             {
                 flowRateRatioSum = 
                 flowRate_1 +flowRate_2 +flowRate_3 + flowRate_4;
-                if (flowRateRatioSum != flowRate_Total)
+                if (!SumsToTotal(flowRate_Total, flowRate_1, flowRate_2, flowRate_3, flowRate_4))
                 {
                     return false;
                 }
@@ -561,12 +561,30 @@ namespace ChromManager
                 flowRateRatioSum =
                 flowRate_1 + flowRate_2 + flowRate_3 + flowRate_4
                 + flowRate_5 + flowRate_6 + flowRate_7 + flowRate_8;
-                if (flowRateRatioSum != flowRate_Total)
+                if (!SumsToTotal(flowRate_Total, flowRate_1, flowRate_2, flowRate_3, flowRate_4,
+                    flowRate_5, flowRate_6, flowRate_7, flowRate_8))
                 {
                     return false;
                 }
             }           
             return true;
+        }
+
+        private static bool SumsToTotal(float total, params float[] rates)
+        {
+            try
+            {
+                decimal sum = 0m;
+                foreach (float rate in rates)
+                {
+                    sum += (decimal)rate;
+                }
+                return sum == (decimal)total;
+            }
+            catch (OverflowException)
+            {
+                return false;
+            }
         }
     }
 }
