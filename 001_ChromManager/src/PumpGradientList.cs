@@ -141,6 +141,7 @@ namespace ChromManager
         public void Clear()
         {
             List.Clear();
+            OnRecordChanged(new System.ComponentModel.ListChangedEventArgs(System.ComponentModel.ListChangedType.Reset, -1));
             MemberModified = true;
         }
 
@@ -228,8 +229,8 @@ namespace ChromManager
 
 
         /// <summary>
-        /// Replaces every step with new copies, so the grid receives a delete event for each old
-        /// row and an add event for each new one.
+        /// Replaces every step with new copies, so the grid receives a reset event for the old
+        /// rows and an add event for each new one.
         /// </summary>
         public void CopyFrom(PumpGradientList pumpGradientList)
         {
