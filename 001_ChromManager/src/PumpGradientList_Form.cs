@@ -279,9 +279,18 @@ namespace ChromManager
             // skipped without checking.
             if (View.FocusedRowHandle < 0 || View.FocusedRowHandle >= pumpGradientList.Count) return;
 
-            // The value must be numeric. A null converts to 0, and non-numeric text throws a
-            // FormatException.
-            float value = (float)Convert.ToDouble(e.Value);
+            // The value must be numeric. A null converts to 0, and non-numeric text marks the
+            // cell invalid.
+            float value;
+            try
+            {
+                value = (float)Convert.ToDouble(e.Value);
+            }
+            catch (FormatException)
+            {
+                e.Valid = false;
+                return;
+            }
 
             if (View.FocusedColumn.FieldName == "FlowRate_Total")
             {
