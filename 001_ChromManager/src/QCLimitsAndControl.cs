@@ -153,6 +153,11 @@ namespace ChromManager
 		{
 			base.List.Clear();
 			this.MemberModified = true;
+
+			this.OnRecordChanged(
+			new System.ComponentModel.ListChangedEventArgs(
+			System.ComponentModel.ListChangedType.Reset,
+			-1));
 		}
 
 		/// <summary>
