@@ -275,6 +275,17 @@ namespace ChromManager
             // One scratch Sequence is reused for every entry, so each DeSerialize overwrites the
             // one before it.
             Sequence sequence_Temp=new Sequence(this.mainForm, Standards.enum_Usage.LCGC);
+
+            if(stdComponetList_Referenced!=null)
+            {
+                for(int II=0; II<stdComponetList_Referenced.Count; II++)
+                {
+                    if(((StdComponet)stdComponetList_Referenced[II]).qC_List_StepList!=null)
+                    {
+                        ((StdComponet)stdComponetList_Referenced[II]).qC_List_StepList.Clear();
+                    }
+                }
+            }
             
             TimedStringValue sequence_I;
             for(int I=0; I<sequenceList.Count; I++)
