@@ -166,6 +166,7 @@ namespace ChromManager
             this.Controls.Add(this.barDockControlTop);
             this.Name = "ReleaseManagerList_Form";
             this.Text = "CEO_ReleaseManagerList_Form";
+            this.Load += new System.EventHandler(this.ReleaseManagerList_Form_Load);
             ((System.ComponentModel.ISupportInitialize)(this.barManager1)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.gridControl_ReleaseManagerList)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.gridView_ReleaseManagerList)).EndInit();
