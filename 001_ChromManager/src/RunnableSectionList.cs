@@ -193,7 +193,7 @@ namespace ChromManager
 				if ( ! ( isRepeatedFromBackupFile ) && ( File.Exists( fileName_Backup ) ) )
 				{
 					File.Copy( fileName_Backup,fileName,true );
-					DeSerialize( folderToSaveTo, true );
+					return ( DeSerialize( folderToSaveTo, true ) );
 				}
 				else
 				{
