@@ -107,15 +107,16 @@ namespace ChromManager
             if (length > displayedPeakProperty.TotalCharacters)
             {
                 // Equal lengths mean no wide letters: keep the rightmost TotalCharacters
-                // characters. Otherwise half the excess is dropped from the left, since each wide
-                // letter counts as two.
+                // characters. Otherwise characters are dropped from the left until the counted
+                // length fits, since each wide letter counts as two.
                 if (drawedString.Length == length)
                 {
                     drawedString = drawedString.Substring(length - displayedPeakProperty.TotalCharacters);
                 }
                 else
                 {
-                    drawedString = drawedString.Substring((length - displayedPeakProperty.TotalCharacters) / 2);
+                    while (GetLength_UnicodeCategory(drawedString) > displayedPeakProperty.TotalCharacters)
+                        drawedString = drawedString.Substring(1);
                 }
             }
             // may need more blanks at the left
