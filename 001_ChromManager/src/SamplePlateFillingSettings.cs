@@ -348,8 +348,10 @@ namespace ChromManager
 			comboBoxEdit_EndIndex.DoValidate();
 			textEdit_Prefix.DoValidate();
 	
-			// The current begin and end values are converted directly here, independent of the
-			// validation flags.
+			// The current begin and end values are converted directly here, once both index
+			// validations have passed.
+			if (this.comboBoxEdit_BeginIndex_ValidatingCanceled || this.comboBoxEdit_EndIndex_ValidatingCanceled)
+				return;
 			if (!this.sequence_UserControl.stepList.CheckTo_FillToSelectedSteps(textEdit_Prefix.EditValue.ToString(), Convert.ToInt32(comboBoxEdit_BeginIndex.EditValue), Convert.ToInt32(comboBoxEdit_EndIndex.EditValue)))
 			{
 				MessageBox.Show(mainForm.phraseList["Item names have to be unique"]);
