@@ -541,7 +541,7 @@ namespace ChromManager
 		{
 			for(int i=0; i<this.runnableSectionList.Count; i++)
 			{
-				runningRunnableSection=this.runnableSectionList[i];
+				RunnableSection runningRunnableSection=this.runnableSectionList[i];
 				if(runningRunnableSection.runnableSectionType==RunnableSection.enum_RunnableSectionType.GUI_TimeProgram)
 				{
 					GUI_TimeProgram ctr=(GUI_TimeProgram)runningRunnableSection;
@@ -558,7 +558,7 @@ namespace ChromManager
 								}
 								else
 								{
-									ctr.runTimeTimer.Interval=ctr.runTimeTimer.Interval;
+									ctr.runTimeTimer.Interval=1;
 								}
 							}
 							else
