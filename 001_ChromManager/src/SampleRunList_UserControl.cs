@@ -174,9 +174,11 @@ namespace ChromManager
 			gridView_SampleRunList.Columns["IncludedForSampleAveraging"].Caption=mainForm.phraseList["Selected for Sample Averaging"];
 
 
-			// These handlers are attached on each load that has a sample, so they run once per
-			// earlier load.
+			// These handlers are detached and attached again on each load that has a sample, so
+			// they run once whatever the number of earlier loads.
+			gridView_SampleRunList.ValidatingEditor-=new DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventHandler(On_ValidatingEditor_gridView_SampleRunList);
 			gridView_SampleRunList.ValidatingEditor+=new DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventHandler(On_ValidatingEditor_gridView_SampleRunList);
+			gridView_SampleRunList.ShownEditor-=new EventHandler(gridView_SampleRunList_ShownEditor);
 			gridView_SampleRunList.ShownEditor+=new EventHandler(gridView_SampleRunList_ShownEditor);
 
 		}
@@ -256,6 +258,7 @@ namespace ChromManager
 			DevExpress.XtraEditors.BaseEdit edit = gridView_SampleRunList.ActiveEditor;
 			// A handler is attached each time an editor is shown, so the check box commits on the
 			// click itself instead of waiting for the cell to lose focus.
+			edit.EditValueChanged -= new EventHandler(editor_EditValueChanged);
 			edit.EditValueChanged += new EventHandler(editor_EditValueChanged);		
 		}
 		private void editor_EditValueChanged(object sender, EventArgs e) 
