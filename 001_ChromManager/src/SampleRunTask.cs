@@ -400,14 +400,15 @@ namespace ChromManager
             
             this.runningSampleRunTaskStep = null;
             // With no steps there is nothing to run. The gates are released straight away so
-            // callers waiting on this task are not blocked. Note that the sample run is not
-            // signalled on this path.
+            // callers waiting on this task are not blocked. The sample run is also signalled on
+            // this path.
             if (sampleRunTaskStepList.Count == 0)        //error
             {
                 this.runningSampleRunTaskStep = null;
                 this.task_Scheduler = null;
                 this.allowNextSampleRunTaskStepToRun.Set();
                 this.isNotAskedToStop.Set();
+                sampleRun.allowNextRunnableSectionToRun.Set();
                 return;
             }
 
