@@ -208,7 +208,8 @@ namespace ChromManager
 
 			progressingForm.UpdateProgressingControls(2);
 			Thread.Sleep(100);
-			this.ReLoad_displayed_RunnableSection(displayed_RunnableSection);
+			if(displayed_RunnableSection != null)
+				this.ReLoad_displayed_RunnableSection(displayed_RunnableSection);
 
 			progressingForm.UpdateProgressingControls(3);
 			Thread.Sleep(100);
