@@ -382,7 +382,7 @@ namespace ChromManager
             // 1.
             displayedChannel = Convert.ToInt32(barEditItem_DisplayedChannel.EditValue) - 1;
 
-            CheckToReLoad_All(stdComponet);
+            CheckToReLoad_All(null);
         }
 
         public void Update_repositoryItemComboBox_StdComponet()
