@@ -657,7 +657,7 @@ namespace ChromManager
                         Sample sample_curStepList = (Sample)this.stepList[i];
                         if (sample_curStepList.calculations_usage != Calculations.enum_Usage.Standard)
                         {
-                            if (((calcFactor.applyType != CalcFactor.enum_ApplyType.ToAllStdComponetsOfOneUnknown) &&
+                            if ((calcFactor == null) || ((calcFactor.applyType != CalcFactor.enum_ApplyType.ToAllStdComponetsOfOneUnknown) &&
                                 (calcFactor.applyType != CalcFactor.enum_ApplyType.ToOneStdComponetOfOneUnknowns)) ||
                                 (sample == sample_curStepList))
                             {
@@ -4566,6 +4566,8 @@ namespace ChromManager
                 if (fileFormat == GenericIOs.enum_FileFormats.ASCII)
                 {
                     streamWriter.WriteLine("{0}", line);
+                    streamWriter.Close();
+                    stream.Close();
                 }
                 #endregion
 
