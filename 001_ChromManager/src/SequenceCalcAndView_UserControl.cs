@@ -309,11 +309,14 @@ namespace ChromManager
 			UpdatePhrases();
 		}
 
+		// While a key other than Enter is released, a half-typed value such as "-" is refused without
+		// a message; a number is taken at once. Enter and leaving the box show the message.
+		bool validatingOnKeyUp = false;
 		private void comboBoxEdit_displayedBegin_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			// Validation runs on every key release, so a half-typed value such as "-" fails the
-			// Validating handler, shows a message and keeps focus until it parses.
+			validatingOnKeyUp = e.KeyCode != Keys.Enter;
 			this.comboBoxEdit_displayedBegin.DoValidate();													
+			validatingOnKeyUp = false;
 		}
 
 		private void comboBoxEdit_displayedBegin_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -332,7 +335,7 @@ namespace ChromManager
 			}
 			catch(Exception ex)
 			{
-				MessageBox.Show(ex.Message);
+				if(!validatingOnKeyUp) MessageBox.Show(ex.Message);
 				e.Cancel = true;
 			}
 		}
