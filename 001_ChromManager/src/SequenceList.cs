@@ -147,6 +147,7 @@ namespace ChromManager
 		{
 			List.Clear();
 			MemberModified = true;
+			OnRecordChanged(new ListChangedEventArgs(ListChangedType.Reset, -1));
 		}
         /// <summary>
         /// INsert a sequence at the index specified
