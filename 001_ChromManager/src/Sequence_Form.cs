@@ -1359,6 +1359,11 @@ namespace ChromManager
 			// The default-sequence folder is deleted and recreated before the copy, so its
 			// contents are replaced rather than merged. The deletion happens before the mutex is
 			// taken.
+			if (!mainForm.accessesOpened.sequenceSave)
+			{
+				MessageBox.Show(mainForm.phraseList["Sequence Save"] + ", " + mainForm.phraseList["Access have to be Opened"]);
+				return;
+			}
 			string userDirectory = mainForm.UserDirectory_SystemSettings + "\\SystemDefaultSequence";
 			if (sequence.stepsScheduler != null)
 			{
