@@ -264,9 +264,8 @@ namespace ChromManager
         {
             get
             {
-                 // -1 marks the cached value as stale. The Conc setter resets it, but the
-                 // GPC_aCnst and GPC_KCnst setters do not, so a cached value survives changes to
-                 // those constants.
+                 // -1 marks the cached value as stale. The Conc, GPC_aCnst and GPC_KCnst
+                 // setters reset it.
                  if (gPCMpForCali == -1)
                  {
                      Standards standards = (Standards)Get_ParentObject("Standards");
@@ -301,6 +300,7 @@ namespace ChromManager
             {
                 if (GPC_aCnst == value) return;
                 gPC_aCnst = value;
+                gPCMpForCali = -1;
                 this.OnRecordChanged();
 
                 this.MemberModified = true;
@@ -317,6 +317,7 @@ namespace ChromManager
             {
                 if (GPC_KCnst == value) return;
                 gPC_KCnst = value;
+                gPCMpForCali = -1;
                 this.OnRecordChanged();
 
                 this.MemberModified = true;
