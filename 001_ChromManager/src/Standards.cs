@@ -1529,7 +1529,7 @@ namespace ChromManager
 				sample.calculations.CheckToDeSerializeFromIdle(sequence.Name);
 				sample.calculations.CheckToReleaseLargeArrayForIdle();
 			}
-			CaliCurve.DetectorPointList baseMemberList = null;
+			CaliCurve.DetectorPointList baseMemberList = sequence.standards.caliCurveList_ByArea[0].detectorPointList;
 			if (byArea_ByHeight == CaliCurve.DetectorData.enum_Update_caliCurveData_ByArea_ByHeight.ByArea)
 			{
 				baseMemberList = sequence.standards.caliCurveList_ByArea[0].detectorPointList;
