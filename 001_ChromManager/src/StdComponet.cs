@@ -761,13 +761,13 @@ namespace ChromManager
             get { return fixedTimeRange; }
             set
             {
-                // A fixed range needs a begin time. With the begin time unset at -1, the field is
-                // forced to false first. The comparison that follows then sees false, and a
-                // request for true is stored anyway, because only the field was reset, not the
-                // request.
+                // A fixed range needs a begin time. With the begin time unset at -1, both the
+                // field and the requested value are forced to false, so a fixed range cannot be
+                // switched on.
                 if (timeBegin_BalseLine == -1 )
                 {
                     fixedTimeRange = false;
+                    value = false;
                 }// if (timeBegin_BalseLine == -1 )
                 if (FixedTimeRange == value)
                     return;
