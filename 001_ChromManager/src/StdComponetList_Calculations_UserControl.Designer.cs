@@ -521,6 +521,10 @@ public class StdComponetList_Calculations_UserControl : UserControl
   private void bandedGridView_StdComponetList_Calculations_ShowingEditor(object sender, System.ComponentModel.CancelEventArgs e)
   {
     DevExpress.XtraGrid.Views.Grid.GridView view = (GridView)sender;
+    if (standards.usage == Standards.enum_Usage.GPC && sample.calculations_usage == Calculations.enum_Usage.Unknown)
+    {
+      return;
+    }
     StdComponet stdComponet = this.stdComponetList[view.FocusedRowHandle];
     StdComponet referenceStdComponet = this.sequence.standards.stdComponetList[stdComponet.IndexInList];
 
