@@ -468,6 +468,11 @@ namespace ChromManager
                 gridView_StdComponetList.Columns["TimeEnd_BalseLine"].Width = 120;
             }
 
+            this.gridView_StdComponetList.CustomRowCellEdit -= new DevExpress.XtraGrid.Views.Grid.CustomRowCellEditEventHandler(this.On_CustomRowCellEdit_gridView_StdComponetList);
+            this.gridView_StdComponetList.CustomDrawCell -= new DevExpress.XtraGrid.Views.Base.RowCellCustomDrawEventHandler(this.gridView_StdComponetList_CustomDrawCell);
+            this.gridView_StdComponetList.ValidatingEditor -= new DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventHandler(this.On_ValidatingEditor_gridView_StdComponetList);
+            this.gridView_StdComponetList.ShowingEditor -= new System.ComponentModel.CancelEventHandler(this.gridView_StdComponetList_ShowingEditor);
+            this.gridView_StdComponetList.ShownEditor -= new EventHandler(this.gridView_StdComponetList_ShownEditor);
             this.gridView_StdComponetList.CustomRowCellEdit += new DevExpress.XtraGrid.Views.Grid.CustomRowCellEditEventHandler(this.On_CustomRowCellEdit_gridView_StdComponetList);
             this.gridView_StdComponetList.CustomDrawCell += new DevExpress.XtraGrid.Views.Base.RowCellCustomDrawEventHandler(this.gridView_StdComponetList_CustomDrawCell);
             this.gridView_StdComponetList.ValidatingEditor += new DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventHandler(this.On_ValidatingEditor_gridView_StdComponetList);
@@ -643,6 +648,16 @@ namespace ChromManager
             }
             else if (gridView_StdComponetList.FocusedColumn.FieldName == "TimeSearchWindow")
             {
+                try
+                {
+                    Convert.ToDouble(e.Value);
+                }
+                catch (Exception)
+                {
+                    e.ErrorText = mainForm.phraseList["The value is out of limits"];
+                    e.Valid = false;
+                    return;
+                }
                 if (Convert.ToDouble(e.Value) < 0 || Convert.ToDouble(e.Value) > 20)
                 {
                     e.ErrorText = mainForm.phraseList["The Time Search Window does not exist, use available one instead"];
