@@ -135,6 +135,7 @@ namespace ChromManager
 		public void Clear()
 		{
 			List.Clear();
+			OnRecordChanged(new ListChangedEventArgs(ListChangedType.Reset, -1));
 			MemberModified = true;
 		}
 		
