@@ -216,9 +216,9 @@ namespace ChromManager
    standards               = sequence.standards;
    standardSampleList      = sequence.GetStandardSampleList(); 
    
-   // Only the first call binds the grid and builds its columns; later calls just re-lay out the
-   // grid and re-read the standards from the sequence.
-   if (this.loaded) return;
+   // Only the first call builds the columns; later calls re-lay out the grid, re-read the
+   // standards from the sequence and rebind the grid to the new list.
+   if (this.loaded) { this.gridControl_SampleList.DataSource = this.standardSampleList; return; }
    this.loaded=true;
    this.UpdatePhrases();
       this.gridControl_SampleList.DataSource = this.standardSampleList;
