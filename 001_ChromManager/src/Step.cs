@@ -835,7 +835,7 @@ namespace ChromManager
 			{
 				Sequence sequence = (Sequence)Get_ParentObject ("Sequence");
 				StdComponetList stdComponetList = sequence.standards . stdComponetList;
-				if (stdComponetList.Count > 0)
+				if (stdComponetList.Count > 0 && this is Sample)
 				{
 					Sample sample = (Sample)(object)this;
 					sample.CheckToCreateDefaultMembers ();
@@ -1142,11 +1142,11 @@ namespace ChromManager
 			this.runTimeTimer.AutoReset = false;
 			System.Timers.ElapsedEventHandler elapsedEventHandler_runTimeTimer = new System.Timers.ElapsedEventHandler (OnTimedEvent_runTimeTimer);
 			this.runTimeTimer . Elapsed += elapsedEventHandler_runTimeTimer;
-			this.runTimeTimer . Enabled = true;
 
 			// Created signalled; the loop below keeps waiting as long as it stays set, and Reset
 			// in StopToRun releases it.
 			this.isNotAskedToStop = new ManualResetEvent (true);
+			this.runTimeTimer . Enabled = true;
 
 			if (this . sequence . stepList . samplePlate . sequence_UserControl != null &&
 				! this . sequence . stepList . samplePlate . sequence_UserControl . Disposing)
@@ -2122,7 +2122,7 @@ namespace ChromManager
 				Sample sample = (Sample)(object)this;
 				sample . CheckToCreateDefaultMembers ();
 				
-				sample . Repetitions = newRepetitions;
+				sample . Repetitions = this . repetitions;
 				while (sample . sampleRunList . Count < newRepetitions)
 				{
 					progressingForm.Text = mainForm.phraseList[new string("Adding".ToCharArray ())] + " " +
