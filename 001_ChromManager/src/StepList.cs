@@ -222,12 +222,12 @@ namespace ChromManager
 		/// <param name="value">添加的对象值</param>
 		protected override void OnInsertComplete(int index, Object value)
 		{
-			// Every inserted Step gets this list as its owner, whatever the call path. Grid
+			// An inserted Step that has no owner yet gets this list as its owner. Grid
 			// listeners are then told about the new row.
 			base.OnInsertComplete(index, value);
 
 			Step step = value as Step;
-			if (step != null)
+			if (step != null && step.OwnerList == null)
 				step.OwnerList = this;
 
 			OnRecordChanged(new ListChangedEventArgs(ListChangedType.ItemAdded, index));
@@ -1197,8 +1197,8 @@ namespace ChromManager
 		/// </summary>
 		public StepList GetExistingSamples()
 		{
-			// The result list has no parent, so parent lookups through it find nothing. Because
-			// Add sets OwnerList, each step returned is re-owned by this new list.
+			// The result list has no parent, so parent lookups through it find nothing. Steps
+			// that already have an owner keep it when added here.
 			StepList existedSamples = new StepList(null);
 			
 			for(int i=0; i<this.Count; i++)
