@@ -27,8 +27,9 @@ namespace ChromManager
             int countV = (int)formatter.Deserialize(stream);
             for (int index = 0; index < countV; index++)
             {
-                Add(new TimedStringValue(this));
-                this[index].DeSerialize(stream, formatter);
+                TimedStringValue timedStringValue = new TimedStringValue(this);
+                Add(timedStringValue);
+                timedStringValue.DeSerialize(stream, formatter);
             }
             MemberModified = false;
             return true;
