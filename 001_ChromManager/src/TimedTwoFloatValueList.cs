@@ -34,7 +34,7 @@ namespace ChromManager
 
 		/// <summary>
 		/// Appends to whatever the list already holds, so loading into a non-empty list puts the
-		/// new items after the old ones and this[i] then reads the wrong item.
+		/// new items after the old ones.
 		/// </summary>
 		public override bool DeSerialize(System.IO.Stream stream, IFormatter formatter)
 		{
@@ -44,8 +44,8 @@ namespace ChromManager
 			{
 				// The item is added before its fields are read so OnInsertComplete sets its owner;
 				// the add raises ItemAdded with default values first.
-				Add (new TimedTwoFloatValue(this));
-				(this[i]).DeSerialize(stream, formatter);
+				int index = Add (new TimedTwoFloatValue(this));
+				(this[index]).DeSerialize(stream, formatter);
 			}
 			// Cleared last because every Add during loading marked the list modified.
 			this.MemberModified = false;
