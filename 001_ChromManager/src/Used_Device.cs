@@ -948,8 +948,7 @@ namespace ChromManager
 			}
 			set
 			{
-				// Text that matches no known phrase falls back to DetectorData. LC_PumpControl is
-				// never matched here, so that usage cannot be chosen through this setter.
+				// Text that matches no known phrase falls back to DetectorData.
 				MainForm mainForm = (MainForm)Get_ParentObject("MainForm");
 				// filter in *********************************
 				enum_Usage eUsage = enum_Usage.DetectorData;
@@ -969,6 +968,8 @@ namespace ChromManager
 					eUsage = enum_Usage.DI;
 				else if (value == mainForm.phraseList.GetPhrase_Used_Device_enum_Usage(enum_Usage.DO)) 
 					eUsage = enum_Usage.DO;
+				else if (value == mainForm.phraseList.GetPhrase_Used_Device_enum_Usage(enum_Usage.LC_PumpControl))
+					eUsage = enum_Usage.LC_PumpControl;
 
 				if (eUsage == usage) return;
 
@@ -993,6 +994,11 @@ namespace ChromManager
 			if (expectedDeviceType == Device.enum_DeviceType.MP9401)
 			{
 				ritemcbx.Items.Add(mainForm.phraseList.GetPhrase_enum_SubType_MP9401(MP9401.enum_SubType.ch2_24bit).ToString());
+			}
+			else if (expectedDeviceType == Device.enum_DeviceType.Valrovel_Prep)
+			{
+				ritemcbx.Items.Add(mainForm.phraseList.GetPhrase_enum_SubType_Valrovel_Prep(Valrovel_Prep.enum_SubType.SubType_1_4).ToString());
+				ritemcbx.Items.Add(mainForm.phraseList.GetPhrase_enum_SubType_Valrovel_Prep(Valrovel_Prep.enum_SubType.SubType_1_8).ToString());
 			}
 			else if (expectedDeviceType == Device.enum_DeviceType.MP640)
 			{
