@@ -164,6 +164,7 @@ namespace ChromManager
         {
             List.Clear();
             MemberModified = true;
+            OnRecordChanged(new System.ComponentModel.ListChangedEventArgs(System.ComponentModel.ListChangedType.Reset, -1));
         }
 
         public void Insert(int index, Used_Device used_Device)
