@@ -228,6 +228,7 @@ namespace ChromManager
 
         public void StartToConnect()
         {
+            isNotRunning_startToConnect.Set();
         }
 
         // 判断设备是否可以实际使用
