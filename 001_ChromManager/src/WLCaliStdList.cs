@@ -97,6 +97,7 @@ namespace ChromManager
 
         protected internal void OnRecordChanged(ListChangedEventArgs e)
         {
+            if (Count > 0) this[0].slope_WLCali = -1;
             if (listChanged != null)
                 listChanged(this, e);
         }
