@@ -493,10 +493,9 @@ namespace ChromManager
 				MainForm.Beep( 2000 , 2000 );
 				MessageBox.Show("MP640 -- GetAD(Device device ...Exception");
 				MessageBox.Show(e.ToString());
+				return;
 			}
 
-			// If the remote call threw, retAr is still null here and this line throws
-			// NullReferenceException after the message boxes.
 			indexOfRawDetectorPointInDevice=(int)retAr[0];
 			indexLatestUpdated_Response_Previous=(int)retAr[3];
 			// The ref parameter is replaced with the new array; the caller's old array is not
