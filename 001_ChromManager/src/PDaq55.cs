@@ -436,9 +436,9 @@ namespace ChromManager
 				MainForm.Beep(2000, 2000);//Beep in an independent thread!!!
 				MessageBox.Show("PDaq55 -- GetAD(Device device ...Exception");
 				MessageBox.Show(e.ToString());
+				return;
 			}
 
-			// If GetAD_Remotable threw, ob is still null here after the message boxes.
 			indexOfRawDetectorPointInDevice = (int)ob[0];
 			indexLatestUpdated_Response_Previous = (int)ob[3];
 			responseAr = (float[])ob[1];
