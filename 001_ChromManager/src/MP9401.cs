@@ -697,6 +697,8 @@ namespace ChromManager
                                         break;
                                     simulationTime = detectorPointList_StartToSimulation_ch1[this.curIndex_detectorPointList_StartToSimulation_ch1].time;
                                 }
+                                if (this.curIndex_detectorPointList_StartToSimulation_ch1 >= this.detectorPointList_StartToSimulation_ch1.Count)
+                                    continue;
                                 float simulationResponse = detectorPointList_StartToSimulation_ch1[this.curIndex_detectorPointList_StartToSimulation_ch1].response;
                                 this.rawDataBufferList[channelIndex].responseAr[rawDataBufferList[channelIndex].NextIndexToUpdated_Response] = simulationResponse * this.gainOfSignal_StartToSimulation_ch1;
                                 this.rawDataBufferList[channelIndex].responseDateTimeAr[rawDataBufferList[channelIndex].NextIndexToUpdated_Response] = this.dateTime_StartToSimulation_ch1 + TimeSpan.FromMinutes(simulationTime);
@@ -922,10 +924,9 @@ namespace ChromManager
                 MainForm.Beep(2000, 2000);
                 MessageBox.Show("MP9401 -- GetAD(Device device ...Exception");
                 MessageBox.Show(exception.ToString());
+                return;
             }
 
-            // If GetAD_Remotable throws, returnObjectAr is still null here after the message
-            // boxes, and the indexing below will then throw.
             indexOfRawDetectorPointInDevice = (int)returnObjectAr[0];
             indexLatestUpdated_Response_Previous = (int)returnObjectAr[3];
 
