@@ -102,6 +102,18 @@ namespace ChromManager.Tests
 		}
 
 		[Fact]
+		public void Repetitions_Endless_IsKeptWithOneRun()
+		{
+			string folder;
+			Sample sample = (Sample)NewSavedSequence(new MainForm(), out folder).stepList[0];
+
+			sample.CheckToAddOrRemoveSampleRun(-1);
+
+			Assert.Equal(-1, sample.Repetitions);
+			Assert.Equal(1, sample.sampleRunList.Count);
+		}
+
+		[Fact]
 		public void ClearSelected_ReplacesTheSampleWithAnEmptyOneAndDeletesItsFile()
 		{
 			string folder;
@@ -136,6 +148,26 @@ namespace ChromManager.Tests
 			Assert.True(sequence.allowNextStepToRun.WaitOne(0));
 			Assert.Null(sample.startToRun);
 			Assert.True(sample.allowNextSampleRunToRun.WaitOne(0));
+		}
+
+		[Fact]
+		public void SectionScheduler_TaskWithNoSteps_LetsTheSampleRunEnd()
+		{
+			var sequence = new Sequence(new MainForm(), Standards.enum_Usage.LCGC);
+			Sample sample = (Sample)sequence.stepList[0];
+			sample.CheckToAddOrRemoveSampleRun(1);
+			SampleRun sampleRun = sample.sampleRunList[0];
+			sampleRun.runnableSectionList.Clear();
+			sampleRun.runnableSectionList.Add(new SampleRunTask(sampleRun.runnableSectionList));
+
+			var scheduler = new System.Threading.Thread(sampleRun.Section_Scheduler) { IsBackground = true };
+			scheduler.Start();
+			bool ended = scheduler.Join(10000);
+			if (!ended)
+				sampleRun.isNotAskedToStop_Section_Scheduler.Reset();   // lets the scheduler go
+
+			Assert.True(ended);
+			Assert.True(sampleRun.allowNextRunnableSectionToRun.WaitOne(0));
 		}
 
 		[Fact]
