@@ -461,6 +461,7 @@ namespace ChromManager
             }
 
             CombinedDisplayedObjectItem combinedDisplayedObjectItem = displayedObject.combinedDisplayedObjectItemList[gridView.FocusedRowHandle];
+            edit.Enabled = true;
             if (gridView.FocusedColumn.Name == "ImageFileName" && combinedDisplayedObjectItem.usage == CombinedDisplayedObjectItem.enum_Usage.Image)
             {
                 // Any mouse press or key press in this editor opens the file dialog, so an image
