@@ -759,6 +759,9 @@ namespace CaliCurve
 			
 			// The handlers are attached to each editor instance as it is shown.
 			DevExpress.XtraEditors.BaseEdit edit=gridView_DisplayedCurveList.ActiveEditor;
+			edit.TextChanged -=new EventHandler(gridView_DisplayedCurveList_editor_TextChanged);
+			edit.EditValueChanged -=new EventHandler(editor_EditValueChanged);
+			edit.MouseDown -=new System.Windows.Forms.MouseEventHandler(editor_MouseDown);
 			edit.TextChanged +=new EventHandler(gridView_DisplayedCurveList_editor_TextChanged);
 			edit.EditValueChanged +=new EventHandler(editor_EditValueChanged);
 			edit.MouseDown +=new System.Windows.Forms.MouseEventHandler(editor_MouseDown);
