@@ -761,6 +761,9 @@ namespace ChromManager
         private void gridView_DisplayedCurveList_ShownEditor(object sender, EventArgs e)
         {
             DevExpress.XtraEditors.BaseEdit be = gridView_DisplayedCurveList.ActiveEditor;
+            be.TextChanged -= new EventHandler(gridView_DisplayedCurveList_editor_TextChanged);
+            be.EditValueChanged -= new EventHandler(editor_EditValueChanged);
+            be.MouseDown -= new MouseEventHandler(editor_MouseDown);
             be.TextChanged += new EventHandler(gridView_DisplayedCurveList_editor_TextChanged);
             be.EditValueChanged += new EventHandler(editor_EditValueChanged);
             be.MouseDown += new MouseEventHandler(editor_MouseDown);
