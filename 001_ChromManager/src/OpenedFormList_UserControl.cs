@@ -332,6 +332,7 @@ namespace ChromManager
         {
 
             DevExpress.XtraEditors.BaseEdit view = gridView_OpenedFormList.ActiveEditor;
+            view.DoubleClick -= new System.EventHandler(this.On_EditorDoubleClick_gridView_OpenedFormList);
             view.DoubleClick += new System.EventHandler(this.On_EditorDoubleClick_gridView_OpenedFormList);
 
             GridView gridView = (GridView)sender;
