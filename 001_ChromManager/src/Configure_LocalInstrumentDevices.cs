@@ -535,6 +535,8 @@ namespace ChromManager
             DevExpress.XtraEditors.BaseEdit edit = gridView_DeviceList.ActiveEditor;
             // Any change in the open editor re-runs ValidatingEditor at once, instead of waiting
             // until the cell is left.
+            edit.TextChanged -= gridView_DeviceList_editor_TextChanged;
+            edit.EditValueChanged -= editor_EditValueChanged;
             edit.TextChanged += gridView_DeviceList_editor_TextChanged;
             edit.EditValueChanged += editor_EditValueChanged;
 
@@ -542,6 +544,7 @@ namespace ChromManager
             // does not get the SelectedIndexChanged hook.
             if (edit.GetType().Name == "ComboBoxEdit")
             {
+                ((DevExpress.XtraEditors.ComboBoxEdit)edit).SelectedIndexChanged -= Configure_LocalInstrumentDevices_SelectedIndexChanged;
                 ((DevExpress.XtraEditors.ComboBoxEdit)edit).SelectedIndexChanged += Configure_LocalInstrumentDevices_SelectedIndexChanged;
             }
         }
