@@ -342,5 +342,36 @@ namespace ChromManager.Tests
 			}
 			Assert.Equal(CaliCurve.DetectorData.enum_Update_caliCurveData_ByArea_ByHeight.ByHeight, caliData.ByArea_ByHeight_CaliCurve);
 		}
+
+		[Fact]
+		public void SampleNameObject_OfASampleNoLongerInTheSequence_OpensItsDialog()
+		{
+			var mainForm = new MainForm();
+			var sequence = new Sequence(mainForm, Standards.enum_Usage.LCGC);
+			DisplayedObject sampleName = AddObject(sequence.printModuleList[0].printedPageList[0], DisplayedObject.enum_Usage.SampleName);
+			sampleName.randomID_DisplayedObject = sequence.stepList[sequence.stepList.Count - 1].randomID;
+			sequence.stepList.RemoveAt(sequence.stepList.Count - 1);	// as the plates do when there are fewer wells
+			using (var form = new DisplayedObjectForm(sampleName))
+			{
+				form.Show();
+				Assert.Equal(mainForm.phraseList["Displayed Object"] + " -- " + mainForm.phraseList.GetDisplayedObjectUsagePhrase("SampleName"), form.Text);
+			}
+		}
+
+		[Fact]
+		public void PeakTableOfASampleNoLongerInTheSequence_OpensItsColumnsDialog()
+		{
+			var mainForm = new MainForm();
+			Sequence sequence = NewSavedSequence(mainForm);
+			DetectorData detectorData = RunWithPeaks(sequence);
+			DisplayedObject peakTable = AddObject(sequence.printModuleList[0].printedPageList[0], DisplayedObject.enum_Usage.DetectorPeak_PrintedPage);
+			peakTable.randomID_DisplayedObject = detectorData.randomID;
+			sequence.stepList.RemoveAt(0);
+			using (var form = new DisplayedPeakPropertyListForm(peakTable.displayedPeakPropertyList))
+			{
+				form.Show();
+				Assert.Equal(mainForm.phraseList["Change Selections"], Field<Control>(form, "simpleButton_Selections").Text);
+			}
+		}
 	}
 }
