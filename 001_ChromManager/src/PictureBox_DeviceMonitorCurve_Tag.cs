@@ -335,6 +335,7 @@ namespace ChromManager
                         // 枠内をグラフ表示
                         MainForm.Win32_DrawGraphicsPath(g, this.selectRectGraphicsPath, true, "", "PS_SOLID", 1);
                     }
+                    g.Dispose();
                 }
 
             }
