@@ -285,6 +285,25 @@ namespace ChromManager.Tests
         }
 
         [Fact]
+        public void CalibrationAxis_WithAZeroHeightRange_IsPaintedAndThePaintEnds()
+        {
+            CaliCurve.DetectorDataList detectorDataList = new CaliCurve.DetectorDataList(null);
+            CaliCurve.DetectorData detectorData = new CaliCurve.DetectorData(detectorDataList);
+            detectorDataList.Add(detectorData);
+            detectorData.detectorPointList.Add(new CaliCurve.DetectorPoint(detectorData.detectorPointList, 1, 10));
+            CaliCurve.DisplayedCurve curve = new CaliCurve.DisplayedCurve(detectorData.displayedCurveList);
+            detectorData.displayedCurveList.Add(curve);
+            detectorData.displayedCurveList.displayedTimeAxis.displayedEnd = 4;
+            Graphics gf = Graphics.FromImage(new Bitmap(Area.Width, Area.Height));
+            CaliCurve.GraphicRelateds.ReArrangeLayOut_DisplayedCurveList(detectorData.displayedCurveList, null, null, gf, null, Area, detectorData);
+            curve.displayedBegin = curve.displayedEnd = 20;	// e.g. after a zero-height selection
+
+            var paint = new System.Threading.Thread(() => curve.DisplayAxis(gf, detectorData)) { IsBackground = true };
+            paint.Start();
+            Assert.True(paint.Join(20000));
+        }
+
+        [Fact]
         public void CalibrationCurveList_HasItsTimeAxis_AndCurvesHaveTheirMutex()
         {
             CaliCurve.DisplayedCurveList list = new CaliCurve.DisplayedCurveList(null);

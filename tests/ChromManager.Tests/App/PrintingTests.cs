@@ -327,6 +327,23 @@ namespace ChromManager.Tests
 		}
 
 		[Fact]
+		public void NewPageCopiedFromAPage_ShowsTheSameCaliDataAsItsObjects()
+		{
+			var sequence = new Sequence(new MainForm(), Standards.enum_Usage.LCGC);
+			PrintedPageList pages = sequence.printModuleList[0].printedPageList;
+			DisplayedObject caliData = AddObject(pages[0], DisplayedObject.enum_Usage.DisplayedCurveList_CaliData_PrintedPage);
+			caliData.ByArea_ByHeight_CaliCurve = CaliCurve.DetectorData.enum_Update_caliCurveData_ByArea_ByHeight.ByHeight;
+			caliData.DisplayedChannel_CaliCurve = 1;
+
+			var page = new PrintedPage(pages);
+			page.CopyFrom(pages[0]);	// as New Page does with the last page
+
+			DisplayedObject copied = page.displayedObjectList[page.displayedObjectList.Count - 1];
+			Assert.Equal(CaliCurve.DetectorData.enum_Update_caliCurveData_ByArea_ByHeight.ByHeight, copied.ByArea_ByHeight_CaliCurve);
+			Assert.Equal(1, copied.DisplayedChannel_CaliCurve);
+		}
+
+		[Fact]
 		public void CaliDataDialog_WritesByHeightAndTheChannelOnOk()
 		{
 			var mainForm = new MainForm();
