@@ -20,6 +20,7 @@ namespace ChromManager
 		public Mutex tobeExclusivelyUsed = new Mutex();
 
 		public int prevIndex_IntervalStorrings = -1;
+		public long countPosition_IntervalStorrings = -1;
 
 		public DetectorPointList(object parent) : base(parent)
 		{
@@ -151,6 +152,7 @@ namespace ChromManager
 
             base.Serialize(stream, binaryFormatter);
 
+            countPosition_IntervalStorrings = stream.Position;
             binaryFormatter.Serialize(stream, Count);
             for (int i = 0; i < Count; i++)
             {
@@ -238,6 +240,8 @@ namespace ChromManager
                 {
                     this[i].Serialize(stream, binaryFormatter);
                 }
+                stream.Position = countPosition_IntervalStorrings;
+                binaryFormatter.Serialize(stream, Count);
                 stream.Close();
             }
             catch(System.Exception e)
@@ -549,7 +553,7 @@ namespace ChromManager
                     if (System.IO.File.Exists(fileName_Backup_Abs) == true)
                     {
                         System.IO.File.Copy(fileName_Backup_Abs, fileName_Abs, true);
-                        DeSerialize(folderToSaveTo, true);
+                        return DeSerialize(folderToSaveTo, true);
                     }
                     else
                     {
