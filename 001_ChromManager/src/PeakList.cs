@@ -359,7 +359,7 @@ namespace ChromManager
 				if (isRepeatedFromBackupFile || !File.Exists(filename_Backup))
 					return result;
 				File.Copy (filename_Backup, filename, true);
-				this.DeSerialize (folderToSaveTo, true);
+				return this.DeSerialize (folderToSaveTo, true);
 			}
 			this.MemberModified = false;
             Do_InvokeParentMember("MemberModified_InIndependentFiles", BindingFlags.SetProperty, null, new object[1] { this.MemberModified });
