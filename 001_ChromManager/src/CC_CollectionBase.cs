@@ -161,21 +161,20 @@ namespace ChromManager
 		public bool MemberModified_InIndependentFiles
 		{
 			get {return memberModified_InIndependentFiles;}
-			// Mirrors MemberModified, but the serialization, creation and DetectorData early exits
-			// write memberModified, not memberModified_InIndependentFiles; only the
-			// detection-demand branches and the final assignment touch this flag.
+			// Mirrors MemberModified for data kept in separate files; its early exits write this
+			// flag, not memberModified.
 			set 
 			{
 				Sequence tmpSeq = (Sequence)this.Get_ParentObject("Sequence");
 				if (tmpSeq != null &&
 					(!tmpSeq.notUsingDeSerialization.WaitOne(0, true) || !tmpSeq.notUsingSerialization.WaitOne(0, true)))
 				{
-					memberModified = false;
+					memberModified_InIndependentFiles = false;
 					return;
 				}
 				if (tmpSeq != null && !tmpSeq.notCreating.WaitOne(0, true))
 				{
-					memberModified = true;
+					memberModified_InIndependentFiles = true;
 					return;
 				}
 				if (tmpSeq != null && !tmpSeq.notCheckToAddOrRemoveStepsToMatchTotalPlateBoundary.WaitOne(0, true))
@@ -188,7 +187,7 @@ namespace ChromManager
 					DetectorData detectorData = (DetectorData)tmpDD;
 					if (!detectorData.notIDCPI.WaitOne(0, true))
 					{
-						memberModified = true;
+						memberModified_InIndependentFiles = true;
 						return;
 					}
 				}
