@@ -784,8 +784,7 @@ namespace ChromManager
 			{
 				char parsingChar_Original=(char)reader_String[i];
 				parsingChar=parsingChar_Original.ToString ();
-				// A sign starts a number. A sign after digits is allowed once, if no sign or point
-				// came before; otherwise it ends the number.
+				// A sign starts a number when idle, or ends the current number and starts the next.
 				if (parsingChar=="+" || parsingChar=="-")
 				{
 					if (rawDataTextParsingStatus==enum_RawDataTextParsingStatus.None)
@@ -799,8 +798,10 @@ namespace ChromManager
 						// like "12.2+"
 						if (!mainPart_ContainsPlus && !mainPart_ContainsMinus)
 						{
+							convertedString=mainPartString;
+							completedto_ConvertedString_ForConversion=true;
 							mainPart_ContainsPlus=true;
-							mainPartString=mainPartString+parsingChar;
+							mainPartString=parsingChar;
 						}
 						// like "12.+2+"
 						else 
@@ -810,9 +811,9 @@ namespace ChromManager
 								convertedString=mainPartString;
 								completedto_ConvertedString_ForConversion=true;
 							}
-							rawDataTextParsingStatus=enum_RawDataTextParsingStatus.None;
-							mainPartString="";
-							mainPart_ContainsPlus=false;
+							rawDataTextParsingStatus=enum_RawDataTextParsingStatus.MainPart;
+							mainPartString=parsingChar;
+							mainPart_ContainsPlus=true;
 							mainPart_ContainsMinus=false;
 						}
 					}
@@ -1166,8 +1167,10 @@ namespace ChromManager
 						// like "12.2+"
 						if (!mainPart_ContainsPlus && !mainPart_ContainsMinus)
 						{
+							convertedString=mainPartString;
+							completedto_ConvertedString_ForConversion=true;
 							mainPart_ContainsPlus=true;
-							mainPartString=mainPartString+parsingChar;
+							mainPartString=parsingChar;
 						}
 						// like "12.+2+"
 						else 
@@ -1177,9 +1180,9 @@ namespace ChromManager
 								convertedString=mainPartString;
 								completedto_ConvertedString_ForConversion=true;
 							}
-							rawDataTextParsingStatus=enum_RawDataTextParsingStatus.None;
-							mainPartString="";
-							mainPart_ContainsPlus=false;
+							rawDataTextParsingStatus=enum_RawDataTextParsingStatus.MainPart;
+							mainPartString=parsingChar;
+							mainPart_ContainsPlus=true;
 							mainPart_ContainsMinus=false;
 						}
 					}
