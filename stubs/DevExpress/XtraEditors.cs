@@ -177,7 +177,7 @@ namespace DevExpress.XtraEditors
 		internal PopupBaseEdit(RepositoryItem properties, Control inner) : base(properties, inner) { }
 	}
 
-	/// <summary>A text box with a drop-down list of Properties.Items; EditValue is the chosen item (or the typed text).</summary>
+	/// <summary>A text box with a drop-down list of Properties.Items; EditValue is the chosen or typed item (or the typed text that is no item's).</summary>
 	public class ComboBoxEdit : PopupBaseEdit
 	{
 		public event EventHandler SelectedIndexChanged;
@@ -234,6 +234,9 @@ namespace DevExpress.XtraEditors
 		{
 			ComboBox cb = (ComboBox)inner;
 			if (cb.SelectedIndex >= 0 && cb.Text == cb.Items[cb.SelectedIndex].ToString()) return;
+			// As in DevExpress, typed text that is an item's text selects that item: EditValue is the item (an int item stays an int).
+			for (int i = 0; i < cb.Items.Count; i++)
+				if (cb.Text == cb.Items[i].ToString()) { SetEditValue(ItemValue(cb.Items[i]), false); return; }
 			SetEditValue(cb.Text, false);
 		}
 
