@@ -540,8 +540,8 @@ namespace ChromManager
 		#region Min Peak Area
 		private void comboBoxEdit_MinPeakArea_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
         {
-            // Validates on every key release, so a half-typed value such as "1" for a maximum
-            // below the current minimum shows the message at once.
+            // Validates on every key release; a maximum refuses a half-typed value such as "1"
+            // below the current minimum without a message until Enter or focus leaves.
             this.comboBoxEdit_MinPeakArea.DoValidate();
         }
         private void comboBoxEdit_MinPeakArea_SelectedValueChanged(object sender, System.EventArgs e)
@@ -584,7 +584,9 @@ namespace ChromManager
         #region Max Peak Area
         private void comboBoxEdit_MaxPeakArea_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
         {
+            validatingOnKeyUp = e.KeyCode != Keys.Enter;
             this.comboBoxEdit_MaxPeakArea.DoValidate();
+            validatingOnKeyUp = false;
         }
         private void comboBoxEdit_MaxPeakArea_SelectedValueChanged(object sender, System.EventArgs e)
         {
@@ -600,7 +602,8 @@ namespace ChromManager
             catch
             {
                 e.Cancel = true;
-                MessageBox.Show(mainForm.phraseList["The value is out of limits"]);
+                if (!validatingOnKeyUp)
+                    MessageBox.Show(mainForm.phraseList["The value is out of limits"]);
                 return;
             }
             // Maximum area must not fall below the current MinPeakArea, so min <= max always holds
@@ -608,7 +611,8 @@ namespace ChromManager
             if (v < 0.0001f || v > 100000000000f || v < pRCS.MinPeakArea)
             {
                 e.Cancel = true;
-                MessageBox.Show(mainForm.phraseList["The value is out of limits"]);
+                if (!validatingOnKeyUp)
+                    MessageBox.Show(mainForm.phraseList["The value is out of limits"]);
                 return;
             }
         }
@@ -656,7 +660,9 @@ namespace ChromManager
         #region Max Peak Width
         private void comboBoxEdit_MaxPeakWidth_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
         {
+            validatingOnKeyUp = e.KeyCode != Keys.Enter;
             this.comboBoxEdit_MaxPeakWidth.DoValidate();
+            validatingOnKeyUp = false;
         }
         private void comboBoxEdit_MaxPeakWidth_SelectedValueChanged(object sender, System.EventArgs e)
         {
@@ -672,13 +678,15 @@ namespace ChromManager
             catch
             {
                 e.Cancel = true;
-                MessageBox.Show(mainForm.phraseList["The value is out of limits"]);
+                if (!validatingOnKeyUp)
+                    MessageBox.Show(mainForm.phraseList["The value is out of limits"]);
                 return;
             }
             if (v < 0.0001f || v > 100000000000f || v < pRCS.MinPeakWidth)
             {
                 e.Cancel = true;
-                MessageBox.Show(mainForm.phraseList["The value is out of limits"]);
+                if (!validatingOnKeyUp)
+                    MessageBox.Show(mainForm.phraseList["The value is out of limits"]);
                 return;
             }
         }
