@@ -341,6 +341,30 @@ namespace ChromManager.Tests
 		}
 
 		[Fact]
+		public void ComponentDialog_ClickOnTheChosenFixedTimeRange_KeepsIt()
+		{
+			string folder;
+			MainForm mainForm = new MainForm();
+			Sequence sequence = NewSavedSequence(mainForm, Standards.enum_Usage.LCGC, out folder);
+			StdComponet applyToAll = new StdComponet(null);
+			bool fixedTimeRange = false;
+			StdComponet component = sequence.standards.Add_StdComponet(2.0f, "A", 1.8f, 2.2f, 1, ref applyToAll, ref fixedTimeRange);
+			component.FixedTimeRange = true;
+			Assert.True(component.FixedTimeRange);
+
+			using (var form = new Add_StdComponet_Form(component))
+			{
+				form.mainForm = mainForm;
+				form.Show();
+				var fixedRange = (RadioButton)typeof(Add_StdComponet_Form).GetField("radioButton_FixedTimeRange", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+				fixedRange.PerformClick();	// the user clicks the mode already chosen
+
+				Assert.True(fixedRange.Checked);
+			}
+			Assert.True(component.FixedTimeRange);
+		}
+
+		[Fact]
 		public void Chromatogram_AddToStandardComponentList_AddsTheUnmatchedPeakAndTheLevelsOfTheRows()
 		{
 			string folder;

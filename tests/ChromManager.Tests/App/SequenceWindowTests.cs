@@ -421,6 +421,29 @@ namespace ChromManager.Tests
 		}
 
 		[Fact]
+		public void FillDialog_OkWithALetterAsBeginIndex_ShowsTheMessageAndStaysOpen()
+		{
+			MainForm mainForm = new MainForm();
+			Sequence sequence = OpenWindow(mainForm);
+			try
+			{
+				using (var fill = new SamplePlateFillingSettings(sequence.sequence_Form.sequence_UserControl))
+				{
+					fill.Show();
+					var begin = (DevExpress.XtraEditors.ComboBoxEdit)typeof(SamplePlateFillingSettings).GetField("comboBoxEdit_BeginIndex", Any).GetValue(fill);
+					begin.Text = "a";	// typed
+					var shown = new List<Form>();
+					using (CloseMessageBoxes(shown))
+						Call(fill, "simpleButton_Ok_Click", null, EventArgs.Empty);
+
+					Assert.NotEmpty(shown);	// "The Begin Index is not supported"
+					Assert.NotEqual(DialogResult.OK, fill.DialogResult);
+				}
+			}
+			finally { sequence.sequence_Form.Dispose(); }
+		}
+
+		[Fact]
 		public void FillDialog_CancelShowsItsCaptionInTheProgramsFont()
 		{
 			MainForm mainForm = new MainForm();
