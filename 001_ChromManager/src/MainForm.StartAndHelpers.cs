@@ -1,5 +1,5 @@
 ////////////////////////////////////////////////////////////////////////////
-// MainForm.1.cs: the designer fields, the start of the main window and its state, the helpers
+// MainForm.StartAndHelpers.cs: the designer fields, the start of the main window and its state, the helpers
 // that the rest of the program calls on MainForm.
 //
 
