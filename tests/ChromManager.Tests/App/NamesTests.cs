@@ -11,7 +11,7 @@ using static ChromManager.Tests.Handlers;
 
 namespace ChromManager.Tests
 {
-    // Names and calls from other versions (issue 13): each test runs one mended rule through the program's code.
+    // Names and calls from other versions: each test runs one naming or calling rule through the program's code.
     public class NamesTests
     {
         static T Bare<T>() { return (T)FormatterServices.GetUninitializedObject(typeof(T)); }

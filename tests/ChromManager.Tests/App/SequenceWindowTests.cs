@@ -13,7 +13,7 @@ using static ChromManager.Tests.Handlers;
 namespace ChromManager.Tests
 {
 	/// <summary>
-	/// The sequence window (issue 11): the plate view and its selection, the tooltip, the Functions
+	/// The sequence window: the plate view and its selection, the tooltip, the Functions
 	/// tab, the Configures / Default settings / Plate Configure / Summary Report dialogs, Save As and
 	/// the CTC sample list. Each test opens a new sequence window as Sequence > New does.
 	/// </summary>
