@@ -635,21 +635,21 @@ namespace ChromManager
         {
             get
             {
-                StdLevel stdLevnlns_RefferedBy_AnyStdSample = GetReferingStdLevel_StdSamples(); // unkownSample holds the reference
-                if (stdLevnlns_RefferedBy_AnyStdSample != null)
+                StdLevel stdLevel_ReferredBy_AnyStdSample = GetReferingStdLevel_StdSamples(); // unkownSample holds the reference
+                if (stdLevel_ReferredBy_AnyStdSample != null)
                 {
-                    return stdLevnlns_RefferedBy_AnyStdSample.UsedDataChannel_1_Based;
-                }// if ( stdLevnlns_RefferedBy_AnyStdSample!= null )
+                    return stdLevel_ReferredBy_AnyStdSample.UsedDataChannel_1_Based;
+                }// if ( stdLevel_ReferredBy_AnyStdSample!= null )
                 return 1;
             }// get
             set
             {
-                StdLevel stdLevnlns_RefferedBy_AnyStdSample = GetReferingStdLevel_StdSamples(); // unkownSample holds the reference
-                if (stdLevnlns_RefferedBy_AnyStdSample != null)
+                StdLevel stdLevel_ReferredBy_AnyStdSample = GetReferingStdLevel_StdSamples(); // unkownSample holds the reference
+                if (stdLevel_ReferredBy_AnyStdSample != null)
                 {
-                    stdLevnlns_RefferedBy_AnyStdSample.IncludedForCalc = true;
-                    stdLevnlns_RefferedBy_AnyStdSample.UsedDataChannel_1_Based = value;
-                }// if ( stdLevnlns_RefferedBy_AnyStdSample!= null )
+                    stdLevel_ReferredBy_AnyStdSample.IncludedForCalc = true;
+                    stdLevel_ReferredBy_AnyStdSample.UsedDataChannel_1_Based = value;
+                }// if ( stdLevel_ReferredBy_AnyStdSample!= null )
             }
         }// UsedDataChannel_1_Based_StdSamples
 
@@ -957,11 +957,11 @@ namespace ChromManager
         {
             get
             {
-                StdLevel stdLevnlns_RefferedBy_AnyStdSample = GetReferingStdLevel_StdSamples(); // unkownSample holds the reference
-                if (stdLevnlns_RefferedBy_AnyStdSample != null)
+                StdLevel stdLevel_ReferredBy_AnyStdSample = GetReferingStdLevel_StdSamples(); // unkownSample holds the reference
+                if (stdLevel_ReferredBy_AnyStdSample != null)
                 {
-                    return stdLevnlns_RefferedBy_AnyStdSample.Conc;
-                }// if ( stdLevnlns_RefferedBy_AnyStdSample!= null )
+                    return stdLevel_ReferredBy_AnyStdSample.Conc;
+                }// if ( stdLevel_ReferredBy_AnyStdSample!= null )
                 return -1;
             }// get
             set
@@ -992,12 +992,12 @@ namespace ChromManager
                     // Otherwise, the sample's own level takes the new concentration, and the
                     // curve's levels are reordered because their order depends on concentration. A
                     // sample without a level gets a new one added.
-                    StdLevel stdLevnlns_RefferedBy_AnyStdSample = GetReferingStdLevel_StdSamples();
+                    StdLevel stdLevel_ReferredBy_AnyStdSample = GetReferingStdLevel_StdSamples();
                     // unkownSample holds the reference
-                    if (stdLevnlns_RefferedBy_AnyStdSample != null)
+                    if (stdLevel_ReferredBy_AnyStdSample != null)
                     {
-                        stdLevnlns_RefferedBy_AnyStdSample.Conc = value;
-                        stdLevnlns_RefferedBy_AnyStdSample.IncludedForCalc = true;
+                        stdLevel_ReferredBy_AnyStdSample.Conc = value;
+                        stdLevel_ReferredBy_AnyStdSample.IncludedForCalc = true;
 
                         // the level concentration has been changed, need to rearrange non-zero level list
                         sequence.standards.CheckToReoderConcsOfOneStandardCurve(IndexInList);
@@ -1005,7 +1005,7 @@ namespace ChromManager
                     else
                     {
                         sequence.standards.AddOneStdLevel(IndexInList, value, sample.randomID);
-                    }// if ( stdLevnlns_RefferedBy_AnyStdSample != null )
+                    }// if ( stdLevel_ReferredBy_AnyStdSample != null )
                 }// if ( stdLevelAlready_Exist != null )
             }// set
         }// Conc_StdSamples
@@ -1026,20 +1026,20 @@ namespace ChromManager
         {
             get
             {
-                StdLevel stdLevnlns_RefferedBy_AnyStdSample = GetReferingStdLevel_StdSamples(); // unkownSample holds the reference
-                if (stdLevnlns_RefferedBy_AnyStdSample != null)
+                StdLevel stdLevel_ReferredBy_AnyStdSample = GetReferingStdLevel_StdSamples(); // unkownSample holds the reference
+                if (stdLevel_ReferredBy_AnyStdSample != null)
                 {
-                    return stdLevnlns_RefferedBy_AnyStdSample.IncludedForCalc;
-                }// if ( stdLevnlns_RefferedBy_AnyStdSample!= null )
+                    return stdLevel_ReferredBy_AnyStdSample.IncludedForCalc;
+                }// if ( stdLevel_ReferredBy_AnyStdSample!= null )
                 return false;
             }// get
             set
             {
-                StdLevel stdLevnlns_RefferedBy_AnyStdSample = GetReferingStdLevel_StdSamples(); // unkownSample holds the reference
-                if (stdLevnlns_RefferedBy_AnyStdSample != null)
+                StdLevel stdLevel_ReferredBy_AnyStdSample = GetReferingStdLevel_StdSamples(); // unkownSample holds the reference
+                if (stdLevel_ReferredBy_AnyStdSample != null)
                 {
-                    stdLevnlns_RefferedBy_AnyStdSample.IncludedForCalc = value;
-                }// if ( stdLevnlns_RefferedBy_AnyStdSample!= null )
+                    stdLevel_ReferredBy_AnyStdSample.IncludedForCalc = value;
+                }// if ( stdLevel_ReferredBy_AnyStdSample!= null )
             }// set
         }// IncludedForCalc_StdSamples
 
@@ -1103,20 +1103,20 @@ namespace ChromManager
         {
             get
             {
-                StdLevel stdLevnlns_RefferedBy_AnyStdSample = GetReferingStdLevel_StdSamples(); // unkownSample holds the reference
-                if (stdLevnlns_RefferedBy_AnyStdSample != null)
+                StdLevel stdLevel_ReferredBy_AnyStdSample = GetReferingStdLevel_StdSamples(); // unkownSample holds the reference
+                if (stdLevel_ReferredBy_AnyStdSample != null)
                 {
-                    return stdLevnlns_RefferedBy_AnyStdSample.CalcFactor_0;
-                }// if ( stdLevnlns_RefferedBy_AnyStdSample!= null )
+                    return stdLevel_ReferredBy_AnyStdSample.CalcFactor_0;
+                }// if ( stdLevel_ReferredBy_AnyStdSample!= null )
                 return 1.0f;
             }// get
             set
             {
-                StdLevel stdLevnlns_RefferedBy_AnyStdSample = GetReferingStdLevel_StdSamples(); // unkownSample holds the reference
-                if (stdLevnlns_RefferedBy_AnyStdSample != null)
+                StdLevel stdLevel_ReferredBy_AnyStdSample = GetReferingStdLevel_StdSamples(); // unkownSample holds the reference
+                if (stdLevel_ReferredBy_AnyStdSample != null)
                 {
-                    stdLevnlns_RefferedBy_AnyStdSample.CalcFactor_0 = value;
-                }// if ( stdLevnlns_RefferedBy_AnyStdSample!= null )
+                    stdLevel_ReferredBy_AnyStdSample.CalcFactor_0 = value;
+                }// if ( stdLevel_ReferredBy_AnyStdSample!= null )
             }// set
         }// CalcFactor_StdSamples_0
         public float CalcFactor_1
@@ -1145,20 +1145,20 @@ namespace ChromManager
         {
             get
             {
-                StdLevel stdLevnlns_RefferedBy_AnyStdSample = GetReferingStdLevel_StdSamples(); // unkownSample holds the reference
-                if (stdLevnlns_RefferedBy_AnyStdSample != null)
+                StdLevel stdLevel_ReferredBy_AnyStdSample = GetReferingStdLevel_StdSamples(); // unkownSample holds the reference
+                if (stdLevel_ReferredBy_AnyStdSample != null)
                 {
-                    return stdLevnlns_RefferedBy_AnyStdSample.CalcFactor_1;
-                }// if ( stdLevnlns_RefferedBy_AnyStdSample!= null )
+                    return stdLevel_ReferredBy_AnyStdSample.CalcFactor_1;
+                }// if ( stdLevel_ReferredBy_AnyStdSample!= null )
                 return 1.0f;
             }// get
             set
             {
-                StdLevel stdLevnlns_RefferedBy_AnyStdSample = GetReferingStdLevel_StdSamples(); // unkownSample holds the reference
-                if (stdLevnlns_RefferedBy_AnyStdSample != null)
+                StdLevel stdLevel_ReferredBy_AnyStdSample = GetReferingStdLevel_StdSamples(); // unkownSample holds the reference
+                if (stdLevel_ReferredBy_AnyStdSample != null)
                 {
-                    stdLevnlns_RefferedBy_AnyStdSample.CalcFactor_1 = value;
-                }// if ( stdLevnlns_RefferedBy_AnyStdSample!= null )
+                    stdLevel_ReferredBy_AnyStdSample.CalcFactor_1 = value;
+                }// if ( stdLevel_ReferredBy_AnyStdSample!= null )
             }// set
         }// CalcFactor_StdSamples_1
         public float CalcFactor_2
@@ -1187,20 +1187,20 @@ namespace ChromManager
         {
             get
             {
-                StdLevel stdLevnlns_RefferedBy_AnyStdSample = GetReferingStdLevel_StdSamples(); // unkownSample holds the reference
-                if (stdLevnlns_RefferedBy_AnyStdSample != null)
+                StdLevel stdLevel_ReferredBy_AnyStdSample = GetReferingStdLevel_StdSamples(); // unkownSample holds the reference
+                if (stdLevel_ReferredBy_AnyStdSample != null)
                 {
-                    return stdLevnlns_RefferedBy_AnyStdSample.CalcFactor_2;
-                }// if ( stdLevnlns_RefferedBy_AnyStdSample!= null )
+                    return stdLevel_ReferredBy_AnyStdSample.CalcFactor_2;
+                }// if ( stdLevel_ReferredBy_AnyStdSample!= null )
                 return 1.0f;
             }// get
             set
             {
-                StdLevel stdLevnlns_RefferedBy_AnyStdSample = GetReferingStdLevel_StdSamples(); // unkownSample holds the reference
-                if (stdLevnlns_RefferedBy_AnyStdSample != null)
+                StdLevel stdLevel_ReferredBy_AnyStdSample = GetReferingStdLevel_StdSamples(); // unkownSample holds the reference
+                if (stdLevel_ReferredBy_AnyStdSample != null)
                 {
-                    stdLevnlns_RefferedBy_AnyStdSample.CalcFactor_2 = value;
-                }// if ( stdLevnlns_RefferedBy_AnyStdSample!= null )
+                    stdLevel_ReferredBy_AnyStdSample.CalcFactor_2 = value;
+                }// if ( stdLevel_ReferredBy_AnyStdSample!= null )
             }// set
         }// CalcFactor_StdSamples_2
         public float CalcFactor_3
@@ -1229,20 +1229,20 @@ namespace ChromManager
         {
             get
             {
-                StdLevel stdLevnlns_RefferedBy_AnyStdSample = GetReferingStdLevel_StdSamples(); // unkownSample holds the reference
-                if (stdLevnlns_RefferedBy_AnyStdSample != null)
+                StdLevel stdLevel_ReferredBy_AnyStdSample = GetReferingStdLevel_StdSamples(); // unkownSample holds the reference
+                if (stdLevel_ReferredBy_AnyStdSample != null)
                 {
-                    return stdLevnlns_RefferedBy_AnyStdSample.CalcFactor_3;
-                }// if ( stdLevnlns_RefferedBy_AnyStdSample!= null )
+                    return stdLevel_ReferredBy_AnyStdSample.CalcFactor_3;
+                }// if ( stdLevel_ReferredBy_AnyStdSample!= null )
                 return 1.0f;
             }// get
             set
             {
-                StdLevel stdLevnlns_RefferedBy_AnyStdSample = GetReferingStdLevel_StdSamples(); // unkownSample holds the reference
-                if (stdLevnlns_RefferedBy_AnyStdSample != null)
+                StdLevel stdLevel_ReferredBy_AnyStdSample = GetReferingStdLevel_StdSamples(); // unkownSample holds the reference
+                if (stdLevel_ReferredBy_AnyStdSample != null)
                 {
-                    stdLevnlns_RefferedBy_AnyStdSample.CalcFactor_3 = value;
-                }// if ( stdLevnlns_RefferedBy_AnyStdSample!= null )
+                    stdLevel_ReferredBy_AnyStdSample.CalcFactor_3 = value;
+                }// if ( stdLevel_ReferredBy_AnyStdSample!= null )
             }// set
         }// CalcFactor_StdSamples_3
         public float CalcFactor_4
@@ -1271,20 +1271,20 @@ namespace ChromManager
         {
             get
             {
-                StdLevel stdLevnlns_RefferedBy_AnyStdSample = GetReferingStdLevel_StdSamples(); // unkownSample holds the reference
-                if (stdLevnlns_RefferedBy_AnyStdSample != null)
+                StdLevel stdLevel_ReferredBy_AnyStdSample = GetReferingStdLevel_StdSamples(); // unkownSample holds the reference
+                if (stdLevel_ReferredBy_AnyStdSample != null)
                 {
-                    return stdLevnlns_RefferedBy_AnyStdSample.CalcFactor_4;
-                }// if ( stdLevnlns_RefferedBy_AnyStdSample!= null )
+                    return stdLevel_ReferredBy_AnyStdSample.CalcFactor_4;
+                }// if ( stdLevel_ReferredBy_AnyStdSample!= null )
                 return 1.0f;
             }// get
             set
             {
-                StdLevel stdLevnlns_RefferedBy_AnyStdSample = GetReferingStdLevel_StdSamples(); // unkownSample holds the reference
-                if (stdLevnlns_RefferedBy_AnyStdSample != null)
+                StdLevel stdLevel_ReferredBy_AnyStdSample = GetReferingStdLevel_StdSamples(); // unkownSample holds the reference
+                if (stdLevel_ReferredBy_AnyStdSample != null)
                 {
-                    stdLevnlns_RefferedBy_AnyStdSample.CalcFactor_4 = value;
-                }// if ( stdLevnlns_RefferedBy_AnyStdSample!= null )
+                    stdLevel_ReferredBy_AnyStdSample.CalcFactor_4 = value;
+                }// if ( stdLevel_ReferredBy_AnyStdSample!= null )
             }// set
         }// CalcFactor_StdSamples_4
         public float CalcFactor_5
@@ -1313,20 +1313,20 @@ namespace ChromManager
         {
             get
             {
-                StdLevel stdLevnlns_RefferedBy_AnyStdSample = GetReferingStdLevel_StdSamples(); // unkownSample holds the reference
-                if (stdLevnlns_RefferedBy_AnyStdSample != null)
+                StdLevel stdLevel_ReferredBy_AnyStdSample = GetReferingStdLevel_StdSamples(); // unkownSample holds the reference
+                if (stdLevel_ReferredBy_AnyStdSample != null)
                 {
-                    return stdLevnlns_RefferedBy_AnyStdSample.CalcFactor_5;
-                }// if ( stdLevnlns_RefferedBy_AnyStdSample!= null )
+                    return stdLevel_ReferredBy_AnyStdSample.CalcFactor_5;
+                }// if ( stdLevel_ReferredBy_AnyStdSample!= null )
                 return 1.0f;
             }// get
             set
             {
-                StdLevel stdLevnlns_RefferedBy_AnyStdSample = GetReferingStdLevel_StdSamples(); // unkownSample holds the reference
-                if (stdLevnlns_RefferedBy_AnyStdSample != null)
+                StdLevel stdLevel_ReferredBy_AnyStdSample = GetReferingStdLevel_StdSamples(); // unkownSample holds the reference
+                if (stdLevel_ReferredBy_AnyStdSample != null)
                 {
-                    stdLevnlns_RefferedBy_AnyStdSample.CalcFactor_5 = value;
-                }// if ( stdLevnlns_RefferedBy_AnyStdSample!= null )
+                    stdLevel_ReferredBy_AnyStdSample.CalcFactor_5 = value;
+                }// if ( stdLevel_ReferredBy_AnyStdSample!= null )
             }// set
         }// CalcFactor_StdSamples_5
 
@@ -1508,8 +1508,8 @@ namespace ChromManager
         public bool Set_CalcFactor_StdSamples(string fieldName, CalcFactor calcFactor_New)
         {
             bool propertyModified = false;
-            StdLevel stdLevnlns_RefferedBy_AnyStdSample = GetReferingStdLevel_StdSamples(); // unkownSample holds the reference
-            if (stdLevnlns_RefferedBy_AnyStdSample != null)
+            StdLevel stdLevel_ReferredBy_AnyStdSample = GetReferingStdLevel_StdSamples(); // unkownSample holds the reference
+            if (stdLevel_ReferredBy_AnyStdSample != null)
             {
                 float oldValue = 1.0f;
                 bool oldValue_ToMultiplyOrDevide = true;
@@ -1517,85 +1517,85 @@ namespace ChromManager
                 string calcName_Old = "";
                 if (fieldName == "CalcFactor_StdSamples_0")
                 {
-                    if (stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[0].factor != calcFactor_New.factor || stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[0].toMultiplyOrDevide != calcFactor_New.toMultiplyOrDevide)
+                    if (stdLevel_ReferredBy_AnyStdSample.calcFactorList[0].factor != calcFactor_New.factor || stdLevel_ReferredBy_AnyStdSample.calcFactorList[0].toMultiplyOrDevide != calcFactor_New.toMultiplyOrDevide)
                     {
-                        oldValue = stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[0].factor;
-                        oldValue_ToMultiplyOrDevide = stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[0].toMultiplyOrDevide;
-                        enum_ApplyType_old = stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[0].applyType;
-                        calcName_Old = stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[0].Name;
-                        stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[0].factor = calcFactor_New.factor;
-                        stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[0].toMultiplyOrDevide = calcFactor_New.toMultiplyOrDevide;
-                        stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[0].applyType = calcFactor_New.applyType;
+                        oldValue = stdLevel_ReferredBy_AnyStdSample.calcFactorList[0].factor;
+                        oldValue_ToMultiplyOrDevide = stdLevel_ReferredBy_AnyStdSample.calcFactorList[0].toMultiplyOrDevide;
+                        enum_ApplyType_old = stdLevel_ReferredBy_AnyStdSample.calcFactorList[0].applyType;
+                        calcName_Old = stdLevel_ReferredBy_AnyStdSample.calcFactorList[0].Name;
+                        stdLevel_ReferredBy_AnyStdSample.calcFactorList[0].factor = calcFactor_New.factor;
+                        stdLevel_ReferredBy_AnyStdSample.calcFactorList[0].toMultiplyOrDevide = calcFactor_New.toMultiplyOrDevide;
+                        stdLevel_ReferredBy_AnyStdSample.calcFactorList[0].applyType = calcFactor_New.applyType;
                         propertyModified = true;
                     }// if (calcFactorList[0].factor != value)
                 }
                 else if (fieldName == "CalcFactor_StdSamples_1")
                 {
-                    if (stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[1].factor != calcFactor_New.factor || stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[1].toMultiplyOrDevide != calcFactor_New.toMultiplyOrDevide)
+                    if (stdLevel_ReferredBy_AnyStdSample.calcFactorList[1].factor != calcFactor_New.factor || stdLevel_ReferredBy_AnyStdSample.calcFactorList[1].toMultiplyOrDevide != calcFactor_New.toMultiplyOrDevide)
                     {
-                        oldValue = stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[1].factor;
-                        oldValue_ToMultiplyOrDevide = stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[1].toMultiplyOrDevide;
-                        enum_ApplyType_old = stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[1].applyType;
-                        calcName_Old = stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[1].Name;
-                        stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[1].factor = calcFactor_New.factor;
-                        stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[1].toMultiplyOrDevide = calcFactor_New.toMultiplyOrDevide;
-                        stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[1].applyType = calcFactor_New.applyType;
+                        oldValue = stdLevel_ReferredBy_AnyStdSample.calcFactorList[1].factor;
+                        oldValue_ToMultiplyOrDevide = stdLevel_ReferredBy_AnyStdSample.calcFactorList[1].toMultiplyOrDevide;
+                        enum_ApplyType_old = stdLevel_ReferredBy_AnyStdSample.calcFactorList[1].applyType;
+                        calcName_Old = stdLevel_ReferredBy_AnyStdSample.calcFactorList[1].Name;
+                        stdLevel_ReferredBy_AnyStdSample.calcFactorList[1].factor = calcFactor_New.factor;
+                        stdLevel_ReferredBy_AnyStdSample.calcFactorList[1].toMultiplyOrDevide = calcFactor_New.toMultiplyOrDevide;
+                        stdLevel_ReferredBy_AnyStdSample.calcFactorList[1].applyType = calcFactor_New.applyType;
                         propertyModified = true;
                     }// if (calcFactorList[1].factor != value)
                 }
                 else if (fieldName == "CalcFactor_StdSamples_2")
                 {
-                    if (stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[2].factor != calcFactor_New.factor || stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[2].toMultiplyOrDevide != calcFactor_New.toMultiplyOrDevide)
+                    if (stdLevel_ReferredBy_AnyStdSample.calcFactorList[2].factor != calcFactor_New.factor || stdLevel_ReferredBy_AnyStdSample.calcFactorList[2].toMultiplyOrDevide != calcFactor_New.toMultiplyOrDevide)
                     {
-                        oldValue = stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[2].factor;
-                        oldValue_ToMultiplyOrDevide = stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[2].toMultiplyOrDevide;
-                        enum_ApplyType_old = stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[2].applyType;
-                        calcName_Old = stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[2].Name;
-                        stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[2].factor = calcFactor_New.factor;
-                        stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[2].toMultiplyOrDevide = calcFactor_New.toMultiplyOrDevide;
-                        stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[2].applyType = calcFactor_New.applyType;
+                        oldValue = stdLevel_ReferredBy_AnyStdSample.calcFactorList[2].factor;
+                        oldValue_ToMultiplyOrDevide = stdLevel_ReferredBy_AnyStdSample.calcFactorList[2].toMultiplyOrDevide;
+                        enum_ApplyType_old = stdLevel_ReferredBy_AnyStdSample.calcFactorList[2].applyType;
+                        calcName_Old = stdLevel_ReferredBy_AnyStdSample.calcFactorList[2].Name;
+                        stdLevel_ReferredBy_AnyStdSample.calcFactorList[2].factor = calcFactor_New.factor;
+                        stdLevel_ReferredBy_AnyStdSample.calcFactorList[2].toMultiplyOrDevide = calcFactor_New.toMultiplyOrDevide;
+                        stdLevel_ReferredBy_AnyStdSample.calcFactorList[2].applyType = calcFactor_New.applyType;
                         propertyModified = true;
                     }// if (calcFactorList[2].factor != value)
                 }
                 else if (fieldName == "CalcFactor_StdSamples_3")
                 {
-                    if (stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[3].factor != calcFactor_New.factor || stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[3].toMultiplyOrDevide != calcFactor_New.toMultiplyOrDevide)
+                    if (stdLevel_ReferredBy_AnyStdSample.calcFactorList[3].factor != calcFactor_New.factor || stdLevel_ReferredBy_AnyStdSample.calcFactorList[3].toMultiplyOrDevide != calcFactor_New.toMultiplyOrDevide)
                     {
-                        oldValue = stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[3].factor;
-                        oldValue_ToMultiplyOrDevide = stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[3].toMultiplyOrDevide;
-                        enum_ApplyType_old = stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[3].applyType;
-                        calcName_Old = stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[3].Name;
-                        stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[3].factor = calcFactor_New.factor;
-                        stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[3].toMultiplyOrDevide = calcFactor_New.toMultiplyOrDevide;
-                        stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[3].applyType = calcFactor_New.applyType;
+                        oldValue = stdLevel_ReferredBy_AnyStdSample.calcFactorList[3].factor;
+                        oldValue_ToMultiplyOrDevide = stdLevel_ReferredBy_AnyStdSample.calcFactorList[3].toMultiplyOrDevide;
+                        enum_ApplyType_old = stdLevel_ReferredBy_AnyStdSample.calcFactorList[3].applyType;
+                        calcName_Old = stdLevel_ReferredBy_AnyStdSample.calcFactorList[3].Name;
+                        stdLevel_ReferredBy_AnyStdSample.calcFactorList[3].factor = calcFactor_New.factor;
+                        stdLevel_ReferredBy_AnyStdSample.calcFactorList[3].toMultiplyOrDevide = calcFactor_New.toMultiplyOrDevide;
+                        stdLevel_ReferredBy_AnyStdSample.calcFactorList[3].applyType = calcFactor_New.applyType;
                         propertyModified = true;
                     }// if (calcFactorList[3].factor != value)
                 }
                 else if (fieldName == "CalcFactor_StdSamples_4")
                 {
-                    if (stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[4].factor != calcFactor_New.factor || stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[4].toMultiplyOrDevide != calcFactor_New.toMultiplyOrDevide)
+                    if (stdLevel_ReferredBy_AnyStdSample.calcFactorList[4].factor != calcFactor_New.factor || stdLevel_ReferredBy_AnyStdSample.calcFactorList[4].toMultiplyOrDevide != calcFactor_New.toMultiplyOrDevide)
                     {
-                        oldValue = stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[4].factor;
-                        oldValue_ToMultiplyOrDevide = stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[4].toMultiplyOrDevide;
-                        enum_ApplyType_old = stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[4].applyType;
-                        calcName_Old = stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[4].Name;
-                        stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[4].factor = calcFactor_New.factor;
-                        stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[4].toMultiplyOrDevide = calcFactor_New.toMultiplyOrDevide;
-                        stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[4].applyType = calcFactor_New.applyType;
+                        oldValue = stdLevel_ReferredBy_AnyStdSample.calcFactorList[4].factor;
+                        oldValue_ToMultiplyOrDevide = stdLevel_ReferredBy_AnyStdSample.calcFactorList[4].toMultiplyOrDevide;
+                        enum_ApplyType_old = stdLevel_ReferredBy_AnyStdSample.calcFactorList[4].applyType;
+                        calcName_Old = stdLevel_ReferredBy_AnyStdSample.calcFactorList[4].Name;
+                        stdLevel_ReferredBy_AnyStdSample.calcFactorList[4].factor = calcFactor_New.factor;
+                        stdLevel_ReferredBy_AnyStdSample.calcFactorList[4].toMultiplyOrDevide = calcFactor_New.toMultiplyOrDevide;
+                        stdLevel_ReferredBy_AnyStdSample.calcFactorList[4].applyType = calcFactor_New.applyType;
                         propertyModified = true;
                     }// if (calcFactorList[4].factor != value)
                 }
                 else if (fieldName == "CalcFactor_StdSamples_5")
                 {
-                    if (stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[5].factor != calcFactor_New.factor || stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[5].toMultiplyOrDevide != calcFactor_New.toMultiplyOrDevide)
+                    if (stdLevel_ReferredBy_AnyStdSample.calcFactorList[5].factor != calcFactor_New.factor || stdLevel_ReferredBy_AnyStdSample.calcFactorList[5].toMultiplyOrDevide != calcFactor_New.toMultiplyOrDevide)
                     {
-                        oldValue = stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[5].factor;
-                        oldValue_ToMultiplyOrDevide = stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[5].toMultiplyOrDevide;
-                        enum_ApplyType_old = stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[5].applyType;
-                        calcName_Old = stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[5].Name;
-                        stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[5].factor = calcFactor_New.factor;
-                        stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[5].toMultiplyOrDevide = calcFactor_New.toMultiplyOrDevide;
-                        stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[5].applyType = calcFactor_New.applyType;
+                        oldValue = stdLevel_ReferredBy_AnyStdSample.calcFactorList[5].factor;
+                        oldValue_ToMultiplyOrDevide = stdLevel_ReferredBy_AnyStdSample.calcFactorList[5].toMultiplyOrDevide;
+                        enum_ApplyType_old = stdLevel_ReferredBy_AnyStdSample.calcFactorList[5].applyType;
+                        calcName_Old = stdLevel_ReferredBy_AnyStdSample.calcFactorList[5].Name;
+                        stdLevel_ReferredBy_AnyStdSample.calcFactorList[5].factor = calcFactor_New.factor;
+                        stdLevel_ReferredBy_AnyStdSample.calcFactorList[5].toMultiplyOrDevide = calcFactor_New.toMultiplyOrDevide;
+                        stdLevel_ReferredBy_AnyStdSample.calcFactorList[5].applyType = calcFactor_New.applyType;
                         propertyModified = true;
                     }
                 }// if (fieldName == "CalcFactor_StdSamples_0")
@@ -1609,7 +1609,7 @@ namespace ChromManager
                                                      + Convert.ToString(enum_ApplyType_old) + "-->" + Convert.ToString(calcFactor_New.applyType)
                                        );
                 }// if (propertyModified == true)
-            }// if ( stdLevnlns_RefferedBy_AnyStdSample!= null )
+            }// if ( stdLevel_ReferredBy_AnyStdSample!= null )
             return propertyModified;
         }// Set_CalcFactor_StdSamples
 
@@ -1621,52 +1621,52 @@ namespace ChromManager
         public CalcFactor Get_CalcFactor_StdSamples(string fieldName)
         {
             CalcFactor calcFactor = null;
-            StdLevel stdLevnlns_RefferedBy_AnyStdSample = GetReferingStdLevel_StdSamples(); // unkownSample holds the reference
-            if (stdLevnlns_RefferedBy_AnyStdSample != null)
+            StdLevel stdLevel_ReferredBy_AnyStdSample = GetReferingStdLevel_StdSamples(); // unkownSample holds the reference
+            if (stdLevel_ReferredBy_AnyStdSample != null)
             {
                 if (fieldName == "CalcFactor_StdSamples_0")
                 {
-                    if (stdLevnlns_RefferedBy_AnyStdSample.calcFactorList.Count > 0)
+                    if (stdLevel_ReferredBy_AnyStdSample.calcFactorList.Count > 0)
                     {
-                        calcFactor = stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[0];
+                        calcFactor = stdLevel_ReferredBy_AnyStdSample.calcFactorList[0];
                     }
                 }
                 else if (fieldName == "CalcFactor_StdSamples_1")
                 {
-                    if (stdLevnlns_RefferedBy_AnyStdSample.calcFactorList.Count > 1)
+                    if (stdLevel_ReferredBy_AnyStdSample.calcFactorList.Count > 1)
                     {
-                        calcFactor = stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[1];
+                        calcFactor = stdLevel_ReferredBy_AnyStdSample.calcFactorList[1];
                     }
                 }
                 else if (fieldName == "CalcFactor_StdSamples_2")
                 {
-                    if (stdLevnlns_RefferedBy_AnyStdSample.calcFactorList.Count > 2)
+                    if (stdLevel_ReferredBy_AnyStdSample.calcFactorList.Count > 2)
                     {
-                        calcFactor = stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[2];
+                        calcFactor = stdLevel_ReferredBy_AnyStdSample.calcFactorList[2];
                     }
                 }
                 else if (fieldName == "CalcFactor_StdSamples_3")
                 {
-                    if (stdLevnlns_RefferedBy_AnyStdSample.calcFactorList.Count > 3)
+                    if (stdLevel_ReferredBy_AnyStdSample.calcFactorList.Count > 3)
                     {
-                        calcFactor = stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[3];
+                        calcFactor = stdLevel_ReferredBy_AnyStdSample.calcFactorList[3];
                     }
                 }
                 else if (fieldName == "CalcFactor_StdSamples_4")
                 {
-                    if (stdLevnlns_RefferedBy_AnyStdSample.calcFactorList.Count > 4)
+                    if (stdLevel_ReferredBy_AnyStdSample.calcFactorList.Count > 4)
                     {
-                        calcFactor = stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[4];
+                        calcFactor = stdLevel_ReferredBy_AnyStdSample.calcFactorList[4];
                     }
                 }
                 else if (fieldName == "CalcFactor_StdSamples_5")
                 {
-                    if (stdLevnlns_RefferedBy_AnyStdSample.calcFactorList.Count > 5)
+                    if (stdLevel_ReferredBy_AnyStdSample.calcFactorList.Count > 5)
                     {
-                        calcFactor = stdLevnlns_RefferedBy_AnyStdSample.calcFactorList[5];
+                        calcFactor = stdLevel_ReferredBy_AnyStdSample.calcFactorList[5];
                     }
                 }// if (fieldName == "CalcFactor_StdSamples_0")
-            }// if ( stdLevnlns_RefferedBy_AnyStdSample!= null )
+            }// if ( stdLevel_ReferredBy_AnyStdSample!= null )
             return calcFactor;
         }// Get_CalcFactor_StdSamples(string fieldName)
 
