@@ -322,9 +322,9 @@ namespace ChromManager
                 SolidBrush txtBrush = new SolidBrush(AxisColor);
                 gf.DrawRectangle(new Pen(txtBrush, 1), drawingRectangle);
                 // Rounded the same way as the axis labels.
-                float sput = GetPointedValue(point.Y - locatedRectangle.Top); float sput2 = sput; int sput3 = 3;
-                while (sput != 0 && sput3 < 15) { sput2 = (float)Math.Round(sput, sput3); if (sput2 != 0) { break; } sput3 = sput3 + 2; }
-                DrawVerticalString(gf, sput2.ToString(), pictureBox_Slider_Font, txtBrush, drawingRectangle);
+                float pointedValue = GetPointedValue(point.Y - locatedRectangle.Top); float roundingValue = pointedValue; int digitsRoundUp = 3;
+                while (pointedValue != 0 && digitsRoundUp < 15) { roundingValue = (float)Math.Round(pointedValue, digitsRoundUp); if (roundingValue != 0) { break; } digitsRoundUp = digitsRoundUp + 2; }
+                DrawVerticalString(gf, roundingValue.ToString(), pictureBox_Slider_Font, txtBrush, drawingRectangle);
                 gf.Dispose();
             }
             catch (Exception) { }

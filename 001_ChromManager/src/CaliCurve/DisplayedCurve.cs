@@ -205,29 +205,29 @@ namespace CaliCurve
 						RectangleF	txtRectangle; if((int)(testValue-recordSize.Width/2+recordSize.Width)	>drawingRectangle.Height)	{txtRectangle=new RectangleF(charPixel,drawingRectangle.Height-recordSize.Width,recordSize.Height,recordSize.Width);}
 						else if(	 (int)(testValue-recordSize.Width/2)								<0)							{txtRectangle=new RectangleF(charPixel,0,				  recordSize.Height,recordSize.Width);}
 						else																										{txtRectangle=new RectangleF(charPixel,testValue-recordSize.Width/2,recordSize.Height,recordSize.Width);}
-						RectangleF sRctd3=txtRectangle;	float halfMsrz=sRctd3.Height; float adjustRef=sRctd3.Top+sRctd3.Height/2;sRctd3.Y=adjustRef-halfMsrz/2; sRctd3.Height=halfMsrz;
-						Region sRgn1=new Region(sRctd3);
-						bool sRgn1SuccessUsed=false;
+						RectangleF labelRectangle=txtRectangle;	float labelHeight=labelRectangle.Height; float labelCenterY=labelRectangle.Top+labelRectangle.Height/2;labelRectangle.Y=labelCenterY-labelHeight/2; labelRectangle.Height=labelHeight;
+						Region labelRegion=new Region(labelRectangle);
+						bool labelRegionUsed=false;
 						if(txtRegion.IsEmpty(gf))
 						{
 							// If a new label's text equals the previous one, rounding can no
 							// longer tell ticks apart. The range is then reset to
 							// minimum..maximum, a relayout and repaint are requested, and false
 							// tells the caller this axis was not completed.
-							gf.DrawString(showingText,txtDrawer_2,txtBrush,txtRectangle,new StringFormat(StringFormatFlags.DirectionVertical));txtRegion=sRgn1;scaleCount=scaleCount+1; if(showingText==currentText)	{	this.DisplayedBegin=minimum; this.DisplayedEnd=maximum; if(pictureBox_DetectorCurve_Tag!=null){pictureBox_DetectorCurve_Tag.haveToReArrangeLayOut.Set(); pictureBox_DetectorCurve_Tag.pictureBox_DetectorCurve.Refresh();}	return false;}currentText=showingText;sRgn1SuccessUsed=true;
+							gf.DrawString(showingText,txtDrawer_2,txtBrush,txtRectangle,new StringFormat(StringFormatFlags.DirectionVertical));txtRegion=labelRegion;scaleCount=scaleCount+1; if(showingText==currentText)	{	this.DisplayedBegin=minimum; this.DisplayedEnd=maximum; if(pictureBox_DetectorCurve_Tag!=null){pictureBox_DetectorCurve_Tag.haveToReArrangeLayOut.Set(); pictureBox_DetectorCurve_Tag.pictureBox_DetectorCurve.Refresh();}	return false;}currentText=showingText;labelRegionUsed=true;
 						}
 						else
 						{
-							sRgn1.Intersect(txtRegion);
-							if(sRgn1.IsEmpty(gf))
+							labelRegion.Intersect(txtRegion);
+							if(labelRegion.IsEmpty(gf))
 							{
 								// This applies the same repeated-text rule as the first-label case
 								// above. The drawn label's area is added to txtRegion so later
 								// labels avoid it.
-								gf.DrawString(showingText,txtDrawer_2,txtBrush,txtRectangle,new StringFormat(StringFormatFlags.DirectionVertical));txtRegion.Union(new Region(sRctd3));scaleCount=scaleCount+1;if(showingText==currentText)	{this.DisplayedBegin=minimum; this.DisplayedEnd=maximum; if(pictureBox_DetectorCurve_Tag!=null){pictureBox_DetectorCurve_Tag.haveToReArrangeLayOut.Set(); pictureBox_DetectorCurve_Tag.pictureBox_DetectorCurve.Refresh();}	return false;}currentText=showingText;sRgn1SuccessUsed=true;
+								gf.DrawString(showingText,txtDrawer_2,txtBrush,txtRectangle,new StringFormat(StringFormatFlags.DirectionVertical));txtRegion.Union(new Region(labelRectangle));scaleCount=scaleCount+1;if(showingText==currentText)	{this.DisplayedBegin=minimum; this.DisplayedEnd=maximum; if(pictureBox_DetectorCurve_Tag!=null){pictureBox_DetectorCurve_Tag.haveToReArrangeLayOut.Set(); pictureBox_DetectorCurve_Tag.pictureBox_DetectorCurve.Refresh();}	return false;}currentText=showingText;labelRegionUsed=true;
 							}
 						}
-						if(sRgn1SuccessUsed)
+						if(labelRegionUsed)
 						{
 							if(this.AxisLocatedLeft) {gf.DrawLine(new Pen(new SolidBrush(AxisColor),1), rulerLeft-rulerLeftZoom, testValue, rulerLeft,testValue);}
 							else					 {gf.DrawLine(new Pen(new SolidBrush(AxisColor),1), rulerLeft, testValue, rulerLeft+rulerLeftZoom,testValue);}
@@ -266,8 +266,8 @@ namespace CaliCurve
 				gf.DrawRectangle(rulerBorderPen,drawingRectangle);
 				// Rounding follows the same rule as the axis labels, so the tip text matches the
 				// tick texts.
-				float sput=GetPointedValue(point.Y-locatedRectangle.Top);float sput2=sput; int sput3=3; while(sput!=0){sput2=(float)Math.Round(sput,sput3); if(sput2!=0){break;} sput3=sput3+2;}
-				gf.DrawString( sput2.ToString(),pictureBox_Slider_Font, txtBrush, drawingRectangle, new StringFormat(StringFormatFlags.DirectionVertical));
+				float pointedValue=GetPointedValue(point.Y-locatedRectangle.Top);float roundingValue=pointedValue; int digitsRoundUp=3; while(pointedValue!=0){roundingValue=(float)Math.Round(pointedValue,digitsRoundUp); if(roundingValue!=0){break;} digitsRoundUp=digitsRoundUp+2;}
+				gf.DrawString( roundingValue.ToString(),pictureBox_Slider_Font, txtBrush, drawingRectangle, new StringFormat(StringFormatFlags.DirectionVertical));
 			}
 			catch(Exception ex){}
 		}
