@@ -5567,7 +5567,7 @@ namespace ChromManager
                 {
                     continue;
                 }
-                Sample sample = (Sample)(object)step;
+                Sample sample = (Sample)step;
                 sample.CheckToCreate_calculations_And_CheckToDeSerializeFromIdle(this.Name);
                 string[] row = new string[columns.Count];
                 for (int i = 0; i < columns.Count; i++)

@@ -354,7 +354,7 @@ namespace ChromManager
    ArrayList array = this.sequence.stepList.GetSelectedSteps_Current_SamplePlate_For_SampleRunType();
    for (int j=0; j<array.Count; j++)
    {
-    Sample sample = (Sample)(object)array[j];
+    Sample sample = (Sample)array[j];
     // Order matters: default members must exist before calculations is touched, the calculation
     // data is loaded back from idle before Usage is written, and the large array is released again
     // afterwards.

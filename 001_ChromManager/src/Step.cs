@@ -152,7 +152,7 @@ namespace ChromManager
 			// Compares by type name, so a subclass of Sample does not take this path.
 			if (this.GetType () . Name == "Sample")
 			{
-				((Sample)(object)this).CheckToCreateDefaultMembers ();
+				((Sample)this).CheckToCreateDefaultMembers ();
 			}
 		}
 		public Step (object parent)
@@ -837,7 +837,7 @@ namespace ChromManager
 				StdComponetList stdComponetList = sequence.standards . stdComponetList;
 				if (stdComponetList.Count > 0 && this is Sample)
 				{
-					Sample sample = (Sample)(object)this;
+					Sample sample = (Sample)this;
 					sample.CheckToCreateDefaultMembers ();
 
 					sample.calculations . CheckToDeSerializeFromIdle (sequence . Name);
@@ -937,7 +937,7 @@ namespace ChromManager
 								// empty cell.
 								if (step . Exist && step . function == Step.enum_SupportedFunctions.Sample)
 								{
-									Sample sample = (Sample)(object)step;
+									Sample sample = (Sample)step;
 									sample . CheckToCreateDefaultMembers ();
 									
 									sample . calculations . CheckToDeSerializeFromIdle (sequence . Name);
@@ -1277,7 +1277,7 @@ namespace ChromManager
 			// render field and releases the mutex at the end.
 			if (this . GetType () . Name == "Sample")
 			{
-				if (((Sample)(object)this) . sampleRunList == null)
+				if (((Sample)this) . sampleRunList == null)
 				{
 					this . tryToCreating_bitmap_Contained = null;
 					this . toUse_bitmap_Contained . ReleaseMutex ();
@@ -1285,7 +1285,7 @@ namespace ChromManager
 					return;
 				}
 
-				SampleRun sampleRun = ((Sample)(object)this) . sampleRunList [0];
+				SampleRun sampleRun = ((Sample)this) . sampleRunList [0];
 				// A first run that has not collected anything yet has no curve to draw, so no
 				// thumbnail is made.
 				if (sampleRun . timeRun == 0)
@@ -2119,7 +2119,7 @@ namespace ChromManager
 				ProgressingForm progressingForm = new ProgressingForm ();
 				progressingForm . totalCount = 2;
 
-				Sample sample = (Sample)(object)this;
+				Sample sample = (Sample)this;
 				sample . CheckToCreateDefaultMembers ();
 				
 				sample . Repetitions = this . repetitions;
@@ -2181,7 +2181,7 @@ namespace ChromManager
 
 			if (this . Exist && this . function == enum_SupportedFunctions . Sample)
 			{
-				Sample sample = (Sample)(object)this;
+				Sample sample = (Sample)this;
 
 				sample . CheckToCreateDefaultMembers ();
 				// A single run opens directly; with several, every run is first preselected in the
