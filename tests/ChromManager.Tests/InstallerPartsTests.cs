@@ -78,13 +78,13 @@ namespace ChromManager.Tests
         public void RefusesSuspendWhileAProgramCopyIsCounted()
         {
             Service service = new Service();
-            service.Command(129);
+            service.Command((int)CEO_Installer_1.CEO_Generic_Service_1.enum_CustomCommand_CEO_Generic_Service_1.Default);
             Assert.Equal(0, service.runningCEO_Count);
             Assert.True(service.QuerySuspend());
-            service.Command(130);
+            service.Command((int)CEO_Installer_1.CEO_Generic_Service_1.enum_CustomCommand_CEO_Generic_Service_1.Increase_runningCEO_Count);
             Assert.Equal(1, service.runningCEO_Count);
             Assert.False(service.QuerySuspend());
-            service.Command(131);
+            service.Command((int)CEO_Installer_1.CEO_Generic_Service_1.enum_CustomCommand_CEO_Generic_Service_1.Decrease_runningCEO_Count);
             Assert.Equal(0, service.runningCEO_Count);
             Assert.True(service.QuerySuspend());
         }

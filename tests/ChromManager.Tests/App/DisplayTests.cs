@@ -625,7 +625,7 @@ namespace ChromManager.Tests
                 sequence.sequence_Form.BringToFront_SampleRun_Form(sampleRun, false);
             Pump(40);
 
-            Form second = (Form)sample.sampleRunList[1].LinkedForm;
+            Form second = sample.sampleRunList[1].LinkedForm;
             second.Close();
             Assert.True(second.IsDisposed);
             Call(mainForm.Get_OpenedFormList_UserControl(), "barButtonItem_CloseAllSampleRuns_ItemClick", null, null);
@@ -644,7 +644,7 @@ namespace ChromManager.Tests
             sample.CheckToCreateDefaultMembers();
             sample.sampleRunList[0].BringToFront(false);
             Pump(40);
-            Form window = (Form)sample.sampleRunList[0].LinkedForm;
+            Form window = sample.sampleRunList[0].LinkedForm;
             PeakSizeFilters_PRCS_UserControl sizeFilters = null;
             var controls = new System.Collections.Generic.List<Control> { window };
             for (int i = 0; sizeFilters == null; i++)
