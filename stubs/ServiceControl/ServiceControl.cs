@@ -12,7 +12,8 @@ namespace CEO_Installer_1
             ServiceControl service = new ServiceControl();
             service.OnStart(new string[0]);
             Console.WriteLine("start: count " + service.runningCEO_Count);
-            foreach (int command in new int[] { 129, 130, 131 })
+            foreach (int command in new int[] { (int)enum_CustomCommand_CEO_Generic_Service_1.Default,
+                (int)enum_CustomCommand_CEO_Generic_Service_1.Increase_runningCEO_Count, (int)enum_CustomCommand_CEO_Generic_Service_1.Decrease_runningCEO_Count })
             {
                 service.OnCustomCommand(command);
                 Console.WriteLine("command " + command + ": count " + service.runningCEO_Count
