@@ -534,11 +534,16 @@ namespace ChromManager
 		// While a key other than Enter is released, a value that is not (yet) valid, such as "0.0" or "-",
 		// is refused without a message; a valid one is taken at once, as a picked one.
 		bool validatingOnKeyUp = false;
-		private void comboBoxEdit_NoiseAmplititude_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
+		private void DoValidate_OnKeyUp(BaseEdit edit, System.Windows.Forms.KeyEventArgs e)
 		{
 			validatingOnKeyUp = e.KeyCode != Keys.Enter;
-			comboBoxEdit_NoiseAmplititude.DoValidate();
+			edit.DoValidate();
 			validatingOnKeyUp = false;
+		}
+
+		private void comboBoxEdit_NoiseAmplititude_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
+		{
+			DoValidate_OnKeyUp(comboBoxEdit_NoiseAmplititude, e);
 		}
 
 		private void comboBoxEdit_NoiseAmplititude_SelectedValueChanged(object sender, System.EventArgs e)
@@ -570,9 +575,7 @@ namespace ChromManager
 
 		private void comboBoxEdit_NoiseAmplititude_Factor_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			validatingOnKeyUp = e.KeyCode != Keys.Enter;
-			comboBoxEdit_NoiseAmplititude_Factor.DoValidate();
-			validatingOnKeyUp = false;
+			DoValidate_OnKeyUp(comboBoxEdit_NoiseAmplititude_Factor, e);
 		}
 
 		private void comboBoxEdit_NoiseAmplititude_Factor_SelectedValueChanged(object sender, System.EventArgs e)
@@ -604,9 +607,7 @@ namespace ChromManager
 
 		private void comboBoxEdit_NoiseFrequency_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			validatingOnKeyUp = e.KeyCode != Keys.Enter;
-			comboBoxEdit_NoiseFrequency.DoValidate();
-			validatingOnKeyUp = false;
+			DoValidate_OnKeyUp(comboBoxEdit_NoiseFrequency, e);
 		}
 
 		private void comboBoxEdit_NoiseFrequency_SelectedValueChanged(object sender, System.EventArgs e)
@@ -638,9 +639,7 @@ namespace ChromManager
 
 		private void comboBoxEdit_NoiseFrequency_Factor_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			validatingOnKeyUp = e.KeyCode != Keys.Enter;
-			comboBoxEdit_NoiseFrequency_Factor.DoValidate();
-			validatingOnKeyUp = false;
+			DoValidate_OnKeyUp(comboBoxEdit_NoiseFrequency_Factor, e);
 		}
 
 		private void comboBoxEdit_NoiseFrequency_Factor_SelectedValueChanged(object sender, System.EventArgs e)
@@ -672,9 +671,7 @@ namespace ChromManager
 
 		private void comboBoxEdit_BaseLineDrift_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			validatingOnKeyUp = e.KeyCode != Keys.Enter;
-			comboBoxEdit_BaseLineDrift.DoValidate();
-			validatingOnKeyUp = false;
+			DoValidate_OnKeyUp(comboBoxEdit_BaseLineDrift, e);
 		}
 
 		private void comboBoxEdit_BaseLineDrift_SelectedValueChanged(object sender, System.EventArgs e)
@@ -706,9 +703,7 @@ namespace ChromManager
 
 		private void comboBoxEdit_BaseLineDrift_Factor_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			validatingOnKeyUp = e.KeyCode != Keys.Enter;
-			comboBoxEdit_BaseLineDrift_Factor.DoValidate();
-			validatingOnKeyUp = false;
+			DoValidate_OnKeyUp(comboBoxEdit_BaseLineDrift_Factor, e);
 		}
 
 		private void comboBoxEdit_BaseLineDrift_Factor_SelectedValueChanged(object sender, System.EventArgs e)

@@ -584,9 +584,7 @@ namespace ChromManager
         #region Max Peak Area
         private void comboBoxEdit_MaxPeakArea_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
         {
-            validatingOnKeyUp = e.KeyCode != Keys.Enter;
-            this.comboBoxEdit_MaxPeakArea.DoValidate();
-            validatingOnKeyUp = false;
+            DoValidate_OnKeyUp(this.comboBoxEdit_MaxPeakArea, e);
         }
         private void comboBoxEdit_MaxPeakArea_SelectedValueChanged(object sender, System.EventArgs e)
         {
@@ -660,9 +658,7 @@ namespace ChromManager
         #region Max Peak Width
         private void comboBoxEdit_MaxPeakWidth_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
         {
-            validatingOnKeyUp = e.KeyCode != Keys.Enter;
-            this.comboBoxEdit_MaxPeakWidth.DoValidate();
-            validatingOnKeyUp = false;
+            DoValidate_OnKeyUp(this.comboBoxEdit_MaxPeakWidth, e);
         }
         private void comboBoxEdit_MaxPeakWidth_SelectedValueChanged(object sender, System.EventArgs e)
         {
@@ -736,11 +732,16 @@ namespace ChromManager
         // first digits of a maximum below the minimum, is refused without a message; a valid one
         // is taken at once, as a picked one.
         bool validatingOnKeyUp = false;
-        private void comboBoxEdit_MaxPeakHeight_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
+        private void DoValidate_OnKeyUp(BaseEdit edit, System.Windows.Forms.KeyEventArgs e)
         {
             validatingOnKeyUp = e.KeyCode != Keys.Enter;
-            this.comboBoxEdit_MaxPeakHeight.DoValidate();
+            edit.DoValidate();
             validatingOnKeyUp = false;
+        }
+
+        private void comboBoxEdit_MaxPeakHeight_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
+        {
+            DoValidate_OnKeyUp(this.comboBoxEdit_MaxPeakHeight, e);
         }
         private void comboBoxEdit_MaxPeakHeight_SelectedValueChanged(object sender, System.EventArgs e)
         {
