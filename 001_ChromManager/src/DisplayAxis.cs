@@ -257,9 +257,9 @@ namespace ChromManager
       this.sourceIndex = (int)formatter.Deserialize(stream);
       this.axisText = (string)formatter.Deserialize(stream);
       this.axisColor = (Color)formatter.Deserialize(stream);
-      // The parent is cast to DisplayedCurveList here, so an axis being deserialized needs that
-      // parent.
-      DisplayedCurveList displayedCurveList = (DisplayedCurveList)this.parent;
+      // The owning DisplayedCurveList is found through the parent chain, so an axis of a
+      // DisplayedTimeAxisList reads the same way as the curve list's own axis.
+      DisplayedCurveList displayedCurveList = (DisplayedCurveList)this.Get_ParentObject("DisplayedCurveList");
       if ( displayedCurveList.DisplayedRangeSaved )
         {
         this.displayedBegin = (float)formatter.Deserialize(stream);

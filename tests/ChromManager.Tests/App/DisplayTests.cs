@@ -201,6 +201,28 @@ namespace ChromManager.Tests
         }
 
         [Fact]
+        public void TimeAxisList_SavedAndLoaded_KeepsItsAxesAndTheirRanges()
+        {
+            DisplayedCurveList curveList = NewDetectorData().displayedCurveList;
+            curveList.displayedRangeSaved = true;
+            DisplayedTimeAxisList saved = new DisplayedTimeAxisList(curveList);
+            DisplayedTimeAxis axis = new DisplayedTimeAxis(saved);
+            axis.displayedBegin = 1;
+            axis.displayedEnd = 4;
+            saved.Add(axis);
+            System.IO.MemoryStream stream = new System.IO.MemoryStream();
+            var formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+            saved.Serialize(stream, formatter);
+            stream.Position = 0;
+
+            DisplayedTimeAxisList loaded = new DisplayedTimeAxisList(curveList);
+            Assert.True(loaded.DeSerialize(stream, formatter));
+            Assert.Single(loaded);
+            Assert.Equal(1f, loaded[0].displayedBegin);
+            Assert.Equal(4f, loaded[0].displayedEnd);
+        }
+
+        [Fact]
         public void DeviceMonitor_DrawsTheLiveSignalOfEachChannel()
         {
             DetectorData detectorData = NewDetectorData();
