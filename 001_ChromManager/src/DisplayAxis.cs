@@ -533,10 +533,14 @@ namespace ChromManager
       Pen oriPen = new Pen ( Color.Black );
 
       // With a zero-width range nothing is scaled, and the method returns before ticks, axis line
-      // or title are drawn.
+      // or title are drawn, with the caller's clip and transform put back.
       float diff = Math.Abs((float)(displayedEnd - displayedBegin));
       if ( diff == 0 )
+        {
+        gf.Clip = origin_clip;
+        gf.Transform = origin_transform;
         return true;
+        }
 
       // convert makes the tick step a power of ten. A span of 37 gives 0.1, so ticks fall every 10
       // units; a span of 0.3 gives 10, so ticks fall every 0.1.
@@ -659,6 +663,8 @@ namespace ChromManager
                 this.pictureBox_DeviceMonitorCurve_Tag.haveToReArrangeLayOut.Set();
                 this.pictureBox_DeviceMonitorCurve_Tag.pictureBox_DeviceMonitorCurve.Refresh();
                 }
+              gf.Clip = origin_clip;
+              gf.Transform = origin_transform;
               return false;
               }
             else
@@ -697,6 +703,8 @@ namespace ChromManager
                   this.pictureBox_DeviceMonitorCurve_Tag.pictureBox_DeviceMonitorCurve.Refresh();
                   }
 
+                gf.Clip = origin_clip;
+                gf.Transform = origin_transform;
                 return false;
                 }
               else

@@ -201,6 +201,28 @@ namespace ChromManager.Tests
         }
 
         [Fact]
+        public void TimeAxis_WithAZeroWidthRange_OrLabelsThatCannotBeToldApart_LeavesTheCallersClipAndTransform()
+        {
+            DetectorData detectorData = NewDetectorData();
+            DisplayedTimeAxis timeAxis = detectorData.displayedCurveList.displayedTimeAxis;
+            Graphics gf = Graphics.FromImage(new Bitmap(Area.Width, Area.Height));
+            int top = 0;
+            GraphicRelateds.ReArrangeLayOut_DisplayedCurveList(ref top, null, null, null, gf, null, Area, detectorData);
+
+            timeAxis.displayedBegin = timeAxis.displayedEnd = 3;
+            Assert.True(timeAxis.DisplayAxis(gf, detectorData));
+            Assert.True(gf.Transform.IsIdentity);
+            Assert.True(gf.Clip.IsInfinite(gf));
+
+            timeAxis.displayedBegin = 5f;
+            timeAxis.displayedEnd = 5.0000005f;
+            Assert.False(timeAxis.DisplayAxis(gf, detectorData));
+            Assert.Equal(6f, timeAxis.displayedEnd);
+            Assert.True(gf.Transform.IsIdentity);
+            Assert.True(gf.Clip.IsInfinite(gf));
+        }
+
+        [Fact]
         public void TimeAxisList_SavedAndLoaded_KeepsItsAxesAndTheirRanges()
         {
             DisplayedCurveList curveList = NewDetectorData().displayedCurveList;
