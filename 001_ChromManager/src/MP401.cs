@@ -74,7 +74,7 @@ namespace ChromManager
         public static extern int MP401_CloseDevice(int hDevice);
 
         [DllImport("mp401.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
-        public static extern int MP401_Info(int hDevice, string modle);
+        public static extern int MP401_Info(int hDevice, System.Text.StringBuilder modle);
 
         [DllImport("mp401.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
         public static extern int MP401_ADSET(int hDevice, int channel, int gain, int speed);
@@ -127,13 +127,12 @@ namespace ChromManager
             if (hDevice == -1) return false;
 
             //모델 확인
-            string modle = "";
-            // A .NET string is passed by value to native code, so anything the call writes does
-            // not come back into modle.
+            // The native call writes the model name into this buffer.
+            System.Text.StringBuilder modle = new System.Text.StringBuilder(256);
             MP401_Info(hDevice, modle);
             // A board that reports itself as an MP9401 is rejected, so this driver does not claim
             // it.
-            if (modle.IndexOf("MP9401") > -1)
+            if (modle.ToString().IndexOf("MP9401") > -1)
             {
                 MP401_CloseDevice(hDevice);
                 return false;
