@@ -346,9 +346,8 @@ namespace ChromManager
                 return;
             }
 
-            // This uses pCInterfacePos as is, while ExistanceAndAvailable subtracts 1 from its
-            // argument.
-            this.hDevice = MP401_OpenDevice(this.pCInterfacePos);
+            // The position is 1-based, as in ExistanceAndAvailable, so 1 opens device number 0.
+            this.hDevice = MP401_OpenDevice(this.pCInterfacePos - 1);
             if (this.hDevice == -1)
             {
                 this.notTryToConnect.Set();
