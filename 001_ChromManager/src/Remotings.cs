@@ -262,7 +262,14 @@ namespace ChromManager
 
 		public void CheckToDisConnectToInstrumentServer()
 		{
-			instrumentServer.DecreaseClientCount();
+			// A server that is gone or unreachable has no count to decrease; the caller drops it all the same.
+			try
+			{
+				instrumentServer.DecreaseClientCount();
+			}
+			catch(Exception)
+			{
+			}
 		}
 	}
 }
