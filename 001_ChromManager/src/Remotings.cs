@@ -233,7 +233,16 @@ namespace ChromManager
 				}
 			}
 
-			instrumentServer  =  (InstrumentServer)Activator.GetObject(typeof(InstrumentServer), url);
+			// A host name that was not found leaves url empty, which no channel takes.
+			try
+			{
+				instrumentServer  =  (InstrumentServer)Activator.GetObject(typeof(InstrumentServer), url);
+			}
+			catch(Exception e)
+			{
+				exception         =  e;
+				MessageBox.Show(e.Message);
+			}
 
 			if(instrumentServer != null)
 			{

@@ -128,6 +128,15 @@ namespace ChromManager.Tests
             Assert.False(connected);
             Assert.Null(instrumentServer);
             Assert.NotSame(given, exception);
+
+            // A host name that is not found.
+            exception = given;
+            using (CloseMessageBoxes())
+                connected = Remotings.CheckToConnectToInstrumentServer("nosuchhost.invalid", ref instrumentServer, ref exception);
+
+            Assert.False(connected);
+            Assert.Null(instrumentServer);
+            Assert.NotSame(given, exception);
         }
     }
 }
