@@ -189,8 +189,8 @@ namespace ChromManager
 
             string[] list = Directory.GetFiles(mainForm.systemDirectory + "\\BackgroundImage", "*.jpg");
 
-            // Index 0 is reset only on wrap; the loop waits 200 ms per step until a picture is
-            // loaded, and 800 ms per step after that.
+            // Index 0 is reset only on wrap; every step, the wrap too, waits 200 ms until a picture
+            // is loaded, and 800 ms after that, so a folder with no or one picture does not spin.
             for (int i = 0 ; ; )
             {
                 ++i;
@@ -202,19 +202,19 @@ namespace ChromManager
                 else
                 {
                     string file = list[i];
-
-                    if (!pictureLoaded)
-                    {
-                        Thread.Sleep(200);
-                    }
-                    else
-                    {
-                        Thread.Sleep(800);
-                    }
-
-                    // The first phase ends once about 10 seconds have passed since the start.
-                    if (!pictureLoaded && DateTime.Now - dt > TimeSpan.FromSeconds(10)) break;
                 }
+
+                if (!pictureLoaded)
+                {
+                    Thread.Sleep(200);
+                }
+                else
+                {
+                    Thread.Sleep(800);
+                }
+
+                // The first phase ends once about 10 seconds have passed since the start.
+                if (!pictureLoaded && DateTime.Now - dt > TimeSpan.FromSeconds(10)) break;
             }
             
             pictureLoaded = true;
