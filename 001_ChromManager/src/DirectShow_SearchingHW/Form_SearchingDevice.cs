@@ -125,6 +125,18 @@ namespace DirectShow_SearchingHW
 		{
 			if( disposing )
 			{
+				// The frame timer stops, and a frame being drawn is waited for, before the device
+				// is released; disposing the device releases the buffers, texture, meshes and
+				// Direct3D font made on it.
+				if( frameTimer != null )
+					frameTimer.Dispose();
+				paused = true;
+				usingRender.WaitOne();
+				if( device != null )
+					device.Dispose();
+				usingRender.ReleaseMutex();
+				frameRateWinFont.Dispose();
+				meshWinFont_TotalCicleString.Dispose();
 				if( components != null )
 					components.Dispose();
 			}
