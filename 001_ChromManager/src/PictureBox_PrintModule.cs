@@ -1369,9 +1369,9 @@ namespace ChromManager
 
                         if (genericListBoxForm_stdComponent.ShowDialog(this) == DialogResult.OK && genericListBoxForm_stdComponent.listBox_Items.SelectedIndex != -1)
                         {
-                            if (displayedObject.Update_detectorData_CaliCurve(sequence.standards.stdComponetList[genericListBoxForm_stdComponent.listBox_Items.SelectedIndex]))
+                            if (displayedObject.Update_detectorData_CaliCurve(sequence.standards.stdComponetList[genericListBoxForm_stdComponent.listBox_Items.Items[genericListBoxForm_stdComponent.listBox_Items.SelectedIndex].ToString()]))
                             {
-                                displayedObject.randomID_StdComponet_Sequence = sequence.standards.stdComponetList[genericListBoxForm_stdComponent.listBox_Items.SelectedIndex].randomID;
+                                displayedObject.randomID_StdComponet_Sequence = sequence.standards.stdComponetList[genericListBoxForm_stdComponent.listBox_Items.Items[genericListBoxForm_stdComponent.listBox_Items.SelectedIndex].ToString()].randomID;
                                 genericListBoxForm_stdComponent.Dispose();
                             }
                             else

@@ -277,6 +277,54 @@ namespace ChromManager.Tests
 		}
 
 		[Fact]
+		public void NewCaliCurveObject_OfAComponentListedAfterAnInternalStandard_TakesThatComponent()
+		{
+			var mainForm = new MainForm();
+			Sequence sequence = NewSavedSequence(mainForm);
+			RunWithPeaks(sequence);
+			StdComponet applyToAll = new StdComponet(null);	// no component dialog
+			bool fixedTimeRange = false;
+			StdComponet internalStandard = sequence.standards.Add_StdComponet(1.0f, "IS", -1, -1, 1, ref applyToAll, ref fixedTimeRange);
+			sequence.standards.Add_StdComponet(2.0f, "A", -1, -1, 1, ref applyToAll, ref fixedTimeRange);
+			StdComponet b = sequence.standards.Add_StdComponet(2.5f, "B", -1, -1, 1, ref applyToAll, ref fixedTimeRange);
+			internalStandard.IsInternal = true;
+			sequence.standards.ClearTo_Update_caliCurveList();	// one curve per component
+			PrintModule printModule = sequence.printModuleList[0];
+			using (var form = new PrintModule_Form(printModule))
+			{
+				form.Show();
+				// New displayed object: Cali Curve, for the first sample, of component B (the list leaves IS out).
+				var answer = new Timer { Interval = 200 };
+				answer.Tick += delegate
+				{
+					foreach (Form dialog in new System.Collections.ArrayList(Application.OpenForms))
+					{
+						GenericListBoxForm list = dialog as GenericListBoxForm;
+						if (list == null || !list.Visible) continue;
+						ListBox items = list.listBox_Items;
+						items.SelectedIndex = list.Text == mainForm.phraseList["Please select a Standard Component"] ? items.Items.IndexOf("B")
+							: Math.Max(0, items.Items.IndexOf(mainForm.phraseList.GetDisplayedObjectUsagePhrase("DisplayedCurveList_CaliCurve_PrintedPage")));
+						list.DialogResult = DialogResult.OK;
+					}
+				};
+				answer.Start();
+				try
+				{
+					printModule.pictureBox_PrintModule.DO_barButtonItem_NewDisplayedObject_ItemClick(true);
+				}
+				finally
+				{
+					answer.Dispose();
+				}
+			}
+			DisplayedObjectList objects = printModule.printedPageList[0].displayedObjectList;
+			DisplayedObject caliCurve = objects[objects.Count - 1];
+			Assert.Equal(DisplayedObject.enum_Usage.DisplayedCurveList_CaliCurve_PrintedPage, caliCurve.usage);
+			Assert.Equal(b.randomID, caliCurve.randomID_StdComponet_Sequence);
+			Assert.Equal(sequence.standards.caliCurveList_ByArea[b.IndexInList].randomID, caliCurve.randomID_DisplayedObject);
+		}
+
+		[Fact]
 		public void ToPrint_PrintsEachPageInsideTheModuleListsMarginsAndOrientation()
 		{
 			var mainForm = new MainForm();
