@@ -304,23 +304,28 @@ namespace ChromManager
 		{
 			if( loaded == false )
 				return;
-			// Convert.ToInt32 gives 0 for a null value and throws on text that is not a number,
-			// for example "abc".
-			mainForm.rdss.howManySamplesDataInADataFile = Convert.ToInt32( comboBoxEdit_HowManySamplesDataInADataFile.EditValue );
+			// Text that is no count of 1 or more, for example "abc", "" or "0", keeps the stored
+			// count: a count of 0 would divide by zero when the peaks files are exported.
+			int count;
+			if( int.TryParse( Convert.ToString( comboBoxEdit_HowManySamplesDataInADataFile.EditValue ), out count ) && count > 0 )
+				mainForm.rdss.howManySamplesDataInADataFile = count;
 		}
 
 		private void comboBoxEdit_HowManySamplesDataInADataFile_KeyUp( object sender, KeyEventArgs e )
 		{
 			// Enter commits a typed count, with the same conversion rules as above.
-			if( e.KeyData == Keys.Enter )
-				mainForm.rdss.howManySamplesDataInADataFile = Convert.ToInt32( comboBoxEdit_HowManySamplesDataInADataFile.EditValue );
+			int count;
+			if( e.KeyData == Keys.Enter && int.TryParse( Convert.ToString( comboBoxEdit_HowManySamplesDataInADataFile.EditValue ), out count ) && count > 0 )
+				mainForm.rdss.howManySamplesDataInADataFile = count;
 		}
 
 		private void comboBoxEdit_HowManySamplesDataInADataFile_SelectedValueChanged( object sender, EventArgs e )
 		{
 			if( loaded == false )
 				return;
-			mainForm.rdss.howManySamplesDataInADataFile = Convert.ToInt32( comboBoxEdit_HowManySamplesDataInADataFile.EditValue );
+			int count;
+			if( int.TryParse( Convert.ToString( comboBoxEdit_HowManySamplesDataInADataFile.EditValue ), out count ) && count > 0 )
+				mainForm.rdss.howManySamplesDataInADataFile = count;
 		}
 	}
 }

@@ -188,6 +188,24 @@ namespace ChromManager.Tests
 		}
 
 		[Fact]
+		public void RemoteDataServerSettings_TypedSampleCountThatIsNoCount_KeepsTheStoredCount()
+		{
+			MainForm mainForm = Started(NewSystemDirectory());
+			RemoteDataServerSettings_Form form = new RemoteDataServerSettings_Form(mainForm);
+			form.Show();
+			DevExpress.XtraEditors.ComboBoxEdit count = (DevExpress.XtraEditors.ComboBoxEdit)typeof(RemoteDataServerSettings_Form)
+				.GetField("comboBoxEdit_HowManySamplesDataInADataFile", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+
+			count.EditValue = "5";
+			count.EditValue = "abc";
+			count.EditValue = "0";
+
+			Assert.Equal(5, mainForm.rdss.howManySamplesDataInADataFile);
+			form.Dispose();
+			Closed(mainForm);
+		}
+
+		[Fact]
 		public void Language_PhraseSavedInTheEditorIsTheCaptionAfterRestart()
 		{
 			string folder = NewSystemDirectory();
