@@ -77,6 +77,7 @@ namespace ChromManager
         /// </summary>
         private void InitializeComponent()
         {
+            this.simpleButton_OK = new DevExpress.XtraEditors.SimpleButton();
             this.barManager1 = new DevExpress.XtraBars.BarManager();
             this.bar1 = new DevExpress.XtraBars.Bar();
             this.bar2 = new DevExpress.XtraBars.Bar();
@@ -154,11 +155,21 @@ namespace ChromManager
             this.gridView_ReleaseManagerList.GridControl = this.gridControl_ReleaseManagerList;
             this.gridView_ReleaseManagerList.Name = "gridView_ReleaseManagerList";
             // 
+            // simpleButton_OK
+            // 
+            this.simpleButton_OK.Location = new System.Drawing.Point(224, 368);
+            this.simpleButton_OK.Name = "simpleButton_OK";
+            this.simpleButton_OK.Size = new System.Drawing.Size(168, 24);
+            this.simpleButton_OK.TabIndex = 5;
+            this.simpleButton_OK.Text = "OK";
+            this.simpleButton_OK.Click += new System.EventHandler(this.simpleButton_OK_Click);
+            // 
             // ReleaseManagerList_Form
             // 
             this.AutoScaleBaseSize = new System.Drawing.Size(5, 15);
-            this.ClientSize = new System.Drawing.Size(616, 398);
+            this.ClientSize = new System.Drawing.Size(616, 430);
             this.ControlBox = false;
+            this.Controls.Add(this.simpleButton_OK);
             this.Controls.Add(this.gridControl_ReleaseManagerList);
             this.Controls.Add(this.barDockControlLeft);
             this.Controls.Add(this.barDockControlRight);

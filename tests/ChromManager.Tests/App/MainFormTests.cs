@@ -398,5 +398,24 @@ namespace ChromManager.Tests
 			Assert.NotEqual("", mainForm.releaseManager.descriptions);
 			Closed(mainForm);
 		}
+
+		[Fact]
+		public void ReleaseKeyFilesList_ClosesWithItsOkButton()
+		{
+			MainForm mainForm = Started(NewSystemDirectory());
+			ReleaseManagerList releaseManagerList = new ReleaseManagerList(mainForm);
+			releaseManagerList.LoadFromFiles();
+			ReleaseManagerList_Form releaseManagerList_Form = new ReleaseManagerList_Form(releaseManagerList);
+			releaseManagerList_Form.Show();
+			// The dialog has no control box: OK, where the dialog shows it, is the way out.
+			Control ok = (Control)typeof(ReleaseManagerList_Form).GetField("simpleButton_OK", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(releaseManagerList_Form);
+			Assert.NotNull(ok);
+			Control pressed = releaseManagerList_Form.GetChildAtPoint(new Point(ok.Left + ok.Width / 2, ok.Top + ok.Height / 2));
+			Assert.Same(ok, pressed);
+			((Button)pressed).PerformClick();
+			Assert.Equal(DialogResult.OK, releaseManagerList_Form.DialogResult);
+			releaseManagerList_Form.Dispose();
+			Closed(mainForm);
+		}
 	}
 }
