@@ -85,7 +85,8 @@ namespace ChromManager
 					}
 					catch
 					{
-						loadStream.Close();
+						if(loadStream != null)
+							loadStream.Close();
 						b_ToReLoad = false;
 					}
 				}

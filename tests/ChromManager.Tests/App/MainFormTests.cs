@@ -417,5 +417,22 @@ namespace ChromManager.Tests
 			releaseManagerList_Form.Dispose();
 			Closed(mainForm);
 		}
+
+		[Fact]
+		public void DefaultFont_WhileAnotherProgramHoldsItsFileUnreadable_StartsWithTheDefaultFont()
+		{
+			string folder = NewSystemDirectory();
+			MainForm mainForm = Started(folder);
+			mainForm.UsedFont = new Font(mainForm.UsedFont.FontFamily, 14f);
+			string fontFile = Path.Combine(folder, "SystemSettings", mainForm.DefaultFont_FileName);
+			Closed(mainForm);
+
+			MainForm restarted;
+			// Another program has the file open and lets others write it but not read it.
+			using (new FileStream(fontFile, FileMode.Open, FileAccess.Read, FileShare.Write))
+				restarted = Started(folder);
+			Assert.NotEqual(14f, restarted.UsedFont.Size);
+			Closed(restarted);
+		}
 	}
 }
