@@ -556,7 +556,8 @@ namespace ChromManager
 					catch
 					{
 						sequenceObj = null;
-						loadStream.Close();
+						if(loadStream != null)
+							loadStream.Close();
 					}
 
 					if(sequenceObj == null || 

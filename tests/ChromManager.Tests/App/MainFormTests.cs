@@ -434,5 +434,54 @@ namespace ChromManager.Tests
 			Assert.NotEqual(14f, restarted.UsedFont.Size);
 			Closed(restarted);
 		}
+
+		/// <summary>Sequence folders saved as Sequence > New saves them, in one new folder that holds them.</summary>
+		static string SequencesFolder(MainForm mainForm, int count)
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "mfqc_" + Guid.NewGuid().ToString("N"));
+			for (int k = 0; k < count; k++)
+			{
+				string sequenceFolder = Path.Combine(folder, "Seq" + k);
+				Directory.CreateDirectory(sequenceFolder);
+				new Sequence(mainForm, Standards.enum_Usage.LCGC).Serialize(sequenceFolder, "", true);
+			}
+			return folder;
+		}
+
+		[Fact]
+		public void QCListOverSequences_ASequenceWhoseStructureFileIsLocked_IsStillListed()
+		{
+			MainForm mainForm = Started(NewSystemDirectory());
+			string folder = SequencesFolder(mainForm, 2);
+			int listed = -1;
+			Timer timer = new Timer();	// chooses the folder, then reads the list of sequences and cancels it
+			timer.Interval = 200;
+			timer.Tick += delegate
+			{
+				foreach (Form form in new System.Collections.ArrayList(Application.OpenForms))
+				{
+					SequenceList_Form sequenceList_Form = form as SequenceList_Form;
+					if (sequenceList_Form != null && sequenceList_Form.Visible)
+					{
+						listed = sequenceList_Form.sequenceList.Count;
+						sequenceList_Form.DialogResult = DialogResult.Cancel;
+					}
+					else if (form.Visible && form.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm")
+					{
+						object dialog = form.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+						((FolderBrowserDialog)dialog).SelectedPath = folder;
+						form.DialogResult = DialogResult.OK;
+					}
+				}
+			};
+			timer.Start();
+
+			using (new FileStream(Path.Combine(folder, "Seq1", "sequence_structure.bin"), FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+				Call(mainForm, "barButtonItem_QC_List_Over_Sequences_ItemClick", null, null);
+			timer.Dispose();
+
+			Assert.Equal(2, listed);
+			Closed(mainForm);
+		}
 	}
 }
