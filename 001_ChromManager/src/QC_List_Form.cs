@@ -380,9 +380,13 @@ namespace ChromManager
                  }
             }
             
-            for(int III=0; III<stdComponetList_Referenced.Count; III++) 
+            // No sequence qualified: there is no reference list to set parents in.
+            if(stdComponetList_Referenced!=null)
             {
-                stdComponetList_Referenced[III].qC_List_StepList.parent=(StdComponet)stdComponetList_Referenced[III];
+                for(int III=0; III<stdComponetList_Referenced.Count; III++) 
+                {
+                    stdComponetList_Referenced[III].qC_List_StepList.parent=(StdComponet)stdComponetList_Referenced[III];
+                }
             }
         }
 
@@ -395,6 +399,14 @@ namespace ChromManager
         private void QC_List_Form_Load(object sender, System.EventArgs e)
         {
             CheckToReLoad_All();
+
+            // No activated sequence qualified, so there is no component and nothing to list: the
+            // dialog closes at once.
+            if(stdComponet_Referenced==null)
+            {
+                this.DialogResult=DialogResult.Cancel;
+                return;
+            }
  
 
             enabled_CheckToReLoad_All=false;

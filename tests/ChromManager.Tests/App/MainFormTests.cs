@@ -483,5 +483,36 @@ namespace ChromManager.Tests
 			Assert.Equal(2, listed);
 			Closed(mainForm);
 		}
+
+		[Fact]
+		public void QCListOverSequences_WithNoSequenceSelected_ClosesTheEmptyList()
+		{
+			MainForm mainForm = Started(NewSystemDirectory());
+			string folder = SequencesFolder(mainForm, 1);
+			TimedStringValueList sequenceList = new TimedStringValueList(null);
+			TimedStringValue sequence = new TimedStringValue(sequenceList, "Seq0", DateTime.Now, Path.Combine(folder, "Seq0"));
+			sequence.Activated = false;	// unticked in the list of sequences
+			sequenceList.Add(sequence);
+			QC_List_Form qcList_Form = new QC_List_Form(mainForm, folder, sequenceList);
+			bool leftOpen = false;
+			int ticks = 0;
+			Timer timer = new Timer();
+			timer.Interval = 200;
+			timer.Tick += delegate
+			{
+				// A message for the dialog, as a repaint or the mouse brings one: only then does Mono's modal loop see a
+				// close made while the dialog loads. One still open after that is closed here.
+				if (++ticks < 10 && qcList_Form.IsHandleCreated)
+					qcList_Form.BeginInvoke(new MethodInvoker(delegate { }));
+				else if (qcList_Form.Visible) { leftOpen = true; qcList_Form.Close(); }
+			};
+			timer.Start();
+
+			Assert.Equal(DialogResult.Cancel, qcList_Form.ShowDialog());
+			timer.Dispose();
+
+			Assert.False(leftOpen);
+			Closed(mainForm);
+		}
 	}
 }
