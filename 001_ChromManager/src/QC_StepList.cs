@@ -357,15 +357,21 @@ namespace ChromManager
         public override void Serialize(Stream stream, IFormatter formatter)
         {
 
-            // Only the base fields pass through here; the assay fields and runDateTime are not
-            // written by this method.
+            // The base fields go first, then the run time and both averaged assays. DeSerialize
+            // reads them in the same order.
             base.Serialize(stream, formatter);
+            formatter.Serialize(stream, runDateTime);
+            formatter.Serialize(stream, assay_ByArea_Averaged);
+            formatter.Serialize(stream, assay_ByHeight_Averaged);
 
         }
 
         public override bool DeSerialize(Stream stream, IFormatter formatter)
         {
             base.DeSerialize(stream, formatter);
+            runDateTime = (string)formatter.Deserialize(stream);
+            assay_ByArea_Averaged = (float)formatter.Deserialize(stream);
+            assay_ByHeight_Averaged = (float)formatter.Deserialize(stream);
 
             // A freshly loaded item counts as unmodified.
             MemberModified = false;

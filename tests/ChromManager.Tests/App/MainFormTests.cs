@@ -12,7 +12,8 @@ namespace ChromManager.Tests
 {
 	/// <summary>
 	/// The main window's start (MainForm_Load) and close in a folder of its own, as a restart of the program finds it:
-	/// user accounts, the system events log, the phrase editor, default font and colours, and the release check.
+	/// user accounts, the system events log, the phrase editor, default font and colours, the release check, and the QC list
+	/// over sequences that its menu opens.
 	/// </summary>
 	[Collection("MainForm")]
 	public class MainFormTests
@@ -513,6 +514,28 @@ namespace ChromManager.Tests
 
 			Assert.False(leftOpen);
 			Closed(mainForm);
+		}
+
+		[Fact]
+		public void QCList_SavedAndLoadedBack_KeepsEachRunsTimeAndAssays()
+		{
+			QC_List_StepList qcList = new QC_List_StepList(null, null, null, 0);
+			QC_List_Step step = new QC_List_Step(qcList);
+			step.name = "Std1";
+			step.runDateTime = "2024/05/01 10:00:00";
+			step.assay_ByArea_Averaged = 98.5f;
+			step.assay_ByHeight_Averaged = 101.25f;
+			qcList.Add(step);
+			MemoryStream stream = new MemoryStream();
+			qcList.Serialize(stream, new BinaryFormatter());
+
+			stream.Position = 0;
+			QC_List_StepList loaded = new QC_List_StepList(null, null, null, 0);
+			loaded.DeSerialize(stream, new BinaryFormatter());
+			Assert.Equal("Std1", loaded[0].Name);
+			Assert.Equal("2024/05/01 10:00:00", loaded[0].RunDateTime);
+			Assert.Equal(98.5f, loaded[0].Assay_ByArea_Averaged);
+			Assert.Equal(101.25f, loaded[0].Assay_ByHeight_Averaged);
 		}
 	}
 }
