@@ -316,9 +316,10 @@ namespace ChromManager
                         {
                             sequence_Referenced=sequence_Temp;
                             stdComponetList_Referenced=this.sequence_Referenced.standards.stdComponetList;
-                            // Index 0 is read here, so the reference sequence needs at least one
-                            // standard component.
-                            stdComponet_Referenced=(StdComponet)stdComponetList_Referenced[0];
+                            // The first component is shown first. A reference sequence without
+                            // standard components leaves it null: there is nothing to list.
+                            if(stdComponetList_Referenced.Count>0)
+                                stdComponet_Referenced=(StdComponet)stdComponetList_Referenced[0];
                             QC_List_StepList qC_List_StepList_;
                             for(int II=0; II<stdComponetList_Referenced.Count; II++) 
                             {
@@ -400,8 +401,8 @@ namespace ChromManager
         {
             CheckToReLoad_All();
 
-            // No activated sequence qualified, so there is no component and nothing to list: the
-            // dialog closes at once.
+            // No activated sequence qualified, or the first that did has no standard component, so
+            // there is nothing to list: the dialog closes at once.
             if(stdComponet_Referenced==null)
             {
                 this.DialogResult=DialogResult.Cancel;

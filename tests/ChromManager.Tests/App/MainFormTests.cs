@@ -485,17 +485,19 @@ namespace ChromManager.Tests
 			Closed(mainForm);
 		}
 
-		[Fact]
-		public void QCListOverSequences_WithNoSequenceSelected_ClosesTheEmptyList()
+		/// <summary>
+		/// The QC list shown for one new sequence (ticked or not in the list of sequences), as the main window's menu shows
+		/// it; leftOpen tells whether it stayed open until closed here.
+		/// </summary>
+		static DialogResult ShownQCList(MainForm mainForm, bool activated, out bool leftOpen)
 		{
-			MainForm mainForm = Started(NewSystemDirectory());
 			string folder = SequencesFolder(mainForm, 1);
 			TimedStringValueList sequenceList = new TimedStringValueList(null);
 			TimedStringValue sequence = new TimedStringValue(sequenceList, "Seq0", DateTime.Now, Path.Combine(folder, "Seq0"));
-			sequence.Activated = false;	// unticked in the list of sequences
+			sequence.Activated = activated;
 			sequenceList.Add(sequence);
 			QC_List_Form qcList_Form = new QC_List_Form(mainForm, folder, sequenceList);
-			bool leftOpen = false;
+			bool open = false;
 			int ticks = 0;
 			Timer timer = new Timer();
 			timer.Interval = 200;
@@ -505,13 +507,33 @@ namespace ChromManager.Tests
 				// close made while the dialog loads. One still open after that is closed here.
 				if (++ticks < 10 && qcList_Form.IsHandleCreated)
 					qcList_Form.BeginInvoke(new MethodInvoker(delegate { }));
-				else if (qcList_Form.Visible) { leftOpen = true; qcList_Form.Close(); }
+				else if (qcList_Form.Visible) { open = true; qcList_Form.Close(); }
 			};
 			timer.Start();
+			try { return qcList_Form.ShowDialog(); }
+			finally
+			{
+				timer.Dispose();
+				leftOpen = open;
+			}
+		}
 
-			Assert.Equal(DialogResult.Cancel, qcList_Form.ShowDialog());
-			timer.Dispose();
+		[Fact]
+		public void QCListOverSequences_WithNoSequenceSelected_ClosesTheEmptyList()
+		{
+			MainForm mainForm = Started(NewSystemDirectory());
+			bool leftOpen;
+			Assert.Equal(DialogResult.Cancel, ShownQCList(mainForm, false, out leftOpen));
+			Assert.False(leftOpen);
+			Closed(mainForm);
+		}
 
+		[Fact]
+		public void QCListOverSequences_OfASequenceWithoutStandardComponents_ClosesTheEmptyList()
+		{
+			MainForm mainForm = Started(NewSystemDirectory());
+			bool leftOpen;
+			Assert.Equal(DialogResult.Cancel, ShownQCList(mainForm, true, out leftOpen));
 			Assert.False(leftOpen);
 			Closed(mainForm);
 		}
