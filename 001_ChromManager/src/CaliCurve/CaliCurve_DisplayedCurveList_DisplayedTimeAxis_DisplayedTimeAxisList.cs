@@ -846,7 +846,7 @@ namespace CaliCurve
 						textCount = textCount + 1;
 						// The same label twice in a row means rounding can no longer tell ticks
 						// apart; the range is reset to full extent, a redraw is requested, and
-						// false is returned after freeing the mutex.
+						// false is returned after putting back the clip and transform and freeing the mutex.
 						if (drawedString == previousDrawedString)
 						{
 							DisplayedBegin = minimum;
@@ -856,6 +856,8 @@ namespace CaliCurve
 								pictureBox_DetectorCurve_Tag.haveToReArrangeLayOut.Set();
 								pictureBox_DetectorCurve_Tag.pictureBox_DetectorCurve.Refresh();
 							}
+							gf.Clip = saveRegion;
+							gf.Transform = saveMatrix;
 							tobeExclusivelyUsed.ReleaseMutex();
 							return false;
 						}
@@ -883,6 +885,8 @@ namespace CaliCurve
 									pictureBox_DetectorCurve_Tag.haveToReArrangeLayOut.Set();
 									pictureBox_DetectorCurve_Tag.pictureBox_DetectorCurve.Refresh();
 								}
+								gf.Clip = saveRegion;
+								gf.Transform = saveMatrix;
 								tobeExclusivelyUsed.ReleaseMutex();
 								return false;
 							}
