@@ -1025,7 +1025,7 @@ namespace ChromManager
         private void barButtonItem_Close_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
             int selectedCount = 0;
-            for (int i = 0; i < this.openedFormList.Count; i++)
+            for (int i = this.openedFormList.Count - 1; i >= 0; i--)
             {
                 OpenedForm openedForm = (OpenedForm)openedFormList[i];
                 if (openedForm.selected == true)

@@ -678,6 +678,29 @@ namespace ChromManager.Tests
         }
 
         [Fact]
+        public void TwoRunWindowsOfASample_BothSelectedInTheIconView_CloseClosesBoth()
+        {
+            Sequence sequence;
+            System.Windows.Forms.Timer closer;
+            MainForm mainForm = StartedWithSequence(out sequence, out closer);
+            Sample sample = (Sample)sequence.stepList[0];
+            sample.Exist = true;
+            sample.CheckToCreateDefaultMembers();
+            sample.CheckToAddOrRemoveSampleRun(2);
+            foreach (SampleRun sampleRun in sample.sampleRunList)
+                sequence.sequence_Form.BringToFront_SampleRun_Form(sampleRun, false);
+            Pump(40);
+
+            // The two run tiles follow each other in the list; a click on each selects it.
+            for (int i = 0; i < mainForm.openedFormList.Count; i++)
+                mainForm.openedFormList[i].selected = mainForm.openedFormList[i].obj is SampleRun;
+            Call(mainForm.Get_OpenedFormList_Plate_UserControl(), "barButtonItem_Close_ItemClick", null, null);
+            Assert.Null(sample.sampleRunList[0].LinkedForm);
+            Assert.Null(sample.sampleRunList[1].LinkedForm);
+            closer.Stop();
+        }
+
+        [Fact]
         public void RunWindowOfANewSample_ClosesAfterAClickIntoMinPeakWidth()
         {
             Sequence sequence;
