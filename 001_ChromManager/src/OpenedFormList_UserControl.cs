@@ -468,9 +468,14 @@ namespace ChromManager
                             // since latestUserInterActiveDateTime.
                             if ((DateTime.Now - sampleRun.latestUserInterActiveDateTime) > TimeSpan.FromSeconds(10))
                             {
-                                ((SampleRun)openedForm.obj).LinkedForm.Close();
-                                openedFormList.Remove(sampleRun);
-                                gridControl_OpenedFormList.RefreshDataSource();
+                                // The window, the list and the grid belong to the UI thread, so
+                                // closing is queued there.
+                                Threadings.BeginInvoke(mainForm, new MethodInvoker(delegate
+                                {
+                                    ((SampleRun)openedForm.obj).LinkedForm.Close();
+                                    openedFormList.Remove(sampleRun);
+                                    gridControl_OpenedFormList.RefreshDataSource();
+                                }));
                                 // Stops the pass after closing one entry, so at most one idle
                                 // sample run is closed per cycle.
                                 break;

@@ -701,6 +701,39 @@ namespace ChromManager.Tests
         }
 
         [Fact]
+        public void IdleRunWindow_IsClosedByTheIdleCheck_AndTheListViewIsUpdatedOnTheWindowsThread()
+        {
+            Sequence sequence;
+            System.Windows.Forms.Timer closer;
+            MainForm mainForm = StartedWithSequence(out sequence, out closer);
+            Sample sample = (Sample)sequence.stepList[0];
+            sample.Exist = true;
+            sample.CheckToCreateDefaultMembers();
+            sample.CheckToAddOrRemoveSampleRun(1);
+            SampleRun run = sample.sampleRunList[0];
+            sequence.sequence_Form.BringToFront_SampleRun_Form(run, false);
+            Pump(40);
+
+            // The run's row has the focus; once the row is gone the focus moves up to the sequence.
+            Form window = run.LinkedForm;
+            OpenedFormList_UserControl list = mainForm.Get_OpenedFormList_UserControl();
+            list.gridView_OpenedFormList.FocusedRowHandle = 1;
+            int focusThread = -1;
+            list.gridView_OpenedFormList.FocusedRowChanged += delegate { focusThread = System.Threading.Thread.CurrentThread.ManagedThreadId; };
+            run.latestUserInterActiveDateTime = DateTime.Now.AddMinutes(-1);
+            System.Threading.Thread checker = new System.Threading.Thread(list.Check_latestUserInterActiveDateTime);
+            checker.IsBackground = true;
+            checker.Start();
+            for (int i = 0; i < 200 && !window.IsDisposed; i++)
+                Pump(1);
+            Pump(10);
+            checker.Abort();
+            closer.Stop();
+            Assert.True(window.IsDisposed);
+            Assert.Equal(System.Threading.Thread.CurrentThread.ManagedThreadId, focusThread);
+        }
+
+        [Fact]
         public void RunWindowOfANewSample_ClosesAfterAClickIntoMinPeakWidth()
         {
             Sequence sequence;
