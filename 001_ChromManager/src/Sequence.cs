@@ -2274,6 +2274,7 @@ namespace ChromManager
 					FileMode.Open,
 					FileAccess.Read, FileShare.Read);
 				IFormatter formatter =  new BinaryFormatter();
+				formatter.Binder = new SequenceSerializationBinder();
 
 				// Sequence Object
 				base.DeSerialize(stream, formatter);
@@ -5595,4 +5596,23 @@ namespace ChromManager
                 || displayedPeakProperty.propertyName == "IndexInList_Filtered_FromAll_1_Based" || displayedPeakProperty.propertyName == "IndexInList_1_Based";
         }
     }
+
+	/// <summary>
+	/// Limits the types read back from the files of a sequence folder to the ones they hold:
+	/// primitives, strings, enums, DateTime, TimeSpan, Color and Font.
+	/// </summary>
+	internal class SequenceSerializationBinder : SerializationBinder
+	{
+		public override Type BindToType(string assemblyName, string typeName)
+		{
+			if (typeName == typeof(string).FullName) return typeof(string);
+			if (typeName == typeof(DateTime).FullName) return typeof(DateTime);
+			if (typeName == typeof(TimeSpan).FullName) return typeof(TimeSpan);
+			if (typeName == typeof(System.Drawing.Color).FullName) return typeof(System.Drawing.Color);
+			if (typeName == typeof(System.Drawing.Font).FullName) return typeof(System.Drawing.Font);
+			Type type = typeof(Sequence).Assembly.GetType(typeName) ?? typeof(System.Drawing.Font).Assembly.GetType(typeName) ?? typeof(int).Assembly.GetType(typeName);
+			if (type != null && (type.IsEnum || type.IsPrimitive)) return type;
+			throw new SerializationException("Unexpected type in sequence file: " + typeName);
+		}
+	}
 }
