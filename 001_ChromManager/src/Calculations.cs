@@ -375,6 +375,7 @@ namespace ChromManager
             {
                 stream_ = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read);
                 BinaryFormatter formatter_ = new BinaryFormatter();
+                formatter_.Binder = new SequenceSerializationBinder();
                 base.DeSerialize(stream_, formatter_);
                 usage = (enum_Usage)formatter_.Deserialize(stream_);
                 stdComponetList.DeSerialize(stream_, formatter_);

@@ -503,6 +503,7 @@ namespace ChromManager
 
                 System.Runtime.Serialization.Formatters.Binary.BinaryFormatter binaryFormatter =
                     new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                binaryFormatter.Binder = new SequenceSerializationBinder();
 
                 base.DeSerialize(stream, binaryFormatter);
                 Clear();

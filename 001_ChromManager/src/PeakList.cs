@@ -315,6 +315,7 @@ namespace ChromManager
 					return true;
 				}
 				BinaryFormatter binaryFormatter = new BinaryFormatter();
+				binaryFormatter.Binder = new SequenceSerializationBinder();
 
 				base.DeSerialize (stream, binaryFormatter);
 

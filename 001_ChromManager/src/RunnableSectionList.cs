@@ -158,6 +158,7 @@ namespace ChromManager
 				stream = new FileStream(fileName,FileMode.Open,FileAccess.Read, FileShare.Read );
 			
 				BinaryFormatter binaryFormatter = new BinaryFormatter();
+				binaryFormatter.Binder = new SequenceSerializationBinder();
 				base.DeSerialize( stream, binaryFormatter );
 			
 				Clear();

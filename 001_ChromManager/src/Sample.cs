@@ -181,6 +181,7 @@ namespace ChromManager
 			{
 				stream = new FileStream (path, FileMode.Open, FileAccess.Read, FileShare.Read);
 				BinaryFormatter formatter = new BinaryFormatter ();
+				formatter.Binder = new SequenceSerializationBinder ();
 				DeSerialize_Members (folderToSaveTo, stream, formatter);
 				stream . Close ();
 			}
