@@ -549,6 +549,7 @@ namespace ChromManager
 						loadStream = new FileStream(folders[i] + @"\sequence_structure.bin", 
 							FileMode.Open, FileAccess.Read, FileShare.Read);
 						BinaryFormatter serializer = new BinaryFormatter();
+						serializer.Binder = new SequenceSerializationBinder();
 						sequenceObj = new MBRObj();
 						sequenceObj.DeSerialize(loadStream, serializer);
 						loadStream.Close();
