@@ -300,32 +300,34 @@ namespace ChromManager
 			DialogResult = DialogResult.OK;
 		}
 
-		private void comboBoxEdit_HowManySamplesDataInADataFile_EditValueChanged( object sender, EventArgs e )
+		// Text that is no count of 1 or more, for example "abc", "" or "0", keeps the stored count:
+		// a count of 0 would divide by zero when the peaks files are exported.
+		private void Take_HowManySamplesDataInADataFile()
 		{
-			if( loaded == false )
-				return;
-			// Text that is no count of 1 or more, for example "abc", "" or "0", keeps the stored
-			// count: a count of 0 would divide by zero when the peaks files are exported.
 			int count;
 			if( int.TryParse( Convert.ToString( comboBoxEdit_HowManySamplesDataInADataFile.EditValue ), out count ) && count > 0 )
 				mainForm.rdss.howManySamplesDataInADataFile = count;
 		}
 
+		private void comboBoxEdit_HowManySamplesDataInADataFile_EditValueChanged( object sender, EventArgs e )
+		{
+			if( loaded == false )
+				return;
+			Take_HowManySamplesDataInADataFile();
+		}
+
 		private void comboBoxEdit_HowManySamplesDataInADataFile_KeyUp( object sender, KeyEventArgs e )
 		{
-			// Enter commits a typed count, with the same conversion rules as above.
-			int count;
-			if( e.KeyData == Keys.Enter && int.TryParse( Convert.ToString( comboBoxEdit_HowManySamplesDataInADataFile.EditValue ), out count ) && count > 0 )
-				mainForm.rdss.howManySamplesDataInADataFile = count;
+			// Enter commits a typed count.
+			if( e.KeyData == Keys.Enter )
+				Take_HowManySamplesDataInADataFile();
 		}
 
 		private void comboBoxEdit_HowManySamplesDataInADataFile_SelectedValueChanged( object sender, EventArgs e )
 		{
 			if( loaded == false )
 				return;
-			int count;
-			if( int.TryParse( Convert.ToString( comboBoxEdit_HowManySamplesDataInADataFile.EditValue ), out count ) && count > 0 )
-				mainForm.rdss.howManySamplesDataInADataFile = count;
+			Take_HowManySamplesDataInADataFile();
 		}
 	}
 }
