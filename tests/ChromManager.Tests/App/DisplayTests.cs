@@ -402,6 +402,24 @@ namespace ChromManager.Tests
             return mainForm;
         }
 
+        /// <summary>
+        /// The first sample of a new sequence, with the windows of its runs open, as OK in the
+        /// SampleRun List dialog opens them.
+        /// </summary>
+        static MainForm StartedWithRunWindows(int runs, out Sample sample, out System.Windows.Forms.Timer closer)
+        {
+            Sequence sequence;
+            MainForm mainForm = StartedWithSequence(out sequence, out closer);
+            sample = (Sample)sequence.stepList[0];
+            sample.Exist = true;
+            sample.CheckToCreateDefaultMembers();
+            sample.CheckToAddOrRemoveSampleRun(runs);
+            foreach (SampleRun sampleRun in sample.sampleRunList)
+                sequence.sequence_Form.BringToFront_SampleRun_Form(sampleRun, false);
+            Pump(40);
+            return mainForm;
+        }
+
         static void Pump(int times)
         {
             for (int i = 0; i < times; i++)
@@ -658,16 +676,9 @@ namespace ChromManager.Tests
         [Fact]
         public void TwoRunWindowsOfASample_OneClosesByItsCloseBox_CloseAllSampleRunsClosesTheOther()
         {
-            Sequence sequence;
+            Sample sample;
             System.Windows.Forms.Timer closer;
-            MainForm mainForm = StartedWithSequence(out sequence, out closer);
-            Sample sample = (Sample)sequence.stepList[0];
-            sample.Exist = true;
-            sample.CheckToCreateDefaultMembers();
-            sample.CheckToAddOrRemoveSampleRun(2);
-            foreach (SampleRun sampleRun in sample.sampleRunList)   // as OK in the SampleRun List dialog
-                sequence.sequence_Form.BringToFront_SampleRun_Form(sampleRun, false);
-            Pump(40);
+            MainForm mainForm = StartedWithRunWindows(2, out sample, out closer);
 
             Form second = sample.sampleRunList[1].LinkedForm;
             second.Close();
@@ -680,16 +691,9 @@ namespace ChromManager.Tests
         [Fact]
         public void TwoRunWindowsOfASample_BothSelectedInTheIconView_CloseClosesBoth()
         {
-            Sequence sequence;
+            Sample sample;
             System.Windows.Forms.Timer closer;
-            MainForm mainForm = StartedWithSequence(out sequence, out closer);
-            Sample sample = (Sample)sequence.stepList[0];
-            sample.Exist = true;
-            sample.CheckToCreateDefaultMembers();
-            sample.CheckToAddOrRemoveSampleRun(2);
-            foreach (SampleRun sampleRun in sample.sampleRunList)
-                sequence.sequence_Form.BringToFront_SampleRun_Form(sampleRun, false);
-            Pump(40);
+            MainForm mainForm = StartedWithRunWindows(2, out sample, out closer);
 
             // The two run tiles follow each other in the list; a click on each selects it.
             for (int i = 0; i < mainForm.openedFormList.Count; i++)
@@ -703,16 +707,10 @@ namespace ChromManager.Tests
         [Fact]
         public void IdleRunWindow_IsClosedByTheIdleCheck_AndTheListViewIsUpdatedOnTheWindowsThread()
         {
-            Sequence sequence;
+            Sample sample;
             System.Windows.Forms.Timer closer;
-            MainForm mainForm = StartedWithSequence(out sequence, out closer);
-            Sample sample = (Sample)sequence.stepList[0];
-            sample.Exist = true;
-            sample.CheckToCreateDefaultMembers();
-            sample.CheckToAddOrRemoveSampleRun(1);
+            MainForm mainForm = StartedWithRunWindows(1, out sample, out closer);
             SampleRun run = sample.sampleRunList[0];
-            sequence.sequence_Form.BringToFront_SampleRun_Form(run, false);
-            Pump(40);
 
             // The run's row has the focus; once the row is gone the focus moves up to the sequence.
             Form window = run.LinkedForm;

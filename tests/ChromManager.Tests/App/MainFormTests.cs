@@ -519,23 +519,17 @@ namespace ChromManager.Tests
 		}
 
 		[Fact]
-		public void QCListOverSequences_WithNoSequenceSelected_ClosesTheEmptyList()
+		public void QCListOverSequences_WithNoSequenceOrNoStandardComponent_ClosesTheEmptyList()
 		{
-			MainForm mainForm = Started(NewSystemDirectory());
-			bool leftOpen;
-			Assert.Equal(DialogResult.Cancel, ShownQCList(mainForm, false, out leftOpen));
-			Assert.False(leftOpen);
-			Closed(mainForm);
-		}
-
-		[Fact]
-		public void QCListOverSequences_OfASequenceWithoutStandardComponents_ClosesTheEmptyList()
-		{
-			MainForm mainForm = Started(NewSystemDirectory());
-			bool leftOpen;
-			Assert.Equal(DialogResult.Cancel, ShownQCList(mainForm, true, out leftOpen));
-			Assert.False(leftOpen);
-			Closed(mainForm);
+			// No sequence activated, then an activated sequence without standard components.
+			foreach (bool activated in new[] { false, true })
+			{
+				MainForm mainForm = Started(NewSystemDirectory());
+				bool leftOpen;
+				Assert.Equal(DialogResult.Cancel, ShownQCList(mainForm, activated, out leftOpen));
+				Assert.False(leftOpen);
+				Closed(mainForm);
+			}
 		}
 
 		[Fact]

@@ -234,19 +234,15 @@ namespace ChromManager.Tests
 			box.On_MouseUp(box, new MouseEventArgs(MouseButtons.Left, 1, to.X, to.Y, 0));
 		}
 
-		[Fact]
-		public void SamplePrintModule_NewDetectorPeakOfTheLastSample_TakesThatSample()
+		/// <summary>
+		/// New displayed object on the module's first page, through its window; each list dialog that comes up
+		/// is answered with the item pick chooses. Gives back the object added last.
+		/// </summary>
+		static DisplayedObject NewDisplayedObject(PrintModule printModule, Func<GenericListBoxForm, int> pick)
 		{
-			var mainForm = new MainForm();
-			Sequence sequence = NewSavedSequence(mainForm);
-			PrintModule printModule = RunWithPeaks(sequence).printModuleList[0];	// the first sample's print module
-			Sample last = (Sample)sequence.stepList[1];
-			last.Exist = true;
-			last.CheckToAddOrRemoveSampleRun(1);
 			using (var form = new PrintModule_Form(printModule))
 			{
 				form.Show();
-				// New displayed object: Detector Peak, on the page, for the last sample of the list.
 				var answer = new Timer { Interval = 200 };
 				answer.Tick += delegate
 				{
@@ -254,9 +250,7 @@ namespace ChromManager.Tests
 					{
 						GenericListBoxForm list = dialog as GenericListBoxForm;
 						if (list == null || !list.Visible) continue;
-						ListBox items = list.listBox_Items;
-						items.SelectedIndex = list.Text == mainForm.phraseList["Please select a Sample"] ? items.Items.Count - 1
-							: Math.Max(0, items.Items.IndexOf(mainForm.phraseList.GetDisplayedObjectUsagePhrase("DetectorPeak_PrintedPage")));
+						list.listBox_Items.SelectedIndex = pick(list);
 						list.DialogResult = DialogResult.OK;
 					}
 				};
@@ -271,7 +265,21 @@ namespace ChromManager.Tests
 				}
 			}
 			DisplayedObjectList objects = printModule.printedPageList[0].displayedObjectList;
-			DisplayedObject detectorPeak = objects[objects.Count - 1];
+			return objects[objects.Count - 1];
+		}
+
+		[Fact]
+		public void SamplePrintModule_NewDetectorPeakOfTheLastSample_TakesThatSample()
+		{
+			var mainForm = new MainForm();
+			Sequence sequence = NewSavedSequence(mainForm);
+			PrintModule printModule = RunWithPeaks(sequence).printModuleList[0];	// the first sample's print module
+			Sample last = (Sample)sequence.stepList[1];
+			last.Exist = true;
+			last.CheckToAddOrRemoveSampleRun(1);
+			// New displayed object: Detector Peak, on the page, for the last sample of the list.
+			DisplayedObject detectorPeak = NewDisplayedObject(printModule, list => list.Text == mainForm.phraseList["Please select a Sample"] ? list.listBox_Items.Items.Count - 1
+				: Math.Max(0, list.listBox_Items.Items.IndexOf(mainForm.phraseList.GetDisplayedObjectUsagePhrase("DetectorPeak_PrintedPage"))));
 			Assert.Equal(DisplayedObject.enum_Usage.DetectorPeak_PrintedPage, detectorPeak.usage);
 			Assert.Equal(last.randomID, detectorPeak.randomID_Sample);
 		}
@@ -290,35 +298,9 @@ namespace ChromManager.Tests
 			internalStandard.IsInternal = true;
 			sequence.standards.ClearTo_Update_caliCurveList();	// one curve per component
 			PrintModule printModule = sequence.printModuleList[0];
-			using (var form = new PrintModule_Form(printModule))
-			{
-				form.Show();
-				// New displayed object: Cali Curve, for the first sample, of component B (the list leaves IS out).
-				var answer = new Timer { Interval = 200 };
-				answer.Tick += delegate
-				{
-					foreach (Form dialog in new System.Collections.ArrayList(Application.OpenForms))
-					{
-						GenericListBoxForm list = dialog as GenericListBoxForm;
-						if (list == null || !list.Visible) continue;
-						ListBox items = list.listBox_Items;
-						items.SelectedIndex = list.Text == mainForm.phraseList["Please select a Standard Component"] ? items.Items.IndexOf("B")
-							: Math.Max(0, items.Items.IndexOf(mainForm.phraseList.GetDisplayedObjectUsagePhrase("DisplayedCurveList_CaliCurve_PrintedPage")));
-						list.DialogResult = DialogResult.OK;
-					}
-				};
-				answer.Start();
-				try
-				{
-					printModule.pictureBox_PrintModule.DO_barButtonItem_NewDisplayedObject_ItemClick(true);
-				}
-				finally
-				{
-					answer.Dispose();
-				}
-			}
-			DisplayedObjectList objects = printModule.printedPageList[0].displayedObjectList;
-			DisplayedObject caliCurve = objects[objects.Count - 1];
+			// New displayed object: Cali Curve, for the first sample, of component B (the list leaves IS out).
+			DisplayedObject caliCurve = NewDisplayedObject(printModule, list => list.Text == mainForm.phraseList["Please select a Standard Component"] ? list.listBox_Items.Items.IndexOf("B")
+				: Math.Max(0, list.listBox_Items.Items.IndexOf(mainForm.phraseList.GetDisplayedObjectUsagePhrase("DisplayedCurveList_CaliCurve_PrintedPage"))));
 			Assert.Equal(DisplayedObject.enum_Usage.DisplayedCurveList_CaliCurve_PrintedPage, caliCurve.usage);
 			Assert.Equal(b.randomID, caliCurve.randomID_StdComponet_Sequence);
 			Assert.Equal(sequence.standards.caliCurveList_ByArea[b.IndexInList].randomID, caliCurve.randomID_DisplayedObject);
