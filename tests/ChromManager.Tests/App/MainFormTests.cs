@@ -503,11 +503,12 @@ namespace ChromManager.Tests
 			timer.Interval = 200;
 			timer.Tick += delegate
 			{
-				// A message for the dialog, as a repaint or the mouse brings one: only then does Mono's modal loop see a
-				// close made while the dialog loads. One still open after that is closed here.
-				if (++ticks < 10 && qcList_Form.IsHandleCreated)
-					qcList_Form.BeginInvoke(new MethodInvoker(delegate { }));
-				else if (qcList_Form.Visible) { open = true; qcList_Form.Close(); }
+				// A message for the dialog on each tick, as a repaint or the mouse brings one: only then does Mono's modal
+				// loop see a close made while the dialog loads. One still open ten ticks after it was made is closed here.
+				if (!qcList_Form.IsHandleCreated)
+					return;
+				qcList_Form.BeginInvoke(new MethodInvoker(delegate { }));
+				if (++ticks >= 10 && qcList_Form.Visible) { open = true; qcList_Form.Close(); }
 			};
 			timer.Start();
 			try { return qcList_Form.ShowDialog(); }
