@@ -569,21 +569,22 @@ namespace DirectShow_SearchingHW
 			SetupMatrices_detectorPointList();
 			SetupMaterials_detectorDataList();
 			device.SetStreamSource(0, vertices, 0);
-			// The surface is revealed over time as Count*t/3 bands, so 7 lists grow by 7/3 bands
-			// per second. After hardWareDetectionTimeOut the whole surface is drawn.
-			float totalCount = curDetectorDataList.Count;
+			// The surface is revealed over time as (Count-1)*t/3 bands, one band between each
+			// pair of lists, so 7 lists grow by 2 bands per second. After
+			// hardWareDetectionTimeOut the whole surface is drawn.
+			float totalCount = curDetectorDataList.Count - 1;
 			if (timeElapesed.TotalSeconds < hardWareDetectionTimeOut) {
-				totalCount = curDetectorDataList.Count * ((float) timeElapesed.TotalSeconds );
+				totalCount = (curDetectorDataList.Count - 1) * ((float) timeElapesed.TotalSeconds );
 				totalCount = totalCount / 3.0f;
 				
 			}
 			if (totalCount < 1) {
 				totalCount = 1;
 			} else {
-				// Before the timeout, t < 10 s caps the value near 23.3, and it is wrapped back
-				// into 1..Count. For example, 9.1 becomes 2.1.
-				while (totalCount > curDetectorDataList.Count) {
-					totalCount -= curDetectorDataList.Count;
+				// Before the timeout, t < 10 s caps the value near 20 for 7 lists, and it is
+				// wrapped back into 1..Count-1. For example, 9.1 becomes 3.1.
+				while (totalCount > curDetectorDataList.Count - 1) {
+					totalCount -= curDetectorDataList.Count - 1;
 				}
 			}
 			// DrawPrimitives takes a triangle count, not vertices: two per point step per band, a
