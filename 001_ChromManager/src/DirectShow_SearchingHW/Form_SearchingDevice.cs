@@ -558,7 +558,7 @@ namespace DirectShow_SearchingHW
 				float radious = curDetectorDataList.radious;
 				device.Transform.View = Matrix.LookAtLH(new Vector3(0,radious*2,-radious*2), new Vector3(0,0,0), new Vector3(0,1,0));
 			}
-			device.Transform.Projection = Matrix.PerspectiveFovLH((float)Math.PI/4, 1.0f, 0, 15.0f);
+			device.Transform.Projection = Matrix.PerspectiveFovLH((float)Math.PI/4, 1.0f, 0.1f, 15.0f);
 		}
 
 		public void Render_detectorPointList() 
@@ -803,7 +803,7 @@ namespace DirectShow_SearchingHW
 			translate = Matrix.Multiply(scale, translate);
 			device.Transform.World = translate;
 			device.Transform.View = Matrix.LookAtLH(new Vector3(0,0.5f,-3), new Vector3(0,0.5f,0), new Vector3(0,1,0));
-			device.Transform.Projection = Matrix.PerspectiveFovLH((float)Math.PI/4, 1.0f, 0, 5.5f);
+			device.Transform.Projection = Matrix.PerspectiveFovLH((float)Math.PI/4, 1.0f, 0.1f, 5.5f);
 		}
 		#endregion
 		bool paused = false;
