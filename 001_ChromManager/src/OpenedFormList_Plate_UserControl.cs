@@ -506,6 +506,7 @@ namespace ChromManager
                         SizeF strSize = graphics.MeasureString(fitStringText, font);
                         if ((strSize.Width < (colorArea_bottom.Width - colorArea_bottom.Height)) && (strSize.Height < (colorArea_bottom.Height / 3)))
                             break;
+                        font.Dispose();
                         fontSize--;
                     }
                     string strs = openedForm.Type + "\n," + openedForm.Name + "\n," + openedForm.Status;
@@ -522,6 +523,7 @@ namespace ChromManager
                         else
                             graphics.DrawString(strs, font, new SolidBrush(Color.Black), new Rectangle(colorArea_bottom.Left + colorArea_bottom.Height, colorArea_bottom.Top, colorArea_bottom.Width - colorArea_bottom.Height, colorArea_bottom.Height));
                     }
+                    font.Dispose();
                 }
                 #endregion
 
