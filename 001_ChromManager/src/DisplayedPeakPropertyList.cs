@@ -871,10 +871,13 @@ namespace ChromManager
             }
             else if (usage == PeakList.enum_Usage.Generic_Averaged_Summary)
             {
-                // Unlike the other branches, this one has no fallback to the reference sequence,
-                // so it needs the list to be attached under a sequence.
                 Sequence sequence = (Sequence)Get_ParentObject("Sequence");
-                if (sequence.standards.usage == Standards.enum_Usage.LCGC)
+                if (sequence == null)
+                {
+                    sequence = this.sequenceForReference;
+                }
+
+                if (sequence == null || sequence.standards.usage == Standards.enum_Usage.LCGC)
                 {
                     DisplayedPeakProperty displayedPeakProperty;
 

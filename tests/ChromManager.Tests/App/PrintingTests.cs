@@ -307,6 +307,20 @@ namespace ChromManager.Tests
 		}
 
 		[Fact]
+		public void AveragedSummaryDefaults_OfAListNotUnderASequence_AreTheLcgcColumns()
+		{
+			var mainForm = new MainForm();
+			var list = new DisplayedPeakPropertyList(null);	// as the sequence window's data export makes it
+			list.sequenceForReference = new Sequence(mainForm, Standards.enum_Usage.LCGC);
+			list.mainForm = mainForm;
+			list.UpdateDefaultList(PeakList.enum_Usage.Generic_Averaged_Summary);
+			var names = new StringBuilder();
+			for (int i = 0; i < list.Count; i++)
+				names.Append(list[i].propertyName).Append(' ');
+			Assert.Equal("IndexInList_Filtered_FromAll_1_Based SampleName RunDateTime Assay_ByArea_Averaged ", names.ToString());
+		}
+
+		[Fact]
 		public void ToPrint_PrintsEachPageInsideTheModuleListsMarginsAndOrientation()
 		{
 			var mainForm = new MainForm();
