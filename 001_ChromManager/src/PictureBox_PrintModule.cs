@@ -1263,6 +1263,16 @@ namespace ChromManager
                                                             displayedObject.randomID_DisplayedObject_Sample_CaliCurve = sample.randomID;
 
                                                             detectorData = ((SampleRun)sample.sampleRunList[0]).GetFirst_DetectorData_SelectedIndexDlg();
+                                                            if (detectorData == null)
+                                                            {
+                                                                printModule_Form.barButtonItem_NewDisplayedObject.Tag = null;
+
+                                                                genericListBoxForm.Dispose();
+                                                                genericListBoxForm_sampleLocation.Dispose();
+                                                                genericListBoxForm_sampleRunnanLocation.Dispose();
+                                                                return;
+                                                            }
+
                                                             displayedObject.DisplayedChannel_CaliCurve = (byte)detectorData.IndexInList;
                                                             displayedObject.displayedPeakPropertyList.UpdateDefaultList(PeakList.enum_Usage.Generic_Averaged);
                                                         }

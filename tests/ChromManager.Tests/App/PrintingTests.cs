@@ -307,6 +307,25 @@ namespace ChromManager.Tests
 		}
 
 		[Fact]
+		public void NewDetectorPeakOfAveragedData_WithNoDetectorChosen_AddsNothing()
+		{
+			var mainForm = new MainForm();
+			Sequence sequence = NewSavedSequence(mainForm);
+			RunWithPeaks(sequence);
+			Sample sample = (Sample)sequence.stepList[0];
+			sample.CheckToAddOrRemoveSampleRun(2);
+			DetectorDataList detectors = sample.sampleRunList[0].runnableSectionList.Get_GUI_TimeProgram(0).detectorDataList;
+			detectors.Add(new DetectorData(detectors));	// a second detector, so the detector dialog comes up
+			DisplayedObjectList objects = sequence.printModuleList[0].printedPageList[0].displayedObjectList;
+			int count = objects.Count;
+			// New displayed object: Detector Peak, of the first sample, "Averaged data", and no detector chosen.
+			NewDisplayedObject(sequence.printModuleList[0], list => list.Text == mainForm.phraseList["Please select a Detector"] ? -1
+				: list.Text == mainForm.phraseList["Please select a SampleRun"] ? list.listBox_Items.Items.IndexOf(mainForm.phraseList["Averaged data"])
+				: Math.Max(0, list.listBox_Items.Items.IndexOf(mainForm.phraseList.GetDisplayedObjectUsagePhrase("DetectorPeak_PrintedPage"))));
+			Assert.Equal(count, objects.Count);
+		}
+
+		[Fact]
 		public void AveragedSummaryDefaults_OfAListNotUnderASequence_AreTheLcgcColumns()
 		{
 			var mainForm = new MainForm();
