@@ -578,9 +578,12 @@ namespace ChromManager
 
         private void barEditItem_ZoomingFactor_EditValueChanged(object sender, EventArgs e)
         {
-            // A null EditValue converts to 0, and typed text that is not a number throws
-            // FormatException.
-            printModule.ZoomingFactor = Convert.ToInt32(barEditItem_ZoomingFactor.EditValue);
+            // Only a whole number of 1 or more is taken; other typed text or an empty value
+            // keeps the stored zoom.
+            int zoomingFactor;
+            if (!int.TryParse(Convert.ToString(barEditItem_ZoomingFactor.EditValue), out zoomingFactor) || zoomingFactor < 1)
+                return;
+            printModule.ZoomingFactor = zoomingFactor;
             Do_PrintModule_Form_SizeChanged(null);
         }
 

@@ -221,6 +221,23 @@ namespace ChromManager.Tests
 			}
 		}
 
+		[Fact]
+		public void ZoomBox_TextThatIsNoWholeNumber_KeepsTheZoom()
+		{
+			PrintModule printModule = new Sequence(new MainForm(), Standards.enum_Usage.LCGC).printModuleList[0];
+			using (var form = new PrintModule_Form(printModule))
+			{
+				form.Show();
+				var zoom = Field<DevExpress.XtraBars.BarEditItem>(form, "barEditItem_ZoomingFactor");
+				zoom.EditValue = 150;
+				foreach (object typed in new object[] { "abc", "", null })
+				{
+					zoom.EditValue = typed;
+					Assert.Equal(150, printModule.ZoomingFactor);
+				}
+			}
+		}
+
 		static void Near(int expected, int actual)
 		{
 			Assert.InRange(actual, expected - 1, expected + 1);
