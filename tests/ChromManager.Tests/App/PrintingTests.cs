@@ -221,6 +221,23 @@ namespace ChromManager.Tests
 			}
 		}
 
+		[Fact]
+		public void ZoomBox_TextThatIsNoWholeNumber_KeepsTheZoom()
+		{
+			PrintModule printModule = new Sequence(new MainForm(), Standards.enum_Usage.LCGC).printModuleList[0];
+			using (var form = new PrintModule_Form(printModule))
+			{
+				form.Show();
+				var zoom = Field<DevExpress.XtraBars.BarEditItem>(form, "barEditItem_ZoomingFactor");
+				zoom.EditValue = 150;
+				foreach (object typed in new object[] { "abc", "", null })
+				{
+					zoom.EditValue = typed;
+					Assert.Equal(150, printModule.ZoomingFactor);
+				}
+			}
+		}
+
 		static void Near(int expected, int actual)
 		{
 			Assert.InRange(actual, expected - 1, expected + 1);
@@ -304,6 +321,39 @@ namespace ChromManager.Tests
 			Assert.Equal(DisplayedObject.enum_Usage.DisplayedCurveList_CaliCurve_PrintedPage, caliCurve.usage);
 			Assert.Equal(b.randomID, caliCurve.randomID_StdComponet_Sequence);
 			Assert.Equal(sequence.standards.caliCurveList_ByArea[b.IndexInList].randomID, caliCurve.randomID_DisplayedObject);
+		}
+
+		[Fact]
+		public void NewDetectorPeakOfAveragedData_WithNoDetectorChosen_AddsNothing()
+		{
+			var mainForm = new MainForm();
+			Sequence sequence = NewSavedSequence(mainForm);
+			RunWithPeaks(sequence);
+			Sample sample = (Sample)sequence.stepList[0];
+			sample.CheckToAddOrRemoveSampleRun(2);
+			DetectorDataList detectors = sample.sampleRunList[0].runnableSectionList.Get_GUI_TimeProgram(0).detectorDataList;
+			detectors.Add(new DetectorData(detectors));	// a second detector, so the detector dialog comes up
+			DisplayedObjectList objects = sequence.printModuleList[0].printedPageList[0].displayedObjectList;
+			int count = objects.Count;
+			// New displayed object: Detector Peak, of the first sample, "Averaged data", and no detector chosen.
+			NewDisplayedObject(sequence.printModuleList[0], list => list.Text == mainForm.phraseList["Please select a Detector"] ? -1
+				: list.Text == mainForm.phraseList["Please select a SampleRun"] ? list.listBox_Items.Items.IndexOf(mainForm.phraseList["Averaged data"])
+				: Math.Max(0, list.listBox_Items.Items.IndexOf(mainForm.phraseList.GetDisplayedObjectUsagePhrase("DetectorPeak_PrintedPage"))));
+			Assert.Equal(count, objects.Count);
+		}
+
+		[Fact]
+		public void AveragedSummaryDefaults_OfAListNotUnderASequence_AreTheLcgcColumns()
+		{
+			var mainForm = new MainForm();
+			var list = new DisplayedPeakPropertyList(null);	// as the sequence window's data export makes it
+			list.sequenceForReference = new Sequence(mainForm, Standards.enum_Usage.LCGC);
+			list.mainForm = mainForm;
+			list.UpdateDefaultList(PeakList.enum_Usage.Generic_Averaged_Summary);
+			var names = new StringBuilder();
+			for (int i = 0; i < list.Count; i++)
+				names.Append(list[i].propertyName).Append(' ');
+			Assert.Equal("IndexInList_Filtered_FromAll_1_Based SampleName RunDateTime Assay_ByArea_Averaged ", names.ToString());
 		}
 
 		[Fact]
