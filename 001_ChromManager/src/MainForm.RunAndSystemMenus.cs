@@ -92,8 +92,8 @@ namespace ChromManager
 				}
 				if(!b_ToReLoad)
 				{
-					Stream saveStream;
-					while(true)
+					Stream saveStream = null;
+					for(int tries = 0; tries < 30; tries++)	// about 3 s while another program holds the file
 					{
 						try
 						{
@@ -116,6 +116,8 @@ namespace ChromManager
 						FontFamily fontFamily = FontFamily.GenericSerif;
 						usedFont = new Font(fontFamily.Name, 10);
 					}
+					if(saveStream == null)
+						return usedFont;
 					StreamWriter writer = new StreamWriter(saveStream);
 					writer.Write(fontConverter.ConvertToInvariantString(usedFont));
 					writer.Flush();
@@ -133,8 +135,8 @@ namespace ChromManager
 				string strFile = systemDirectory + @"\SystemSettings\" + DefaultFont_FileName;
 
 				FontConverter fontConverter = new FontConverter();
-				Stream saveStream;
-				while(true)
+				Stream saveStream = null;
+				for(int tries = 0; tries < 30; tries++)	// about 3 s while another program holds the file
 				{
 					try
 					{
@@ -147,6 +149,8 @@ namespace ChromManager
 					}
 					break;
 				}
+				if(saveStream == null)
+					return;
 				StreamWriter writer = new StreamWriter(saveStream);
 				writer.Write(fontConverter.ConvertToInvariantString(value));
 				writer.Flush();

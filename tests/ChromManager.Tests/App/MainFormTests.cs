@@ -436,6 +436,25 @@ namespace ChromManager.Tests
 			Closed(restarted);
 		}
 
+		[Fact]
+		public void DefaultFont_ItsFileCannotBeWritten_TheDefaultFontIsStillGivenAndAChosenFontTaken()
+		{
+			string folder = NewSystemDirectory();
+			Directory.Delete(Path.Combine(folder, "SystemSettings"));
+			MainForm mainForm = new MainForm();
+			mainForm.systemDirectory = folder;
+			Font chosen = null;
+			// Off the UI thread (the accessors touch no control), so that a wait that never ends fails the test.
+			var task = System.Threading.Tasks.Task.Run(delegate
+			{
+				mainForm.UsedFont = new Font(mainForm.UsedFont.FontFamily, 14f);
+				chosen = mainForm.UsedFont;
+			});
+			Assert.True(task.Wait(20000));
+			Assert.Equal(14f, chosen.Size);
+			mainForm.Dispose();
+		}
+
 		/// <summary>Sequence folders saved as Sequence > New saves them, in one new folder that holds them.</summary>
 		static string SequencesFolder(MainForm mainForm, int count)
 		{
