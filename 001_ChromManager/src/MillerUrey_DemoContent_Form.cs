@@ -19,6 +19,7 @@ namespace ChromManager
 		public ObjectTimer runTimeTimer = null;
 		public MillerUrey_DemoSensorResponsor.enum_DemoContents enum_DemoContents = MillerUrey_DemoSensorResponsor.enum_DemoContents.MainReactor;
 		public ManualResetEvent isNotAskedToStop = null;
+		public ManualResetEvent isAskedToStop = null;
 		public Thread startToRun_Auxillary_1 = null;
 		public Thread startToRun_Auxillary_2 = null;
 		public Thread startToRun_Auxillary_3 = null;
@@ -86,6 +87,7 @@ namespace ChromManager
 			// The event is created set, meaning keep running, and before any thread starts,
 			// because the helper loops read it on their first pass.
 			this.isNotAskedToStop = new ManualResetEvent(true);
+			this.isAskedToStop = new ManualResetEvent(false);
 
 			// The slide thread is kept only in this local, so Closing cannot wait for it.
 			Thread startTorun_Main = new Thread(new ThreadStart(StartToRun_Main));
@@ -374,45 +376,45 @@ namespace ChromManager
 						this.mainForm.systemDirectory+"\\MillerUrey_DemoSystem\\Thunder-Nova-991.wav", 
 						(IntPtr)0, 
 						(MainForm.PlaySoundFlags.SND_ASYNC|MainForm.PlaySoundFlags.SND_NOWAIT|MainForm.PlaySoundFlags.SND_FILENAME));
-					// With SND_ASYNC the call returns before the sound ends, so each Sleep sets
-					// the gap until the next sound starts. A later call may cut an unfinished
-					// sound short.
-					Thread.Sleep(2000);
+					// With SND_ASYNC the call returns before the sound ends, so each wait sets
+					// the gap until the next sound starts; a close ends the wait at once. A later
+					// call may cut an unfinished sound short.
+					if(this.isAskedToStop.WaitOne(2000, true)) break;
 
 					//紫外光源照射-Red_alert_Klaxon					
 					MainForm.PlaySound(
 						this.mainForm.systemDirectory+"\\MillerUrey_DemoSystem\\UV_Radiation.wav", 
 						(IntPtr)0, 
 						(MainForm.PlaySoundFlags.SND_ASYNC|MainForm.PlaySoundFlags.SND_NOWAIT|MainForm.PlaySoundFlags.SND_FILENAME));
-					Thread.Sleep(3000);
+					if(this.isAskedToStop.WaitOne(3000, true)) break;
 
 					//冒氣泡-Boiling pop
 					MainForm.PlaySound(
 						this.mainForm.systemDirectory+"\\MillerUrey_DemoSystem\\Bubbling-Orbex_--8127_hifi.wav", 
 						(IntPtr)0, 
 						(MainForm.PlaySoundFlags.SND_ASYNC|MainForm.PlaySoundFlags.SND_NOWAIT|MainForm.PlaySoundFlags.SND_FILENAME));
-					Thread.Sleep(7000);	
+					if(this.isAskedToStop.WaitOne(7000, true)) break;	
 				
 					//閃電-Thunder_and_Lightning_SFX_ThunderCrRv
 					MainForm.PlaySound(
 						this.mainForm.systemDirectory+"\\MillerUrey_DemoSystem\\Lightnin-Kim_Lo-1843.wav", 
 						(IntPtr)0, 
 						(MainForm.PlaySoundFlags.SND_ASYNC|MainForm.PlaySoundFlags.SND_NOWAIT|MainForm.PlaySoundFlags.SND_FILENAME));
-					Thread.Sleep(5000);
+					if(this.isAskedToStop.WaitOne(5000, true)) break;
 	
 					//紫外光源照射-Red_alert_Klaxon
 					MainForm.PlaySound(
 						this.mainForm.systemDirectory+"\\MillerUrey_DemoSystem\\UV_Radiation.wav", 
 						(IntPtr)0, 
 						(MainForm.PlaySoundFlags.SND_ASYNC|MainForm.PlaySoundFlags.SND_NOWAIT|MainForm.PlaySoundFlags.SND_FILENAME));
-					Thread.Sleep(2000);
+					if(this.isAskedToStop.WaitOne(2000, true)) break;
 
 					//冒氣泡-Boiling pop
 					MainForm.PlaySound(
 						this.mainForm.systemDirectory+"\\MillerUrey_DemoSystem\\Bubbling-Robin_-737.wav", 
 						(IntPtr)0, 
 						(MainForm.PlaySoundFlags.SND_ASYNC|MainForm.PlaySoundFlags.SND_NOWAIT|MainForm.PlaySoundFlags.SND_FILENAME));
-					Thread.Sleep(4000);				
+					if(this.isAskedToStop.WaitOne(4000, true)) break;				
 				}//MillerUrey_DemoSensorResponsor.enum_DemoContents.MainReactor
 				else if(this.enum_DemoContents == MillerUrey_DemoSensorResponsor.enum_DemoContents.VaporGenerator)
 				{
@@ -421,35 +423,35 @@ namespace ChromManager
 						this.mainForm.systemDirectory+"\\MillerUrey_DemoSystem\\Bubbling-Orbex_--8127_hifi.wav", 
 						(IntPtr)0, 
 						(MainForm.PlaySoundFlags.SND_ASYNC|MainForm.PlaySoundFlags.SND_NOWAIT|MainForm.PlaySoundFlags.SND_FILENAME));
-					Thread.Sleep(7000);	
+					if(this.isAskedToStop.WaitOne(7000, true)) break;	
 
 					//閃電-Thunder_and_Lightning_SFX_ThunderCrRv
 					MainForm.PlaySound(
 						this.mainForm.systemDirectory+"\\MillerUrey_DemoSystem\\Lightnin-Kim_Lo-1843.wav", 
 						(IntPtr)0, 
 						(MainForm.PlaySoundFlags.SND_ASYNC|MainForm.PlaySoundFlags.SND_NOWAIT|MainForm.PlaySoundFlags.SND_FILENAME));
-					Thread.Sleep(2000);
+					if(this.isAskedToStop.WaitOne(2000, true)) break;
 					
 					//水浪聲-Sea_on_the_rocks
 					MainForm.PlaySound(
 						this.mainForm.systemDirectory+"\\MillerUrey_DemoSystem\\Sea on the rocks.wav", 
 						(IntPtr)0, 
 						(MainForm.PlaySoundFlags.SND_ASYNC|MainForm.PlaySoundFlags.SND_NOWAIT|MainForm.PlaySoundFlags.SND_FILENAME));
-					Thread.Sleep(3000);
+					if(this.isAskedToStop.WaitOne(3000, true)) break;
 
 					//冒氣泡-Boiling pop
 					MainForm.PlaySound(
 						this.mainForm.systemDirectory+"\\MillerUrey_DemoSystem\\Bubbling-Robin_-737.wav", 
 						(IntPtr)0, 
 						(MainForm.PlaySoundFlags.SND_ASYNC|MainForm.PlaySoundFlags.SND_NOWAIT|MainForm.PlaySoundFlags.SND_FILENAME));
-					Thread.Sleep(4000);
+					if(this.isAskedToStop.WaitOne(4000, true)) break;
 
 					//流水聲_river
 					MainForm.PlaySound(
 						this.mainForm.systemDirectory+"\\MillerUrey_DemoSystem\\river_1.wav", 
 						(IntPtr)0, 
 						(MainForm.PlaySoundFlags.SND_ASYNC|MainForm.PlaySoundFlags.SND_NOWAIT|MainForm.PlaySoundFlags.SND_FILENAME));
-					Thread.Sleep(2000);
+					if(this.isAskedToStop.WaitOne(2000, true)) break;
 				}//MillerUrey_DemoSensorResponsor.enum_DemoContents.VaporGenerator
 				else if(this.enum_DemoContents == MillerUrey_DemoSensorResponsor.enum_DemoContents.UVLightSource)
 				{
@@ -458,28 +460,27 @@ namespace ChromManager
 						this.mainForm.systemDirectory+"\\MillerUrey_DemoSystem\\Bubbling-Orbex_--8127_hifi.wav", 
 						(IntPtr)0, 
 						(MainForm.PlaySoundFlags.SND_ASYNC|MainForm.PlaySoundFlags.SND_NOWAIT|MainForm.PlaySoundFlags.SND_FILENAME));
-					Thread.Sleep(7000);	
+					if(this.isAskedToStop.WaitOne(7000, true)) break;	
 					//閃電-Thunder_and_Lightning_SFX_ThunderCrRv
 					MainForm.PlaySound(
 						this.mainForm.systemDirectory+"\\MillerUrey_DemoSystem\\Lightnin-Kim_Lo-1843.wav", 
 						(IntPtr)0, 
 						(MainForm.PlaySoundFlags.SND_ASYNC|MainForm.PlaySoundFlags.SND_NOWAIT|MainForm.PlaySoundFlags.SND_FILENAME));
-					Thread.Sleep(5000);
+					if(this.isAskedToStop.WaitOne(5000, true)) break;
 				}//MillerUrey_DemoSensorResponsor.enum_DemoContents.UVLightSource
 				else if(this.enum_DemoContents == MillerUrey_DemoSensorResponsor.enum_DemoContents.Condenser)
 				{					
 					for(int i=0; i<3; i++)
 					{			
 						// Here break leaves only the for loop, and the while condition then sees
-						// the reset event and the thread ends. Checking on each repeat keeps a
-						// close from waiting through all three 5 s repeats.
+						// the reset event and the thread ends.
 						if(!isNotAskedToStop.WaitOne(0, true)) break;
 						//噠噠噠_--_水珠聲1_SOUND
 						MainForm.PlaySound(
 							this.mainForm.systemDirectory+"\\MillerUrey_DemoSystem\\Spooky Water Drops-SoundBible.com-50164895.wav", 
 							(IntPtr)0, 
 							(MainForm.PlaySoundFlags.SND_ASYNC|MainForm.PlaySoundFlags.SND_NOWAIT|MainForm.PlaySoundFlags.SND_FILENAME));
-						Thread.Sleep(5000);
+						if(this.isAskedToStop.WaitOne(5000, true)) break;
 					}
 				}//MillerUrey_DemoSensorResponsor.enum_DemoContents.Condenser
 				else if(this.enum_DemoContents == MillerUrey_DemoSensorResponsor.enum_DemoContents.SolventReservoirs)
@@ -489,7 +490,7 @@ namespace ChromManager
 						this.mainForm.systemDirectory+"\\MillerUrey_DemoSystem\\Pouring Drink-SoundBible.com-1812221659.wav", 
 						(IntPtr)0, 
 						(MainForm.PlaySoundFlags.SND_ASYNC|MainForm.PlaySoundFlags.SND_NOWAIT|MainForm.PlaySoundFlags.SND_FILENAME));
-					Thread.Sleep(8000);
+					if(this.isAskedToStop.WaitOne(8000, true)) break;
 
 					// After one pour the drip sound repeats three times, and each repeat first
 					// checks the stop event.
@@ -501,13 +502,12 @@ namespace ChromManager
 							this.mainForm.systemDirectory+"\\MillerUrey_DemoSystem\\Spooky Water Drops-SoundBible.com-50164895.wav", 
 							(IntPtr)0, 
 							(MainForm.PlaySoundFlags.SND_ASYNC|MainForm.PlaySoundFlags.SND_NOWAIT|MainForm.PlaySoundFlags.SND_FILENAME));
-						Thread.Sleep(5000);
+						if(this.isAskedToStop.WaitOne(5000, true)) break;
 					}
 				}//MillerUrey_DemoSensorResponsor.enum_DemoContents.SolventReservoirs
 				else if(this.enum_DemoContents == MillerUrey_DemoSensorResponsor.enum_DemoContents.SampleInjectionUnit)
 				{
-					// The stop event is checked before each of the two sounds, so a close waits at
-					// most one 8 s sleep.
+					// The stop event is checked before each of the two sounds.
 					for(int i=0; i<3; i++)
 					{			
 						if(!isNotAskedToStop.WaitOne(0, true)) break;
@@ -516,7 +516,7 @@ namespace ChromManager
 							this.mainForm.systemDirectory+"\\MillerUrey_DemoSystem\\Pouring Drink-SoundBible.com-1812221659.wav", 
 							(IntPtr)0, 
 							(MainForm.PlaySoundFlags.SND_ASYNC|MainForm.PlaySoundFlags.SND_NOWAIT|MainForm.PlaySoundFlags.SND_FILENAME));
-						Thread.Sleep(8000);
+						if(this.isAskedToStop.WaitOne(8000, true)) break;
 					
 						if(!isNotAskedToStop.WaitOne(0, true)) break;
 						//馬達運作聲-Pump_or_Compressor_SOUND			
@@ -524,7 +524,7 @@ namespace ChromManager
 							this.mainForm.systemDirectory+"\\MillerUrey_DemoSystem\\Pump-SoundBible.com-1910879976.wav", 
 							(IntPtr)0, 
 							(MainForm.PlaySoundFlags.SND_ASYNC|MainForm.PlaySoundFlags.SND_NOWAIT|MainForm.PlaySoundFlags.SND_FILENAME));						
-						Thread.Sleep(3000);
+						if(this.isAskedToStop.WaitOne(3000, true)) break;
 					}//for(int i=0; i<3; i++)(for because not so many sound waves, so make repeated runs.)
 				}//MillerUrey_DemoSensorResponsor.enum_DemoContents.SampleInjectionUnit
 				else if(this.enum_DemoContents == MillerUrey_DemoSensorResponsor.enum_DemoContents.SeparationAndDetection)
@@ -537,7 +537,7 @@ namespace ChromManager
 							this.mainForm.systemDirectory+"\\MillerUrey_DemoSystem\\Spooky Water Drops-SoundBible.com-50164895.wav", 
 							(IntPtr)0, 
 							(MainForm.PlaySoundFlags.SND_ASYNC|MainForm.PlaySoundFlags.SND_NOWAIT|MainForm.PlaySoundFlags.SND_FILENAME));
-						Thread.Sleep(2000);
+						if(this.isAskedToStop.WaitOne(2000, true)) break;
 
 						if(!isNotAskedToStop.WaitOne(0, true)) break;
 						//馬達運作聲-Pump_or_Compressor_SOUND			
@@ -545,7 +545,7 @@ namespace ChromManager
 							this.mainForm.systemDirectory+"\\MillerUrey_DemoSystem\\Pump-SoundBible.com-1910879976.wav", 
 							(IntPtr)0, 
 							(MainForm.PlaySoundFlags.SND_ASYNC|MainForm.PlaySoundFlags.SND_NOWAIT|MainForm.PlaySoundFlags.SND_FILENAME));						
-						Thread.Sleep(5000);
+						if(this.isAskedToStop.WaitOne(5000, true)) break;
 					}//for(int i=0; i<3; i++)(for because not so many sound waves, so make repeated runs.)
 				}//MillerUrey_DemoSensorResponsor.enum_DemoContents.SeparationAndDetection
 				else if(this.enum_DemoContents == MillerUrey_DemoSensorResponsor.enum_DemoContents.SignalConversionAndDataProcessing)
@@ -558,7 +558,7 @@ namespace ChromManager
 						this.mainForm.systemDirectory+"\\MillerUrey_DemoSystem\\Windows_95_Startup-Microsoft-2077254053.wav", 
 						(IntPtr)0, 
 						(MainForm.PlaySoundFlags.SND_ASYNC|MainForm.PlaySoundFlags.SND_NOWAIT|MainForm.PlaySoundFlags.SND_FILENAME));		
-					Thread.Sleep(8000);
+					if(this.isAskedToStop.WaitOne(8000, true)) break;
 
 					if(!isNotAskedToStop.WaitOne(0, true)) break;
 					//噠噠噠_--_水珠聲1_SOUND
@@ -566,7 +566,7 @@ namespace ChromManager
 						this.mainForm.systemDirectory+"\\MillerUrey_DemoSystem\\Spooky Water Drops-SoundBible.com-50164895.wav", 
 						(IntPtr)0, 
 						(MainForm.PlaySoundFlags.SND_ASYNC|MainForm.PlaySoundFlags.SND_NOWAIT|MainForm.PlaySoundFlags.SND_FILENAME));
-					Thread.Sleep(8000);
+					if(this.isAskedToStop.WaitOne(8000, true)) break;
 
 					if(!isNotAskedToStop.WaitOne(0, true)) break;
 					//電子傳輸干擾聲-electronicinterference-2
@@ -574,7 +574,7 @@ namespace ChromManager
 						this.mainForm.systemDirectory+"\\MillerUrey_DemoSystem\\electronicinterference-2.wav", 
 						(IntPtr)0, 
 						(MainForm.PlaySoundFlags.SND_ASYNC|MainForm.PlaySoundFlags.SND_NOWAIT|MainForm.PlaySoundFlags.SND_FILENAME));
-					Thread.Sleep(12000);
+					if(this.isAskedToStop.WaitOne(12000, true)) break;
 				}//MillerUrey_DemoSensorResponsor.enum_DemoContents.SignalConversionAndDataProcessing
 			}//while
 		}//end sub
@@ -626,15 +626,16 @@ namespace ChromManager
 					this.mP9401.hDevice, 							
 					this.mP9401.GetDoutState_Port(this.mP9401.dOutStates));	
 
-				// One blink cycle is on 0.5 s, off 1 s, on 2 s, off 3 s, which is 6.5 s in all.
-				Thread.Sleep(500);			
+				// One blink cycle is on 0.5 s, off 1 s, on 2 s, off 3 s, which is 6.5 s in all. A
+				// close ends each wait at once, and an "on" wait still goes on to write 0.
+				this.isAskedToStop.WaitOne(500, true);			
 					
 				this.mP9401.dOutStates[dOutPortIndex] = 0;
 				MP9401.MP9401_DO(
 					this.mP9401.hDevice, 							
 					this.mP9401.GetDoutState_Port(this.mP9401.dOutStates));	
 				////////////////////////////////////////						
-				Thread.Sleep(1000);		
+				this.isAskedToStop.WaitOne(1000, true);		
 				////////////////////////////////////////
 				if(!isNotAskedToStop.WaitOne(0, true)) break;
 				///////////////////////////////////////////////////////////////////						
@@ -643,14 +644,14 @@ namespace ChromManager
 					this.mP9401.hDevice, 							
 					this.mP9401.GetDoutState_Port(this.mP9401.dOutStates));	
 
-				Thread.Sleep(2000);			
+				this.isAskedToStop.WaitOne(2000, true);			
 					
 				this.mP9401.dOutStates[dOutPortIndex] = 0;
 				MP9401.MP9401_DO(
 					this.mP9401.hDevice, 							
 					this.mP9401.GetDoutState_Port(this.mP9401.dOutStates));	
 
-				Thread.Sleep(3000);	
+				this.isAskedToStop.WaitOne(3000, true);	
 			}//while
 		}//end sub
 		
@@ -674,21 +675,19 @@ namespace ChromManager
 
 		private void MillerUrey_DemoContent_Form_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
-			// Resetting the event is the only stop signal; every helper loop polls it with
-			// WaitOne(0, true), which returns at once instead of blocking. This handler then
-			// blocks, checking every 200 ms, until all three helper threads have ended. The slide
-			// thread is not stored; only a slide being drawn is waited for.
+			// The helper loops poll isNotAskedToStop with WaitOne(0, true), and they wait between
+			// steps on isAskedToStop, which ends those waits at once when it is set. This handler
+			// then blocks, checking every 200 ms, until all three helper threads have ended. The
+			// slide thread is not stored; only a slide being drawn is waited for.
 			this.isNotAskedToStop.Reset();
+			this.isAskedToStop.Set();
 			lock(this.drawLock)
 			{
 			}
 			while(true)
 			{
-				// How long this waits depends on where each loop polls. MainReactor sounds are
-				// checked only at the top of the loop, so a close can wait up to one full pass,
-				// 2+3+7+5+2+4 = 23 s. VaporGenerator can wait up to 18 s and UVLightSource up to
-				// 12 s. The branches that check between sounds wait at most one sleep, up to 12 s
-				// for SignalConversionAndDataProcessing. The blink loop can take up to 5 s to end.
+				// The helpers leave their waits as soon as isAskedToStop is set, so this waits only
+				// for the step in progress: a sound being started or an output line being written.
 				if(!this.startToRun_Auxillary_1.IsAlive && !this.startToRun_Auxillary_2.IsAlive && !this.startToRun_Auxillary_3.IsAlive)
 				{
 					break;
