@@ -1010,10 +1010,15 @@ namespace ChromManager {
                 else
                     this.textEdit_Name.EditValue = "";
             }
-            // When nothing is selected, the run time falls back to 100.
+            // When nothing is selected, the run time falls back to 100. Selected steps with
+            // differing run times show the Multi_Selections phrase.
             if (obj != this.comboBoxEdit_RunTime) {
-                if (firstSelectedStep != null)
-                    this.comboBoxEdit_RunTime.EditValue = firstSelectedStep.RunTime.TotalMinutes;
+                if (firstSelectedStep != null) {
+                    if (!multiSelectionsFlag_RunTime)
+                        this.comboBoxEdit_RunTime.EditValue = firstSelectedStep.RunTime.TotalMinutes;
+                    else
+                        this.comboBoxEdit_RunTime.EditValue = mainForm.phraseList["Multi_Selections"];
+                }
                 else
                     this.comboBoxEdit_RunTime.EditValue = 100;
             }
@@ -1162,7 +1167,9 @@ namespace ChromManager {
             this.sequence.usingUserSerialization.WaitOne();
             this.sequence_UserControl.pictureBox_SamplePlate_Tag.toUse_CheckToSetHoverStep.WaitOne();
 
-            if(!this.comboBoxEdit_RunTime.CausesValidation)
+            // The untouched Multi_Selections phrase is no change: no check here, and Validated
+            // only releases the locks.
+            if(!this.comboBoxEdit_RunTime.CausesValidation || this.comboBoxEdit_RunTime.Text == mainForm.phraseList["Multi_Selections"])
                 return;
             int selectedStepCount = 0;
             bool multiSelectionsFlag_Function = false, multiSelectionsFlag_RunTime = false, multiSelectionsFlag_Repetitions = false;
@@ -1196,11 +1203,14 @@ namespace ChromManager {
                 abondonFlag = true;
             }
 
-            // On abandon the combo shows the selected step's run time again, or 100 when nothing
-            // is selected. Validation is suppressed during the write.
+            // On abandon the combo shows the selected step's run time again (the Multi_Selections
+            // phrase when the selected run times differ, which Validated leaves unapplied), or 100
+            // when nothing is selected. Validation is suppressed during the write.
             if (abondonFlag) {
                 this.comboBoxEdit_RunTime.CausesValidation = false;
-                if (firstSelectedStep != null)
+                if (firstSelectedStep != null && multiSelectionsFlag_RunTime)
+                    this.comboBoxEdit_RunTime.EditValue = mainForm.phraseList["Multi_Selections"];
+                else if (firstSelectedStep != null)
                     this.comboBoxEdit_RunTime.EditValue = firstSelectedStep.RunTime.TotalMinutes;
                 else
                     this.comboBoxEdit_RunTime.EditValue = 100;
@@ -1211,13 +1221,13 @@ namespace ChromManager {
 
         /// <summary>
         /// The locks taken in comboBoxEdit_RunTime_Validating are released on every path through
-        /// this method.
+        /// this method. The Multi_Selections phrase changes no step.
         /// </summary>
         private void comboBoxEdit_RunTime_Validated(object sender, System.EventArgs e) {
             int selectedStepCount = 0;
             bool multiSelectionsFlag_Function = false, multiSelectionsFlag_RunTime = false, multiSelectionsFlag_Repetitions = false;
             Step firstSelectedStep = this.samplePlate.GetFirstSelectedStep(ref selectedStepCount, ref multiSelectionsFlag_Function, ref multiSelectionsFlag_RunTime, ref multiSelectionsFlag_Repetitions);
-            if (firstSelectedStep == null) {
+            if (firstSelectedStep == null || this.comboBoxEdit_RunTime.Text == mainForm.phraseList["Multi_Selections"]) {
                 this.sequence_UserControl.pictureBox_SamplePlate_Tag.toUse_CheckToSetHoverStep.ReleaseMutex();
                 this.sequence.usingUserSerialization.ReleaseMutex();
                 this.sequence_Form.sequence_UserControl.hoveredStep_Sample_UserControl.usingDoLoad.ReleaseMutex();
@@ -1490,12 +1500,13 @@ namespace ChromManager {
 
         /// <summary>
         /// This releases the locks taken in comboBoxEdit_Repetitions_Validating on every path.
+        /// The Multi_Selections phrase changes no step.
         /// </summary>
         private void comboBoxEdit_Repetitions_Validated(object sender, System.EventArgs e) {
             int selectedStepCount = 0;
             bool multiSelectionsFlag_Function = false, multiSelectionsFlag_RunTime = false, multiSelectionsFlag_Repetitions = false;
             Step firstSelectedStep = this.samplePlate.GetFirstSelectedStep(ref selectedStepCount, ref multiSelectionsFlag_Function, ref multiSelectionsFlag_RunTime, ref multiSelectionsFlag_Repetitions);
-            if (firstSelectedStep == null) {
+            if (firstSelectedStep == null || this.comboBoxEdit_Repetitions.Text == mainForm.phraseList["Multi_Selections"]) {
                 this.sequence_UserControl.pictureBox_SamplePlate_Tag.toUse_CheckToSetHoverStep.ReleaseMutex();
                 this.sequence.usingUserSerialization.ReleaseMutex();
                 this.sequence_Form.sequence_UserControl.hoveredStep_Sample_UserControl.usingDoLoad.ReleaseMutex();

@@ -198,6 +198,39 @@ namespace ChromManager.Tests
 		}
 
 		[Fact]
+		public void FunctionsTab_FocusPassingThroughTheCombos_KeepsTheDifferingRunTimesAndRepetitionsOfTheSelectedWells()
+		{
+			MainForm mainForm = new MainForm();
+			Sequence sequence = OpenWindow(mainForm);
+			try
+			{
+				Sequence_UserControl window = sequence.sequence_Form.sequence_UserControl;
+				SamplePlate_Configures_UserControl functions = window.samplePlate_Settings_UserControl.samplePlate_Configures_UserControl;
+				sequence.stepList.UnselectAllSteps();
+				sequence.stepList[0].RunTime_Minutes = 10;
+				sequence.stepList[0].Repetitions = 2;
+				sequence.stepList[1].RunTime_Minutes = 20;
+				sequence.stepList[1].Repetitions = 3;
+				sequence.stepList[0].Selected = sequence.stepList[1].Selected = true;
+				window.UpdateControls();
+
+				// the user tabs through both combos to the name box, changing nothing
+				var shown = new List<Form>();
+				using (CloseMessageBoxes(shown))
+					foreach (DevExpress.XtraEditors.BaseEdit c in new DevExpress.XtraEditors.BaseEdit[] { functions.comboBoxEdit_RunTime, functions.comboBoxEdit_Repetitions, functions.textEdit_Name })
+					{
+						c.Focus();
+						Pump(5);
+					}
+
+				Assert.Empty(shown);
+				Assert.Equal(new[] { 10f, 20f }, new[] { sequence.stepList[0].RunTime_Minutes, sequence.stepList[1].RunTime_Minutes });
+				Assert.Equal(new[] { 2, 3 }, new[] { sequence.stepList[0].Repetitions, sequence.stepList[1].Repetitions });
+			}
+			finally { sequence.sequence_Form.Dispose(); }
+		}
+
+		[Fact]
 		public void SampleListDescriptionsCell_AfterSeveralPlateEdits_OneClickOpensOneDialog()
 		{
 			MainForm mainForm = new MainForm();
