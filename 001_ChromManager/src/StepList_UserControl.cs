@@ -630,15 +630,15 @@ namespace ChromManager
         {
             GridView gridView = (GridView)sender;
             
-            // TimeSpan.Parse accepts forms such as "1:30:00" or "0.01:30:00"; any text it rejects
-            // marks the cell invalid with a localised message.
-            if (gridView.FocusedColumn.FieldName == "RunTime")
+            // The run time column holds minutes as a number, such as "0.25"; any text float.Parse
+            // rejects marks the cell invalid with a localised message.
+            if (gridView.FocusedColumn.FieldName == "RunTime_Minutes")
             {
                 string str = Convert.ToString(e.Value);
 
                 try
                 {
-                    TimeSpan timeSpan = System.TimeSpan.Parse(str);
+                    float runTime_Minutes = float.Parse(str);
                     e.Valid = true;
                     e.ErrorText = "";
                 }

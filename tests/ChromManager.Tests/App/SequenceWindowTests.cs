@@ -263,6 +263,27 @@ namespace ChromManager.Tests
 		}
 
 		[Fact]
+		public void SampleListRunTimeCell_RefusesTextThatIsNoNumberOfMinutes()
+		{
+			MainForm mainForm = new MainForm();
+			Sequence sequence = OpenWindow(mainForm);
+			try
+			{
+				StepList_UserControl list = sequence.sequence_Form.sequence_UserControl.samplePlate_StepList_UserControl.stepList_UserControl;
+				var view = list.gridView_StepList;
+				view.FocusedRowHandle = 0;
+				view.FocusedColumn = view.Columns["RunTime_Minutes"];
+				var typed = new DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventArgs("abc");
+				Call(list, "On_ValidatingEditor_gridView_StepList", view, typed);
+				Assert.False(typed.Valid);
+				typed = new DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventArgs("0.25");
+				Call(list, "On_ValidatingEditor_gridView_StepList", view, typed);
+				Assert.True(typed.Valid);
+			}
+			finally { sequence.sequence_Form.Dispose(); }
+		}
+
+		[Fact]
 		public void CalculationsTab_ChoosingStandardForTheHoveredWell_SetsItsUsageAndRebuildsItsRunTabs()
 		{
 			MainForm mainForm = new MainForm();
