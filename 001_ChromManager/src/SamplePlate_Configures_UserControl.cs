@@ -703,7 +703,7 @@ namespace ChromManager {
             }
             double RunTime = 0.0;
             try {
-                RunTime = Convert.ToDouble(this.comboBoxEdit_RunTime.EditValue);
+                RunTime = Convert.ToDouble(this.comboBoxEdit_RunTime.Text == mainForm.phraseList["Multi_Selections"] ? ((Step)steps[0]).RunTime.TotalMinutes : this.comboBoxEdit_RunTime.EditValue);
                 // For Fill the run time must be between 0.01 and 100000, inclusive.
                 if (RunTime < 0.01 || RunTime > 100000) {
                     MessageBox.Show(mainForm.phraseList["The RunTime is out of limitations"]);
@@ -1011,7 +1011,8 @@ namespace ChromManager {
                     this.textEdit_Name.EditValue = "";
             }
             // When nothing is selected, the run time falls back to 100. Selected steps with
-            // differing run times show the Multi_Selections phrase.
+            // differing run times show the Multi_Selections phrase, for which Fill, Apply and
+            // Apply To All take the first selected step's run time, as they did when it was shown.
             if (obj != this.comboBoxEdit_RunTime) {
                 if (firstSelectedStep != null) {
                     if (!multiSelectionsFlag_RunTime)
@@ -1367,7 +1368,7 @@ namespace ChromManager {
             }
             double RunTime = 0.0;
             try {
-                RunTime = Convert.ToDouble(this.comboBoxEdit_RunTime.EditValue);
+                RunTime = Convert.ToDouble(this.comboBoxEdit_RunTime.Text == mainForm.phraseList["Multi_Selections"] ? ((Step)steps[0]).RunTime.TotalMinutes : this.comboBoxEdit_RunTime.EditValue);
                 if (RunTime < 0.01 || RunTime > 100000) {
                     MessageBox.Show(mainForm.phraseList["The RunTime is out of limitations"]);
                     this.sequence_UserControl.pictureBox_SamplePlate_Tag.toUse_CheckToSetHoverStep.ReleaseMutex();
@@ -1428,7 +1429,7 @@ namespace ChromManager {
             }
             double RunTime = 0.0;
             try {
-                RunTime = Convert.ToDouble(this.comboBoxEdit_RunTime.EditValue);
+                RunTime = Convert.ToDouble(this.comboBoxEdit_RunTime.Text == mainForm.phraseList["Multi_Selections"] ? ((Step)steps[0]).RunTime.TotalMinutes : this.comboBoxEdit_RunTime.EditValue);
                 // Apply To All allows run times up to 129600, a higher limit than the other
                 // handlers' 100000.
                 if (RunTime < 0.01 || RunTime > 129600) {

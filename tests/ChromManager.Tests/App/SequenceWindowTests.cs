@@ -226,6 +226,12 @@ namespace ChromManager.Tests
 				Assert.Empty(shown);
 				Assert.Equal(new[] { 10f, 20f }, new[] { sequence.stepList[0].RunTime_Minutes, sequence.stepList[1].RunTime_Minutes });
 				Assert.Equal(new[] { 2, 3 }, new[] { sequence.stepList[0].Repetitions, sequence.stepList[1].Repetitions });
+
+				// Apply still takes the first selected well's run time, as when it was shown
+				using (CloseMessageBoxes(shown))
+					functions.simpleButton_Apply.PerformClick();
+				Assert.Empty(shown);
+				Assert.Equal(new[] { 10f, 10f }, new[] { sequence.stepList[0].RunTime_Minutes, sequence.stepList[1].RunTime_Minutes });
 			}
 			finally { sequence.sequence_Form.Dispose(); }
 		}
