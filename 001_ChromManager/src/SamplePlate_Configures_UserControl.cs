@@ -703,7 +703,7 @@ namespace ChromManager {
             }
             double RunTime = 0.0;
             try {
-                RunTime = Convert.ToDouble(this.comboBoxEdit_RunTime.EditValue);
+                RunTime = Convert.ToDouble(this.comboBoxEdit_RunTime.Text == mainForm.phraseList["Multi_Selections"] ? ((Step)steps[0]).RunTime.TotalMinutes : this.comboBoxEdit_RunTime.EditValue);
                 // For Fill the run time must be between 0.01 and 100000, inclusive.
                 if (RunTime < 0.01 || RunTime > 100000) {
                     MessageBox.Show(mainForm.phraseList["The RunTime is out of limitations"]);
@@ -1010,10 +1010,16 @@ namespace ChromManager {
                 else
                     this.textEdit_Name.EditValue = "";
             }
-            // When nothing is selected, the run time falls back to 100.
+            // When nothing is selected, the run time falls back to 100. Selected steps with
+            // differing run times show the Multi_Selections phrase, for which Fill, Apply and
+            // Apply To All take the first selected step's run time, as they did when it was shown.
             if (obj != this.comboBoxEdit_RunTime) {
-                if (firstSelectedStep != null)
-                    this.comboBoxEdit_RunTime.EditValue = firstSelectedStep.RunTime.TotalMinutes;
+                if (firstSelectedStep != null) {
+                    if (!multiSelectionsFlag_RunTime)
+                        this.comboBoxEdit_RunTime.EditValue = firstSelectedStep.RunTime.TotalMinutes;
+                    else
+                        this.comboBoxEdit_RunTime.EditValue = mainForm.phraseList["Multi_Selections"];
+                }
                 else
                     this.comboBoxEdit_RunTime.EditValue = 100;
             }
@@ -1162,7 +1168,9 @@ namespace ChromManager {
             this.sequence.usingUserSerialization.WaitOne();
             this.sequence_UserControl.pictureBox_SamplePlate_Tag.toUse_CheckToSetHoverStep.WaitOne();
 
-            if(!this.comboBoxEdit_RunTime.CausesValidation)
+            // The untouched Multi_Selections phrase is no change: no check here, and Validated
+            // only releases the locks.
+            if(!this.comboBoxEdit_RunTime.CausesValidation || this.comboBoxEdit_RunTime.Text == mainForm.phraseList["Multi_Selections"])
                 return;
             int selectedStepCount = 0;
             bool multiSelectionsFlag_Function = false, multiSelectionsFlag_RunTime = false, multiSelectionsFlag_Repetitions = false;
@@ -1196,11 +1204,14 @@ namespace ChromManager {
                 abondonFlag = true;
             }
 
-            // On abandon the combo shows the selected step's run time again, or 100 when nothing
-            // is selected. Validation is suppressed during the write.
+            // On abandon the combo shows the selected step's run time again (the Multi_Selections
+            // phrase when the selected run times differ, which Validated leaves unapplied), or 100
+            // when nothing is selected. Validation is suppressed during the write.
             if (abondonFlag) {
                 this.comboBoxEdit_RunTime.CausesValidation = false;
-                if (firstSelectedStep != null)
+                if (firstSelectedStep != null && multiSelectionsFlag_RunTime)
+                    this.comboBoxEdit_RunTime.EditValue = mainForm.phraseList["Multi_Selections"];
+                else if (firstSelectedStep != null)
                     this.comboBoxEdit_RunTime.EditValue = firstSelectedStep.RunTime.TotalMinutes;
                 else
                     this.comboBoxEdit_RunTime.EditValue = 100;
@@ -1211,13 +1222,13 @@ namespace ChromManager {
 
         /// <summary>
         /// The locks taken in comboBoxEdit_RunTime_Validating are released on every path through
-        /// this method.
+        /// this method. The Multi_Selections phrase changes no step.
         /// </summary>
         private void comboBoxEdit_RunTime_Validated(object sender, System.EventArgs e) {
             int selectedStepCount = 0;
             bool multiSelectionsFlag_Function = false, multiSelectionsFlag_RunTime = false, multiSelectionsFlag_Repetitions = false;
             Step firstSelectedStep = this.samplePlate.GetFirstSelectedStep(ref selectedStepCount, ref multiSelectionsFlag_Function, ref multiSelectionsFlag_RunTime, ref multiSelectionsFlag_Repetitions);
-            if (firstSelectedStep == null) {
+            if (firstSelectedStep == null || this.comboBoxEdit_RunTime.Text == mainForm.phraseList["Multi_Selections"]) {
                 this.sequence_UserControl.pictureBox_SamplePlate_Tag.toUse_CheckToSetHoverStep.ReleaseMutex();
                 this.sequence.usingUserSerialization.ReleaseMutex();
                 this.sequence_Form.sequence_UserControl.hoveredStep_Sample_UserControl.usingDoLoad.ReleaseMutex();
@@ -1357,7 +1368,7 @@ namespace ChromManager {
             }
             double RunTime = 0.0;
             try {
-                RunTime = Convert.ToDouble(this.comboBoxEdit_RunTime.EditValue);
+                RunTime = Convert.ToDouble(this.comboBoxEdit_RunTime.Text == mainForm.phraseList["Multi_Selections"] ? ((Step)steps[0]).RunTime.TotalMinutes : this.comboBoxEdit_RunTime.EditValue);
                 if (RunTime < 0.01 || RunTime > 100000) {
                     MessageBox.Show(mainForm.phraseList["The RunTime is out of limitations"]);
                     this.sequence_UserControl.pictureBox_SamplePlate_Tag.toUse_CheckToSetHoverStep.ReleaseMutex();
@@ -1418,7 +1429,7 @@ namespace ChromManager {
             }
             double RunTime = 0.0;
             try {
-                RunTime = Convert.ToDouble(this.comboBoxEdit_RunTime.EditValue);
+                RunTime = Convert.ToDouble(this.comboBoxEdit_RunTime.Text == mainForm.phraseList["Multi_Selections"] ? ((Step)steps[0]).RunTime.TotalMinutes : this.comboBoxEdit_RunTime.EditValue);
                 // Apply To All allows run times up to 129600, a higher limit than the other
                 // handlers' 100000.
                 if (RunTime < 0.01 || RunTime > 129600) {
@@ -1490,12 +1501,13 @@ namespace ChromManager {
 
         /// <summary>
         /// This releases the locks taken in comboBoxEdit_Repetitions_Validating on every path.
+        /// The Multi_Selections phrase changes no step.
         /// </summary>
         private void comboBoxEdit_Repetitions_Validated(object sender, System.EventArgs e) {
             int selectedStepCount = 0;
             bool multiSelectionsFlag_Function = false, multiSelectionsFlag_RunTime = false, multiSelectionsFlag_Repetitions = false;
             Step firstSelectedStep = this.samplePlate.GetFirstSelectedStep(ref selectedStepCount, ref multiSelectionsFlag_Function, ref multiSelectionsFlag_RunTime, ref multiSelectionsFlag_Repetitions);
-            if (firstSelectedStep == null) {
+            if (firstSelectedStep == null || this.comboBoxEdit_Repetitions.Text == mainForm.phraseList["Multi_Selections"]) {
                 this.sequence_UserControl.pictureBox_SamplePlate_Tag.toUse_CheckToSetHoverStep.ReleaseMutex();
                 this.sequence.usingUserSerialization.ReleaseMutex();
                 this.sequence_Form.sequence_UserControl.hoveredStep_Sample_UserControl.usingDoLoad.ReleaseMutex();

@@ -198,6 +198,45 @@ namespace ChromManager.Tests
 		}
 
 		[Fact]
+		public void FunctionsTab_FocusPassingThroughTheCombos_KeepsTheDifferingRunTimesAndRepetitionsOfTheSelectedWells()
+		{
+			MainForm mainForm = new MainForm();
+			Sequence sequence = OpenWindow(mainForm);
+			try
+			{
+				Sequence_UserControl window = sequence.sequence_Form.sequence_UserControl;
+				SamplePlate_Configures_UserControl functions = window.samplePlate_Settings_UserControl.samplePlate_Configures_UserControl;
+				sequence.stepList.UnselectAllSteps();
+				sequence.stepList[0].RunTime_Minutes = 10;
+				sequence.stepList[0].Repetitions = 2;
+				sequence.stepList[1].RunTime_Minutes = 20;
+				sequence.stepList[1].Repetitions = 3;
+				sequence.stepList[0].Selected = sequence.stepList[1].Selected = true;
+				window.UpdateControls();
+
+				// the user tabs through both combos to the name box, changing nothing
+				var shown = new List<Form>();
+				using (CloseMessageBoxes(shown))
+					foreach (DevExpress.XtraEditors.BaseEdit c in new DevExpress.XtraEditors.BaseEdit[] { functions.comboBoxEdit_RunTime, functions.comboBoxEdit_Repetitions, functions.textEdit_Name })
+					{
+						c.Focus();
+						Pump(5);
+					}
+
+				Assert.Empty(shown);
+				Assert.Equal(new[] { 10f, 20f }, new[] { sequence.stepList[0].RunTime_Minutes, sequence.stepList[1].RunTime_Minutes });
+				Assert.Equal(new[] { 2, 3 }, new[] { sequence.stepList[0].Repetitions, sequence.stepList[1].Repetitions });
+
+				// Apply still takes the first selected well's run time, as when it was shown
+				using (CloseMessageBoxes(shown))
+					functions.simpleButton_Apply.PerformClick();
+				Assert.Empty(shown);
+				Assert.Equal(new[] { 10f, 10f }, new[] { sequence.stepList[0].RunTime_Minutes, sequence.stepList[1].RunTime_Minutes });
+			}
+			finally { sequence.sequence_Form.Dispose(); }
+		}
+
+		[Fact]
 		public void SampleListDescriptionsCell_AfterSeveralPlateEdits_OneClickOpensOneDialog()
 		{
 			MainForm mainForm = new MainForm();
@@ -225,6 +264,27 @@ namespace ChromManager.Tests
 				using (CloseMessageBoxes(dialogs, "GenericRemarkBoxForm"))
 					Call(view.ActiveEditor, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
 				Assert.Single(dialogs);
+			}
+			finally { sequence.sequence_Form.Dispose(); }
+		}
+
+		[Fact]
+		public void SampleListRunTimeCell_RefusesTextThatIsNoNumberOfMinutes()
+		{
+			MainForm mainForm = new MainForm();
+			Sequence sequence = OpenWindow(mainForm);
+			try
+			{
+				StepList_UserControl list = sequence.sequence_Form.sequence_UserControl.samplePlate_StepList_UserControl.stepList_UserControl;
+				var view = list.gridView_StepList;
+				view.FocusedRowHandle = 0;
+				view.FocusedColumn = view.Columns["RunTime_Minutes"];
+				var typed = new DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventArgs("abc");
+				Call(list, "On_ValidatingEditor_gridView_StepList", view, typed);
+				Assert.False(typed.Valid);
+				typed = new DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventArgs("0.25");
+				Call(list, "On_ValidatingEditor_gridView_StepList", view, typed);
+				Assert.True(typed.Valid);
 			}
 			finally { sequence.sequence_Form.Dispose(); }
 		}
